@@ -1,0 +1,4 @@
+namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
+{
+    public delegate bool RefreshSetupActKeepingDelegate();
+}

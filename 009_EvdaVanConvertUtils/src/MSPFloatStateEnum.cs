@@ -1,0 +1,16 @@
+namespace EvdaVan.ConvertUtils
+{
+
+
+    public enum MSPFloatStateEnum
+    {
+        value,
+        positiveINF,      
+        negativeINF,      
+        naN,              
+        error,         
+        mark
+    }
+
+
+}

@@ -1,0 +1,8 @@
+namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Common
+{
+    public enum PressCorrectionMeasurementModeEnum
+    {
+        altitude,
+        seaLevelPress
+    }
+}

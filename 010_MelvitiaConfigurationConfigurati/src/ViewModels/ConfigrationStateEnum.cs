@@ -1,0 +1,8 @@
+namespace Melvitia.Configuration.ConfigurationGUI.ViewModels
+{
+    public enum ConfigrationStateEnum
+    {
+        view = 0,
+        edit = 1,
+    }
+}

@@ -1,0 +1,4 @@
+namespace Melvitia.Configuration.ConfigurationGUI.ViewModels
+{
+    public delegate void DialogOkDelegateParam(object param);
+}

@@ -1,0 +1,10 @@
+namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.ChannelsViewModel
+{
+    public enum ChannelViewStateEnum
+    {
+        Collapsed,
+        Edit,
+        Alarm1,
+        Alarm2,
+    }
+}

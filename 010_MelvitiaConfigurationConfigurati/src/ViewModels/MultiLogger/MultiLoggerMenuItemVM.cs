@@ -1,0 +1,16 @@
+using Melvitia.Configuration.Resources;
+using Melvitia.Configuration.Types.Multilogger;
+using System.Windows.Controls;
+using Melvitia.GUICompoment.GUICompomentBasic;
+using Melvitia.Configuration.Types;
+
+namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
+{
+    internal class MultiLoggerMenuItemVM : ConfMenuItemVM
+    {
+        public MultiLoggerMenuItemVM(UserControl view, ConfigPageMultiloggerIDs aPageID)
+           : base(view, (int)aPageID)
+        {
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using System.Linq;
+using System.ComponentModel;
+using System.Windows.Input;
+using Melvitia.GUICompoment.MVVMCommon;
+using Melvitia.Configuration.Types.RSLogger;
+using Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger;
+using Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelViewModels;
+
+namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelViewModels
+{
+    public class BinarChannelViewModel : ChannelViewModel
+    {
+        public bool RecordEnabled
+        {
+            get
+            {
+                return ChanConf.Recording;
+            }
+            set
+            {
+                ChanConf.Recording = value;
+                if (Conf.Kind == (int)RSLoggerType.XRCG44)
+                {
+                    var c5 = Conf.Channels.FirstOrDefault(o => o.Number != ChanConf.Number && o.InputType.Equals(InputTypeEnum.Control));
+                    if (c5 != null) c5.Recording = value;
+                }
+            }
+        }
+
+        public bool ExternalSignalPolarity
+        {
+            get
+            {
+                return Conf.ExternalSignalPolarity == ExternalSignalPolarityEnum.TriggerOnSet;
+            }
+            set
+            {
+                if (value)
+                {
+                    Conf.ExternalSignalPolarity = ExternalSignalPolarityEnum.TriggerOnSet;
+                }
+                else
+                {
+                    Conf.ExternalSignalPolarity = ExternalSignalPolarityEnum.TriggerOnReset;
+                }
+            }
+        }
+
+        public bool ExternalSignalPolarityVisibility
+        {
+            get
+            {
+                return ChanConf.Number == 4 && Conf.IsControlledByExternalSignal;
+            }
+        }
+
+        public BinarChannelViewModel(ChannelRSLogger aChanConf, 
+            ConfigurationRSLogger aConf, 
+            ConfMenuMainVM aRootMainViewModel):base(aChanConf, aConf, aRootMainViewModel)
+        {
+            aChanConf.PropertyChanged += aChanConf_PropertyChanged;
+        }
+
+        private void aChanConf_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == "Recording")
+            {
+                OnPropertyChanged("RecordEnabled");
+            }
+        }
+    }
+}

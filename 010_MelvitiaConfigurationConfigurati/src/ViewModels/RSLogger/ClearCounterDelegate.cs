@@ -1,0 +1,4 @@
+namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
+{
+    public delegate void ClearCounterDelegate();
+}

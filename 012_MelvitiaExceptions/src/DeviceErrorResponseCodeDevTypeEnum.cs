@@ -1,0 +1,13 @@
+namespace Melvitia.Exceptions
+{
+	public enum DeviceErrorResponseCodeDevTypeEnum
+	{
+		Unknown = 0,
+
+		Multilogger,
+
+		RSLogger,
+
+		ULogger
+	}
+}

@@ -1,0 +1,23 @@
+using System.ServiceModel;
+
+using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.XPortInterfaceDataTypes;
+
+namespace Melvitia.CommService.Common
+{
+	
+    public class DetectorClient : DuplexClientBase<IDetectorService>, IDetectorService
+    {
+        public DetectorClient(object callbackInstance) : base(callbackInstance) { }
+
+        public void Subscribe()                              { Channel.Subscribe(); }
+        public void Unsubscribe()                            { Channel.Unsubscribe(); }
+        public void StartFindEthernetDevice(bool atOnce)     { Channel.StartFindEthernetDevice(atOnce); }
+
+        public bool GetDeviceBySN(int serialNumber, out Command0x4EItem deviceItem)
+        {
+			try { return Channel.GetDeviceBySN(serialNumber, out deviceItem); }
+			catch { deviceItem = null; return false; }
+        }
+    }
+}

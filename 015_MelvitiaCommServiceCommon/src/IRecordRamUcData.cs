@@ -1,0 +1,9 @@
+using System.ServiceModel;
+
+namespace Melvitia.CommService.Common
+{
+    public interface IRecordRamUCData
+    {
+        byte[] RamUcData { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Melvitia.Configuration.Types.Multilogger
+{
+    public enum RecordTypeEnum
+    {
+        common,
+
+        onAlarmOnly,
+
+        controlledByBinaryInput
+    }
+}

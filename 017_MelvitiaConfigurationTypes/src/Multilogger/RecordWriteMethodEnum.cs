@@ -1,0 +1,9 @@
+namespace Melvitia.Configuration.Types.Multilogger
+{
+    public enum RecordWriteMethodEnum
+    {
+        noncyclic,
+
+        cyclic
+    }
+}

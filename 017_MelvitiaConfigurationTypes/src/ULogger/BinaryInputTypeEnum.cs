@@ -1,0 +1,8 @@
+namespace Melvitia.Configuration.Types.ULogger
+{
+    public enum BinaryInputTypeEnum
+    {
+        contact,
+        voltage,
+    };
+}

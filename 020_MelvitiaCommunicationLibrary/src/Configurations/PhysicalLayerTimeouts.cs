@@ -1,0 +1,3 @@
+namespace Melvitia.CommunicationLibrary.Configurations
+{
+}

@@ -1,0 +1,20 @@
+/*
+ * LoRa sensor request that adds nothing to BeltevoProtocolWithPNRequest; all four values go
+ * straight to the base constructor.
+ */
+using Melvitia.CommunicationLibrary.Configurations;
+using Melvitia.CommunicationLibrary.Helpers;
+using Melvitia.CommunicationLibrary.Logging;
+using Melvitia.StringUtils;
+
+namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.LoraSensorProtocol
+{
+	public class LoraSensorProtocolRequest : BeltevoProtocolWithPNRequest
+	{
+
+		public LoraSensorProtocolRequest(byte sender, byte commandCode, byte[] subAddress, byte[] data) : base(sender, commandCode, subAddress, data)			
+		{
+
+		}
+	}
+}

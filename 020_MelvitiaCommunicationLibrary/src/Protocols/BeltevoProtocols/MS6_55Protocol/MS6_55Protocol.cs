@@ -1,0 +1,24 @@
+/*
+ * MS6-55 protocol that uses BeltevoProtocol unchanged, passing the communication channel and
+ * configuration straight to the base constructor without overriding anything.
+ */
+using Melvitia.CommunicationLibrary.Configurations;
+using Melvitia.CommunicationLibrary.Logging;
+using Melvitia.CommunicationLibrary.PhysicalLayer;
+using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocol;
+using Melvitia.Exceptions.DevComm;
+using Melvitia.StringUtils;
+using Melvitia.CommunicationLibrary.Helpers;
+using Melvitia.Types;
+
+namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MS6_55Protocol
+{
+	public class MS6_55Protocol : BeltevoProtocol
+	{
+		#region constructors
+		public MS6_55Protocol(Communication communication, ProtocolConfigration timeouts) : base(communication, timeouts)
+		{
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,10 @@
+namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol
+{
+    public enum MultiloggerProtocolCmdGroupEnum
+    {
+        Standard,
+        StandardWriteCO2,
+        EraseDataMemory,
+        QuickEraseWholeDataMemory
+    }
+}

@@ -1,0 +1,24 @@
+/*
+ * Multilogger response that keeps the base BeltevoProtocolWithPNResponse behaviour and only
+ * changes which response codes are listed in ErrorResponseRepeatForResponseCodes.
+ */
+using Melvitia.CommunicationLibrary.Configurations;
+using Melvitia.Exceptions.DevComm;
+using Melvitia.CommunicationLibrary.Helpers;
+using Melvitia.StringUtils;
+using Melvitia.Types;
+using Melvitia.StringUtils.Formatters;
+using Melvitia.StringUtils.Formatters.BitFields;
+using Melvitia.CommunicationLibrary.Logging;
+
+namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol
+{
+	public class MultiloggerProtocolResponse : BeltevoProtocolWithPNResponse
+	{
+		public MultiloggerProtocolResponse() : base()
+		{
+			// Replaces the base value with exactly these two codes.
+			ErrorResponseRepeatForResponseCodes = new byte[] { 0x8a, 0x82 };
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Melvitia.CommunicationLibrary.Protocols
+{
+    public interface IDebugStringClass
+    {
+        String ToDebugString();
+    }
+}

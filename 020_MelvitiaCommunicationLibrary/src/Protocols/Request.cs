@@ -1,0 +1,7 @@
+namespace Melvitia.CommunicationLibrary.Protocols
+{
+    public abstract class Request : IDebugStringClass
+    {
+        public abstract string ToDebugString();
+    }
+}

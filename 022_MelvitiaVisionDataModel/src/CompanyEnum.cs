@@ -1,0 +1,9 @@
+namespace Melvitia.VisionDataModel
+{
+    public enum CompanyEnum
+    {
+        melvitia,
+        atal,
+        merlin
+    }
+}

@@ -1,0 +1,270 @@
+using System;
+using System.Threading;
+using Melvitia.CommService.Common;
+using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.ServiceUtils;
+using Melvitia.Threading;
+
+namespace Melvitia.CommServiceOperationProcessorForServices
+{
+	#region Operation processor.
+
+	public class OperationProcessor : ThreadWrapper
+	{
+		#region Constructor.
+
+		public OperationProcessor(DeviceIdent deviceIdent, OpType opType, OpRequestData requestData,
+			ManualResetEvent finishedWaitHandle, string logInfo, LogAppendDelegate logAppendDelegate)
+		{
+			this.deviceIdent = deviceIdent;
+			this.opType = opType;
+			this.requestData = requestData;
+			this.finishedWaitHandle = finishedWaitHandle;
+			this.logInfo = logInfo;
+			this.logAppendDelegate = logAppendDelegate;
+
+			ticket = 0;
+			responseData = null;
+			finished = false;
+			Result = OperationProcessorResultEnum.Error;
+			Error = null;
+			ErrorSource = ErrorSourceEnum.Other;
+			cancelOpNeeded = false;
+		}
+
+		#endregion
+
+		#region Public properties
+		
+		public double Progress
+		{
+			get
+			{
+				lock (progressLock)
+				{
+					return progress;
+				}
+			}
+			set
+			{
+				lock (progressLock)
+				{
+					progress = value;
+				}
+			}
+		}
+
+		public bool Finished
+		{
+			get
+			{
+				lock (finishedLocker)
+				{
+					return finished;
+				}
+			}
+		}
+
+		public OperationProcessorResultEnum Result { get; private set; }
+
+		public Exception Error { get; private set; }
+
+		public ErrorSourceEnum ErrorSource { get; private set; }
+		
+		public OpResponseData ResponseData
+		{
+			get
+			{
+				return responseData;
+			}
+		}
+
+		private bool CancelOpNeeded
+		{
+			get
+			{
+				lock (cancelOpNeededLocker)
+				{
+					return cancelOpNeeded;
+				}
+			}
+		}
+		
+		#endregion
+
+		#region Public methods
+
+		public void CancelOp()
+		{
+			lock (cancelOpNeededLocker)
+			{
+				cancelOpNeeded = true;
+			}
+		}
+
+		#endregion
+
+		#region ThreadWrapper
+
+		protected override void Execute()
+		{
+			try
+			{
+				string LogId = string.Format("OperationProcessor: {0}  Operation: {1}, DeviceIdentification: {2}",
+					logInfo.Trim() != string.Empty ? logInfo + ", " : string.Empty,
+					opType.ToString(), deviceIdent.ToString());
+				Thread.CurrentThread.Name = LogId;
+
+				bool error = false;
+				using (CommServiceClient client = new CommServiceClient())
+				{
+					try
+					{
+						error = client.StartOpForMultiClientOps(deviceIdent, opType, requestData, 30, out ticket, out responseData);
+					}
+					catch (System.ServiceModel.EndpointNotFoundException ex)
+					{
+						string ErrorStr = 
+							"{0}: Starting operation failed. Most probably Communication Service is not running or is not accessible:"
+							+ Environment.NewLine + "{1}";
+
+						logAppendDelegate(LogTypeEnum.ErrorToUser, string.Format(ErrorStr, LogId, ex.Message));
+						logAppendDelegate(LogTypeEnum.Debug, string.Format(ErrorStr, LogId, new Exceptions.ExcExplorer(ex).FullDebug));
+
+						Error = ex;
+						ErrorSource = ErrorSourceEnum.CommServiceInaccesible;
+						SignalEnd(OperationProcessorResultEnum.Error);
+						return;
+					}
+					catch (Exception ex)
+					{
+						string ErrorStr = "{0}: Starting operation failed:"
+							+ Environment.NewLine + "{1}";
+
+						logAppendDelegate(LogTypeEnum.Debug, string.Format(ErrorStr, LogId, new Exceptions.ExcExplorer(ex).FullDebug));
+						Error = ex;
+						SignalEnd(OperationProcessorResultEnum.Error);
+						return;
+					}	// try
+
+					if (error)
+					{
+						SignalEnd(OperationProcessorResultEnum.Success);
+						return;
+					}	// error
+
+					try
+					{
+						try
+						{
+							while ((CancelOpNeeded == false) && (client.IsOpDone(ticket, out progress) == false))
+							{
+								Progress = progress;
+								Thread.Sleep(50);
+							}
+						}
+						catch (Exception ex)
+						{
+							logAppendDelegate(LogTypeEnum.Debug, string.Format(
+								"{0}: Checking \"is done\" failed:" + Environment.NewLine + "{1}", LogId, new Exceptions.ExcExplorer(ex).FullDebug));
+							Error = ex;
+							SignalEnd(OperationProcessorResultEnum.Error);
+							return;
+						}
+
+						if (CancelOpNeeded)
+						{
+							SignalEnd(OperationProcessorResultEnum.Canceled);
+							return;
+						}	// if (CancelOpNeeded)
+
+
+						try
+						{
+							responseData = client.GetOpResult(ticket);
+						}
+						catch (Exception ex)
+						{
+							logAppendDelegate(LogTypeEnum.Debug, string.Format(
+								"{0}: getting result failed:" + Environment.NewLine + "{1}", LogId, new Exceptions.ExcExplorer(ex).FullDebug));
+							Error = ex;
+							SignalEnd(OperationProcessorResultEnum.Error);
+							return;
+						}	// try
+						
+						SignalEnd(OperationProcessorResultEnum.Success);
+					}
+					finally
+					{
+						try
+						{
+							client.CancelOp(ticket);
+						}
+						catch (Exception ex)
+						{
+							logAppendDelegate(LogTypeEnum.Debug, string.Format(
+								"{0}: Canceling failed:" + Environment.NewLine + "{1}", LogId, new Exceptions.ExcExplorer(ex).FullDebug));
+						}	// try catch
+					}	// try finally
+				}	// using (CommServiceClient client = new CommServiceClient())
+			}
+			catch (Exception ex)
+			{
+				string ErrorStr = "{0}: WCF error. Most probably communication with CommService is not confiugured:"
+					+ Environment.NewLine + "{1}";
+				logAppendDelegate(LogTypeEnum.ErrorToUser, string.Format(ErrorStr, logInfo, ex.Message));
+				logAppendDelegate(LogTypeEnum.Debug, string.Format(ErrorStr, logInfo, new Exceptions.ExcExplorer(ex).FullDebug));
+				Error = ex;
+				ErrorSource = ErrorSourceEnum.WcfConfiguration;
+				SignalEnd(OperationProcessorResultEnum.Error);
+			}	// try catch
+		}	// Execute()
+		#endregion
+
+		#region Private data members
+		
+		private DeviceIdent deviceIdent;
+		private OpType opType;
+		private OpRequestData requestData;
+		private ManualResetEvent finishedWaitHandle;
+		private LogAppendDelegate logAppendDelegate;
+		private string logInfo;
+		private UInt32 ticket;
+		private object progressLock = new object();
+		private double progress;
+		private bool finished;
+		private object finishedLocker = new object();
+		private OpResponseData responseData;
+		private bool cancelOpNeeded;
+		private object cancelOpNeededLocker = new object();
+
+		#endregion
+
+		#region Private methods
+
+		private void SignalEnd(OperationProcessorResultEnum result)
+		{
+			Result = result;
+			lock (finishedLocker)
+			{
+				finished = true;
+			}
+			finishedWaitHandle.Set();				
+		}
+		
+		#endregion
+
+		#region Enumerators
+
+		public enum ErrorSourceEnum
+		{
+			WcfConfiguration, CommServiceInaccesible, Other
+		}
+
+		#endregion
+
+	}	// OperationProcessor
+	
+	#endregion
+
+}	// Melvitia.CommServiceOperationProcessorForServices

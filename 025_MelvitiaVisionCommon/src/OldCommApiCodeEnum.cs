@@ -1,0 +1,8 @@
+namespace Melvitia.VisionCommon
+{
+    public enum OldCommApiCodeEnum
+    {
+        SWApi,
+        UnknownKind
+    }
+}

@@ -1,0 +1,32 @@
+namespace Melvitia.DataLinkService.Properties {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "16.10.0.0")]
+    internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::Melvitia.ServiceUtils.LogCfg CommunicationLog {
+            get {
+                return ((global::Melvitia.ServiceUtils.LogCfg)(this["CommunicationLog"]));
+            }
+        }
+        
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public global::Melvitia.ServiceUtils.LogCfg BusinessLog {
+            get {
+                return ((global::Melvitia.ServiceUtils.LogCfg)(this["BusinessLog"]));
+            }
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace Melvitia.Display
+{
+	public delegate void DisplayCommandDelegate();
+	public delegate void DisplayStartDelegate();
+}

@@ -1,0 +1,9 @@
+using Melvitia.Display.Models;
+
+namespace Melvitia.Display.ViewModels
+{
+  public interface IMinMaxMarks
+    {
+        void NewMinMaxTimeMarks( MinMaxTimeMarksDeviceModel aMinMaxTimeMarksModel );
+    }
+}

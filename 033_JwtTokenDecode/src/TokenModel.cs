@@ -1,0 +1,7 @@
+namespace JwtTokenDecode
+{
+    public class TokenModel
+    {
+        public string Token { get; set; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Melvitia.Turtle.ControlLibrary.EventHandlers
+{
+    public delegate void BoolChangeEventHandler(object sender, BoolChangeEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Melvitia.Turtle.ControlLibrary.Graphs
+{
+    public delegate void ChangeLegendPositionDelegate();
+}

@@ -1,0 +1,10 @@
+namespace Melvitia.Turtle.ControlLibrary.UserControls.ActionControl
+{
+    public enum ActionStateEnum
+    {
+        working, // animated (WAIT)
+        done,
+        fail,
+        cancel
+    }
+}

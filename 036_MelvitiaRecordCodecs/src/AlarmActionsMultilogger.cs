@@ -1,0 +1,10 @@
+namespace Melvitia.RecordCodecs {
+    public enum AlarmActionsMultilogger {
+        None,
+        RecOn,
+        MuteFromKeyboard, 
+        MuteFromComputer,
+        RecOffFromKeyboard,
+        RecOffFromComputer
+    }
+}

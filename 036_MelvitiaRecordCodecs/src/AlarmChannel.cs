@@ -1,0 +1,4 @@
+namespace Melvitia.RecordCodecs {
+    public class AlarmChannel : Channel {
+    }
+}

@@ -1,0 +1,28 @@
+namespace Melvitia.RecordCodecs.Multilogger
+{
+  /// <summary>
+  /// Datový kanál s binární hodnotou
+  /// </summary>
+  public class BinaryChannelMultilogger : ChannelMultilogger, IBinaryChannelNewSeries
+  {
+    /// <summary>
+    /// Název dvoustavového signálu
+    /// </summary>
+    public string SignalName { get; set; }
+
+    /// <summary>
+    /// popis hodnoty 0
+    /// </summary>
+    public string StateLTitle { get; set; }
+
+    /// <summary>
+    /// popis hodnoty 1
+    /// </summary>
+    public string StateHTitle { get; set; }
+
+    public override DataTypeEnum DataType
+    {
+      get { return DataTypeEnum.Binary; }
+    }
+  }
+}

@@ -1,0 +1,6 @@
+namespace Melvitia.RecordCodecs.Multilogger
+{
+    public abstract class ChannelMultilogger : ChannelNewSeries
+    {
+    }
+}

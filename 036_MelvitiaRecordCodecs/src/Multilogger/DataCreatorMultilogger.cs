@@ -1,0 +1,92 @@
+using Melvitia.RecordCodecs.Common;
+using Melvitia.Types;
+
+namespace Melvitia.RecordCodecs.Multilogger
+{
+    /// <summary>
+    /// Создает новые экземпляры данных для работы
+    /// </summary>
+    public class DataCreatorMultilogger : DataCreatorNewSeries
+    {
+        /// <summary>
+        /// Создает новую запись по заданному классу записи
+        /// </summary>
+        /// <returns>Новая запись</returns>
+        protected override DeviceNewSeries CreateDevice()
+        {
+            return new DeviceMultilogger();
+        }
+
+        /// <summary>
+        /// Создает новый аналоговый канал
+        /// </summary>
+        /// <returns>Новый аналоговый канал</returns>
+        protected override ChannelNewSeries CreateAnalogChannel()
+        {
+            return new AnalogChannelMultilogger();
+        }
+
+        /// <summary>
+        /// Создает новый бинарный канал
+        /// </summary>
+        /// <returns>Новый бинарный канал</returns>
+        protected override ChannelNewSeries CreateBinaryChannel()
+        {
+            return new BinaryChannelMultilogger();
+        }
+
+        /// <summary>
+        /// Создает новый канал тревоги
+        /// </summary>
+        /// <returns>Новый канал тревоги</returns>
+        protected override ChannelNewSeries CreateAlarmChannel()
+        {
+            return new AlarmChannelMultilogger();
+        }
+
+        /// <summary>
+        /// Создает новую отсчет для аналогового канала
+        /// </summary>
+        /// <returns>Новый отсчет для аналогового канала</returns>
+        protected override SampleNewSeries CreateAnalogSample()
+        {
+            return new AnalogSampleMultilogger();
+        }
+
+        /// <summary>
+        /// Создает новую усредненный отсчет для аналогового канала
+        /// </summary>
+        /// <returns>Новый усредненный отсчет для аналогового канала</returns>
+        protected override SampleNewSeries CreateAnalogAverageSample()
+        {
+            return new AnalogAverageSampleMultilogger();
+        }
+
+        /// <summary>
+        /// Создает новый отсчет для бинарного канала
+        /// </summary>
+        /// <returns>Новый отсчет для бинарного канала</returns>
+        protected override SampleNewSeries CreateBinarySample()
+        {
+            return new BinarySampleMultilogger();
+        }
+
+        /// <summary>
+        /// Создает новый отсчет для канала тревоги
+        /// </summary>
+        /// <returns>Новый отсчет для канала тревоги</returns>
+        protected override SampleNewSeries CreateAlarmSample()
+        {
+            return new AlarmSampleMultilogger();
+        }
+
+        /// <summary>
+        /// Конструктор
+        /// </summary>
+        public DataCreatorMultilogger()
+            : base()
+        {
+            fixAlarmChannelPhysicalNumber = 17;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Melvitia.RecordCodecs.Common;
+
+namespace Melvitia.RecordCodecs.Multilogger
+{
+    public class DeviceMultilogger : DeviceNewSeries
+    {
+        public DeviceMultilogger() { }
+    }
+}

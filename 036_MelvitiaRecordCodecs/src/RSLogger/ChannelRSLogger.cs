@@ -1,0 +1,10 @@
+namespace Melvitia.RecordCodecs.RSLogger
+{
+    /// <summary>
+    /// Registrační kanál
+    /// </summary>
+    public abstract class ChannelRSLogger : Channel
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+namespace Melvitia.RecordCodecs.RSLogger
+{
+  class RSLoggerHelper
+  {
+  }
+}

@@ -1,0 +1,6 @@
+namespace Melvitia.RecordCodecs
+{
+  public abstract class SampleNewSeries : Sample
+  {
+  }
+}

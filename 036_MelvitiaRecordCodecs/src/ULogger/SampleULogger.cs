@@ -1,0 +1,6 @@
+namespace Melvitia.RecordCodecs.ULogger
+{
+  public abstract class SampleULogger : SampleNewSeries
+  {
+  }
+}

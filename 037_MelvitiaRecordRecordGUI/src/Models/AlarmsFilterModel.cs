@@ -1,0 +1,21 @@
+using Melvitia.GUICompoment.MVVMCommon;
+
+namespace Melvitia.Record.RecordGUI.Models
+{
+    public class AlarmsFilterModel : ModelBase
+    {
+        private bool isAlarmChanged = false;
+
+        public bool IsAlarmChanged
+        {
+            get { return isAlarmChanged; }
+            set
+            {
+                isAlarmChanged = value;
+                OnPropertyChanged(nameof(IsAlarmChanged));
+            }
+        }
+
+        public bool IsActive => isAlarmChanged;
+    }
+}

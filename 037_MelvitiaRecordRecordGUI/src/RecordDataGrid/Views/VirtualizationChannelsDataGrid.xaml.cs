@@ -1,0 +1,33 @@
+using Melvitia.Record.RecordDataTypes;
+using Melvitia.Record.RecordGUI.RecordDataGrid.ViewModels;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace Melvitia.Record.RecordGUI.RecordDataGrid.Views
+{
+    /// <summary>
+    /// Логика взаимодействия для VirtualizationChannelsDataGrid.xaml
+    /// </summary>
+    public partial class VirtualizationChannelsDataGrid : UserControl
+    {
+        public VirtualizationChannelsDataGrid(CommonModel virtualizationChannelsData, FilterViewModel filterViewModel)
+        {
+            InitializeComponent();
+
+            LinearGradientBrush header = new LinearGradientBrush();
+            header.StartPoint = new Point(0, 0);
+            header.EndPoint = new Point(0, 1);
+            header.GradientStops.Add(new GradientStop((Color)ColorConverter.ConvertFromString("#ff0F5495"), 0.0));
+            header.GradientStops.Add(new GradientStop((Color)ColorConverter.ConvertFromString("#ff04396B"), 1));
+
+            RecordDataGrid data = new RecordDataGrid(virtualizationChannelsData) { HeaderBackground = header, HeaderForeground = Brushes.White };
+            data.Render();
+
+            filter.DataContext = filterViewModel;
+
+            grd.Children.Add(data);
+
+        }
+    }
+}
