@@ -20,10 +20,10 @@ namespace Melvitia.Turtle.ControlLibrary
 
         private Color? ComputeColor(double xValue, Color? defaultColor)
         {
-            // Ticks are cut down to a multiple of 1000, so 12345678 becomes 12345000 before
-            // comparing.
+            // Ticks are cut down to a whole millisecond (10000 ticks), so 12345678 becomes 12340000
+            // before comparing.
             var dt = new DateTime((long)xValue);
-            var ms = (int)(dt.Ticks % 1000);
+            var ms = (int)(dt.Ticks % TimeSpan.TicksPerMillisecond);
             var rowdt = new DateTime(dt.Ticks - ms);
 
             for (int i = 0; i < AlarmRanges.Count; i++)
@@ -33,7 +33,7 @@ namespace Melvitia.Turtle.ControlLibrary
                 // comparison with null is false.
                 if ((rowdt > AlarmRanges[i].StartPoint.X)
                     && ((AlarmRanges[i].EndPoint.X == null) || (rowdt <= AlarmRanges[i].EndPoint.X)))
-                    return Colors.Red;
+                    return System.Windows.Media.Colors.Red;
             }
             return null;
         }

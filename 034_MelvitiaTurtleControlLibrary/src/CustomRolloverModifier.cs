@@ -15,7 +15,6 @@ using Abt.Controls.SciChart;
 using Abt.Controls.SciChart.ChartModifiers;
 using Abt.Controls.SciChart.Visuals;
 using Abt.Controls.SciChart.Visuals.RenderableSeries;
-using Abt.Controls.SciChart.Rendering.Common;
 using System.Linq;
 using System.Collections.Generic;
 using Melvitia.Turtle.ControlLibrary.Resources;
@@ -29,8 +28,8 @@ namespace Melvitia.Turtle.ControlLibrary
         /// Changing LineBrush builds a new line through OnLineBrushChanged. The default Silver
         /// brush instance is shared by every modifier.
         /// </summary>
-        public static readonly DependencyProperty LineBrushProperty = DependencyProperty.Register("LineBrush", typeof(Brush), typeof(CustomRolloverModifier), new PropertyMetadata(new SolidColorBrush(Colors.Silver), OnLineBrushChanged));
-        public static readonly DependencyProperty TextForegroundProperty = DependencyProperty.Register("TextForeground", typeof(Brush), typeof(CustomRolloverModifier), new PropertyMetadata(new SolidColorBrush(Colors.White)));
+        public static readonly DependencyProperty LineBrushProperty = DependencyProperty.Register("LineBrush", typeof(Brush), typeof(CustomRolloverModifier), new PropertyMetadata(new SolidColorBrush(System.Windows.Media.Colors.Silver), OnLineBrushChanged));
+        public static readonly DependencyProperty TextForegroundProperty = DependencyProperty.Register("TextForeground", typeof(Brush), typeof(CustomRolloverModifier), new PropertyMetadata(new SolidColorBrush(System.Windows.Media.Colors.White)));
 
         /// <summary>
         /// Reused on every mouse move. It is replaced rather than restyled when LineBrush changes,
@@ -188,7 +187,7 @@ namespace Melvitia.Turtle.ControlLibrary
                         // A red background marks points inside an alarm, including a start point;
                         // all other labels stay lime green.
                         if (alarmAccepted)
-                            label.Background = new SolidColorBrush(Colors.Red);
+                            label.Background = new SolidColorBrush(System.Windows.Media.Colors.Red);
 
                         SetHorizontalPosition(label, ParentSurface.RenderSurface.ActualWidth, s.HitTestPoint.X);
                         SetVerticalPosition(label, ParentSurface.RenderSurface.ActualHeight, s.HitTestPoint.Y);

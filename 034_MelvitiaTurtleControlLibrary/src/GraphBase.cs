@@ -1,9 +1,7 @@
 using System.Windows;
 using Abt.Controls.SciChart;
-using Abt.Controls.SciChart.Model;
 using Abt.Controls.SciChart.Visuals.Axes;
 using Abt.Controls.SciChart.Visuals.RenderableSeries;
-using Abt.Controls.SciChart.Visuals.Annotations;
 
 namespace Melvitia.Turtle.ControlLibrary
 {

@@ -1,4 +1,5 @@
 using Abt.Controls.SciChart.ChartModifiers;
+using Melvitia.GUICompoment.MVVMCommon;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

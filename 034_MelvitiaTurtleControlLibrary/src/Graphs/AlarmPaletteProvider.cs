@@ -20,10 +20,10 @@ namespace Melvitia.Turtle.ControlLibrary.Graphs
 
         Color? ComputeColor(double xValue, Color? defaultColor)
         {
-            // X is read as DateTime ticks and rounded down to a whole multiple of 1000 ticks, so
-            // 12,345 becomes 12,000.
+            // X is read as DateTime ticks and rounded down to a whole millisecond (10,000 ticks), so
+            // 12,345 becomes 10,000.
             DateTime valueTime = new DateTime((long)xValue);
-            int milisec = (int)(valueTime.Ticks % 1000);
+            int milisec = (int)(valueTime.Ticks % TimeSpan.TicksPerMillisecond);
             DateTime myWindow = new DateTime(valueTime.Ticks - milisec);
 
             for (int i = 0; i < AlarmRanges.Count; i++)

@@ -14,7 +14,6 @@ using System.Windows;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using Abt.Controls.SciChart;
-using Abt.Controls.SciChart.API;
 using Abt.Controls.SciChart.ChartModifiers;
 using System.Windows.Controls;
 using Abt.Controls.SciChart.Visuals.RenderableSeries;
@@ -31,7 +30,7 @@ namespace Melvitia.Turtle.ControlLibrary.Graphs
         /// the cursor dot copies the line's stroke, so both follow the new brush.
         /// </summary>
         public static readonly DependencyProperty LineBrushProperty = DependencyProperty.Register("LineBrush",
-            typeof(Brush), typeof(ChanByChanRolloverModifier), new PropertyMetadata(new SolidColorBrush(Colors.Silver), OnLineBrushChanged));
+            typeof(Brush), typeof(ChanByChanRolloverModifier), new PropertyMetadata(new SolidColorBrush(System.Windows.Media.Colors.Silver), OnLineBrushChanged));
 
         public Brush LineBrush
         {
@@ -48,7 +47,7 @@ namespace Melvitia.Turtle.ControlLibrary.Graphs
         /// on the next move without rebuilding anything.
         /// </summary>
         public static readonly DependencyProperty TextForegroundProperty = DependencyProperty.Register("TextForeground",
-            typeof(Brush), typeof(ChanByChanRolloverModifier), new PropertyMetadata(new SolidColorBrush(Colors.White)));
+            typeof(Brush), typeof(ChanByChanRolloverModifier), new PropertyMetadata(new SolidColorBrush(System.Windows.Media.Colors.White)));
 
         public Brush TextForeground
         {
@@ -160,8 +159,8 @@ namespace Melvitia.Turtle.ControlLibrary.Graphs
             IRenderableSeries rSerieMax = null;
             bool isAvgMinMax = false;
 
-            // Any other count, zero included, takes the else branch. There First throws when no
-            // main-typed ChanByChanFastLineRenderableSeries exists, while a missing min or max
+            // Any other count, zero included, takes the else branch. With no main-typed
+            // ChanByChanFastLineRenderableSeries only the line is drawn, and a missing min or max
             // series only leaves that line out of the tooltip.
             if (this.ParentSurface.RenderableSeries.Count == 1)
             {
@@ -170,7 +169,7 @@ namespace Melvitia.Turtle.ControlLibrary.Graphs
             else
             {
                 isAvgMinMax = true;
-                rSerie = this.ParentSurface.RenderableSeries.First(l => (l is ChanByChanFastLineRenderableSeries) && ((l as ChanByChanFastLineRenderableSeries).ChanByChanFastLineType == ChanByChanFastLineTypeEnum.main));
+                rSerie = this.ParentSurface.RenderableSeries.FirstOrDefault(l => (l is ChanByChanFastLineRenderableSeries) && ((l as ChanByChanFastLineRenderableSeries).ChanByChanFastLineType == ChanByChanFastLineTypeEnum.main));
 
                 rSerieMin = this.ParentSurface.RenderableSeries.FirstOrDefault(l => (l is ChanByChanFastLineRenderableSeries) && ((l as ChanByChanFastLineRenderableSeries).ChanByChanFastLineType == ChanByChanFastLineTypeEnum.min));
 
@@ -193,6 +192,7 @@ namespace Melvitia.Turtle.ControlLibrary.Graphs
 
             // Hit-tests the main series at the mouse X. If the resulting point lies outside the
             // render surface, only the line is drawn.
+            if (rSerie == null) return;
             HitTestInfo hitTestResult = rSerie.VerticalSliceHitTest(pt);
             if (IsPointInsideCanvas(hitTestResult.HitTestPoint, this.ParentSurface.RenderSurface) == false) return;
             Ellipse point = new Ellipse()
@@ -253,7 +253,7 @@ namespace Melvitia.Turtle.ControlLibrary.Graphs
             };
             if (isAlarm)
             {
-                b.Background = new SolidColorBrush(Colors.Red);
+                b.Background = new SolidColorBrush(System.Windows.Media.Colors.Red);
             }
             SetHorizontalPosition(b, ParentSurface.RenderSurface.ActualWidth, hitTestResult.HitTestPoint.X);
             SetVerticalPosition(b, ParentSurface.RenderSurface.ActualHeight, hitTestResult.HitTestPoint.Y, isAvgMinMax);
