@@ -416,6 +416,7 @@ namespace Melvitia.MSXUtils
             foreach ( var blockInfo in blocks)
 			{
                 retVal = EncodeBlock((ushort)blockInfo.Key, blockInfo.Value, msxData, ref msxTail);
+                if (retVal != MSXErrorCodes.NoError) break;
             }
 
 			return( retVal );

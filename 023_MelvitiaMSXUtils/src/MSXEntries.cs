@@ -15,13 +15,13 @@ namespace Melvitia.MSXUtils
 			get
 			{
 				// Returns null instead of throwing when this block type was never added.
-				if (!blocks.ContainsKey(BlockTypesEnum.PCInfo)) return null;
-				return blocks[BlockTypesEnum.PCInfo];
+				if (!blocks.ContainsKey(BlockTypesEnum.COMMON_PC_INFO)) return null;
+				return blocks[BlockTypesEnum.COMMON_PC_INFO];
 			}
 			set
 			{
-				if (blocks.ContainsKey(BlockTypesEnum.PCInfo)) blocks[BlockTypesEnum.PCInfo] = value;
-				else blocks.Add(BlockTypesEnum.PCInfo, value);
+				if (blocks.ContainsKey(BlockTypesEnum.COMMON_PC_INFO)) blocks[BlockTypesEnum.COMMON_PC_INFO] = value;
+				else blocks.Add(BlockTypesEnum.COMMON_PC_INFO, value);
 			}
 		}
 
@@ -29,13 +29,13 @@ namespace Melvitia.MSXUtils
 		{
 			get
 			{
-				if (!blocks.ContainsKey(BlockTypesEnum.RecInfo)) return null;
-				return blocks[BlockTypesEnum.RecInfo];
+				if (!blocks.ContainsKey(BlockTypesEnum.COMMON_RECORD_INFO)) return null;
+				return blocks[BlockTypesEnum.COMMON_RECORD_INFO];
 			}
 			set
 			{
-				if (blocks.ContainsKey(BlockTypesEnum.RecInfo)) blocks[BlockTypesEnum.RecInfo] = value;
-				else blocks.Add(BlockTypesEnum.RecInfo, value);
+				if (blocks.ContainsKey(BlockTypesEnum.COMMON_RECORD_INFO)) blocks[BlockTypesEnum.COMMON_RECORD_INFO] = value;
+				else blocks.Add(BlockTypesEnum.COMMON_RECORD_INFO, value);
 			}
 		}
 
@@ -91,8 +91,8 @@ namespace Melvitia.MSXUtils
 			// PCInfo and RecInfo entries exist before InitializeBlocks runs, so AssignBlocks and
 			// ToByteArray always see them. RecInfo keeps null data unless the three-argument
 			// constructor supplies it.
-			blocks.Add(BlockTypesEnum.PCInfo, new MSXBlock(1, null));
-			blocks.Add(BlockTypesEnum.RecInfo, new MSXBlock(1, null));
+			blocks.Add(BlockTypesEnum.COMMON_PC_INFO, new MSXBlock(1, null));
+			blocks.Add(BlockTypesEnum.COMMON_RECORD_INFO, new MSXBlock(1, null));
 			// Derived classes add their device blocks here, and this runs before the PCInfo data
 			// is set.
 			InitializeBlocks();

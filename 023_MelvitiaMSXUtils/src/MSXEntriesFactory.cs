@@ -82,13 +82,13 @@ namespace Melvitia.MSXUtils
 
             switch (deviceType)
             {
-                case DevType.MULTILOGGER:
-                    return new MSXEntriesMultilogger(fileName, rawPCInfo, rawConf, rawDevInfo, rawData, rawRecInfo);
+                case DevType.Multilogger:
+                    return new Multilogger.MSXEntriesMultilogger(fileName, rawPCInfo, rawConf, rawDevInfo, rawData, rawRecInfo);
 
-                case DevType.RSLOGGER:
+                case DevType.RSLogger:
                     return new MSXEntriesRSLogger(fileName, rawPCInfo, rawConf, rawDevInfo, rawData, rawRecInfo);
 
-                case DevType.COMMETER:
+                case DevType.Commeter:
                     return new MSXEntriesCommeter(fileName, rawPCInfo, rawConf, rawDevInfo, rawData, rawRecInfo);
 
                 case DevType.MS:
@@ -97,13 +97,13 @@ namespace Melvitia.MSXUtils
                 case DevType.MOISTURE:
                 case DevType.INVALID:
                 case DevType.ULOGGER_OLD:
-                case DevType.UNKNOWN:
+                case DevType.Unknown:
                     throw new NotSupportedException(string.Format("This method ({0}) is not supported for {1}", nameof(CreateNewMSXEntries), deviceType));
 
-                case DevType.ULOGGER:
+                case DevType.ULogger:
                     return new MSXEntriesULogger(fileName, rawPCInfo, rawConf, rawDevInfo, rawData, rawRecInfo, rawDevRam, operatingLogData);
 
-                case DevType.SGX_SENSOR:
+                case DevType.SgxSensor:
                     return new MSXEntriesSgxSensor(fileName, rawPCInfo, rawConf, rawDevInfo, rawRecInfo);
 
                 default:
@@ -158,7 +158,7 @@ namespace Melvitia.MSXUtils
                     break;
 
                 case MSXDevType.Multilogger:
-                    msxEntries = new MSXEntriesMultilogger(fileName, pcInfo.Data);
+                    msxEntries = new Multilogger.MSXEntriesMultilogger(fileName, pcInfo.Data);
                     break;
                 case MSXDevType.RSLogger:
                     msxEntries = new MSXEntriesRSLogger(fileName, pcInfo.Data);
