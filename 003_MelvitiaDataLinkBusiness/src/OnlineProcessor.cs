@@ -272,9 +272,9 @@ namespace Melvitia.DataLinkBusiness
                                 (byte)0,
                                 binaryChannel.StateLTitle,
                                 binaryChannel.StateHTitle,
-                                new FloatAndStateCommon(0, FloatStateEnum.UNDEFINED),
-                                new FloatAndStateCommon(0, FloatStateEnum.UNDEFINED),
-                                new FloatAndStateCommon(0, FloatStateEnum.UNDEFINED),
+                                new FloatAndStateCommon(0, FloatStateEnum.Undef),
+                                new FloatAndStateCommon(0, FloatStateEnum.Undef),
+                                new FloatAndStateCommon(0, FloatStateEnum.Undef),
                                 Numerics.GetBit(data.DeviceState, i - 2),
                                 meassured.Alarm1,
                                 meassured.Alarm2);

@@ -94,11 +94,11 @@ namespace Melvitia.DataLinkBusiness
 
         //decoding
         RecordData decodedData = null;
-        if (DecodeData(DevType.MULTILOGGER, multiloggerReadDataMemoryResponseData, out decodedData))
+        if (DecodeData(DevType.Multilogger, multiloggerReadDataMemoryResponseData, out decodedData))
           return;
 
         //save to database
-        if (StoreToDatabase(DataLinkConfig.Instance.ConnPars, decodedData, MSXDevType.MULTILOGGER, msx == null
+        if (StoreToDatabase(DataLinkConfig.Instance.ConnPars, decodedData, MSXDevType.Multilogger, msx == null
           ? string.Format("{0} record downloaded from {1} at {2}", DatalinkCdbSource, cache.SN, historyDateTimeMovedToPast.ToString("s"))
           : msx.FileName))
           return;

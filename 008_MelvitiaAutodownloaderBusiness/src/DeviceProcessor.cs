@@ -141,7 +141,7 @@ namespace Melvitia.AutodownloaderBusiness
                     BusinessLog.Append(LogTypeEnum.Info, $"{ProcessorInfo} : Data memory successfully downloaded.");
 
                     // erase memory
-                    if (devPlan.DevConf.DeleteRecordAfterAutodownload && devPlan.DevIdent.DevType != DevType.cmRSLogger)
+                    if (devPlan.DevConf.DeleteRecordAfterAutodownload && devPlan.DevIdent.DevType != DevType.RSLogger)
                     {
                         // EraseDevRecord returns false on success. A failed erase does not stop
                         // the run, but the result will be reported as failed.
@@ -204,7 +204,7 @@ namespace Melvitia.AutodownloaderBusiness
 
                     switch (DevIdent.DevType)
                     {
-                        case DevType.cmMultilogger:
+                        case DevType.Multilogger:
 
                             msxEntries = MsxMultiloggerHelper.DataMemoryToMsxEntries(
                                 data as MultiloggerReadDataMemoryResponseData,
@@ -217,7 +217,7 @@ namespace Melvitia.AutodownloaderBusiness
 
                             break;
 
-                        case DevType.cmRSLogger:
+                        case DevType.RSLogger:
 
                             msxEntries = MsxRSLoggerHelper.DataMemoryToMsxEntries(
                                 data as RSLoggerReadDataMemoryResponseData,
@@ -230,7 +230,7 @@ namespace Melvitia.AutodownloaderBusiness
 
                             break;
 
-                        case DevType.cmULogger:
+                        case DevType.ULogger:
 
                             msxEntries = MsxULoggerHelper.DataMemoryToMsxEntries(
                                 data as ULoggerReadDataMemoryResponseData,
@@ -283,14 +283,14 @@ namespace Melvitia.AutodownloaderBusiness
 
                         // Multilogger and ULogger share one calculation path, and the RS logger
                         // has its own. Any other type leaves model null and is logged below.
-                        if (DevIdent.DevType == DevType.cmMultilogger || DevIdent.DevType == DevType.cmULogger)
+                        if (DevIdent.DevType == DevType.Multilogger || DevIdent.DevType == DevType.ULogger)
                         {
                             Header header = Melvitia.Record.RecordDataTypes.Calculate.CalculateNewSeriesDeviceData.GetRecordHeader(recData);
                             List<object[]> dataGridSource = Melvitia.Record.RecordDataTypes.Calculate.CalculateNewSeriesDeviceData.CreateDataGridSource(header, null, recData, null);
 
                             model = new CommonModel(header, dataGridSource, recData.MinDateTime, recData.MaxDateTime, false);
                         }
-                        else if (DevIdent.DevType == DevType.cmRSLogger)
+                        else if (DevIdent.DevType == DevType.RSLogger)
                         {
                             Header header = Melvitia.Record.RecordDataTypes.Calculate.CalculateRSLoggerSeriesDeviceData.GetRecordHeader(recData);
                             List<object[]> dataGridSource = Melvitia.Record.RecordDataTypes.Calculate.CalculateRSLoggerSeriesDeviceData.CreateDataGridSource(header, null, recData);
@@ -363,15 +363,15 @@ namespace Melvitia.AutodownloaderBusiness
                     MSXDevType msxDevType;
                     switch (DevIdent.DevType)
                     {
-                        case DevType.cmMultilogger:
+                        case DevType.Multilogger:
                             msxDevType = MSXDevType.Multilogger;
                             break;
 
-                        case DevType.cmRSLogger:
+                        case DevType.RSLogger:
                             msxDevType = MSXDevType.RSLogger;
                             break;
 
-                        case DevType.cmULogger:
+                        case DevType.ULogger:
                             msxDevType = MSXDevType.ULogger;
                             break;
                         default:

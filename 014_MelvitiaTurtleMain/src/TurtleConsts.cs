@@ -42,7 +42,7 @@ namespace Melvitia.Turtle.Main
 		{
 			get
 			{
-				return DevType.MLoggers;
+				return DevType.Multilogger;
 			}
 		}
 	}

@@ -124,7 +124,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
             Exception error;
 			OperationProcessorResultEnum doOpRes = DoOperation(DevIdent, OpType.EraseRecordInDataMemory, null, out responseData, out error, SecureCommCredentials);
 
-			if (DevIdent.DevType == DevType.RS_Logger)
+			if (DevIdent.DevType == DevType.RSLogger)
 				Thread.Sleep(5000);	// 5 seconds
 
 			if (Terminated || doOpRes == OperationProcessorResultEnum.Canceled)
@@ -197,7 +197,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 						}
 						break;
 
-					case DevType.RS_Logger:
+					case DevType.RSLogger:
 						{
 							RSLoggerReadDataMemoryResponseData rsLoggerReadDataMemoryResponseData = readDevRecordResponseData as RSLoggerReadDataMemoryResponseData;
 							codec = new CodecRSLogger(rsLoggerReadDataMemoryResponseData.Data,
@@ -205,7 +205,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 						}
 						break;
 
-					case DevType.ULogger10:
+					case DevType.ULogger:
 						{
 							ULoggerReadDataMemoryResponseData uloggerReadDataMemoryResponseData = readDevRecordResponseData as ULoggerReadDataMemoryResponseData;
 							codec = new CodecULogger(uloggerReadDataMemoryResponseData.Data,

@@ -31,7 +31,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 			out Exception error, out OperationProcessor.ErrorSourceEnum errorSource,
             SecureCommCredentials secureCommCredentials = null)
 		{
-			if ((secureCommCredentials != null) && (ident.DevType == Types.DevType.ULogger10))
+			if ((secureCommCredentials != null) && (ident.DevType == Types.DevType.ULogger))
 			{
 				if (requestData == null)
 				{

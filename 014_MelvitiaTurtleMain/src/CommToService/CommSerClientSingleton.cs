@@ -89,7 +89,7 @@ namespace Melvitia.Turtle.Main.CommToService
 
 			                                                 		switch (e.DeviceIdent.DevType)
 			                                                 		{
-			                                                 			case DevType.MLoggers:
+			                                                 			case DevType.Multilogger:
 			                                                 				newVm = new MultiLoggerViewModel(e.DeviceIdent);
 			                                                 				break;
 			                                                 			default:

@@ -871,7 +871,7 @@ namespace Melvitia.Configuration.Types.Multilogger
             switch (aPropertyName)
             {
                 case DEVICE_DESCRIPTION:
-                    lErrorValidation = ConfigurationValidation.ValidateString(DeviceDescription, 32, DevType.MultiLogger);
+                    lErrorValidation = ConfigurationValidation.ValidateString(DeviceDescription, 32, DevType.Multilogger);
                     break;
 
                 // The PIN protection rule and the child collections are checked only during
@@ -908,19 +908,19 @@ namespace Melvitia.Configuration.Types.Multilogger
                     break;
 
                 case BINARY_STATE_TRUE_DESCRIPTION_A:
-                    lErrorValidation = ConfigurationValidation.ValidateString(BinaryStateTrueDescriptionA, 8, DevType.MultiLogger);
+                    lErrorValidation = ConfigurationValidation.ValidateString(BinaryStateTrueDescriptionA, 8, DevType.Multilogger);
                     break;
 
                 case BINARY_STATE_TRUE_DESCRIPTION_B:
-                    lErrorValidation = ConfigurationValidation.ValidateString(BinaryStateTrueDescriptionB, 8, DevType.MultiLogger);
+                    lErrorValidation = ConfigurationValidation.ValidateString(BinaryStateTrueDescriptionB, 8, DevType.Multilogger);
                     break;
 
                 case BINARY_STATE_FALSE_DESCRIPTION_A:
-                    lErrorValidation = ConfigurationValidation.ValidateString(BinaryStateFalseDescriptionA, 8, DevType.MultiLogger);
+                    lErrorValidation = ConfigurationValidation.ValidateString(BinaryStateFalseDescriptionA, 8, DevType.Multilogger);
                     break;
 
                 case BINARY_STATE_FALSE_DESCRIPTION_B:
-                    lErrorValidation = ConfigurationValidation.ValidateString(BinaryStateFalseDescriptionB, 8, DevType.MultiLogger);
+                    lErrorValidation = ConfigurationValidation.ValidateString(BinaryStateFalseDescriptionB, 8, DevType.Multilogger);
                     break;
 
                 case CALIBRATION_INTERVAL:

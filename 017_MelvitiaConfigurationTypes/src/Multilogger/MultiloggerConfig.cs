@@ -374,7 +374,7 @@ namespace Melvitia.Configuration.Types.Multilogger
         case DESCRIPTION:
           {
             // Input descriptions are limited to 16 characters under the device's string rules.
-            error = ConfigurationValidation.ValidateString(Description, 16, DevType.Mu);
+            error = ConfigurationValidation.ValidateString(Description, 16, DevType.Multilogger);
             break;
           }
       }
@@ -745,13 +745,13 @@ namespace Melvitia.Configuration.Types.Multilogger
         case PHYSICAL_UNIT:
           {
             error = ConfigurationValidation.ValidateString(
-              PhysicalUnit, 6, DevType.Mu);
+              PhysicalUnit, 6, DevType.Multilogger);
             break;
           }
         case PROP_NAME_DESCRIPTION:
           {
             error = ConfigurationValidation.ValidateString(
-              Description, 4, DevType.Mu);
+              Description, 4, DevType.Multilogger);
             break;
           }
         // Alarm validation runs only during whole-object validation, not for per-field UI checks

@@ -269,10 +269,10 @@ namespace Melvitia.Configuration.Types.Multilogger
             switch (aPropertyName)
             {
                 case EmailMultilogger.ADDRESS:
-                    valError = ConfigurationValidation.ValidateString(Address, 32, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(Address, 32, Melvitia.Types.DevType.Multilogger);
                     break;
                 case EmailMultilogger.USER_NAME:
-                    valError = ConfigurationValidation.ValidateString(UserName, 32, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(UserName, 32, Melvitia.Types.DevType.Multilogger);
                     break;
                 case EmailMultilogger.FROM:
                     // The From address is checked as e-mail syntax with the same 32-character
@@ -280,16 +280,16 @@ namespace Melvitia.Configuration.Types.Multilogger
                     valError = ConfigurationValidation.ValidateEmailSyntax(From, 32, true);
                     break;
                 case EmailMultilogger.CUSTOMIZED_ALARM_NOTICE:
-                    valError = ConfigurationValidation.ValidateString(CustomizedAlarmNotice, 32, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(CustomizedAlarmNotice, 32, Melvitia.Types.DevType.Multilogger);
                     break;
                 case EmailMultilogger.CUSTOMIZED_CLEAR_NOTICE:
-                    valError = ConfigurationValidation.ValidateString(CustomizedClearNotice, 32, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(CustomizedClearNotice, 32, Melvitia.Types.DevType.Multilogger);
                     break;
                 case EmailMultilogger.CUSTOMIZED_SYSTEM_NOTICE:
-                    valError = ConfigurationValidation.ValidateString(CustomizedSystemNotice, 32, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(CustomizedSystemNotice, 32, Melvitia.Types.DevType.Multilogger);
                     break;
                 case EmailMultilogger.CUSTOMIZED_MEMORY_NOTICE:
-                    valError = ConfigurationValidation.ValidateString(CustomizedMemoryNotice, 32, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(CustomizedMemoryNotice, 32, Melvitia.Types.DevType.Multilogger);
                     break;
             }
 
@@ -620,7 +620,7 @@ namespace Melvitia.Configuration.Types.Multilogger
             {
                 case DataLinkMultilogger.ADDRESS:
                     // The Address check allows up to 59 characters.
-                    valError = ConfigurationValidation.ValidateString(Address, 59, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(Address, 59, Melvitia.Types.DevType.Multilogger);
                     break;
                 case DataLinkMultilogger.INTERVAL:
                     valError = ValidateInterval();
@@ -630,7 +630,7 @@ namespace Melvitia.Configuration.Types.Multilogger
                     break;
                 case DataLinkMultilogger.DATABASE_KEY:
                     // The DatabaseKey check allows up to 45 characters.
-                    valError = ConfigurationValidation.ValidateString(DatabaseKey, 45, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(DatabaseKey, 45, Melvitia.Types.DevType.Multilogger);
                     break;
             }
 
@@ -892,10 +892,10 @@ namespace Melvitia.Configuration.Types.Multilogger
                     break;
                 case SNMP_READ_COMMUNITY:
                     // SNMP community names are limited to 16 characters.
-                    valError = ConfigurationValidation.ValidateString(SNMPReadCommunity, 16, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(SNMPReadCommunity, 16, Melvitia.Types.DevType.Multilogger);
                     break;
                 case SNMP_WRITE_COMMUNITY:
-                    valError = ConfigurationValidation.ValidateString(SNMPWriteCommunity, 16, Melvitia.Types.DevType.multilogger);
+                    valError = ConfigurationValidation.ValidateString(SNMPWriteCommunity, 16, Melvitia.Types.DevType.Multilogger);
                     break;
                 case DNS_IP_ADDRESS:
                     valError = ConfigurationValidation.ValidateIPAddress(DNS, "Invalid dns address.");

@@ -930,7 +930,7 @@ namespace Melvitia.Configuration.Types.RSLogger
             //DEVICE_DESCRIPTION
             if (aProperty == DEVICE_DESCRIPTION)
             {
-                result = ConfigurationValidation.ValidateString(DeviceDescription, 32, DevType.ConfiguratoinRSLogger);
+                result = ConfigurationValidation.ValidateString(DeviceDescription, 32, DevType.RSLogger);
             }
 
             return result;

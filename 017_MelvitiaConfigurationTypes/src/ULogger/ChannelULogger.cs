@@ -232,16 +232,16 @@ namespace Melvitia.Configuration.Types.ULogger
             switch (aPropertyName)
             {
                 case "Description":
-                    localError = ConfigurationValidation.ValidateString(Description, STRING_PROPERTY_LEN_DESCRIPTION, DevType.uLogger1);
+                    localError = ConfigurationValidation.ValidateString(Description, STRING_PROPERTY_LEN_DESCRIPTION, DevType.ULogger);
                     break;
                 case "PhysicalUnit":
                     localError = ValidatePhysicalUnit();
                     break;
                 case "BinarDescriptionOn":
-                    localError = ConfigurationValidation.ValidateString(BinarDescriptionOn, STRING_PROPERTY_LEN_BINAR_DESCRIPTION, DevType.uLogger1);
+                    localError = ConfigurationValidation.ValidateString(BinarDescriptionOn, STRING_PROPERTY_LEN_BINAR_DESCRIPTION, DevType.ULogger);
                     break;
                 case "BinarDescriptionOff":
-                    localError = ConfigurationValidation.ValidateString(BinarDescriptionOff, STRING_PROPERTY_LEN_BINAR_DESCRIPTION, DevType.uLogger1);
+                    localError = ConfigurationValidation.ValidateString(BinarDescriptionOff, STRING_PROPERTY_LEN_BINAR_DESCRIPTION, DevType.ULogger);
                     break;
                 case "Alarms":
                     // Alarms are checked only in whole-class validation, not when the editing

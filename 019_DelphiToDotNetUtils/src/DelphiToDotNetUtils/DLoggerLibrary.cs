@@ -106,7 +106,7 @@ namespace DelphiToDotNetUtils
 
         /// <summary>
         /// Uses the counts in recPar as loop bounds and fills only the analog lists. Any exception
-        /// adds E_ERROR_GET_DECODED_FILE and returns false, leaving lists that were already
+        /// adds RSLib_GetDecodedRecordError and returns false, leaving lists that were already
         /// refilled as they are.
         /// </summary>
         private bool GetDecodedRecord(LibDRecordParameters recPar)
@@ -144,28 +144,28 @@ namespace DelphiToDotNetUtils
             }
             catch (Exception ex)
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_ERROR_GET_DECODED_FILE));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RSLib_GetDecodedRecordError));
                 return false;
             }
         }
 
         /// <summary>
-        /// Null input adds E_NO_CONFIG_DATA, and a length other than exactly 256 bytes adds
-        /// E_CONFIG_DATA_INCOMPLETED; both return with Configuration and ChannelsConfiguration
-        /// unchanged. A native exception adds E_ERROR_GET_CONFIG_FILE, possibly after
+        /// Null input adds RawConfigNull, and a length other than exactly 256 bytes adds
+        /// RawConfigInvalidLenght; both return with Configuration and ChannelsConfiguration
+        /// unchanged. A native exception adds RSLib_DecodeConfigurationError, possibly after
         /// ChannelsConfiguration has been partly refilled.
         /// </summary>
         public void GetConfiguration(byte[] rawConfig)
         {
             if (rawConfig == null)
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_NO_CONFIG_DATA));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RawConfigNull));
                 return;
             }
 
             if (rawConfig.Length != 256)
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_CONFIG_DATA_INCOMPLETED));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RawConfigInvalidLenght));
                 return;
             }            
             
@@ -191,7 +191,7 @@ namespace DelphiToDotNetUtils
             }
             catch
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_ERROR_GET_CONFIG_FILE));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RSLib_DecodeConfigurationError));
             }
         }
 
@@ -217,7 +217,7 @@ namespace DelphiToDotNetUtils
                 // 2. GET DATA FROM RECORD FILE
                 if (rawData == null)
                 {
-                    ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_NO_RECORD_DATA));
+                    ErrorReports.Add(new ErrorReport(0, ErrorCodes.RawDataNull));
                     return false;
                 }
 
@@ -231,7 +231,7 @@ namespace DelphiToDotNetUtils
                 }
                 catch (Exception)
                 {
-                    ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_ERROR_DECODE_RECORD));
+                    ErrorReports.Add(new ErrorReport(0, ErrorCodes.RSLib_DecodeRecordError));
                     return false;
                 }
                 return GetDecodedRecord(recPar);
@@ -245,7 +245,7 @@ namespace DelphiToDotNetUtils
         /// <summary>
         /// Stages each entry of ChannelsConfiguration at its own index, then EncodeConfiguration
         /// fills the caller's array. Unlike GetConfiguration, the loop runs over the list's actual
-        /// count, so an empty list stages nothing. Any exception adds E_ERROR_SET_CONFIG_FILE.
+        /// count, so an empty list stages nothing. Any exception adds RSLib_EncodeConfigurationError.
         /// </summary>
         public void SetConfiguration(ref byte[] rawConfigData)
         {
@@ -261,7 +261,7 @@ namespace DelphiToDotNetUtils
             }
             catch (Exception ex)
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_ERROR_SET_CONFIG_FILE));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RSLib_EncodeConfigurationError));
             }
         }
 
@@ -282,7 +282,8 @@ namespace DelphiToDotNetUtils
         {
             if (disposed) return;
 
-            Monitor.Exit(oLocker);
+            // The finalizer thread does not own the lock, and Monitor.Exit there would throw.
+            if (disposing) Monitor.Exit(oLocker);
 
             disposed = true;
         }

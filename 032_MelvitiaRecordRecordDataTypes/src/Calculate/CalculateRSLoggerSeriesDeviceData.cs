@@ -208,7 +208,7 @@ namespace Melvitia.Record.RecordDataTypes.Calculate
                             if (channel != null)
                             {
                                 var sample = ConvertData.ConvertRecordSampleToGridSample(channel.Sample, hChannel);
-                                if (header.Device.Kind == CodecsSettings.DeviceTypeID.RSLogger_Thermohygrometer && hChannel.PhysicalNumber == (int)CodecsSettings.ThermohygrometerMeasuringChannel.Sensor3 && sample is AnalogSample && (sample as AnalogSample).Value.State == EvdaVan.ConvertUtils.FloatStateEnum.Ok && (sample as AnalogSample).Value.Value < 10)
+                                if (header.Device.Kind == CodecsSettings.DeviceTypeID.RSLogger_Thermohygrometer && hChannel.PhysicalNumber == (int)CodecsSettings.ThermohygrometerMeasuringChannel.Sensor3 && sample is AnalogSample && (sample as AnalogSample).Value.State == EvdaVan.ConvertUtils.FloatStateEnum.Normal && (sample as AnalogSample).Value.Value < 10)
                                 {
                                     (sample as AnalogSample).Value = new Types.FloatAndStateCommon(17.0f) ;
                                 }

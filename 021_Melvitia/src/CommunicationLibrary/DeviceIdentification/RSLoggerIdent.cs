@@ -20,7 +20,7 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
         {
             get
             {
-                return DevType.RSLOGGER;
+                return DevType.RSLogger;
             }
         }
 

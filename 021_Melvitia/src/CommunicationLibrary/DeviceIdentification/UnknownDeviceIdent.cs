@@ -18,7 +18,7 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
     {
         public override DevType DevType
         {
-            get { return DevType.UNKNOWN; }
+            get { return DevType.Unknown; }
         }
 
         public override ConnectionIdentSerialPort GetDefaultConnectionIdentSerialPort

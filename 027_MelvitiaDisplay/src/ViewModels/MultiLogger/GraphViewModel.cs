@@ -211,7 +211,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
             }
 
             // Outside an alarm, the colour shows whether the current value is in error.
-            if (aValue.Actual.State == FloatStateEnum.Error)
+            if (aValue.Actual.State == FloatStateEnum.DataError)
               chanByChanVM.ChanGraphColor.Mode = ChannelGraphColorMode.error;
             else
               chanByChanVM.ChanGraphColor.Mode = ChannelGraphColorMode.value;

@@ -135,7 +135,7 @@ namespace Melvitia.Display.ViewModels.SgxSensor
             {
                 // When no entry has this channel's number, the value is put in the error state and
                 // both alarm flags keep their previous values.
-                ChannelCurrentMeasuredData.Actual = new FloatAndStateCommon(2f, ConvertUtils.FloatStateEnum.Error);
+                ChannelCurrentMeasuredData.Actual = new FloatAndStateCommon(2f, ConvertUtils.FloatStateEnum.DataError);
             }
             else
             {

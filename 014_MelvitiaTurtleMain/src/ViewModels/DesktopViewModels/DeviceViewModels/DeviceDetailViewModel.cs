@@ -42,7 +42,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             this.lockerListOfEthernetDevices = new object();
             this.listOfEthernetDevices = new ObservableCollection<DeviceModel>();
             this.deviceTypePage = new TypePnl();
-            this.selectedDeviceType = DevType.MultiLogger;
+            this.selectedDeviceType = DevType.Multilogger;
             this.deviceConnectionPage = new ConnectionPnl();
             base.CurrentPage = this.deviceConnectionPage;
             if (this.ConnSerialP == null)
@@ -582,7 +582,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             DeviceViewModel deviceVM = null;
             switch (this.SelectedDeviceType)
             {
-                case DevType.MultiLogger:
+                case DevType.Multilogger:
                     deviceVM = new MultiLoggerViewModel(deviceModel.DeviceIdent);
                     if (deviceModel.DeviceSN != null && deviceModel.DeviceSN != 0)
                     {

@@ -90,7 +90,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewM
             get { return this.Data.SendDataToDBAuto; }
             set 
             {
-                if (value && !TurtleCwl.Instance.IsFull(CommunicationLibrary.DeviceIdentification.DevType.E))
+                if (value && !TurtleCwl.Instance.IsFull(Melvitia.Types.DevType.E))
                 {
                     TabItemViewModels.TabItemViewModel tabItemViewModel = DesktopViewModelContainer.Instance.SelectedItemViewModel.SelectedTab;
                     tabItemViewModel.Dialog = new DesktopDialogViewModel(DialogModeEnum.Ok, "Cannot use this function (licence restriction).", "Program version not allow this function. You can register your program using right licence.");

@@ -151,7 +151,7 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
         /// <summary>
         /// Copies what the last DecodeRecord produced into the managed lists, using the counts in
         /// recPar as loop bounds; a count of zero leaves the matching list empty. Any exception
-        /// adds E_ERROR_GET_DECODED_FILE and returns false, and lists refilled before the failure
+        /// adds RSLib_GetDecodedRecordError and returns false, and lists refilled before the failure
         /// keep their new content.
         /// </summary>
         private bool GetDecodedRecord(LibRecordParameters recPar)
@@ -211,28 +211,28 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
             }
             catch (Exception ex)
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_ERROR_GET_DECODED_FILE));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RSLib_GetDecodedRecordError));
                 return false;
             }
         }
 
         /// <summary>
-        /// Null input adds E_NO_CONFIG_DATA, and any length other than exactly 512 bytes adds
-        /// E_CONFIG_DATA_INCOMPLETED. Both cases return with both properties unchanged, and any
-        /// native exception adds E_ERROR_GET_CONFIG_FILE. Results are reported only through
+        /// Null input adds RawConfigNull, and any length other than exactly 512 bytes adds
+        /// RawConfigInvalidLenght. Both cases return with both properties unchanged, and any
+        /// native exception adds RSLib_DecodeConfigurationError. Results are reported only through
         /// ErrorReports.
         /// </summary>
         public void GetConfiguration(byte[] rawConfig, Int32 fw)
         {
             if (rawConfig == null)
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_NO_CONFIG_DATA));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RawConfigNull));
                 return;
             }
 
             if (rawConfig.Length != 512)
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_CONFIG_DATA_INCOMPLETED));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RawConfigInvalidLenght));
                 return;
             }            
             
@@ -260,7 +260,7 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
             }
             catch
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_ERROR_GET_CONFIG_FILE));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RSLib_DecodeConfigurationError));
             }
         }
 
@@ -286,7 +286,7 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
                 // 2. GET DATA FROM RECORD FILE
                 if (rawData == null)
                 {
-                    ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_NO_RECORD_DATA));
+                    ErrorReports.Add(new ErrorReport(0, ErrorCodes.RawDataNull));
                     return false;
                 }
 
@@ -304,7 +304,7 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
                 }
                 catch (Exception ex)
                 {
-                    ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_ERROR_DECODE_RECORD));
+                    ErrorReports.Add(new ErrorReport(0, ErrorCodes.RSLib_DecodeRecordError));
                     return false;
                 }
                 return GetDecodedRecord(recPar);
@@ -318,7 +318,7 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
         /// <summary>
         /// Stages the MAX_CHANNELS_COUNT channel entries, then EncodeConfiguration fills the
         /// caller's array; the ref itself is never reassigned. Any exception, including one from a
-        /// list with too few entries, adds E_ERROR_SET_CONFIG_FILE.
+        /// list with too few entries, adds RSLib_EncodeConfigurationError.
         /// </summary>
         public void SetConfiguration(ref byte[] rawConfigData)
         {
@@ -355,7 +355,7 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
             }
             catch (Exception ex)
             {
-                ErrorReports.Add(new ErrorReport(0, ErrorCodes.E_ERROR_SET_CONFIG_FILE));
+                ErrorReports.Add(new ErrorReport(0, ErrorCodes.RSLib_EncodeConfigurationError));
             }
         }
 
@@ -375,7 +375,8 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
         {
             if (disposed) return;
 
-            Monitor.Exit(oLocker);
+            // The finalizer thread does not own the lock, and Monitor.Exit there would throw.
+            if (disposing) Monitor.Exit(oLocker);
 
             disposed = true;
         }

@@ -305,7 +305,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 		/// </summary>
 		public override Melvitia.CommunicationLibrary.DeviceIdentification.DevType Type
 		{
-			get { return CommunicationLibrary.DeviceIdentification.DevType.XPORT_MULTILOGGER; }
+			get { return Melvitia.Types.DevType.XPORT_MULTILOGGER; }
 		}
 
 		/// <summary>
