@@ -39,7 +39,7 @@ namespace Melvitia.Turtle.ControlLibrary.Convertors
             var text = axis.FormatText(xValue);
 
             if (double.TryParse(text, out var conv))
-                return conv.ToString(decimals.GetDecimalsAsString());
+                return conv.ToString(Numerics.GetDecimalsAsString(decimals));
             else
                 return text;
         }
