@@ -4,6 +4,7 @@ namespace Melvitia.VisionDataModel
     {
         melvitia,
         atal,
-        merlin
+        merlin,
+        RENNEREL
     }
 }
