@@ -83,7 +83,6 @@ namespace Abt.Controls.SciChart.ChartModifiers
     {
         public ModifierGroup()
         {
-            ChildModifiers = new ObservableCollection<ChartModifierBase>();
             ChildModifiers.CollectionChanged += (s, e) => { foreach (var m in ChildModifiers) m.ParentSurface = ParentSurface; };
         }
 
@@ -92,7 +91,7 @@ namespace Abt.Controls.SciChart.ChartModifiers
             foreach (var m in modifiers) ChildModifiers.Add(m);
         }
 
-        public ObservableCollection<ChartModifierBase> ChildModifiers { get; private set; }
+        public ObservableCollection<ChartModifierBase> ChildModifiers { get; } = new ObservableCollection<ChartModifierBase>();
 
         public override void OnAttached() { foreach (var m in ChildModifiers) { m.ParentSurface = ParentSurface; m.OnAttached(); } }
         public override void OnDetached() { foreach (var m in ChildModifiers) m.OnDetached(); }

@@ -21,6 +21,10 @@ namespace Abt.Controls.SciChart.Visuals
     {
     }
 
+    public class AxisCollection : ObservableCollection<AxisBase>
+    {
+    }
+
     public class SciChartSurface : ContentControl, IDisposable
     {
         public static readonly DependencyProperty XAxisProperty = DependencyProperty.Register("XAxis", typeof(AxisBase), typeof(SciChartSurface), new PropertyMetadata(null, (d, e) => ((SciChartSurface)d).OnAxesChanged()));
@@ -32,9 +36,7 @@ namespace Abt.Controls.SciChart.Visuals
 
         public SciChartSurface()
         {
-            YAxes = new ObservableCollection<AxisBase>();
             YAxes.CollectionChanged += (s, e) => OnAxesChanged();
-            RenderableSeries = new ObservableCollection<IRenderableSeries>();
             RenderableSeries.CollectionChanged += (s, e) => OnAxesChanged();
             RenderSurface = new RenderSurface();
             ModifierSurface = new ChartModifierSurface();
@@ -50,8 +52,8 @@ namespace Abt.Controls.SciChart.Visuals
         }
 
         public AxisBase XAxis { get => (AxisBase)GetValue(XAxisProperty); set => SetValue(XAxisProperty, value); }
-        public ObservableCollection<AxisBase> YAxes { get; private set; }
-        public ObservableCollection<IRenderableSeries> RenderableSeries { get; private set; }
+        public AxisCollection YAxes { get; } = new AxisCollection();
+        public ObservableCollection<IRenderableSeries> RenderableSeries { get; } = new ObservableCollection<IRenderableSeries>();
         public ChartModifierBase ChartModifier { get => (ChartModifierBase)GetValue(ChartModifierProperty); set => SetValue(ChartModifierProperty, value); }
         public ObservableCollection<IChartSeriesViewModel> SeriesSource { get => (ObservableCollection<IChartSeriesViewModel>)GetValue(SeriesSourceProperty); set => SetValue(SeriesSourceProperty, value); }
         public ViewportManagerBase ViewportManager { get => (ViewportManagerBase)GetValue(ViewportManagerProperty); set => SetValue(ViewportManagerProperty, value); }
