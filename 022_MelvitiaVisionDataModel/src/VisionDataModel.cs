@@ -2,7 +2,6 @@ using System.Globalization;
 using System.Runtime.CompilerServices;
 using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Types;
-using Melvitia.Types.Companies;
 using Melvitia.VisionDataModel.Reports;
 
 namespace Melvitia.VisionDataModel
