@@ -1,3 +1,4 @@
+using Melvitia.Configuration.Types.ULogger;
 namespace Melvitia.Configuration.Types
 {
 	public class CableCorrectionProbeData

@@ -67,7 +67,7 @@ namespace Melvitia.Configuration.Types
         /// <returns><c>true</c> if the user has a PIN enabled; otherwise, <c>false</c>.</returns>
         protected bool InternalPINEnabled(User aItem)
         {
-            return false;
+            return aItem.PINEnabled();
         }
 
         /// <summary>

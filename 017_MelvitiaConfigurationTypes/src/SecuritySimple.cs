@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Runtime.CompilerServices;
 using Melvitia.Types;
-using Melvitia.GUICompoment.MVVMCommon;
 
 namespace Melvitia.Configuration.Types
 {

@@ -56,7 +56,7 @@ namespace Melvitia.Configuration.Types
 		/// <returns>True, pokud je polozka konfigurovatelna pomoci pinu, jinak False</returns>
 		protected bool InternalPINEnabled(User aItem)
 		{
-			return false;
+			return aItem.PINEnabled();
 		}
 
 		/// <summary>

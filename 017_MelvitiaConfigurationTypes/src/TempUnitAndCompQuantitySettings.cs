@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Melvitia.Configuration.Types.Multilogger;
 
 namespace Melvitia.Configuration.Types
 {

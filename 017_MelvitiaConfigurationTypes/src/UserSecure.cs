@@ -1,4 +1,3 @@
-using Melvitia.GUICompoment.MVVMCommon;
 using System;
 using System.Collections.Generic;
 using System.Net;

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Melvitia.Configuration.Models;
 using Melvitia.Types;
 
 namespace Melvitia.Configuration.Types.Multilogger

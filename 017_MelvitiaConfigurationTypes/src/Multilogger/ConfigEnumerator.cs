@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Windows.Threading;
 using Melvitia.Configuration.Types.Resources;
-using Melvitia.GUICompoment.MVVMCommon;
 
 namespace Melvitia.Configuration.Types.Multilogger
 {

@@ -1240,9 +1240,8 @@ namespace Melvitia.Configuration.Types.Multilogger
                         case 80: //CO2
                             channel.Description = "CO2";
                             channel.PhysicalUnit = "ppm";
-                            // The CO2 channel takes its decimals from the pressure unit table, not
-                            // a fixed value. For example, PressureUnit 6 gives 3 decimals.
-                            channel.Decimals = getDecimalsPressureUnit();
+                            // CO2 is shown in whole ppm.
+                            channel.Decimals = 0;
                             break;
                     }
                     break;
@@ -1323,26 +1322,24 @@ namespace Melvitia.Configuration.Types.Multilogger
         }
 
         /// <summary>
-        /// Maps PressureUnit.DataValue to a number of decimals, for example 0 gives 1 and 7 gives
-        /// 2. Any value not listed gives 0.
+        /// Maps PressureUnit.DataValue (the codes of PressureUnit) to a number of decimals, for
+        /// example 0 gives 1 and 6 gives 2. Any value not listed gives 0.
         /// </summary>
         private byte getDecimalsPressureUnit()
         {
             switch (PressureUnit.DataValue)
             {
                 case 0: //hPa
-                case 2: //mmHg
-                case 3: //inchHg
-                case 5: //at
+                case 3: //mmHg
+                case 4: //inchHg
                     return 1; // one decimal
 
-                case 1: //mbar
-                case 4: //mmH2O
-                case 7: //PSI
+                case 1: //kPa
+                case 2: //mbar
+                case 5: //inH2O
+                case 6: //PSI
+                case 7: //oz/in2
                     return 2; // two decmals
-
-                case 6: //Pa
-                    return 3; // three decimals
 
                 default: return 0;
             }

@@ -8,6 +8,7 @@ namespace Melvitia.Configuration.Types.Multilogger
         off = 0x0000,
         keyboard = 0x0001,
         externalPower = 0x0002,
-        on = 0x0007
+        on = 0x0007,
+        Time_in_10_s
     }
 }

@@ -8,6 +8,7 @@ namespace Melvitia.Configuration.Types.Multilogger
         minimum = 0,
         low = 8,
         high = 16,
-        maximum = 24
+        maximum = 24,
+        full = maximum
     }
 }

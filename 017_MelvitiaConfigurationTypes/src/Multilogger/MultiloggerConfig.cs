@@ -4,12 +4,8 @@ using System.Xml.Serialization;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
-using Melvitia.Configuration.Attributes;
 using Melvitia.Configuration.Types.Resources;
-using Melvitia.MVVM;
-using COMMON;
 using Melvitia.Types;
-using CommunicationLibraryCommon;
 
 namespace Melvitia.Configuration.Types.Multilogger
 {
@@ -527,7 +523,7 @@ namespace Melvitia.Configuration.Types.Multilogger
       set { Setter(PROP_NAME_ENABLED, value); }
     }
 
-    public Melvitia.Types.AlarmDirectionEnum Direction
+    public AlarmDirectionEnum Direction
     {
       get { return (AlarmDirectionEnum)byteMembers[DIRECTION]; }
       set { Setter(DIRECTION, (byte)value); }

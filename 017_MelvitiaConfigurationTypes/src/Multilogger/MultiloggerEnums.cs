@@ -14,6 +14,8 @@ namespace Melvitia.Configuration.Types.Multilogger
         /// The alarm triggers when the value rises above the limit.
         /// </summary>
         up = 1,
+
+        direction2,
     }
 
     /// <summary>

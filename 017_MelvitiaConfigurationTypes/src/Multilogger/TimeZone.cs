@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Melvitia.GUICompoment.MVVMCommon;
 
 namespace Melvitia.Configuration.Types.Multilogger
 {

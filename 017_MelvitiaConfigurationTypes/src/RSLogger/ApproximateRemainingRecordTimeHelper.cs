@@ -1,4 +1,3 @@
-using Melvitia.GUICompoment.MVVMCommon;
 
 namespace Melvitia.Configuration.Types.RSLogger
 {
@@ -95,7 +94,7 @@ namespace Melvitia.Configuration.Types.RSLogger
             }
         }
 
-        private void InitializeMembers()
+        protected virtual void InitializeMembers()
         {
             isValid = false;
             IsFullMemory = false;

@@ -1,9 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using Melvitia.CommunicationLibrary.Types;
 using Melvitia.Configuration.Types.Resources;
-using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Types;
 
 namespace Melvitia.Configuration.Types.RSLogger

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml;
 using Melvitia.Types;
 using Melvitia.Configuration.Types;
+using Melvitia.Configuration.Types.Multilogger;
 
 namespace Melvitia.Configuration.Types.RSLogger
 {

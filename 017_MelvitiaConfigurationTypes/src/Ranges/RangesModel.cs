@@ -1,11 +1,11 @@
 using Melvitia.Configuration.Types.Multilogger;
-using Melvitia.GUICompoment.MVVMCommon;
 using System.ComponentModel;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using System.Collections.ObjectModel;
 using System;
+using Melvitia.Configuration.Types.ULogger;
 
 namespace Melvitia.Configuration.Types.Ranges
 {

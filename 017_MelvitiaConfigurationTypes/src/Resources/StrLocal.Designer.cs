@@ -606,6 +606,24 @@ namespace Melvitia.Configuration.Types.Resources {
 			}
 		}
 		
+		public static string ExcMessage36a {
+			get {
+				return ResourceManager.GetString("ExcMessage36a", resourceCulture);
+			}
+		}
+		
+		public static string ExcMessage36b {
+			get {
+				return ResourceManager.GetString("ExcMessage36b", resourceCulture);
+			}
+		}
+		
+		public static string ExcMessage36c {
+			get {
+				return ResourceManager.GetString("ExcMessage36c", resourceCulture);
+			}
+		}
+		
 		public static string ExcMessage37 {
 			get {
 				return ResourceManager.GetString("ExcMessage37", resourceCulture);

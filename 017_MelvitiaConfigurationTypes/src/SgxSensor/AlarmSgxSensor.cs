@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Melvitia.Types;
+using Melvitia.Configuration.Types.Multilogger;
 
 namespace Melvitia.Configuration.Types.SgxSensor
 {

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Melvitia.Types;
-using Melvitia.GUICompoment.MVVMCommon;
 using System;
+using Melvitia.Configuration.Types.ULogger;
 
 namespace Melvitia.Configuration.Types.SgxSensor
 {

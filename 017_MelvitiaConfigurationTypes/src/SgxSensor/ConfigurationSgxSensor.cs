@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Types;
 using System;
 using System.Linq;
 using Melvitia.Types.Cloud.Configuration;
 using System.Runtime.CompilerServices;
+using Melvitia.Configuration.Types.Multilogger;
 
 namespace Melvitia.Configuration.Types.SgxSensor
 {

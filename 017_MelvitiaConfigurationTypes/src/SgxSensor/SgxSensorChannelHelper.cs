@@ -269,5 +269,31 @@ namespace Melvitia.Configuration.Types.SgxSensor
             // enum member missing from the table counts as unknown.
             return chantypematrix.ContainsKey((SgxSensorDevices) aKind);
         }
+
+        /// <summary>
+        /// Alarm delay codes of the sensor.
+        /// </summary>
+        public enum SensorAlarmDelay : byte
+        {
+            Immediately,
+            min_1,
+            min_5,
+            min_30,
+        }
+
+        /// <summary>
+        /// Message sending interval codes of the sensor.
+        /// </summary>
+        public enum SensorBtTxInterval : byte
+        {
+            minutes10,
+            minutes15,
+            minutes30,
+            hour1,
+            hours3,
+            hours6,
+            hours12,
+            hours24,
+        }
     }
 }

@@ -1,4 +1,3 @@
-using Melvitia.GUICompoment.MVVMCommon;
 
 namespace Melvitia.Configuration.Types.Sonds
 {

@@ -1,6 +1,7 @@
 using Melvitia.Configuration.Types.Resources;
 using Melvitia.Types;
 using System.ComponentModel;
+using Melvitia.Configuration.Types.Multilogger;
 
 namespace Melvitia.Configuration.Types.ULogger
 {

@@ -4,5 +4,6 @@ namespace Melvitia.Configuration.Types.ULogger
     {
         contact,
         voltage,
+        signalWhenClosed,
     };
 }

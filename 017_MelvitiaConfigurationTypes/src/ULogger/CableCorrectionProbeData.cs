@@ -21,7 +21,8 @@ namespace Melvitia.Configuration.Types.ULogger
     {
         probes,
         resistance,
-        lengthWithCrossSection
+        lengthWithCrossSection,
+        emperatureProbe
     }
     public enum CableCorrectionProbeEnum
     {
@@ -37,6 +38,10 @@ namespace Melvitia.Configuration.Types.ULogger
         probeTR160A = 10,
         probePTS350A = 11,
         probeTR125B = 12,
-        probeS2034_220 = 13
+        probeS2034_220 = 13,
+        PT1000 = 14,
+        probeTG3 = 15,
+        probeTG68 = 16,
+        probeTR050M = 17
     }
 }

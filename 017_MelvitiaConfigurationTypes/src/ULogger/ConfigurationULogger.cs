@@ -1,10 +1,11 @@
 using Melvitia.Configuration.Types.Resources;
-using Melvitia.Configuration.Types.Streams.GenericParser;
 using Melvitia.Types;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using Melvitia.Configuration.Types.Multilogger;
+using Melvitia.Configuration.Types.RSLogger;
 
 namespace Melvitia.Configuration.Types.ULogger
 {
@@ -120,7 +121,7 @@ namespace Melvitia.Configuration.Types.ULogger
 
         public double PressureDefaultAtmospheric { get { return doubleMembers["PressureDefaultAtmospheric"]; } set { Setter("PressureDefaultAtmospheric", value); } }
         public TemperatureUnitEnum TemperatureUnitDefault { get { return (TemperatureUnitEnum)byteMembers["TemperatureUnitDefault"]; } set { Setter("TemperatureUnitDefault", (byte)value); } }
-        public TimeZone TimeZone { get; private set; }
+        public Multilogger.TimeZone TimeZone { get; private set; }
         public PressureUnit PressureUnit { get; set; }
         public DateTime BatteryReplacedTime { get { return dateTimeMembers["BatteryReplacedTime"]; } set { Setter("BatteryReplacedTime", value); } }
         public SpecialServiceRecords SpecialServiceRecords { get; set; }
@@ -259,7 +260,7 @@ namespace Melvitia.Configuration.Types.ULogger
             // dictionaries are filled.
             Alarms = new Alarms(this);
             DeviceTerminal = new DeviceTerminal(this);
-            TimeZone = new TimeZone(this);
+            TimeZone = new Multilogger.TimeZone(this);
             PressureUnit = new PressureUnit(this);
             SpecialServiceRecords = new SpecialServiceRecords(this);
             Modem = new UModem(this);
@@ -294,9 +295,8 @@ namespace Melvitia.Configuration.Types.ULogger
             if (!findCh.IsBinar)
                 return false;
 
-            // The Off text goes to trueDesc and the On text goes to falseDesc.
-            trueDesc = findCh.BinarDescriptionOff;
-            falseDesc = findCh.BinarDescriptionOn;
+            trueDesc = findCh.BinarDescriptionOn;
+            falseDesc = findCh.BinarDescriptionOff;
             return true;
         }
 

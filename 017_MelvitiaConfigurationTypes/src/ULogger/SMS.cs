@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
-using Melvitia.Configuration.Models;
 using Melvitia.Configuration.Types.Resources;
 using Melvitia.Types;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Melvitia.Configuration.Types.Multilogger;
 
 namespace Melvitia.Configuration.Types.ULogger
 {

@@ -2,6 +2,7 @@ using Melvitia.Configuration.Types.Resources;
 using Melvitia.Configuration.Types.SgxSensor;
 using Melvitia.Configuration.Types.Ranges;
 using System.Collections.Generic;
+using Melvitia.Configuration.Types.Multilogger;
 
 namespace Melvitia.Configuration.Types.Ranges.SgxSensor
 {

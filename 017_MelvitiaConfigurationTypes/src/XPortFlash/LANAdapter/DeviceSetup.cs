@@ -1,4 +1,4 @@
-using Melvitia.CommunicationLibraryCommon.Protocols;
+using XPortFlashProtocol = Melvitia.CommunicationLibraryCommon.Protocols.XPortFlashProtocol;
 
 namespace Melvitia.Configuration.Types.XPortFlash.LANAdapter
 {

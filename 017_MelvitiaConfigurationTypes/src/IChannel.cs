@@ -1,0 +1,9 @@
+namespace Melvitia.Configuration.Types
+{
+    /// <summary>
+    /// A measuring channel of any device configuration.
+    /// </summary>
+    public interface IChannel
+    {
+    }
+}

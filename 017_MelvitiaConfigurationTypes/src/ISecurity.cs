@@ -1,0 +1,9 @@
+namespace Melvitia.Configuration.Types
+{
+    /// <summary>
+    /// Access protection of a device configuration (PINs, passwords or users).
+    /// </summary>
+    public interface ISecurity
+    {
+    }
+}
