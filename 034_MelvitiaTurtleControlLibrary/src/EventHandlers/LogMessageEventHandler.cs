@@ -9,6 +9,10 @@ namespace Melvitia.Turtle.ControlLibrary.EventHandlers
         public string Message { get; private set; }
         public Exception Exception { get; private set; }
 
+        public LogMessageEventArgs(LogTypeEnum aLogType, string aMessage) : this(aLogType, aMessage, null)
+        {
+        }
+
         public LogMessageEventArgs(LogTypeEnum aLogType, string aMessage, Exception aException)
         {
             LogType = aLogType;
