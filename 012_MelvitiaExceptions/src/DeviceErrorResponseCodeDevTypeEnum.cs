@@ -8,6 +8,12 @@ namespace Melvitia.Exceptions
 
 		RSLogger,
 
-		ULogger
+		ULogger,
+
+		SgxSensor,
+
+		SgxSensorMst,
+
+		WebSensor2
 	}
 }

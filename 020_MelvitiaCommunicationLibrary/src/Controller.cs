@@ -1,4 +1,4 @@
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using System;
 using System.Collections.Generic;
@@ -49,7 +49,7 @@ namespace Melvitia.CommunicationLibrary
             }
             else if (origIntfConnIdent is DeviceIdentification.ConnectionIdentUsbHid)
             {
-                this.comm = new PhysicalLayer.CommunicationUsbHid(configuration.PhysicalLayerTimeouts[CommunicationLibraryCommon.PhysicalLayer.PhysicalLayerEnum.UsbHid]);
+                this.comm = new PhysicalLayer.CommunicationUsbHid(configuration.PhysicalLayerTimeouts[CommunicationLibraryCommon.PhysicalLayer.PhysicalLayerEnum.UsbHID]);
             }
             else
             {
@@ -240,7 +240,7 @@ namespace Melvitia.CommunicationLibrary
                     }
 
                     //everything else (x) other DevCommErrorEnum type is required, it breaks atomicity when we have to break connection, when it is already broken
-                    throw DevCommException.Create(localException, DevCommErrorEnum.UnknownError);
+                    throw DevCommException.Create(localException, DevCommErrorEnum.Unspecified);
                 }
             }
         }

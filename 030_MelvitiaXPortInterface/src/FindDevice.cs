@@ -154,7 +154,10 @@ namespace Melvitia.XPortInterface
                     temp.MACAddress = ParseMACAddress(receiveData, DATA_IDX_MAC);
                     // The dictionary is keyed by item, so each response gets its own event even if
                     // one device answers twice.
-                    resetEvents.Add(temp, new ManualResetEvent(false));
+                    lock (resetEvents)
+                    {
+                        resetEvents.Add(temp, new ManualResetEvent(false));
+                    }
                     // The per-device query runs on the thread pool, so NewDeviceEvent is raised on
                     // pool threads and may fire concurrently.
                     ThreadPool.QueueUserWorkItem(DoWork, temp);
@@ -170,15 +173,21 @@ namespace Melvitia.XPortInterface
             //Close the socket.
             udpServer.Close();
 
-            // WaitAll covers events from earlier adapters too; those are already set, so they
+            // The wait covers events from earlier adapters too; those are already set, so they
             // return at once.
             if (resetEvents.Count > 0)
             {
                 //Wait until all pending server requests.
-                var mres = resetEvents.Values.ToArray();
-                // WaitAll accepts at most 64 handles, so more than 64 responses in one search make
-                // it throw.
-                WaitHandle.WaitAll(mres);
+                ManualResetEvent[] mres;
+                lock (resetEvents)
+                {
+                    mres = resetEvents.Values.ToArray();
+                }
+                // Each event is waited for in turn, as WaitAll accepts at most 64 handles.
+                foreach (var mre in mres)
+                {
+                    mre.WaitOne();
+                }
             }
         }
 
@@ -193,7 +202,10 @@ namespace Melvitia.XPortInterface
             AddDevice(dItem);
             // The event is set last, after the device is in the list and NewDeviceEvent has run,
             // so the wait in the search covers the handlers as well.
-            resetEvents[dItem].Set();
+            lock (resetEvents)
+            {
+                resetEvents[dItem].Set();
+            }
         }
 
         /// <summary>
@@ -537,7 +549,10 @@ namespace Melvitia.XPortInterface
                     }
 
                     temp.MACAddress = ParseMACAddress(receiveBytes, DATA_IDX_MAC);
-                    resetEvents.Add(temp, new ManualResetEvent(false));
+                    lock (resetEvents)
+                    {
+                        resetEvents.Add(temp, new ManualResetEvent(false));
+                    }
                     ThreadPool.QueueUserWorkItem(DoWork, temp);
                 }
                 catch
@@ -555,12 +570,18 @@ namespace Melvitia.XPortInterface
             {
             }
 
-            // The wait includes devices from the IPv4 pass and earlier IPv6 adapters, and the
-            // 64-handle limit of WaitAll counts them all together.
+            // The wait includes devices from the IPv4 pass and earlier IPv6 adapters.
             if (resetEvents.Count > 0)
             {
-                var mres = resetEvents.Values.ToArray();
-                WaitHandle.WaitAll(mres);
+                ManualResetEvent[] mres;
+                lock (resetEvents)
+                {
+                    mres = resetEvents.Values.ToArray();
+                }
+                foreach (var mre in mres)
+                {
+                    mre.WaitOne();
+                }
             }
         }
 

@@ -1,7 +1,8 @@
 using System;
+using System.Linq;
 using System.Threading;
 using Melvitia.ServiceUtils;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 
@@ -34,8 +35,8 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
         /// <returns></returns>
         public Boolean IsOpen()
         {
-            CheckCommParsSet();
-            return InternalIsOpen();
+            // an interface whose parameters were never set was never opened
+            return currentConnIdent != null && InternalIsOpen();
         }
 
         /// <summary>
@@ -62,7 +63,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
                     if (attempts >= timeouts.OpenCommMaxAttempts)
                         throw DevCommException.Create(
                             string.Format("Attemping to open communication interface interrupted after ({0}) attempt(s).", attempts),
-                            ex, DevCommErrorEnum.CommunicationOpeningInterfaceError);
+                            ex, DevCommErrorEnum.CannotOpenCommIntf);
 
                     Thread.Sleep(timeouts.OpenCommWaitBeforeNextAttempt);
                 }
@@ -82,7 +83,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
             }
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex, DevCommErrorEnum.CommunicationClosingInterfaceError);
+                throw DevCommException.Create(ex, DevCommErrorEnum.CannotCloseCommIntf);
             }
         }
 
@@ -139,7 +140,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
 
             CommunicationLog.AppendData(string.Format(
                     "Communication.Write: After calling InternalWrite: write bytes count: {0}",
-                    buffer.Length), buffer);
+                    count), buffer.Skip(offset).Take(count).ToArray());
         }
 
         /// <summary>

@@ -142,7 +142,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
             {
                 return stream.Read(buffer, offset, count);
             }
-            catch (IOException ioe) when (ioe.InnerException is SocketException sockEx && sockEx.SocketErrorCode == SocketError.TimedOut)
+            catch (IOException ioe) when (ioe.InnerException is SocketException sockEx && (sockEx.SocketErrorCode == SocketError.TimedOut || sockEx.SocketErrorCode == SocketError.WouldBlock))
             {
                 return 0;
             }

@@ -4,7 +4,6 @@ using System.Threading;
 using Melvitia.CommunicationLibrary;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
-using Exceptions;
 using UsbHid.USB.Classes;
 using UsbHid.USB.Classes.Messaging;
 using UsbHid;
@@ -25,7 +24,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
 
         #region Properties
 
-        public ConnectionIdentUsbHID ConnIdentUsbHID { get { return (ConnectionIdentUsbHID)currentConnIdent; } }
+        public ConnectionIdentUsbHID_DEPRECATED ConnIdentUsbHID { get { return (ConnectionIdentUsbHID_DEPRECATED)currentConnIdent; } }
 
         #endregion
 
@@ -151,7 +150,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
 
         protected override Type GetConnectionIdentType()
         {
-            return typeof(ConnectionIdentUsbHID);
+            return typeof(ConnectionIdentUsbHID_DEPRECATED);
         }
 
         #endregion
@@ -178,17 +177,17 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
          * Returns true if number of devices is more than 0
          * 
          **/
-        public static bool FindHidMelvitiaDevices(out List<ConnectionIdentUsbHID> listUsbHIDDevices)
+        public static bool FindHidMelvitiaDevices(out List<ConnectionIdentUsbHID_DEPRECATED> listUsbHIDDevices)
         {
 
-            listUsbHIDDevices = new List<ConnectionIdentUsbHID>();
+            listUsbHIDDevices = new List<ConnectionIdentUsbHID_DEPRECATED>();
             string[] devices = new string[128];
             Int32 numOfDevicesfound = 0;
             DeviceDiscovery.FindHidDevices(ref devices, ref numOfDevicesfound);
 
             for (Int32 ind = 0; ind < numOfDevicesfound; ++ind)
             {
-                ConnectionIdentUsbHID ci = new ConnectionIdentUsbHID(devices[ind]);
+                ConnectionIdentUsbHID_DEPRECATED ci = new ConnectionIdentUsbHID_DEPRECATED(devices[ind]);
                 if (ci.VendorIdInt == 8263)
                 {
                     listUsbHIDDevices.Add(ci);

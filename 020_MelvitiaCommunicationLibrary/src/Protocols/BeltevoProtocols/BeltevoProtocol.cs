@@ -3,9 +3,8 @@
  * configuration, named timeouts here, straight to it.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Encodings;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibraryCommon;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols

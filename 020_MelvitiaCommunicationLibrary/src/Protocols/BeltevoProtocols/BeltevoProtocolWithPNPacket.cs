@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Melvitia.DebugUtils;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
 {

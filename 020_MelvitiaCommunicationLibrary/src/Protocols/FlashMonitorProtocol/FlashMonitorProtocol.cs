@@ -11,13 +11,11 @@ using System.IO;
 using System.Threading;
 using Melvitia.CommunicationLibrary.Configurations;
 using System.Diagnostics;
-using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using System.Text;
-using Melvitia.CommunicationLibrary.Logging;
 
 namespace Melvitia.CommunicationLibrary.Protocols.FlashMonitorProtocol
 {
@@ -57,7 +55,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.FlashMonitorProtocol
 			}
 			catch (Exception ex)
 			{
-				throw DevCommException.Create(ex, DevCommErrorEnum.PacketBuildingError);
+				throw DevCommException.Create(ex, DevCommErrorEnum.SendRequestFailedBuildPacketErrorNotSpecified);
 			}
 			// Reached only after a successful build; the whole RawPacket goes out in one write.
 			comm.Write(sendPacket.RawPacket, 0, sendPacket.RawPacket.Length);
@@ -120,7 +118,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.FlashMonitorProtocol
 					// rest of the reply is left unread.
 					if (flashMonitorPacket.ExpectedReceiveDataPrefix != null && flashMonitorPacket.ExpectedReceiveDataPrefix[i] != readByte)
 					{
-						throw DevCommException.Create(DevCommErrorEnum.InvalidData);
+						throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponseData);
 					}
 				}
 

@@ -9,11 +9,10 @@ using System;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
-using UsbHid;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Protocols;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.ServiceUtils;
 using System.IO;
 using Melvitia.CommunicationLibraryCommon.Protocols.RSLoggerProtocol;
@@ -46,7 +45,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             try
             {
                 this.packetBuilder.BuildPacket(packet);
-                this.CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder().AppendLine("RSLoggerProtocol.InternalSend, After packet build")
+                CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder().AppendLine("RSLoggerProtocol.InternalSend, After packet build")
                                               .AppendLine("Packet").AppendTextWithIndent(packet.ToDebugString()).ToString());
             }
             catch (DevCommException)
@@ -55,7 +54,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             }
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex, DevCommErrorEnum.SendDataEncoding);
+                throw DevCommException.Create(ex, DevCommErrorEnum.SendRequestFailedBuildPacketErrorNotSpecified);
             }
 
             // Exactly five bytes are written, matching the fixed length BuildPacket gives
@@ -67,14 +66,14 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
         /// Returns true for an error status, after its checksum has been read and verified, meaning
         /// the reply has no more bytes; returns false when data may follow. Unknown statuses,
         /// command codes missing from RESPONSES_DATA_LENGTHS, and command codes that differ from
-        /// the request's are all rejected as ResponseCheckSum errors. Because the status is checked
+        /// the request's are all rejected as BadResponseParsePacketErrorNotSpecified errors. Because the status is checked
         /// first, an error reply skips the command code checks.
         /// </summary>
         private bool CheckCmdCodeAndStatusByte(RSLoggerResponsePacket packet, MemoryStream mem, byte requestCommandCode)
         {
             if (!Consts.ALL_STATUSES.Contains(packet.Status))
             {
-                throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
             }
             if (Consts.ERR_STATUSES.Contains(packet.Status))
             {
@@ -85,11 +84,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             // InternalReceive find an entry.
             if (!Consts.RESPONSES_DATA_LENGTHS.ContainsKey(packet.CommandCode))
             {
-                throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
             }
             if (packet.CommandCode != requestCommandCode)
             {
-                throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
             }
 
             return false;
@@ -105,8 +104,8 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
 
             using (MemoryStream mem = new MemoryStream())
             {
-                packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.ReceiveData);
-                packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
+                packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
 
                 if (CheckCmdCodeAndStatusByte(packet, mem, (response as RSLoggerProtocolResponse).RequestCommandCode))
                 {
@@ -133,7 +132,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
 
                     for (int i = 0; i < length; i++)
                     {
-                        packet.Data[i] = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                        packet.Data[i] = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                     }
                 }
 
@@ -147,7 +146,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
                 {
                     if (packet.Status != (byte)StatusCodes.OK)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                        throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
                     }
                 }
                 else
@@ -157,17 +156,20 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
                     // same command code checks, have a matching checksum and end with OK.
                     if (packet.Status != (byte)StatusCodes.DataMemEmpty)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                        throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
                     }
-                    packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseFirstCharToCharTimeout, DevCommErrorEnum.ReceiveData);
-                    packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                    packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseFirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
+                    packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
 
-                    CheckCmdCodeAndStatusByte(packet, mem, (response as RSLoggerProtocolResponse).RequestCommandCode);
+                    if (CheckCmdCodeAndStatusByte(packet, mem, (response as RSLoggerProtocolResponse).RequestCommandCode))
+                    {
+                        return;
+                    }
                   
                     ReadAndVerifyCheckSum(packet, mem);
                     if (packet.Status != (byte)StatusCodes.OK)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                        throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
                     }
                 }
             }
@@ -175,15 +177,15 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
 
         /// <summary>
         /// Reads the checksum byte that ends every reply and compares it with ComputeCheckSum over
-        /// the bytes already stored in the packet; a mismatch raises ResponseInvalidCheckSum.
+        /// the bytes already stored in the packet; a mismatch raises BadResponseCRC.
         /// </summary>
         private void ReadAndVerifyCheckSum(RSLoggerResponsePacket packet, MemoryStream mem)
         {
-            byte readCheckSum = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+            byte readCheckSum = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
             byte computedCheckSum = ComputeCheckSum(packet);
             if (readCheckSum != computedCheckSum)
             {
-                throw DevCommException.Create(DevCommErrorEnum.ResponseInvalidCheckSum);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
         }
 
@@ -236,7 +238,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             // response for the RS logger type.
             if (Consts.ERR_STATUSES.Contains(rsResponse.Packet.Status))
             {
-                throw DevCommException.CreateErrorResponse(rsResponse.Packet.Status, Types.DevType.RSLogger);
+                throw DevCommException.CreateErrorResponse(rsResponse.Packet.Status, DeviceErrorResponseCodeDevTypeEnum.RSLogger);
             }
         }
 

@@ -13,7 +13,7 @@ using System.Text;
 using UsbHid;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.ServiceUtils;
 using System.IO;
 using Melvitia.CommunicationLibraryCommon.Protocols.XPortFlashProtocol;
@@ -45,13 +45,13 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
                 throw new ArgumentException("request must be of XPortFlashProtocolRequest type");
             }
             XPortFlashRequestPacket packet = (request as XPortFlashProtocolRequest).Packet;
-            // Any build failure other than a DevCommException is rewrapped as a SendDataEncoding
+            // Any build failure other than a DevCommException is rewrapped as a SendRequestFailedBuildPacketErrorNotSpecified
             // error, while a DevCommException passes through unchanged; in both cases nothing is
             // written to the link.
             try
             {
                 this.packetBuilder.BuildPacket(packet);
-                this.CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder().AppendLine("XPortFlashProtocol.InternalSend, After packet build")
+                CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder().AppendLine("XPortFlashProtocol.InternalSend, After packet build")
                                               .AppendLine("Packet").AppendTextWithIndent(packet.ToDebugString()).ToString());
             }
             catch (DevCommException)
@@ -60,7 +60,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
             }
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex, DevCommErrorEnum.SendDataEncoding);
+                throw DevCommException.Create(ex, DevCommErrorEnum.SendRequestFailedBuildPacketErrorNotSpecified);
             }
 
             // The whole RawPacket is written, so its length is whatever the builder produced.
@@ -78,7 +78,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
 
             // A reset is not answered here, so reading stops at once and Header and Data keep
             // their earlier values.
-            if(resp.RequestJob == Job.fReset)
+            if(resp.RequestJob == Job.Reset)
             {
                 return;
             }
@@ -90,22 +90,22 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
 
                 // Only the first header byte waits for the first-character timeout; the other
                 // three use the character-to-character timeout.
-                pkt.Header[0] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.ReceiveData);
+                pkt.Header[0] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                 for (int i = 1; i < 4; i++)
                 {
-                    pkt.Header[i] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                    pkt.Header[i] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                 }
 
                 byte[] expectedHeader = new byte[4];
                 switch (resp.RequestJob)
                 {
-                    case Job.fFlashReader:
+                    case Job.Read:
                         Array.Copy(Consts.READ_HEADER_REPLY_MASK, expectedHeader, 4);
                         // Keeps the mask's high nibble and puts the area number in the low nibble;
                         // for example, a mask byte 0x50 with area number 3 gives 0x53.
                         expectedHeader[3] = (byte)((expectedHeader[3] & 0xF0) | AreaHelper.AreaToNumber(resp.RequestArea));
                         break;
-                    case Job.fFlashWriter:
+                    case Job.Write:
                         Array.Copy(Consts.WRITE_HEADER_REPLY_MASK, expectedHeader, 4);
                         expectedHeader[3] = (byte)((expectedHeader[3] & 0xF0) | AreaHelper.AreaToNumber(resp.RequestArea));
                         break;
@@ -114,13 +114,13 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
                 }
 
                 // Any mismatch, including a reply for a different area, is reported as a
-                // ResponseCheckSum error.
+                // BadResponseParsePacketErrorNotSpecified error.
                 if(!expectedHeader.SequenceEqual(pkt.Header))
                 {
-                    throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                    throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
                 }
 
-                if(resp.RequestJob == Job.fFlashReader)
+                if(resp.RequestJob == Job.Read)
                 {
                     // A read reply carries exactly the area's length from AREA_LENS and nothing is
                     // read after it; a write reply ends after the header.
@@ -129,7 +129,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
 
                     for (int i = 0; i < length; i++)
                     {
-                        pkt.Data[i] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                        pkt.Data[i] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                     }
                 }
             }

@@ -2,9 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Runtime.Serialization;
 
-using Melvitia.CommunicationLibrary.DeviceIdentification.DataLoggersIdentification;
-using Melvitia.CommunicationLibrary.DeviceIdentification.RSSimpleLoggerIdent;
-using Melvitia.CommunicationLibrary.DeviceIdentification.XportIdent;
 using Melvitia.CommunicationLibraryCommon.PhysicalLayer;
 using Melvitia.CommunicationLibraryCommon.Protocols;
 using Melvitia.Types;

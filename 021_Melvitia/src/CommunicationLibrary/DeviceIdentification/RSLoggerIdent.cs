@@ -1,9 +1,6 @@
 using System.IO.Ports;
 using System.Runtime.Serialization;
 
-using Melvitia.CommunicationLibrary.DeviceIdentification.DataLoggersIdentification;
-using Melvitia.CommunicationLibrary.DeviceIdentification.RSSimpleLoggerIdent;
-using Melvitia.CommunicationLibrary.DeviceIdentification.XportIdent;
 using Melvitia.CommunicationLibraryCommon.PhysicalLayer;
 using Melvitia.CommunicationLibraryCommon.Protocols;
 using Melvitia.Types;
@@ -49,7 +46,7 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
         {
             // Runs after the base constructor, so this protocol replaces whatever the base
             // assigned.
-            this.ProtocolType = ProtocolTypesEnum.RSLoggerProtocol;
+            this.ProtocolType = ProtocolTypesEnum.RSLogger;
         }
     }
 }

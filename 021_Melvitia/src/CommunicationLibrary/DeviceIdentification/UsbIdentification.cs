@@ -137,9 +137,8 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
                 return false;
             }
 
-            // Address is compared with Equals and throws NullReferenceException if it was set to
-            // null, while GetIntfHashCode treats null as 0.
-            if ((this.Address.Equals(((ConnectionIdentTcpUdpBase)conn).Address))
+            // A null Address equals only a null Address, as GetIntfHashCode treats null as 0.
+            if ((String.Equals(this.Address, ((ConnectionIdentTcpUdpBase)conn).Address))
                
                 &&
                 (this.Port == ((ConnectionIdentTcpUdpBase)conn).Port))
@@ -339,7 +338,7 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
         {
             get
             {
-                return PhysicalLayerEnum.Udp;
+                return PhysicalLayerEnum.UDP;
             }
         }
 

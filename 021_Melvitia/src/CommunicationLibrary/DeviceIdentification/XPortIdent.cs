@@ -2,9 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Runtime.Serialization;
 
-using Melvitia.CommunicationLibrary.DeviceIdentification.DataLoggersIdentification;
-using Melvitia.CommunicationLibrary.DeviceIdentification.RSSimpleLoggerIdent;
-using Melvitia.CommunicationLibrary.DeviceIdentification.XportIdent;
 using Melvitia.CommunicationLibraryCommon.PhysicalLayer;
 using Melvitia.CommunicationLibraryCommon.Protocols;
 using Melvitia.Types;
@@ -36,7 +33,7 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
             : base()
         {
             // Set after base() so it overrides any protocol chosen by the base constructor.
-            this.ProtocolType = ProtocolTypesEnum.XPortFlashProtocol;
+            this.ProtocolType = ProtocolTypesEnum.XPortFlash;
         }
     }
 }

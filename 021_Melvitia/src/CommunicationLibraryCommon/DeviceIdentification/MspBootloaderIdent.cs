@@ -26,7 +26,7 @@ namespace Melvitia.CommunicationLibraryCommon.DeviceIdentification
         {
             // Assigned here so every new instance reports the bootloader protocol without further
             // setup.
-            ProtocolType = ProtocolTypesEnum.MspBootloaderProtocol;
+            ProtocolType = ProtocolTypesEnum.MspBootloader;
         }
     }
 }

@@ -3,8 +3,7 @@
  * BeltevoProtocolsWithPNPacketBuilder and only sets the request data limit to 64 bytes.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Logging;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.LoraSensorProtocol

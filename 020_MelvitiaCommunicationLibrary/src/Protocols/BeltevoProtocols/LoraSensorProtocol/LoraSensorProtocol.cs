@@ -7,12 +7,9 @@
  */
 using System;
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocol;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
-using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.Types;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.LoraSensorProtocol
@@ -57,6 +54,6 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.LoraSensorPro
 			return 12;
 		}
 
-        public override DevType DevTypeForDevErrorResponse => DevType.Multilogger;
+        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse => DeviceErrorResponseCodeDevTypeEnum.Multilogger;
     }
 }

@@ -3,8 +3,6 @@
  * straight to the base constructor.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Helpers;
-using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.StringUtils;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.LoraSensorProtocol

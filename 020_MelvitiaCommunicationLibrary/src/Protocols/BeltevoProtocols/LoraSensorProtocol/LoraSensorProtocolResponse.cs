@@ -4,9 +4,7 @@
  * 0x82.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions.DevComm;
-using Melvitia.CommunicationLibrary.Helpers;
-using Melvitia.CommunicationLibrary.Logging;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using Melvitia.Types;
 

@@ -3,12 +3,9 @@
  * configuration straight to the base constructor without overriding anything.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocol;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
-using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.Types;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MS6_55Protocol

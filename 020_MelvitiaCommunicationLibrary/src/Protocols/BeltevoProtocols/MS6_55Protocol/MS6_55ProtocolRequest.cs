@@ -3,8 +3,6 @@
  * the base request's packet field.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Helpers;
-using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.StringUtils;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MS6_55Protocol

@@ -2,7 +2,7 @@ using Melvitia.CommunicationLibrary.Protocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Types;
+using Melvitia.Exceptions;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol
 {
@@ -15,11 +15,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerPr
             this.packetBuilder = new MultiloggerPacketBuilder();
         }
 
-        public override DevType DevTypeForDevErrorResponse
+        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse
         {
             get
             {
-                return DevType.Multilogger;
+                return DeviceErrorResponseCodeDevTypeEnum.Multilogger;
             }
         }
         protected override int GetSender()

@@ -5,6 +5,8 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerPr
         Standard,
         StandardWriteCO2,
         EraseDataMemory,
-        QuickEraseWholeDataMemory
+        QuickEraseWholeDataMemory,
+        NodePingCmdGroup,
+        CmdGroup3
     }
 }

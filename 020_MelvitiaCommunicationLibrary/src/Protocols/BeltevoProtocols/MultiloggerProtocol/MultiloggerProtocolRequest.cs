@@ -5,10 +5,8 @@
  */
 using System;
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Helpers;
 using System.Text;
 using Melvitia.Types;
-using Melvitia.CommunicationLibrary.Logging;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol
 {

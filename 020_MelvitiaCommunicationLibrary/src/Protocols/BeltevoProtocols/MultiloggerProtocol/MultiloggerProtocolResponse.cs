@@ -3,13 +3,9 @@
  * changes which response codes are listed in ErrorResponseRepeatForResponseCodes.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions.DevComm;
-using Melvitia.CommunicationLibrary.Helpers;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using Melvitia.Types;
-using Melvitia.StringUtils.Formatters;
-using Melvitia.StringUtils.Formatters.BitFields;
-using Melvitia.CommunicationLibrary.Logging;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol
 {

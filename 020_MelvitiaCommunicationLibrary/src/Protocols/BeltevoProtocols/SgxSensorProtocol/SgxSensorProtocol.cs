@@ -4,7 +4,7 @@ using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.Types;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.SgxSensorProtocol
 {
@@ -31,7 +31,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.SgxSensorProt
             if (pnResponse.IsError)
             {
                 // error response
-                throw DevCommException.CreateErrorResponse(pnResponse.Error, DevType.SgxSensorMst);
+                throw DevCommException.CreateErrorResponse(pnResponse.Error, DeviceErrorResponseCodeDevTypeEnum.SgxSensorMst);
             }
         }
 
@@ -40,11 +40,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.SgxSensorProt
             return 10;
         }
 
-        public override DevType DevTypeForDevErrorResponse
+        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse
         {
             get
             {
-                return DevType.SgxSensor;
+                return DeviceErrorResponseCodeDevTypeEnum.SgxSensor;
             }
         }
     }

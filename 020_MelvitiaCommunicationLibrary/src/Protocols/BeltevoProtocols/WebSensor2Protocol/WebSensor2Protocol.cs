@@ -4,7 +4,7 @@ using Melvitia.CommunicationLibrary.Protocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.Types;
 using EvdaVan.ConvertUtils;
 
@@ -24,11 +24,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.WebSensor2Pro
             return 14;
         }
 
-        public override DevType DevTypeForDevErrorResponse
+        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse
         {
             get
             {
-                return DevType.WebSensor2;
+                return DeviceErrorResponseCodeDevTypeEnum.WebSensor2;
             }
         }
 
@@ -101,7 +101,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.WebSensor2Pro
          
             if (wrongResponse == false)
             {
-                throw DevCommException.Create(DevCommErrorEnum.ERR_PL108_WRONG_RESPONSE_STRUCTURE_FROM_DEVICE);
+                throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
             }
         }
     }
