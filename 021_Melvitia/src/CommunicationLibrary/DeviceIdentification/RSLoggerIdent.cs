@@ -17,7 +17,7 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
         {
             get
             {
-                return DevType.RSLOGGER;
+                return DevType.RSLogger;
             }
         }
 
