@@ -47,6 +47,7 @@ namespace Melvitia.Tests.ElleRaApi
                 Assert.Equal(HttpStatusCode.OK, login.Response.Status);
                 Assert.Equal("T1", (string)JObject.Parse(login.Response.Data)["token"]);
                 Assert.Equal("Method POST /auth/login", login.ToShortString());
+                Assert.Contains("payload: {\"Email\":\"user@example.com\"", login.ToString());
 
                 var client = new LoginCheckingModel { ClientId = "client-1", ClientName = "Vision" };
                 Assert.Equal(HttpStatusCode.OK, api.StillAlive(client, "T1").Response.Status);

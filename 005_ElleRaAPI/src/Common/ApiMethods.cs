@@ -44,9 +44,11 @@ namespace ElleRa.API.Common
             {
                 request.Headers.Authorization = new AuthenticationHeaderValue("bearer", token);
             }
+            string payload = null;
             if(body != null)
             {
-                request.Content = new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
+                payload = JsonConvert.SerializeObject(body);
+                request.Content = new StringContent(payload, Encoding.UTF8, "application/json");
             }
 
             var result = client.SendAsync(request);
@@ -55,6 +57,7 @@ namespace ElleRa.API.Common
             {
                 MethodType = httpMethod.Method,
                 MethodName = actionApi,
+                Payload = payload,
                 Response = new ResponseModel { Status = resultData.StatusCode, Data = resultData.Content.ReadAsStringAsync().Result }
             };
         }

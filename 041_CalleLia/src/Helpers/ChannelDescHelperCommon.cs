@@ -134,6 +134,9 @@ namespace CalleLia.Helpers
                     return GetWebSensorChannelDesc(chNum, webSensorQuantity, userChName, forceChNumPrefixForUserChName);
                 case DeviceSerieEnum.MS:
                     return GetMSChannelDesc(chNum, msQuantity, forceChNumPrefixForUserChName);
+                case DeviceSerieEnum.LoraSensor:
+                    return GetLoraSensorChannelDesc(LoraSensorConsts.GetDevSpec((byte)kind).GetChSpec((byte)chNum)
+                        , userChName, forceChNumPrefixForUserChName);
                 default:
                     throw new NotImplementedException($"{nameof(ChannelDescHelperCommon)}.{nameof(GetChannelDesc)} unknown SerieId ({serie}");
             }

@@ -124,6 +124,9 @@ namespace CalleLia.Helpers
                 case DeviceSerieEnum.MS:
                     return MSConsts.GetDevSpec((int)kind).Model;
 
+                case DeviceSerieEnum.LoraSensor:
+                    return LoraSensorConsts.GetDevSpec((byte)kind).Model;
+
                 default:
                     throw new InvalidOperationException($"{nameof(DevConstsHelper)}.{nameof(GetModel)}: Unknown serie ({serie})");
             }

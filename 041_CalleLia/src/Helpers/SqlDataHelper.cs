@@ -61,6 +61,14 @@ namespace CalleLia.Helpers
                     WarningPerDeviceTypeEnum.IS_OFFLINE,
                     WarningPerDeviceTypeEnum.CALIB_EXPIR
                 }
+            },
+            {
+                DeviceSerieEnum.LoraSensor,
+                new List<WarningPerDeviceTypeEnum>
+                {
+                    WarningPerDeviceTypeEnum.IS_OFFLINE,
+                    WarningPerDeviceTypeEnum.CALIB_EXPIR
+                }
             }
         };
 

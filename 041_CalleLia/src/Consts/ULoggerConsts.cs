@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using CalleLia.Enums;
+
+namespace CalleLia.Consts
+{
+    public static class ULoggerConsts
+    {
+        /// <summary>
+        /// Kinds as the device configuration (Melvitia.Configuration.Types.ULogger.ConfigurationULogger) names them
+        /// </summary>
+        private static readonly Dictionary<int, DevSpec> devSpecs = new Dictionary<int, DevSpec>
+        {
+            {0x80, new DevSpec(){Model = "U8415"} },
+        };
+
+        /// <summary>
+        /// Throws ArgumentException if not found
+        /// </summary>
+        /// <param name="kind"></param>
+        /// <returns></returns>
+        public static DevSpec GetDevSpec(int kind)
+        {
+            if (!devSpecs.ContainsKey(kind))
+            {
+                throw new ArgumentException(string.Format("{0}.{1} Unknown kind ({2})", "ULoggerConsts", "GetDevSpec", kind));
+            }
+            return devSpecs[kind];
+        }
+
+        public static readonly TimeOriginEnum[] TimeOrigins = new TimeOriginEnum[] { TimeOriginEnum.DeviceTime, TimeOriginEnum.ArrivalTime };
+
+        public class DevSpec
+        {
+            public string Model { get; set; }
+        }
+    }
+}

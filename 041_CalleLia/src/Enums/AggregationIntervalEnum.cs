@@ -1,0 +1,8 @@
+namespace CalleLia.Enums
+{
+    public enum AggregationIntervalEnum
+    {
+        OneDay,
+        OneHour
+    }
+}

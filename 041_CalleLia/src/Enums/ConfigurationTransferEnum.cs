@@ -1,0 +1,6 @@
+namespace CalleLia.Enums
+{
+    public enum ConfigurationTransferEnum
+    {
+    }
+}

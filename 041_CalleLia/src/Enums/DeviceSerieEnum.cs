@@ -1,0 +1,12 @@
+namespace CalleLia.Enums
+{
+    public enum DeviceSerieEnum
+    {
+        Sigfox,
+        ULogger,
+        WifiSensor,
+        WebSensor,
+        MS,
+        LoraSensor
+    }
+}

@@ -1,0 +1,8 @@
+namespace CalleLia.Services.DeploymentDetector
+{
+    public enum DeploymentEnum
+    {
+        Undef,
+        IsProduction
+    }
+}

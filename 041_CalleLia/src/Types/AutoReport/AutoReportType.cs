@@ -1,0 +1,6 @@
+namespace CalleLia.Types.AutoReport
+{
+    public enum AutoReportType
+    {
+    }
+}
