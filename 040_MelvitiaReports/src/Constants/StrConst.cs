@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Printing;
 using FastReport;
 
-using RecordDataTypes;
 
 
 namespace Melvitia.Reports.Constants

@@ -567,7 +567,9 @@ namespace Melvitia.Reports.Multilogger
 
             this.valuesHead.Clear();
             this.valuesTable.Clear();
+            this.valuesTable.Columns.Clear();
             this.statesTable.Clear();
+            this.statesTable.Columns.Clear();
 
             Int32 i = 0;
             List<Int32> indexes = new List<Int32>();

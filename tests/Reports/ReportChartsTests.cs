@@ -1,0 +1,80 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ClosedXML.Excel;
+using Melvitia.Reports.Multilogger;
+using UglyToad.PdfPig;
+using Xunit;
+
+namespace Melvitia.Tests.Reports
+{
+    // Needs an X display (Xvfb): the exports ask for the file name in a Save dialog, answered here with OK.
+    public class ReportChartsTests
+    {
+        private static void AnswerSaveDialog(Action export)
+        {
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.AcceptButton != null);
+                    if (dialog != null) { timer.Stop(); dialog.AcceptButton.PerformClick(); }
+                };
+                timer.Start();
+                export();
+            }
+        }
+
+        private static Bitmap Chart(Color color)
+        {
+            var bitmap = new Bitmap(600, 300);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(Color.White);
+                g.DrawLine(new Pen(color, 3), 0, 250, 600, 50);
+            }
+            return bitmap;
+        }
+
+        [Fact]
+        public void ChartsReportExportsItsTitlesInfoAndImagesToPdfAndXlsx()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "charts-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            using (var report = new ReportCharts())
+            {
+                report.Import("Record charts", "Multilogger M1200", "12345678", "cold-store.msx", "Cold store, week 50",
+                    new List<ReportChartDataObject>
+                    {
+                        new ReportChartDataObject("Channel 1 Temperature", Chart(Color.Red)),
+                        new ReportChartDataObject("Channel 2 Humidity", Chart(Color.Blue)),
+                    });
+
+                AnswerSaveDialog(() => report.ExportToAdobe(dir, "charts.pdf"));
+                AnswerSaveDialog(() => report.ExportToExcel(dir, "charts.xlsx"));
+            }
+
+            using (PdfDocument pdf = PdfDocument.Open(Path.Combine(dir, "charts.pdf")))
+            {
+                string text = string.Join(" ", pdf.GetPages().Select(p => p.Text));
+                foreach (string expected in new[] { "Record charts", "Multilogger M1200", "12345678", "cold-store.msx", "Channel 1 Temperature", "Channel 2 Humidity" })
+                    Assert.Contains(expected.Replace(" ", ""), text.Replace(" ", ""));
+                Assert.Equal(2, pdf.GetPages().Sum(p => p.GetImages().Count()));
+            }
+
+            using (var book = new XLWorkbook(Path.Combine(dir, "charts.xlsx")))
+            {
+                IXLWorksheet sheet = book.Worksheet(1);
+                var cells = sheet.CellsUsed().Select(c => c.GetString()).ToList();
+                Assert.Contains("Multilogger M1200", cells);
+                Assert.Contains("12345678", cells);
+                Assert.Contains("Channel 1 Temperature", cells);
+                Assert.Contains("Channel 2 Humidity", cells);
+                Assert.Equal(2, sheet.Pictures.Count);
+            }
+        }
+    }
+}
