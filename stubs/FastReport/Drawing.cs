@@ -86,7 +86,7 @@ namespace FastReport
         public void Text(string text, Font font, Color color, RectangleF lineRect, HorzAlign align)
         {
             using (Brush brush = new SolidBrush(color))
-            using (StringFormat format = new StringFormat(StringFormat.GenericTypographic))
+            using (StringFormat format = new StringFormat())
             {
                 format.Alignment = align == HorzAlign.Center ? StringAlignment.Center : align == HorzAlign.Right ? StringAlignment.Far : StringAlignment.Near;
                 format.FormatFlags |= StringFormatFlags.NoWrap;

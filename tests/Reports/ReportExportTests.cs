@@ -12,7 +12,7 @@ using Xunit;
 namespace Melvitia.Tests.Reports
 {
     // Needs an X display (Xvfb): the exports ask for the file name in a Save dialog, answered here with OK.
-    public class ReportChartsTests
+    public class ReportExportTests
     {
         private static void AnswerSaveDialog(Action export)
         {
@@ -28,13 +28,13 @@ namespace Melvitia.Tests.Reports
             }
         }
 
-        private static Bitmap Chart(Color color)
+        private static Bitmap Chart(Color color, int width = 600, int height = 300)
         {
-            var bitmap = new Bitmap(600, 300);
+            var bitmap = new Bitmap(width, height);
             using (Graphics g = Graphics.FromImage(bitmap))
             {
                 g.Clear(Color.White);
-                g.DrawLine(new Pen(color, 3), 0, 250, 600, 50);
+                g.DrawLine(new Pen(color, 3), 0, height - 1, width - 1, 0);
             }
             return bitmap;
         }
@@ -74,6 +74,34 @@ namespace Melvitia.Tests.Reports
                 Assert.Contains("Channel 1 Temperature", cells);
                 Assert.Contains("Channel 2 Humidity", cells);
                 Assert.Equal(2, sheet.Pictures.Count);
+            }
+        }
+
+        [Fact]
+        public void ImagesReportShrinksALargeImageToThePageAndCentresASmallOne()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "images-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            using (var report = new ReportImages())
+            {
+                report.Import(new List<ReportImageDataObject>
+                {
+                    new ReportImageDataObject(Chart(Color.Red, 2000, 1000)),
+                    new ReportImageDataObject(Chart(Color.Blue, 200, 100)),
+                });
+                AnswerSaveDialog(() => report.ExportToAdobe(dir, "images.pdf"));
+            }
+
+            using (PdfDocument pdf = PdfDocument.Open(Path.Combine(dir, "images.pdf")))
+            {
+                var images = pdf.GetPages().SelectMany(p => p.GetImages()).Select(i => i.Bounds).ToList();
+                Assert.Equal(2, images.Count);
+                // A4, 10 mm margins: 190 mm = 538.6 pt across; the large image keeps its 2:1 shape
+                Assert.InRange(images[0].Width, 537.5, 539.5);
+                Assert.InRange(images[0].Height, 268.5, 270.5);
+                // the small one keeps its size (200 x 100 px = 150 x 75 pt), centred between the margins
+                Assert.InRange(images[1].Width, 149, 151);
+                Assert.InRange(images[1].Left - 28.35, 193.3, 195.3);
             }
         }
     }
