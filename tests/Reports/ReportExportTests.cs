@@ -75,6 +75,7 @@ namespace Melvitia.Tests.Reports
                 Assert.Contains("Channel 2 Humidity", cells);
                 Assert.Equal(2, sheet.Pictures.Count);
             }
+            Directory.Delete(dir, true);
         }
 
         [Fact]
@@ -103,6 +104,7 @@ namespace Melvitia.Tests.Reports
                 Assert.InRange(images[1].Width, 149, 151);
                 Assert.InRange(images[1].Left - 28.35, 193.3, 195.3);
             }
+            Directory.Delete(dir, true);
         }
     }
 }
