@@ -58,7 +58,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
                     return;
 
                 if (LastStartCommResponseData.NConf != ((MultiloggerKeepEditConfFromPcModeResponseData)this.RequestData.AncestorResponseData).NConf)
-                    throw DevCommException.Create(DevCommErrorEnum.DEVICE_CONFIGURATION_CHANGED);
+                    throw DevCommException.Create(DevCommErrorEnum.NConfChangedDuringKeepingMode);
 
                 if (RequestData.ReadMeasuredDataRequested)
                 {//read measured data requested
@@ -69,7 +69,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
                     if (StartComm())
                         return;
                     if (LastStartCommResponseData.NConf != ((MultiloggerKeepEditConfFromPcModeResponseData)this.RequestData.AncestorResponseData).NConf)
-                        throw DevCommException.Create(DevCommErrorEnum.DEVICE_CONFIGURATION_CHANGED);
+                        throw DevCommException.Create(DevCommErrorEnum.NConfChangedDuringKeepingMode);
 
                     StartSetupActKeeping(MultiloggerProtocol.SetupActEnum.EDIT_CONF_READ_MEASURED_DATA_FROM_PC);
                     try
@@ -104,7 +104,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
                     if (StartComm(false))
                         return;
                     if (LastStartCommResponseData.NConf != ((MultiloggerKeepEditConfFromPcModeResponseData)RequestData.AncestorResponseData).NConf)
-                        throw DevCommException.Create(DevCommErrorEnum.DEVICE_CONFIGURATION_CHANGED);
+                        throw DevCommException.Create(DevCommErrorEnum.NConfChangedDuringKeepingMode);
                 }//read measured data requested
 
                 if (RequestData.WriteToRTCRequested)

@@ -92,7 +92,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             }
 
             if (!rtcWrittenCorrectly)
-                throw DevCommException.Create(DevCommErrorEnum.RTC_SET_FAILED);
+                throw DevCommException.Create(DevCommErrorEnum.AfterWriteToRtcVerifFailed);
 
             return false;
         }

@@ -70,7 +70,7 @@ namespace Melvitia.DataLinkBusiness
         {
             System.Threading.Thread.CurrentThread.Name = BusinessInfo;
 
-            BusinessLog.Append(LogTypeEnum.DEBUG, string.Format("{0}: Starting thread...", BusinessInfo));
+            BusinessLog.Append(LogTypeEnum.Debug, string.Format("{0}: Starting thread...", BusinessInfo));
 
             try
             {
@@ -91,7 +91,7 @@ namespace Melvitia.DataLinkBusiness
                 }
                 else
                 {
-                    BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                    BusinessLog.Append(LogTypeEnum.Error, string.Format(
                         "{0}: Handler for type ({1}) not implemented.",
                         BusinessInfo,
                         responseData.GetType().Name));
@@ -99,7 +99,7 @@ namespace Melvitia.DataLinkBusiness
             }
             catch (Exception e)
             {
-                BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                BusinessLog.Append(LogTypeEnum.Error, string.Format(
                     "{0}: Exception: {1}",
                     BusinessInfo,
                     new ExcExplorer(e).UserMessageWithAllMessages));
@@ -114,7 +114,7 @@ namespace Melvitia.DataLinkBusiness
                 //end device connection if broken
                 businessManager.CloseDeviceConnectionByProgramServerEndPoint(ProgramServerEndpoint);
 
-                BusinessLog.Append(LogTypeEnum.DEBUG, string.Format("{0}: Ending thread...", BusinessInfo));
+                BusinessLog.Append(LogTypeEnum.Debug, string.Format("{0}: Ending thread...", BusinessInfo));
             }
         }
 
@@ -127,7 +127,7 @@ namespace Melvitia.DataLinkBusiness
                 BusinessLog.Append(LogTypeEnum.FALSE_ALARM, "Unsupported device detected.");
             }
 
-            BusinessLog.Append(LogTypeEnum.INFO, string.Format("{0}: Multilogger detected. SN = {1}",
+            BusinessLog.Append(LogTypeEnum.Info, string.Format("{0}: Multilogger detected. SN = {1}",
                     BusinessInfo,
                     pingResponse.SerialNumber));
 
@@ -146,7 +146,7 @@ namespace Melvitia.DataLinkBusiness
 
             if (cache == null)
             {
-                BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                BusinessLog.Append(LogTypeEnum.Error, string.Format(
                     "{0}: Can not get cached information for multilogger SN({1}). An other business thread has it locked.",
                     BusinessInfo,
                     pingResponse.SerialNumber));
@@ -280,7 +280,7 @@ namespace Melvitia.DataLinkBusiness
 
                 if (errSource == OperationProcessor.ErrorSourceEnum.OTHER_SOURCE)
                 {
-                    BusinessLog.Append(LogTypeEnum.WARNING, string.Format(
+                    BusinessLog.Append(LogTypeEnum.Warning, string.Format(
                         "{0}: Opposite communication endpoint does not responded correctly. Unknown client call this service.",
                          BusinessInfo));
                 }
@@ -317,7 +317,7 @@ namespace Melvitia.DataLinkBusiness
             }
             else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.ERROR)
             {
-                BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                BusinessLog.Append(LogTypeEnum.Error, string.Format(
                   "{0}: Read current measured data failed:" + Environment.NewLine + "{1}",
                       BusinessInfo,
                         new ExcExplorer(e).UserMessageWithAllMessages));

@@ -111,7 +111,7 @@ namespace Melvitia.DataLinkBusiness
             {
 
                 //could not receive configuration yet! It must be before storer puts some online data.
-                BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                BusinessLog.Append(LogTypeEnum.Error, string.Format(
                   "{0}: Read configuration failed:" + Environment.NewLine +
                   "{1}",
                       BusinessInfo,
@@ -144,7 +144,7 @@ namespace Melvitia.DataLinkBusiness
                 cache.SetConfig(
                     (MultiloggerReadConfResponseData)readConfResponseData);
 
-                BusinessLog.Append(LogTypeEnum.INFO, string.Format(
+                BusinessLog.Append(LogTypeEnum.Info, string.Format(
                     "{0}: Multilogger cache created: NConf = {1}",
                     BusinessInfo,
                     cache.NConf));
@@ -154,7 +154,7 @@ namespace Melvitia.DataLinkBusiness
             catch (Exception e)
             {
 
-                BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                BusinessLog.Append(LogTypeEnum.Error, string.Format(
                     "{0}: Decoding multilogger configuration failed: {1}",
                     BusinessInfo,
                     e.Message));

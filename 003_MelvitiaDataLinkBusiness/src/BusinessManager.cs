@@ -94,7 +94,7 @@ namespace Melvitia.DataLinkBusiness
                 business.Start();
               }
               else
-                BusinessLog.Append(LogTypeEnum.ERROR, "BusinessManager thread received unknown letter.");
+                BusinessLog.Append(LogTypeEnum.Error, "BusinessManager thread received unknown letter.");
             }
           }
         }
@@ -120,7 +120,7 @@ namespace Melvitia.DataLinkBusiness
       }
       catch (Exception e)
       {
-        BusinessLog.Append(LogTypeEnum.ERROR, "BusinessManager: Fatal error occured:" + Environment.NewLine + new ExcExplorer(e).FullDebug);
+        BusinessLog.Append(LogTypeEnum.Error, "BusinessManager: Fatal error occured:" + Environment.NewLine + new ExcExplorer(e).FullDebug);
       }
     }
 

@@ -21,7 +21,7 @@ namespace Melvitia.DataLinkBusiness
           businessManager = new BusinessManager();
           businessManager.Start();
 
-          BusinessLog.Append(LogTypeEnum.WARNING, "Service crash detected. Service was restarted.");
+          BusinessLog.Append(LogTypeEnum.Warning, "Service crash detected. Service was restarted.");
         }
       }
 

@@ -46,7 +46,7 @@ namespace Melvitia.DataLinkBusiness
         {
             System.Threading.Thread.CurrentThread.Name = BusinessInfo;
 
-            BusinessLog.Append(LogTypeEnum.DEBUG, string.Format("{0}: Starting thread...", BusinessInfo));
+            BusinessLog.Append(LogTypeEnum.Debug, string.Format("{0}: Starting thread...", BusinessInfo));
 
             try
             {
@@ -96,7 +96,7 @@ namespace Melvitia.DataLinkBusiness
             }
             catch (Exception e)
             {
-                BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                BusinessLog.Append(LogTypeEnum.Error, string.Format(
                     "{0}: Exception: {1}",
                     BusinessInfo,
                     new ExcExplorer(e).UserMessageWithAllMessages));
@@ -108,7 +108,7 @@ namespace Melvitia.DataLinkBusiness
             }
             finally
             {
-                BusinessLog.Append(LogTypeEnum.DEBUG, string.Format("{0}: Ending thread...", BusinessInfo));
+                BusinessLog.Append(LogTypeEnum.Debug, string.Format("{0}: Ending thread...", BusinessInfo));
             }
         }
 
@@ -181,7 +181,7 @@ namespace Melvitia.DataLinkBusiness
                     }
                 }
 
-                if (BusinessLog.Instance.CanAppend(LogTypeEnum.DEBUG) == true)
+                if (BusinessLog.Instance.CanAppend(LogTypeEnum.Debug) == true)
                 {
                     StringBuilder builder = new StringBuilder();
 
@@ -217,11 +217,11 @@ namespace Melvitia.DataLinkBusiness
                         }
                     }
 
-                    BusinessLog.Append(LogTypeEnum.DEBUG, builder.ToString());
+                    BusinessLog.Append(LogTypeEnum.Debug, builder.ToString());
 
                 }
 
-                BusinessLog.Append(LogTypeEnum.DEBUG, "OnlineStorer starting...");
+                BusinessLog.Append(LogTypeEnum.Debug, "OnlineStorer starting...");
 
                 //storing to database
 
@@ -299,7 +299,7 @@ namespace Melvitia.DataLinkBusiness
                         DeviceIP);
 
 
-                    BusinessLog.Append(LogTypeEnum.DEBUG, "OnlineStorer successfully finished.");
+                    BusinessLog.Append(LogTypeEnum.Debug, "OnlineStorer successfully finished.");
                 }
 
                 cache.LastOnlineProcessedUtc = recordDateTimeUtc;
@@ -308,7 +308,7 @@ namespace Melvitia.DataLinkBusiness
             }
             catch (Exception e)
             {
-                BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                BusinessLog.Append(LogTypeEnum.Error, string.Format(
                     "{0}: Processing online data failed: : {1}",
                     BusinessInfo,
                     e.Message));
@@ -344,7 +344,7 @@ namespace Melvitia.DataLinkBusiness
             }
             else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.ERROR)
             {
-                BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                BusinessLog.Append(LogTypeEnum.Error, string.Format(
                   "{0}: Read current measured data failed:" + Environment.NewLine + "{1}",
                       BusinessInfo,
                         new ExcExplorer(e).UserMessageWithAllMessages));
@@ -383,7 +383,7 @@ namespace Melvitia.DataLinkBusiness
             }
             else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.ERROR)
             {
-                BusinessLog.Append(LogTypeEnum.ERROR, string.Format(
+                BusinessLog.Append(LogTypeEnum.Error, string.Format(
                   "{0}: Keep connection ping failed:" + Environment.NewLine + "{1}",
                       BusinessInfo,
                         new ExcExplorer(e).UserMessageWithAllMessages));

@@ -46,18 +46,18 @@ namespace Melvitia.DataLinkBusiness
     protected override void Execute()
     {
       Thread.CurrentThread.Name = BusinessInfo;
-      BusinessLog.Append(LogTypeEnum.DEBUG, string.Format("{0}: Starting thread...", BusinessInfo));
+      BusinessLog.Append(LogTypeEnum.Debug, string.Format("{0}: Starting thread...", BusinessInfo));
 
       try
       {
-        BusinessLog.Append(LogTypeEnum.INFO, string.Format("{0} : Multilogger {1} - {2} : Starting data memory download.", BusinessInfo, pingResponse.SerialNumber, pingResponse.DeviceDescription));
+        BusinessLog.Append(LogTypeEnum.Info, string.Format("{0} : Multilogger {1} - {2} : Starting data memory download.", BusinessInfo, pingResponse.SerialNumber, pingResponse.DeviceDescription));
         OpResponseData operationBaseResponseData;
         if (ReadDevRecord(out operationBaseResponseData))
           return;
 
         MultiloggerReadDataMemoryResponseData multiloggerReadDataMemoryResponseData = (MultiloggerReadDataMemoryResponseData)operationBaseResponseData;
 
-        BusinessLog.Append(LogTypeEnum.INFO, string.Format("{0} : Multilogger {1} - {2} : Data memory successfully downloaded.", BusinessInfo, pingResponse.SerialNumber, pingResponse.DeviceDescription));
+        BusinessLog.Append(LogTypeEnum.Info, string.Format("{0} : Multilogger {1} - {2} : Data memory successfully downloaded.", BusinessInfo, pingResponse.SerialNumber, pingResponse.DeviceDescription));
 
         DateTime historyDateTimeMovedToPast = DateTime.Now;
         DateTime historyDateTimeMovedToPastUtc = DateTime.UtcNow;
@@ -65,7 +65,7 @@ namespace Melvitia.DataLinkBusiness
         if (cache.DecodedConfig.XPort.DataLink.EraseMemory)
         {
           if (!EraseDevRecord())
-            BusinessLog.Append(LogTypeEnum.INFO, string.Format("{0} : Multilogger {1} - {2} : Data memory successfully erased.", BusinessInfo, pingResponse.SerialNumber, pingResponse.DeviceDescription));
+            BusinessLog.Append(LogTypeEnum.Info, string.Format("{0} : Multilogger {1} - {2} : Data memory successfully erased.", BusinessInfo, pingResponse.SerialNumber, pingResponse.DeviceDescription));
         }
 
         //saving downloaded data to file
@@ -84,7 +84,7 @@ namespace Melvitia.DataLinkBusiness
 
           msx = MsxMultiloggerHelper.DataMemoryToMsxEntries(multiloggerReadDataMemoryResponseData, path, cache.SN, historyDateTimeMovedToPast, GetPCInfo(), ProgramID.DATALINK, pingResponse.DeviceDescription ?? "");
           MSXStorage.SaveToFileResultByException(msx);
-          Log(LogTypeEnum.INFO, string.Format("Data memory successfully saved to file \"{0}\".", msx.FileName));
+          Log(LogTypeEnum.Info, string.Format("Data memory successfully saved to file \"{0}\".", msx.FileName));
         }
         catch (Exception ex)
         {
@@ -102,18 +102,18 @@ namespace Melvitia.DataLinkBusiness
           ? string.Format("{0} record downloaded from {1} at {2}", DatalinkCdbSource, cache.SN, historyDateTimeMovedToPast.ToString("s"))
           : msx.FileName))
           return;
-        BusinessLog.Append(LogTypeEnum.INFO, string.Format("{0} : Multilogger {1} - {2} : Data memory successfully exported to database.", BusinessInfo, pingResponse.SerialNumber, pingResponse.DeviceDescription));
+        BusinessLog.Append(LogTypeEnum.Info, string.Format("{0} : Multilogger {1} - {2} : Data memory successfully exported to database.", BusinessInfo, pingResponse.SerialNumber, pingResponse.DeviceDescription));
 
         cache.LastHistoryProcessedUtc = historyDateTimeMovedToPastUtc;
       }
       catch (Exception e)
       {
-        BusinessLog.Append(LogTypeEnum.ERROR, string.Format("{0}: Exception: {1}", BusinessInfo, new ExcExplorer(e).UserMessageWithAllMessages));
+        BusinessLog.Append(LogTypeEnum.Error, string.Format("{0}: Exception: {1}", BusinessInfo, new ExcExplorer(e).UserMessageWithAllMessages));
         BusinessLog.Append(LogTypeEnum.EXCEPTION, string.Format("{0}: Exception: {1}", BusinessInfo, new ExcExplorer(e).FullDebug));
       }
       finally
       {
-        BusinessLog.Append(LogTypeEnum.DEBUG, string.Format("{0}: Ending thread...", BusinessInfo));
+        BusinessLog.Append(LogTypeEnum.Debug, string.Format("{0}: Ending thread...", BusinessInfo));
       }
     }
 

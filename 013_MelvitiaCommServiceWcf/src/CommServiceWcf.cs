@@ -14,7 +14,6 @@ namespace Melvitia.CommService.Wcf
     using Melvitia.CommService.Common;
     using Melvitia.CommService.Logic;
     using Melvitia.Exceptions;
-    using Melvitia.Exceptions.Operation;
     using Melvitia.ServiceUtils;
     using System;
     using System.Collections.Generic;
@@ -38,7 +37,7 @@ namespace Melvitia.CommService.Wcf
             Exception operationExc;
             // The message is built only when the log accepts this log type, so the string work is
             // skipped otherwise; a null requestData is logged as NULL and never dereferenced.
-            if (OperationLog.Instance.CanAppend(LogTypeEnum.StartOpRequestDev))
+            if (OperationLog.Instance.CanAppend(LogTypeEnum.CommSvcStartOpVerbose))
             {
                 StringBuilder msg = new StringBuilder();
                 msg.Append("StartOp = ").AppendLine(opType.ToString());
@@ -55,7 +54,7 @@ namespace Melvitia.CommService.Wcf
                     msg.AppendLine();
                     msg.AppendLine(requestData.ToString());
                 }
-                OperationLog.Append(LogTypeEnum.StartOpRequestDev, msg.ToString());
+                OperationLog.Append(LogTypeEnum.CommSvcStartOpVerbose, msg.ToString());
             }                
             
             try
@@ -67,7 +66,7 @@ namespace Melvitia.CommService.Wcf
                 {
                     // The format arguments are ordered opType, device, ticket, so {2} is the
                     // ticket and {1} the device.
-                    OperationLog.Append(LogTypeEnum.LogInfo, string.Format("StartOp: {0}; Ticket: {2} Devident: {1}", opType.ToString(), dev.ToString(), ticket));
+                    OperationLog.Append(LogTypeEnum.Info, string.Format("StartOp: {0}; Ticket: {2} Devident: {1}", opType.ToString(), dev.ToString(), ticket));
                     return ticket;
                 }
                 else
@@ -92,7 +91,7 @@ namespace Melvitia.CommService.Wcf
         public bool StartOpForMultiClientOps(Melvitia.CommunicationLibrary.DeviceIdentification.DeviceIdent dev, OpType opType, OpRequestData requestData, uint clientTimeoutSec, out uint ticket, out OpResponseData opResponseData)
         {
             Exception operationExc;
-            if (OperationLog.Instance.CanAppend(LogTypeEnum.StartOpRequestDev))
+            if (OperationLog.Instance.CanAppend(LogTypeEnum.CommSvcStartOpVerbose))
             {
                 StringBuilder msg = new StringBuilder();
                 msg.Append("StartOpForMultiClientOps = ").AppendLine(opType.ToString());
@@ -109,7 +108,7 @@ namespace Melvitia.CommService.Wcf
                     msg.AppendLine();
                     msg.AppendLine(requestData.ToString());
                 }
-                OperationLog.Append(LogTypeEnum.StartOpRequestDev, msg.ToString());
+                OperationLog.Append(LogTypeEnum.CommSvcStartOpVerbose, msg.ToString());
             }                
 
             try
@@ -117,17 +116,17 @@ namespace Melvitia.CommService.Wcf
                 bool isFirstClient = !Operations.Instance.AddOp(dev, opType, requestData, clientTimeoutSec, out ticket, out opResponseData, out operationExc);
                 if (isFirstClient)
                 {
-                    OperationLog.Append(LogTypeEnum.LogInfo, string.Format("StartOpForMultiClientOps: {0}; Ticket: {2} Devident: {1}", opType.ToString(), dev.ToString(), ticket));
+                    OperationLog.Append(LogTypeEnum.Info, string.Format("StartOpForMultiClientOps: {0}; Ticket: {2} Devident: {1}", opType.ToString(), dev.ToString(), ticket));
                     return false;
                 }
                 else
                 {
                     if (operationExc != null)
                     {
-                        OperationLog.Append(LogTypeEnum.LogInfo, string.Format("StartOpForMultiClientOps: {0}; ERROR: {2}; Devident: {1}", opType.ToString(), dev.ToString(), operationExc.ToString()));
+                        OperationLog.Append(LogTypeEnum.Info, string.Format("StartOpForMultiClientOps: {0}; ERROR: {2}; Devident: {1}", opType.ToString(), dev.ToString(), operationExc.ToString()));
                         throw ExcHelper.ExceptionToFault(operationExc);
                     }
-                    OperationLog.Append(LogTypeEnum.LogInfo, string.Format("StartOpForMultiClientOps: {0}; HOTOVO; Devident: {1}", opType.ToString(), dev.ToString()));
+                    OperationLog.Append(LogTypeEnum.Info, string.Format("StartOpForMultiClientOps: {0}; HOTOVO; Devident: {1}", opType.ToString(), dev.ToString()));
                     return true;
                 }
             }
@@ -223,7 +222,7 @@ namespace Melvitia.CommService.Wcf
 
         public string[] GetSerialPort()
         {
-            OperationLog.Append(LogTypeEnum.StartOpRequestDev, "GetSerialPort() ..neni operace");
+            OperationLog.Append(LogTypeEnum.CommSvcStartOpVerbose, "GetSerialPort() ..neni operace");
 
             try
             {
@@ -255,7 +254,7 @@ namespace Melvitia.CommService.Wcf
         /// </summary>
         public List<Melvitia.CommunicationLibrary.DeviceIdentification.DeviceIdent> GetUSBDevices()
         {
-            OperationLog.Append(LogTypeEnum.StartOpRequestDev, "GetUSBDevices() ..neni operace");
+            OperationLog.Append(LogTypeEnum.CommSvcStartOpVerbose, "GetUSBDevices() ..neni operace");
 
             try
             {

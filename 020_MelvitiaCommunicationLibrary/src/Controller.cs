@@ -1,4 +1,4 @@
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using System;
 using System.Collections.Generic;
@@ -86,7 +86,7 @@ namespace Melvitia.CommunicationLibrary
 
         public void GeneralCommand(DeviceIdentification.DeviceIdent devIdent, Protocols.Request request, Protocols.Response response)
         {
-            CommunicationLog.Append(ServiceUtils.LogTypeEnum.Information, new StringBuilder().AppendLine("Controller.GeneralCommand Start").AppendLine("DeviceIdent").AppendTextWithIndent(devIdent.ToString()).AppendLine("Request").AppendTextWithIndent(request.ToDebugString()).AppendLine("Response").AppendTextWithIndent(response.ToDebugString()).ToString());
+            CommunicationLog.Append(ServiceUtils.LogTypeEnum.Info, new StringBuilder().AppendLine("Controller.GeneralCommand Start").AppendLine("DeviceIdent").AppendTextWithIndent(devIdent.ToString()).AppendLine("Request").AppendTextWithIndent(request.ToDebugString()).AppendLine("Response").AppendTextWithIndent(response.ToDebugString()).ToString());
 
             if (!this.intfEqC.Equals(this.origIntfConnIdent, devIdent.ConnIdent))
             {
@@ -143,7 +143,7 @@ namespace Melvitia.CommunicationLibrary
                     //do check if it is the response we expected 
                     protocol.CheckIfResponseExpected(response);
 
-                    CommunicationLog.Append(ServiceUtils.LogTypeEnum.Information, new StringBuilder().AppendLine(string.Format("Controller.GeneralCommand Attempt {0} from {1} Command successfully done:", numberOfAttempt + 1, protocol.Configuration.NumOfAttempts)).AppendLine("DeviceIdent").AppendTextWithIndent(devIdent.ToString()).AppendLine("Request").AppendTextWithIndent(request.ToDebugString()).AppendLine("Response").AppendTextWithIndent(response.ToDebugString()).ToString());
+                    CommunicationLog.Append(ServiceUtils.LogTypeEnum.Info, new StringBuilder().AppendLine(string.Format("Controller.GeneralCommand Attempt {0} from {1} Command successfully done:", numberOfAttempt + 1, protocol.Configuration.NumOfAttempts)).AppendLine("DeviceIdent").AppendTextWithIndent(devIdent.ToString()).AppendLine("Request").AppendTextWithIndent(request.ToDebugString()).AppendLine("Response").AppendTextWithIndent(response.ToDebugString()).ToString());
 
 
                     commandDone = true; //we don't need to do next repetitive attempt
@@ -240,7 +240,7 @@ namespace Melvitia.CommunicationLibrary
                     }
 
                     //everything else (x) other DevCommErrorEnum type is required, it breaks atomicity when we have to break connection, when it is already broken
-                    throw DevCommException.Create(localException, DevCommErrorEnum.UnknownError);
+                    throw DevCommException.Create(localException, DevCommErrorEnum.Unspecified);
                 }
             }
         }

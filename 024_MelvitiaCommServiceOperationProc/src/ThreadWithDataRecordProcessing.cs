@@ -246,7 +246,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 				{
 					if (codec.RecordData.Devices.Count == 0)
 					{
-						Log(LogTypeEnum.Information, "Data memory is empty");
+						Log(LogTypeEnum.Info, "Data memory is empty");
 						return true;
 					}
 
@@ -273,7 +273,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 				{
 					if (Terminated)
 					{
-						Log(LogTypeEnum.Information, string.Format("Storing to database interrupted by violence at {0}%.", cdbDataStorer.Progress));
+						Log(LogTypeEnum.Info, string.Format("Storing to database interrupted by violence at {0}%.", cdbDataStorer.Progress));
 						return true;
 					}	// if (Terminated)
 

@@ -24,6 +24,23 @@ namespace Melvitia.ServiceUtils
 		Debug7,
 		Debug8,
 		Debug9,
-		CommSvcStartOpVerbose
+		CommSvcStartOpVerbose,
+		Debug,
+		Extreme,
+		ErrorToUser,
+		Success,
+		Trace,
+		Diagnostics,
+		Status,
+		Support,
+		Thread,
+		DevicDebugInfoTx,
+		DATALINK_EVENT_LOG,
+		DEBUG_BIN,
+		EXCEPTION,
+		FALSE_ALARM,
+		commSystem,
+		configAlarm,
+		Message
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 using Melvitia.ServiceUtils;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 
@@ -62,7 +62,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
                     if (attempts >= timeouts.OpenCommMaxAttempts)
                         throw DevCommException.Create(
                             string.Format("Attemping to open communication interface interrupted after ({0}) attempt(s).", attempts),
-                            ex, DevCommErrorEnum.CommunicationOpeningInterfaceError);
+                            ex, DevCommErrorEnum.CannotOpenCommIntf);
 
                     Thread.Sleep(timeouts.OpenCommWaitBeforeNextAttempt);
                 }
@@ -82,7 +82,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
             }
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex, DevCommErrorEnum.CommunicationClosingInterfaceError);
+                throw DevCommException.Create(ex, DevCommErrorEnum.CannotCloseCommIntf);
             }
         }
 

@@ -1,6 +1,6 @@
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using System;
 using System.IO;
 using System.Threading;
@@ -58,7 +58,7 @@ namespace Melvitia.CommunicationLibrary.Protocols
             }
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex.Message, ex, DevCommErrorEnum.DataSending);
+                throw DevCommException.Create(ex.Message, ex, DevCommErrorEnum.SendRequestFailedErrorNotSpecified);
             }
         }
 
@@ -76,7 +76,7 @@ namespace Melvitia.CommunicationLibrary.Protocols
             }
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex.Message, ex, DevCommErrorEnum.DataReceiving);
+                throw DevCommException.Create(ex.Message, ex, DevCommErrorEnum.ReceiveResponseFailedErrorNotSpecified);
             }
         }
 
@@ -117,11 +117,10 @@ namespace Melvitia.CommunicationLibrary.Protocols
         protected byte ReadByte(MemoryStream mem, int timeout, DevCommErrorEnum timeoutType)
         {
             //check if parameter is valid
-            if (timeoutType != DevCommErrorEnum.TimeoutReceiving &&
-                timeoutType != DevCommErrorEnum.HeaderTimeoutReceiving &&
-                timeoutType != DevCommErrorEnum.DataTimeoutReceiving &&
-                timeoutType != DevCommErrorEnum.LibraryDataTimeoutReceiving &&
-                timeoutType != DevCommErrorEnum.TimeoutHoldingOpen)
+            if (timeoutType != DevCommErrorEnum.DevNotRespondTimeouted &&
+                timeoutType != DevCommErrorEnum.DevNotRespondFrameDetectNoCharTimeouted &&
+                timeoutType != DevCommErrorEnum.DevNotRespondFrameDetectCharToCharTimeouted &&
+                timeoutType != DevCommErrorEnum.DevNotRespondInFrameTimeouted)
             {
                 throw new InvalidOperationException($"Invalid value of parameter {nameof(timeoutType)}");
             }

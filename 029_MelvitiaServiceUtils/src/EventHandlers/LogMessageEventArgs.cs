@@ -21,5 +21,9 @@ namespace Melvitia.ServiceUtils.EventHandlers
 			Message = aMessage;
 			Exception = aException;
 		}
+
+		public LogMessageEventArgs(LogTypeEnum aLogType, string aMessage) : this(aLogType, aMessage, null)
+		{
+		}
 	}
 }

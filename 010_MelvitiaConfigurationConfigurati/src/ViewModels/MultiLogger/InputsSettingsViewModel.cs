@@ -194,7 +194,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
                         }
                         else
                         {
-                            RootMainViewModel.RaiseLogMessageEvent(this, new LogMessageEventArgs(Melvitia.ServiceUtils.LogTypeEnum.ERR, StrLocal.ExcMessage7, null));
+                            RootMainViewModel.RaiseLogMessageEvent(this, new LogMessageEventArgs(Melvitia.ServiceUtils.LogTypeEnum.Error, StrLocal.ExcMessage7, null));
                         }
                     }
                 }

@@ -5,7 +5,7 @@
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.Encodings;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibraryCommon;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols

@@ -7,7 +7,7 @@ using Melvitia.CommunicationLibrary.Protocols;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.ServiceUtils;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.Types;
 using Melvitia.StringUtils;
@@ -60,7 +60,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
             try
             {
                 this.packetBuilder.BuildPacket(packet);
-                CommunicationLog.Append(LogTypeEnum.Dbg, new StringBuilder()
+                CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder()
                     .AppendLine("BeltevoProtocolWithPN.InternalSend, After packet build")
                     .AppendLine("Packet")
                         .AppendTextWithIndent(packet.ToDebugString())
@@ -73,7 +73,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
             }
             catch (Exception e)
             {
-                throw DevCommException.Create(e, DevCommErrorEnum.ERR_PL108_PH_BUILD_PACKET);
+                throw DevCommException.Create(e, DevCommErrorEnum.SendRequestFailedBuildPacketErrorNotSpecified);
             }
             #endregion // Sestavení data paketu
 
@@ -102,7 +102,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
 
                 while (!ok)
                 {
-                    CommunicationLog.Append(LogTypeEnum.Dbg, new StringBuilder()
+                    CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder()
                         .AppendLine(string.Format("BeltevoProtocolWithPN.InternalReceive: Attempt {0} from {1} (Configuration.NumOfIgnoredUnexpectedResponses)", attempt + 1, ((BeltevoProtocolWithPNConfiguration)(this.Configuration)).NumOfIgnoredUnexpectedResponses))
                         .AppendLine("Response")
                             .AppendTextWithIndent(response.ToDebugString())
@@ -121,7 +121,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
                         memDataPart.WriteByte(58); // because it is skipped by SkipToFrameDetect
                         for (int i = 1; i < 12; i++)
                         {
-                            memDataPart.WriteByte(this.ReadByte(mem, responseTimeout, DevCommErrorEnum.ERR_PL108_SPL_SER_READ_PH_SKIP_TO_FD_3));
+                            memDataPart.WriteByte(this.ReadByte(mem, responseTimeout, DevCommErrorEnum.DevNotRespondInFrameTimeouted));
                         }
 
                         try
@@ -134,19 +134,19 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
                         }
                         catch (Exception ex)
                         {
-                            throw DevCommException.Create(ex, DevCommErrorEnum.ERR_PL108_SPL_GET_DATA_LENGTH);
+                            throw DevCommException.Create(ex, DevCommErrorEnum.BadResponseGetDataLengthErrorNotSpecified);
                         }
 
                         for (int i = 12; i < response.Packet.ExpectedPacketLength; i++)
                         {
-                            memDataPart.WriteByte(this.ReadByte(mem, responseTimeout, DevCommErrorEnum.ERR_PL108_SPL_SER_READ_PH_SKIP_TO_FD_3));
+                            memDataPart.WriteByte(this.ReadByte(mem, responseTimeout, DevCommErrorEnum.DevNotRespondInFrameTimeouted));
                         }
                         response.Packet.CobsEncodedRawPacket = memDataPart.ToArray();
 
                         //parsing packet, testing last 2 bytes and testing if everything was got 
                         while (ParsePacketWithCommExcCatching(this.packetBuilder, response.Packet) != PacketBuilderResultEnum.Ok)
                         {
-                            memDataPart.WriteByte(this.ReadByte(mem, responseTimeout, DevCommErrorEnum.ERR_PL108_SPL_SER_READ_PH_SKIP_TO_FD_3));
+                            memDataPart.WriteByte(this.ReadByte(mem, responseTimeout, DevCommErrorEnum.DevNotRespondInFrameTimeouted));
                             response.Packet.CobsEncodedRawPacket = memDataPart.ToArray();
                         }
                     }
@@ -162,11 +162,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
                         {
                             if (response.RequestPacketNumber != response.PacketWithPN.PacketNumber)
                             {
-                                throw DevCommException.Create(DevCommErrorEnum.ERR_PL108_SPL_SER_READ_PH_BAD_PN_2);
+                                throw DevCommException.Create(DevCommErrorEnum.BadResponseBadPacketNumber);
                             }
                             else if (response.Packet.Sender != this.GetSender())
                             {
-                                throw DevCommException.Create(DevCommErrorEnum.ERR_PL108_SPL_SER_READ_PH_BAD_SENDER_2);
+                                throw DevCommException.Create(DevCommErrorEnum.BadResponseSender);
                             }
                             else
                             {
@@ -194,18 +194,18 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
         void SkipToFrameDetect(MemoryStream mem)
         {
             var frameDetectTimeout = ((BeltevoProtocolWithPNConfiguration)(this.Configuration)).TimeoutFrameDetect;
-            if (this.ReadByte(mem, frameDetectTimeout, DevCommErrorEnum.ERR_PL108_SPL_SER_READ_PH_SKIP_TO_FD_1) != 58)
+            if (this.ReadByte(mem, frameDetectTimeout, DevCommErrorEnum.DevNotRespondFrameDetectNoCharTimeouted) != 58)
             {
                 var responseTimeout = ((BeltevoProtocolWithPNConfiguration)(this.Configuration)).TimeoutCharToChar;
 
                 for (int i = 1; i <= ((BeltevoProtocolWithPNConfiguration)(this.Configuration)).FrameDetectMaxIllegalChars; i++)
                 {
                     // while char is not frame detect  
-                    if (this.ReadByte(mem, responseTimeout, DevCommErrorEnum.ERR_PL108_SPL_SER_READ_PH_SKIP_TO_FD_2) == 58)
+                    if (this.ReadByte(mem, responseTimeout, DevCommErrorEnum.DevNotRespondFrameDetectCharToCharTimeouted) == 58)
                         return;
                 }
 
-                throw DevCommException.Create(DevCommErrorEnum.ERR_PL108_SPL_SER_READ_PH_FRAME_NOT_FOUND);
+                throw DevCommException.Create(DevCommErrorEnum.DevNotRespondFrameDetectTooManyIllegallCharsArrived);
             }
         }
 
@@ -221,7 +221,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
             }
             catch (Exception e)
             {
-                throw DevCommException.Create(e, DevCommErrorEnum.ERR_PL108_SPL_PARSE_PACKET_1);
+                throw DevCommException.Create(e, DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
             }
         }
 
@@ -285,7 +285,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
 
             if (wrongResponse == false)
             {
-                throw DevCommException.Create(DevCommErrorEnum.ERR_PL108_WRONG_RESPONSE_STRUCTURE_FROM_DEVICE);
+                throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
             }
         }
         public override void CheckDeviceResponsedError(Response response)

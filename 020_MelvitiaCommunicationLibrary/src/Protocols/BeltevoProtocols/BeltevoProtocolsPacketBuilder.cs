@@ -1,5 +1,5 @@
 using System;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Protocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using EvdaVan.CalcUtils;
@@ -34,12 +34,12 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
             catch (CobsDecodeFrameDetectFoundException)
             {
                 // nalezen dalsi znak ramce, jina chyba zatim dale odchytlena
-                throw DevCommException.Create(DevCommErrorEnum.ERR_LO_ILLEGAL_FRAME_SEQUENCE);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseEncodedCobsContainsFrameDetectChar);
             }
             // fix vs1.2.30"Je nutno vyrizovat vyjimku DevComException"
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex, DevCommErrorEnum.ERR_LO_NOT_DECODED_INPUT_PACKET);
+                throw DevCommException.Create(ex, DevCommErrorEnum.BadResponseDecodingCobsErrorNotSpecified);
             }
 
             if (rawPacketPart.Length < 9)
@@ -76,12 +76,12 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
             }
             catch (CobsDecodeFrameDetectFoundException )
             {
-                throw DevCommException.Create(DevCommErrorEnum.ERR_LO_ILLEGAL_FRAME_SEQUENCE);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseEncodedCobsContainsFrameDetectChar);
             }
             // fix vs1.2.30 "je nutno vyrizovat vyjimku DevComException"
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex, DevCommErrorEnum.ERR_LO_NOT_DECODED_INPUT_PACKET);
+                throw DevCommException.Create(ex, DevCommErrorEnum.BadResponseDecodingCobsErrorNotSpecified);
             }
             
             byte[] serialPacket = packet.RawPacket;
@@ -105,7 +105,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
             if (recievedCrc != BitConverter.ToUInt16(packetCrcBytes, 0))
             {
                 // 2014 11 25 fix vs1.2.30 throw + vyjimka v jave
-                throw DevCommException.Create(DevCommErrorEnum.ERR_LO_CRC);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
             #endregion // CHECKING PACKET
 
@@ -207,7 +207,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
             }
             catch (Exception e)
             {
-                throw DevCommException.Create(e, DevCommErrorEnum.ERR_LO_NOT_ENCODED_OUTPUT_PACKET);
+                throw DevCommException.Create(e, DevCommErrorEnum.SendRequestFailedEncodingCobsErrorNotSpecified);
             }
 
             return PacketBuilderResultEnum.Ok;

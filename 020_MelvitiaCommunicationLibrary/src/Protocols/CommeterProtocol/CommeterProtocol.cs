@@ -4,7 +4,7 @@ using System.Text;
 
 using Melvitia.StringUtils;
 using Melvitia.ArrayUtils;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol;
@@ -52,7 +52,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
             }
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex, DevCommErrorEnum.CommunicationPacketBuildError);
+                throw DevCommException.Create(ex, DevCommErrorEnum.SendRequestFailedBuildPacketErrorNotSpecified);
             }
 
             comm.Write(packet.RawPacket, 0, packet.RawPacket.Length);
@@ -73,14 +73,14 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
 
             using (var mem = new MemoryStream())
             {
-                packet.CommandCode = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.CommunicationUnexpectedTimeoutHit);
-                packet.Byte2 = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.CommunicationUnexpectedTimeoutHit);
+                packet.CommandCode = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
+                packet.Byte2 = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
 
                 if (packet.CommandCode != commeterResponse.RequestCommandCode ||
                     !Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS.ContainsKey(packet.CommandCode) ||
                     packet.Byte2 != Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS[packet.CommandCode] - 2)
                 {
-                    throw DevCommException.Create(DevCommErrorEnum.CommunicationPacketFormatError);
+                    throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
                 }
 
                 if (Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS[packet.CommandCode] > 3)
@@ -91,7 +91,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
 
                     for (int i = 0; i < data_len; ++i)
                     {
-                        packet.Data[i] = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.CommunicationUnexpectedTimeoutHit);
+                        packet.Data[i] = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                     }
                 }
 
@@ -101,26 +101,26 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
                 {
                     if(packet.Data[0] != 0x15)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.CommunicationPacketFormatError);
+                        throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
                     }
 
-                    packet.CommandCode = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).EraseDataMem2ndResponseFirstCharToCharTimeout, DevCommErrorEnum.CommunicationUnexpectedTimeoutHit);
-                    packet.Byte2 = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).EraseDataMem2ndResponseChartToCharTimeout, DevCommErrorEnum.CommunicationUnexpectedTimeoutHit);
+                    packet.CommandCode = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).EraseDataMem2ndResponseFirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
+                    packet.Byte2 = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).EraseDataMem2ndResponseChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
 
                     if (packet.CommandCode != commeterResponse.RequestCommandCode ||
                         !Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS.ContainsKey(packet.CommandCode) ||
                         packet.Byte2 != Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS[packet.CommandCode] - 2)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.CommunicationPacketFormatError);
+                        throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
                     }
 
-                    packet.Data[0] = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.CommunicationUnexpectedTimeoutHit);
+                    packet.Data[0] = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
 
                     ReadAndVerifyCheckSum(packet, mem);
 
                     if(packet.Data[0] != 0x15)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.CommunicationPacketFormatError);
+                        throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
                     }
                 }
             }
@@ -128,12 +128,12 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
 
         private void ReadAndVerifyCheckSum(CommeterResponsePacket packet, MemoryStream mem)
         {
-            byte checkSum = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.CommunicationUnexpectedTimeoutHit);
+            byte checkSum = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
             byte computedCheckSum = ComputeCheckSum(packet);
 
             if (checkSum != computedCheckSum)
             {
-                throw DevCommException.Create(DevCommErrorEnum.CommunicationBadChecksum);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
         }
 

@@ -5,7 +5,7 @@
  */
 using System;
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 
 namespace Melvitia.CommunicationLibrary.Protocols.FlashMonitorProtocol
 {

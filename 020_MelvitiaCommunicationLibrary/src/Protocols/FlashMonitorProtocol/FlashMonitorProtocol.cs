@@ -14,7 +14,6 @@ using System.Diagnostics;
 using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.Exceptions.DevComm;
 using Melvitia.StringUtils;
 using System.Text;
 using Melvitia.CommunicationLibrary.Logging;
@@ -57,7 +56,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.FlashMonitorProtocol
 			}
 			catch (Exception ex)
 			{
-				throw DevCommException.Create(ex, DevCommErrorEnum.PacketBuildingError);
+				throw DevCommException.Create(ex, DevCommErrorEnum.SendRequestFailedBuildPacketErrorNotSpecified);
 			}
 			// Reached only after a successful build; the whole RawPacket goes out in one write.
 			comm.Write(sendPacket.RawPacket, 0, sendPacket.RawPacket.Length);
@@ -120,7 +119,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.FlashMonitorProtocol
 					// rest of the reply is left unread.
 					if (flashMonitorPacket.ExpectedReceiveDataPrefix != null && flashMonitorPacket.ExpectedReceiveDataPrefix[i] != readByte)
 					{
-						throw DevCommException.Create(DevCommErrorEnum.InvalidData);
+						throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
 					}
 				}
 

@@ -11,7 +11,7 @@ using System;
 using System.IO;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using System.Text;
 
@@ -52,7 +52,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.MspBootloaderProtocol
 			}
 			catch (Exception ex)
 			{
-				throw DevCommException.Create(ex, DevCommErrorEnum.PacketBuildingError);
+				throw DevCommException.Create(ex, DevCommErrorEnum.SendRequestFailedBuildPacketErrorNotSpecified);
 			}
 
 			// Writes the whole RawPacket in one call, only after a successful build.
@@ -103,7 +103,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.MspBootloaderProtocol
 					// the rest of the reply is not read.
 					if (mspBootloaderPacket.ExpectedReceiveDataPrefix != null && mspBootloaderPacket.ExpectedReceiveDataPrefix[i] != readByte)
 					{
-						throw DevCommException.Create(DevCommErrorEnum.InvalidData);
+						throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
 					}
 				}
 

@@ -8,7 +8,7 @@ using Melvitia.CommunicationLibrary.Configurations;
 using System;
 using System.Text;
 using Melvitia.StringUtils;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 
 namespace Melvitia.CommunicationLibrary.Protocols.MspBootloaderProtocol
 {

@@ -13,7 +13,7 @@ using UsbHid;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Protocols;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.ServiceUtils;
 using System.IO;
 using Melvitia.CommunicationLibraryCommon.Protocols.RSLoggerProtocol;
@@ -55,7 +55,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             }
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex, DevCommErrorEnum.SendDataEncoding);
+                throw DevCommException.Create(ex, DevCommErrorEnum.SendRequestFailedBuildPacketErrorNotSpecified);
             }
 
             // Exactly five bytes are written, matching the fixed length BuildPacket gives
@@ -74,7 +74,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
         {
             if (!Consts.ALL_STATUSES.Contains(packet.Status))
             {
-                throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
             if (Consts.ERR_STATUSES.Contains(packet.Status))
             {
@@ -85,11 +85,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             // InternalReceive find an entry.
             if (!Consts.RESPONSES_DATA_LENGTHS.ContainsKey(packet.CommandCode))
             {
-                throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
             if (packet.CommandCode != requestCommandCode)
             {
-                throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
 
             return false;
@@ -105,8 +105,8 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
 
             using (MemoryStream mem = new MemoryStream())
             {
-                packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.ReceiveData);
-                packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
+                packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
 
                 if (CheckCmdCodeAndStatusByte(packet, mem, (response as RSLoggerProtocolResponse).RequestCommandCode))
                 {
@@ -133,7 +133,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
 
                     for (int i = 0; i < length; i++)
                     {
-                        packet.Data[i] = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                        packet.Data[i] = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                     }
                 }
 
@@ -147,7 +147,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
                 {
                     if (packet.Status != (byte)StatusCodes.OK)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                        throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
                     }
                 }
                 else
@@ -157,17 +157,17 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
                     // same command code checks, have a matching checksum and end with OK.
                     if (packet.Status != (byte)StatusCodes.DataMemEmpty)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                        throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
                     }
-                    packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseFirstCharToCharTimeout, DevCommErrorEnum.ReceiveData);
-                    packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                    packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseFirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
+                    packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
 
                     CheckCmdCodeAndStatusByte(packet, mem, (response as RSLoggerProtocolResponse).RequestCommandCode);
                   
                     ReadAndVerifyCheckSum(packet, mem);
                     if (packet.Status != (byte)StatusCodes.OK)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                        throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
                     }
                 }
             }
@@ -179,11 +179,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
         /// </summary>
         private void ReadAndVerifyCheckSum(RSLoggerResponsePacket packet, MemoryStream mem)
         {
-            byte readCheckSum = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+            byte readCheckSum = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
             byte computedCheckSum = ComputeCheckSum(packet);
             if (readCheckSum != computedCheckSum)
             {
-                throw DevCommException.Create(DevCommErrorEnum.ResponseInvalidCheckSum);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
         }
 

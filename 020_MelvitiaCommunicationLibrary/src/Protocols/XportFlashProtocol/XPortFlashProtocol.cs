@@ -13,7 +13,7 @@ using System.Text;
 using UsbHid;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.ServiceUtils;
 using System.IO;
 using Melvitia.CommunicationLibraryCommon.Protocols.XPortFlashProtocol;
@@ -60,7 +60,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
             }
             catch (Exception ex)
             {
-                throw DevCommException.Create(ex, DevCommErrorEnum.SendDataEncoding);
+                throw DevCommException.Create(ex, DevCommErrorEnum.SendRequestFailedBuildPacketErrorNotSpecified);
             }
 
             // The whole RawPacket is written, so its length is whatever the builder produced.
@@ -90,10 +90,10 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
 
                 // Only the first header byte waits for the first-character timeout; the other
                 // three use the character-to-character timeout.
-                pkt.Header[0] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.ReceiveData);
+                pkt.Header[0] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).FirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                 for (int i = 1; i < 4; i++)
                 {
-                    pkt.Header[i] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                    pkt.Header[i] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                 }
 
                 byte[] expectedHeader = new byte[4];
@@ -117,7 +117,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
                 // ResponseCheckSum error.
                 if(!expectedHeader.SequenceEqual(pkt.Header))
                 {
-                    throw DevCommException.Create(DevCommErrorEnum.ResponseCheckSum);
+                    throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
                 }
 
                 if(resp.RequestJob == Job.fFlashReader)
@@ -129,7 +129,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
 
                     for (int i = 0; i < length; i++)
                     {
-                        pkt.Data[i] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.ReceiveData);
+                        pkt.Data[i] = ReadByte(mem, (Configuration as XPortFlashProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                     }
                 }
             }

@@ -434,7 +434,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
                         // The serial number is formatted through a FourBytesType cast. The text
                         // "null" is used when the serial number is missing.
                         String message = String.Format(StrLocal.LogMessageEvent1, configuration.SerialNumber != null? ((Melvitia.Types.FourBytesType)configuration.SerialNumber).ToString() :"null");
-                        LogMessageEvent(this, new LogMessageEventArgs(ServiceUtils.LogTypeEnum.WARN, message,null));
+                        LogMessageEvent(this, new LogMessageEventArgs(ServiceUtils.LogTypeEnum.Warning, message,null));
                     }
 
                 }

@@ -4,7 +4,7 @@
  */
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.Logging;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.LoraSensorProtocol

@@ -10,7 +10,7 @@ using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocol;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.Types;

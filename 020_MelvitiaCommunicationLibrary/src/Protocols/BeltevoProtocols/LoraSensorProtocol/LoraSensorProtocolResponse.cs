@@ -4,7 +4,7 @@
  * 0x82.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.StringUtils;

@@ -6,7 +6,7 @@
 using System;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.Logging;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using Melvitia.Types;
 

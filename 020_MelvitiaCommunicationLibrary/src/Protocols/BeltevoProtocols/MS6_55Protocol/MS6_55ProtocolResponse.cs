@@ -3,7 +3,7 @@
  * find the packet type they require.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.StringUtils;

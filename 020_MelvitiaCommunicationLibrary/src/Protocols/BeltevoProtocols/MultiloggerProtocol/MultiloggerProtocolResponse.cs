@@ -3,7 +3,7 @@
  * changes which response codes are listed in ErrorResponseRepeatForResponseCodes.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.StringUtils;
 using Melvitia.Types;

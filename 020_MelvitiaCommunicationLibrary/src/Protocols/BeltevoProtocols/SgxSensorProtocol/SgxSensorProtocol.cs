@@ -4,7 +4,7 @@ using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.Types;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.SgxSensorProtocol
 {

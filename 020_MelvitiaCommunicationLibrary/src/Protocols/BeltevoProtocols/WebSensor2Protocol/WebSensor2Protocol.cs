@@ -4,7 +4,7 @@ using Melvitia.CommunicationLibrary.Protocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using Melvitia.Types;
 using EvdaVan.ConvertUtils;
 
@@ -101,7 +101,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.WebSensor2Pro
          
             if (wrongResponse == false)
             {
-                throw DevCommException.Create(DevCommErrorEnum.ERR_PL108_WRONG_RESPONSE_STRUCTURE_FROM_DEVICE);
+                throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
             }
         }
     }

@@ -1,5 +1,5 @@
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using System;
 using System.Collections;
 

@@ -1,4 +1,4 @@
-using Melvitia.Exceptions.DevComm;
+using Melvitia.Exceptions;
 using System;
 using System.Collections;
 
@@ -40,13 +40,13 @@ namespace Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols
             switch (value)
             {
                 case SetupActEnum.KeyboardSetupActive:
-                    return DevCommErrorEnum.ThisDevIsKeyboardSetuped;
+                    return DevCommErrorEnum.KeyboardSetupActiveDetected;
                 case SetupActEnum.PCSetupActive:
-                    return DevCommErrorEnum.ThisDevIsPCSetuped;
+                    return DevCommErrorEnum.PCSetupActiveDetected;
                 case SetupActEnum.WebSetupActive:
-                    return DevCommErrorEnum.ThisDevIsWebSetuped;
+                    return DevCommErrorEnum.WebSetupActiveDetected;
                 case SetupActEnum.RecordReadActive:
-                    return DevCommErrorEnum.ThisDevIsDataRecordReaded;
+                    return DevCommErrorEnum.RecordReadActiveDetected;
                 // NoneInProgress and any unknown value throw here, so callers must map only an
                 // active setup state.
                 default:

@@ -65,7 +65,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.DummySearchDevice
         }//if (rsPingCmd.SuccDone)
 
         else
-          SetOpFailed(DevCommException.Create(DevCommErrorEnum.OperationTimeout));
+          SetOpFailed(DevCommException.Create(DevCommErrorEnum.DevNotRespondTimeouted));
       }//else -> if (multiPingCmd.SuccDone)
     }//Body()
 
