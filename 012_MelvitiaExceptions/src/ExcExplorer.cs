@@ -78,12 +78,12 @@ namespace Melvitia.Exceptions
 			if (e is DevCommException)
 			{
 				DevCommException devCommExc = (DevCommException)e;
-				return GetDevCommText(devCommExc.Error, devCommExc.DeviceErrorResponseCode, e.Message);
+				return GetDevCommText(devCommExc.Error, devCommExc.DeviceErrorResponseCode, OwnMessage(e.Message, e.GetType().FullName));
 			}
 
 			if (e is OperationException)
 			{
-				return GetOperationText(((OperationException)e).Error, e.Message);
+				return GetOperationText(((OperationException)e).Error, OwnMessage(e.Message, e.GetType().FullName));
 			}
 
 			if (e is FaultException<CommServiceFaultDetail>)
@@ -115,12 +115,12 @@ namespace Melvitia.Exceptions
 			if (detail is DevCommExcDetail)
 			{
 				DevCommExcDetail devCommDetail = (DevCommExcDetail)detail;
-				return GetDevCommText(devCommDetail.Error, devCommDetail.DeviceErrorResponseCode, detail.Message);
+				return GetDevCommText(devCommDetail.Error, devCommDetail.DeviceErrorResponseCode, OwnMessage(detail.Message, detail.Type));
 			}
 
 			if (detail is OperationExcDetail)
 			{
-				return GetOperationText(((OperationExcDetail)detail).Error, detail.Message);
+				return GetOperationText(((OperationExcDetail)detail).Error, OwnMessage(detail.Message, detail.Type));
 			}
 
 			return Join(Texts.SMExc, detail.Message);
@@ -163,6 +163,15 @@ namespace Melvitia.Exceptions
 			}
 
 			return Join(text, message);
+		}
+
+		/// <summary>
+		/// An exception created without a message carries the framework's "Exception of type ... was
+		/// thrown", which tells the user nothing the error's text does not; it counts as no message.
+		/// </summary>
+		private static string OwnMessage(string message, string typeName)
+		{
+			return message == new Exception().Message.Replace(typeof(Exception).FullName, typeName) ? null : message;
 		}
 
 		private static string Join(string text, string message)
