@@ -60,7 +60,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
             try
             {
                 this.packetBuilder.BuildPacket(packet);
-                CommunicationLog.Append(LogTypeEnum.Dbg, new StringBuilder()
+                CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder()
                     .AppendLine("BeltevoProtocolWithPN.InternalSend, After packet build")
                     .AppendLine("Packet")
                         .AppendTextWithIndent(packet.ToDebugString())
@@ -102,7 +102,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
 
                 while (!ok)
                 {
-                    CommunicationLog.Append(LogTypeEnum.Dbg, new StringBuilder()
+                    CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder()
                         .AppendLine(string.Format("BeltevoProtocolWithPN.InternalReceive: Attempt {0} from {1} (Configuration.NumOfIgnoredUnexpectedResponses)", attempt + 1, ((BeltevoProtocolWithPNConfiguration)(this.Configuration)).NumOfIgnoredUnexpectedResponses))
                         .AppendLine("Response")
                             .AppendTextWithIndent(response.ToDebugString())

@@ -114,10 +114,10 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
                 }
 
                 // Any mismatch, including a reply for a different area, is reported as a
-                // BadResponseParsePacketErrorNotSpecified error.
+                // BadResponseCRC error.
                 if(!expectedHeader.SequenceEqual(pkt.Header))
                 {
-                    throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                    throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
                 }
 
                 if(resp.RequestJob == Job.Read)
