@@ -8,12 +8,6 @@ namespace Melvitia.Exceptions
 
 		RSLogger,
 
-		ULogger,
-
-		SgxSensor,
-
-		SgxSensorMst,
-
-		WebSensor2
+		ULogger
 	}
 }

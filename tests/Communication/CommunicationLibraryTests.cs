@@ -75,7 +75,7 @@ namespace Melvitia.Tests.Communication
 
                     Assert.Equal(DevCommErrorEnum.DeviceRespondedError, ex.Error);
                     Assert.Equal(code, ex.DeviceErrorResponseCode);
-                    Assert.Equal(DeviceErrorResponseCodeDevTypeEnum.Multilogger, ex.DeviceErrorResponseCodeDevType);
+                    Assert.Equal(Melvitia.Types.DevType.Multilogger, ex.DeviceErrorResponseCodeDevType);
                     Assert.Equal(expectedAttempts, peer.Requests.Count);
                 }
             }

@@ -305,7 +305,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
                 throw DevCommException.CreateErrorResponse(pnResponse.Error, this.DevTypeForDevErrorResponse);
             }
         }
-        public abstract DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse { get; }
+        public abstract DevType DevTypeForDevErrorResponse { get; }
 
     }
 }

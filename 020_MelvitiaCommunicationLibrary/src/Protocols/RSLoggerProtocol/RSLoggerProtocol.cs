@@ -238,7 +238,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             // response for the RS logger type.
             if (Consts.ERR_STATUSES.Contains(rsResponse.Packet.Status))
             {
-                throw DevCommException.CreateErrorResponse(rsResponse.Packet.Status, DeviceErrorResponseCodeDevTypeEnum.RSLogger);
+                throw DevCommException.CreateErrorResponse(rsResponse.Packet.Status, Types.DevType.RSLogger);
             }
         }
 

@@ -54,6 +54,6 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.LoraSensorPro
 			return 12;
 		}
 
-        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse => DeviceErrorResponseCodeDevTypeEnum.Multilogger;
+        public override DevType DevTypeForDevErrorResponse => DevType.Multilogger;
     }
 }

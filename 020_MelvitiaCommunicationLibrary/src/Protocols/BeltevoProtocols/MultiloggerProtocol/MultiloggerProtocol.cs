@@ -2,7 +2,7 @@ using Melvitia.CommunicationLibrary.Protocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions;
+using Melvitia.Types;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol
 {
@@ -15,11 +15,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerPr
             this.packetBuilder = new MultiloggerPacketBuilder();
         }
 
-        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse
+        public override DevType DevTypeForDevErrorResponse
         {
             get
             {
-                return DeviceErrorResponseCodeDevTypeEnum.Multilogger;
+                return DevType.Multilogger;
             }
         }
         protected override int GetSender()

@@ -31,7 +31,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.SgxSensorProt
             if (pnResponse.IsError)
             {
                 // error response
-                throw DevCommException.CreateErrorResponse(pnResponse.Error, DeviceErrorResponseCodeDevTypeEnum.SgxSensorMst);
+                throw DevCommException.CreateErrorResponse(pnResponse.Error, DevType.SgxSensorMst);
             }
         }
 
@@ -40,11 +40,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.SgxSensorProt
             return 10;
         }
 
-        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse
+        public override DevType DevTypeForDevErrorResponse
         {
             get
             {
-                return DeviceErrorResponseCodeDevTypeEnum.SgxSensor;
+                return DevType.SgxSensor;
             }
         }
     }

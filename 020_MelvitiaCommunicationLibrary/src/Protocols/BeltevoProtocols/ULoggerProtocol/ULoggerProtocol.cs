@@ -2,7 +2,7 @@ using Melvitia.CommunicationLibrary.Protocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.Exceptions;
+using Melvitia.Types;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.ULoggerProtocol
 {
@@ -19,11 +19,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.ULoggerProtoc
             return 6;
         }
 
-        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse
+        public override DevType DevTypeForDevErrorResponse
         {
             get
             {
-                return DeviceErrorResponseCodeDevTypeEnum.ULogger;
+                return DevType.ULogger;
             }
         }
     }

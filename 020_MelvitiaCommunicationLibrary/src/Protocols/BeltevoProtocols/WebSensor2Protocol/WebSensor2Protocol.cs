@@ -24,11 +24,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.WebSensor2Pro
             return 14;
         }
 
-        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse
+        public override DevType DevTypeForDevErrorResponse
         {
             get
             {
-                return DeviceErrorResponseCodeDevTypeEnum.WebSensor2;
+                return DevType.WebSensor2;
             }
         }
 
