@@ -4,6 +4,7 @@ namespace Melvitia.Exceptions
 	using System.Runtime.Serialization;
 
 	using Melvitia.Exceptions;
+	using Melvitia.Types;
 
 	[DataContract]
 	public class DevCommExcDetail : CommServiceFaultDetail
@@ -30,7 +31,7 @@ namespace Melvitia.Exceptions
 		public byte DeviceErrorResponseCode { get; private set; }
 
 		[DataMember]
-		public DeviceErrorResponseCodeDevTypeEnum DeviceErrorResponseCodeDevType { get; private set; }
+		public DevType DeviceErrorResponseCodeDevType { get; private set; }
 
 		[DataMember]
 		public List<DevCommExcDetail> RelatedExceptions;

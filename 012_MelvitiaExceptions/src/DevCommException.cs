@@ -4,6 +4,7 @@ namespace Melvitia.Exceptions
 	using System.Collections.Generic;
 
 	using Melvitia.Exceptions;
+	using Melvitia.Types;
 
 	/// <summary>
 	/// Exception giving information about communication failure with device.
@@ -16,7 +17,7 @@ namespace Melvitia.Exceptions
 
 		public byte DeviceErrorResponseCode { get; private set; }
 
-		public DeviceErrorResponseCodeDevTypeEnum DeviceErrorResponseCodeDevType { get; private set; }
+		public DevType DeviceErrorResponseCodeDevType { get; private set; }
 
 		public void AddRelatedException(DevCommException exc)
 		{
@@ -91,7 +92,7 @@ namespace Melvitia.Exceptions
 			return new DevCommException(message, innerException) { Error = error };
 		}
 
-		public static DevCommException CreateErrorResponse(byte deviceErrorResponseCode, DeviceErrorResponseCodeDevTypeEnum deviceErrorResponseCodeDevType)
+		public static DevCommException CreateErrorResponse(byte deviceErrorResponseCode, DevType deviceErrorResponseCodeDevType)
 		{
 			return new DevCommException { Error = DevCommErrorEnum.DeviceRespondedError, DeviceErrorResponseCode = deviceErrorResponseCode, DeviceErrorResponseCodeDevType = deviceErrorResponseCodeDevType };
 		}

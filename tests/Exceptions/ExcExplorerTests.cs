@@ -29,7 +29,7 @@ namespace Melvitia.Tests.Exceptions
         [Fact]
         public void DeviceErrorTravelsAsFaultAndGivesTheSameUserMessage()
         {
-            var exc = (DevCommException)Thrown(DevCommException.CreateErrorResponse(129, DeviceErrorResponseCodeDevTypeEnum.Multilogger));
+            var exc = (DevCommException)Thrown(DevCommException.CreateErrorResponse(129, Melvitia.Types.DevType.Multilogger));
             var explorer = new ExcExplorer(exc);
             Assert.Equal("CSDevExc DeviceRespondedError MsgCode129", explorer.UserMessage);
 
