@@ -95,7 +95,7 @@ namespace Melvitia.DataLinkCommunication
 	                                string.Format("{0}: Device --> {1} bytes", thisInfoId, availCount));
 
 	                            byte[] buf = new byte[availCount];
-	                            deviceClient.Client.Receive(buf);
+	                            Array.Resize(ref buf, deviceClient.Client.Receive(buf));
 
 	                            CommLog.AppendData(
 	                                string.Format("{0}: Device --> {1} bytes DATA:", thisInfoId, availCount), buf);
@@ -110,6 +110,11 @@ namespace Melvitia.DataLinkCommunication
 										programConnection.SendToProgram(buf);
 									}
 								}
+	                        }
+	                        else if (!Helper.IsTcpClientConnected(deviceClient))
+	                        {
+	                            // the device has closed the connection
+	                            break;
 	                        }
 	                        else
 	                        {

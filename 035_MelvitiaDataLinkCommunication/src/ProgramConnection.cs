@@ -61,7 +61,7 @@ namespace Melvitia.DataLinkCommunication
 								string.Format("{0}: Program --> {1} bytes", thisInfoId, availCount));
 
 							byte[] buf = new byte[availCount];
-							programClient.Client.Receive(buf);
+							Array.Resize(ref buf, programClient.Client.Receive(buf));
 
 							CommLog.AppendData(
 								string.Format("{0}: Program --> {1} bytes DATA:", thisInfoId, availCount), buf);
