@@ -124,7 +124,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
             Exception error;
 			OperationProcessorResultEnum doOpRes = DoOperation(DevIdent, OpType.EraseRecordInDataMemory, null, out responseData, out error, SecureCommCredentials);
 
-			if (DevIdent.DevType == DevType.RS_Logger)
+			if (DevIdent.DevType == DevType.RSLogger)
 				Thread.Sleep(5000);	// 5 seconds
 
 			if (Terminated || doOpRes == OperationProcessorResultEnum.Canceled)
@@ -197,7 +197,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 						}
 						break;
 
-					case DevType.RS_Logger:
+					case DevType.RSLogger:
 						{
 							RSLoggerReadDataMemoryResponseData rsLoggerReadDataMemoryResponseData = readDevRecordResponseData as RSLoggerReadDataMemoryResponseData;
 							codec = new CodecRSLogger(rsLoggerReadDataMemoryResponseData.Data,
@@ -205,7 +205,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 						}
 						break;
 
-					case DevType.ULogger10:
+					case DevType.ULogger:
 						{
 							ULoggerReadDataMemoryResponseData uloggerReadDataMemoryResponseData = readDevRecordResponseData as ULoggerReadDataMemoryResponseData;
 							codec = new CodecULogger(uloggerReadDataMemoryResponseData.Data,
@@ -246,7 +246,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 				{
 					if (codec.RecordData.Devices.Count == 0)
 					{
-						Log(LogTypeEnum.Information, "Data memory is empty");
+						Log(LogTypeEnum.Info, "Data memory is empty");
 						return true;
 					}
 
@@ -273,7 +273,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 				{
 					if (Terminated)
 					{
-						Log(LogTypeEnum.Information, string.Format("Storing to database interrupted by violence at {0}%.", cdbDataStorer.Progress));
+						Log(LogTypeEnum.Info, string.Format("Storing to database interrupted by violence at {0}%.", cdbDataStorer.Progress));
 						return true;
 					}	// if (Terminated)
 
