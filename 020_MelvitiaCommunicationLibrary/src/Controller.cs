@@ -49,7 +49,7 @@ namespace Melvitia.CommunicationLibrary
             }
             else if (origIntfConnIdent is DeviceIdentification.ConnectionIdentUsbHid)
             {
-                this.comm = new PhysicalLayer.CommunicationUsbHid(configuration.PhysicalLayerTimeouts[CommunicationLibraryCommon.PhysicalLayer.PhysicalLayerEnum.UsbHid]);
+                this.comm = new PhysicalLayer.CommunicationUsbHid(configuration.PhysicalLayerTimeouts[CommunicationLibraryCommon.PhysicalLayer.PhysicalLayerEnum.UsbHID]);
             }
             else
             {

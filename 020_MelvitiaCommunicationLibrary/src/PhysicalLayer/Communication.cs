@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using Melvitia.ServiceUtils;
 using Melvitia.Exceptions;
@@ -34,8 +35,8 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
         /// <returns></returns>
         public Boolean IsOpen()
         {
-            CheckCommParsSet();
-            return InternalIsOpen();
+            // an interface whose parameters were never set was never opened
+            return currentConnIdent != null && InternalIsOpen();
         }
 
         /// <summary>
@@ -139,7 +140,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
 
             CommunicationLog.AppendData(string.Format(
                     "Communication.Write: After calling InternalWrite: write bytes count: {0}",
-                    buffer.Length), buffer);
+                    count), buffer.Skip(offset).Take(count).ToArray());
         }
 
         /// <summary>

@@ -114,6 +114,11 @@ namespace Melvitia.CommunicationLibrary.Protocols
         }
 
         
+        protected byte ReadByte(MemoryStream mem, int timeout)
+        {
+            return ReadByte(mem, timeout, DevCommErrorEnum.DevNotRespondTimeouted);
+        }
+
         protected byte ReadByte(MemoryStream mem, int timeout, DevCommErrorEnum timeoutType)
         {
             //check if parameter is valid

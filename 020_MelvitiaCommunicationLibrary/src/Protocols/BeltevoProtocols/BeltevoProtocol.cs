@@ -3,7 +3,6 @@
  * configuration, named timeouts here, straight to it.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Encodings;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.Exceptions;
 using Melvitia.CommunicationLibraryCommon;

@@ -1,8 +1,8 @@
 using System;
 using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Protocols;
+using Melvitia.CommunicationLibraryCommon;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
-using EvdaVan.CalcUtils;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols
 {

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 
 using Melvitia.StringUtils;
-using Melvitia.ArrayUtils;
 using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
@@ -68,7 +67,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
             CommeterProtocolResponse commeterResponse = (CommeterProtocolResponse)response;
             CommeterResponsePacket packet = commeterResponse.Packet;
 
-            if (Consts.RESP_CMD_LENS[commeterResponse.RequestCommandCode] == 0)
+            if (Consts.RESP_CMD_LENS.ContainsKey(commeterResponse.RequestCommandCode) && Consts.RESP_CMD_LENS[commeterResponse.RequestCommandCode] == 0)
                 return;
 
             using (var mem = new MemoryStream())

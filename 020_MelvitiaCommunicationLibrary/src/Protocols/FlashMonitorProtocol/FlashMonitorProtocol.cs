@@ -11,12 +11,11 @@ using System.IO;
 using System.Threading;
 using Melvitia.CommunicationLibrary.Configurations;
 using System.Diagnostics;
-using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
+using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using System.Text;
-using Melvitia.CommunicationLibrary.Logging;
 
 namespace Melvitia.CommunicationLibrary.Protocols.FlashMonitorProtocol
 {

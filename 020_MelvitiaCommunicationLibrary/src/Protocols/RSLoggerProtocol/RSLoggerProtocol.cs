@@ -9,7 +9,6 @@ using System;
 using System.IO.Ports;
 using System.Linq;
 using System.Text;
-using UsbHid;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
 using Melvitia.CommunicationLibrary.Protocols;
@@ -46,7 +45,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             try
             {
                 this.packetBuilder.BuildPacket(packet);
-                this.CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder().AppendLine("RSLoggerProtocol.InternalSend, After packet build")
+                CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder().AppendLine("RSLoggerProtocol.InternalSend, After packet build")
                                               .AppendLine("Packet").AppendTextWithIndent(packet.ToDebugString()).ToString());
             }
             catch (DevCommException)
@@ -67,7 +66,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
         /// Returns true for an error status, after its checksum has been read and verified, meaning
         /// the reply has no more bytes; returns false when data may follow. Unknown statuses,
         /// command codes missing from RESPONSES_DATA_LENGTHS, and command codes that differ from
-        /// the request's are all rejected as ResponseCheckSum errors. Because the status is checked
+        /// the request's are all rejected as BadResponseCRC errors. Because the status is checked
         /// first, an error reply skips the command code checks.
         /// </summary>
         private bool CheckCmdCodeAndStatusByte(RSLoggerResponsePacket packet, MemoryStream mem, byte requestCommandCode)
@@ -162,7 +161,10 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
                     packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseFirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                     packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
 
-                    CheckCmdCodeAndStatusByte(packet, mem, (response as RSLoggerProtocolResponse).RequestCommandCode);
+                    if (CheckCmdCodeAndStatusByte(packet, mem, (response as RSLoggerProtocolResponse).RequestCommandCode))
+                    {
+                        return;
+                    }
                   
                     ReadAndVerifyCheckSum(packet, mem);
                     if (packet.Status != (byte)StatusCodes.OK)
@@ -175,7 +177,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
 
         /// <summary>
         /// Reads the checksum byte that ends every reply and compares it with ComputeCheckSum over
-        /// the bytes already stored in the packet; a mismatch raises ResponseInvalidCheckSum.
+        /// the bytes already stored in the packet; a mismatch raises BadResponseCRC.
         /// </summary>
         private void ReadAndVerifyCheckSum(RSLoggerResponsePacket packet, MemoryStream mem)
         {
@@ -236,7 +238,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             // response for the RS logger type.
             if (Consts.ERR_STATUSES.Contains(rsResponse.Packet.Status))
             {
-                throw DevCommException.CreateErrorResponse(rsResponse.Packet.Status, Types.DevType.RSLogger);
+                throw DevCommException.CreateErrorResponse(rsResponse.Packet.Status, DeviceErrorResponseCodeDevTypeEnum.RSLogger);
             }
         }
 

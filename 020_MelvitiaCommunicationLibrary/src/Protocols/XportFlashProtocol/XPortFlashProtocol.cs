@@ -45,13 +45,13 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
                 throw new ArgumentException("request must be of XPortFlashProtocolRequest type");
             }
             XPortFlashRequestPacket packet = (request as XPortFlashProtocolRequest).Packet;
-            // Any build failure other than a DevCommException is rewrapped as a SendDataEncoding
+            // Any build failure other than a DevCommException is rewrapped as a SendRequestFailedBuildPacketErrorNotSpecified
             // error, while a DevCommException passes through unchanged; in both cases nothing is
             // written to the link.
             try
             {
                 this.packetBuilder.BuildPacket(packet);
-                this.CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder().AppendLine("XPortFlashProtocol.InternalSend, After packet build")
+                CommunicationLog.Append(LogTypeEnum.Debug, new StringBuilder().AppendLine("XPortFlashProtocol.InternalSend, After packet build")
                                               .AppendLine("Packet").AppendTextWithIndent(packet.ToDebugString()).ToString());
             }
             catch (DevCommException)
@@ -78,7 +78,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
 
             // A reset is not answered here, so reading stops at once and Header and Data keep
             // their earlier values.
-            if(resp.RequestJob == Job.fReset)
+            if(resp.RequestJob == Job.Reset)
             {
                 return;
             }
@@ -99,13 +99,13 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
                 byte[] expectedHeader = new byte[4];
                 switch (resp.RequestJob)
                 {
-                    case Job.fFlashReader:
+                    case Job.Read:
                         Array.Copy(Consts.READ_HEADER_REPLY_MASK, expectedHeader, 4);
                         // Keeps the mask's high nibble and puts the area number in the low nibble;
                         // for example, a mask byte 0x50 with area number 3 gives 0x53.
                         expectedHeader[3] = (byte)((expectedHeader[3] & 0xF0) | AreaHelper.AreaToNumber(resp.RequestArea));
                         break;
-                    case Job.fFlashWriter:
+                    case Job.Write:
                         Array.Copy(Consts.WRITE_HEADER_REPLY_MASK, expectedHeader, 4);
                         expectedHeader[3] = (byte)((expectedHeader[3] & 0xF0) | AreaHelper.AreaToNumber(resp.RequestArea));
                         break;
@@ -114,13 +114,13 @@ namespace Melvitia.CommunicationLibrary.Protocols.XportFlashProtocol
                 }
 
                 // Any mismatch, including a reply for a different area, is reported as a
-                // ResponseCheckSum error.
+                // BadResponseCRC error.
                 if(!expectedHeader.SequenceEqual(pkt.Header))
                 {
                     throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
                 }
 
-                if(resp.RequestJob == Job.fFlashReader)
+                if(resp.RequestJob == Job.Read)
                 {
                     // A read reply carries exactly the area's length from AREA_LENS and nothing is
                     // read after it; a write reply ends after the header.

@@ -3,7 +3,6 @@
  * BeltevoProtocolsWithPNPacketBuilder and only sets the request data limit to 64 bytes.
  */
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 

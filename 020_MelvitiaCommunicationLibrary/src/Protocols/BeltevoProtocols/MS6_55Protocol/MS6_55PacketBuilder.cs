@@ -5,7 +5,6 @@
  */
 using System;
 using Melvitia.CommunicationLibrary.Configurations;
-using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using Melvitia.Types;

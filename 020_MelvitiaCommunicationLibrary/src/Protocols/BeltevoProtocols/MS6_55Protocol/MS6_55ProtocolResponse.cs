@@ -4,8 +4,6 @@
  */
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.Exceptions;
-using Melvitia.CommunicationLibrary.Helpers;
-using Melvitia.CommunicationLibrary.Logging;
 using Melvitia.StringUtils;
 using Melvitia.Types;
 

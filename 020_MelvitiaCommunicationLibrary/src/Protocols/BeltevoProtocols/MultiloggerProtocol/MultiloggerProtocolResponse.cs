@@ -4,12 +4,8 @@
  */
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.Exceptions;
-using Melvitia.CommunicationLibrary.Helpers;
 using Melvitia.StringUtils;
 using Melvitia.Types;
-using Melvitia.StringUtils.Formatters;
-using Melvitia.StringUtils.Formatters.BitFields;
-using Melvitia.CommunicationLibrary.Logging;
 
 namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol
 {

@@ -24,11 +24,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.WebSensor2Pro
             return 14;
         }
 
-        public override DevType DevTypeForDevErrorResponse
+        public override DeviceErrorResponseCodeDevTypeEnum DevTypeForDevErrorResponse
         {
             get
             {
-                return DevType.WebSensor2;
+                return DeviceErrorResponseCodeDevTypeEnum.WebSensor2;
             }
         }
 
