@@ -1,14 +1,8 @@
 using System.Net;
+using Melvitia.Threading;
 
 namespace Melvitia.DataLinkCommon
 {
-	/// <summary>
-	/// Message passed between the DataLink threads.
-	/// </summary>
-	public abstract class Letter
-	{
-	}
-
 	/// <summary>
 	/// A device connected to the device server; programs reach it at ProgramServerEndpoint.
 	/// </summary>
@@ -26,13 +20,5 @@ namespace Melvitia.DataLinkCommon
 	public class BusinessEndedLetter : Letter
 	{
 		public IPEndPoint ProgramServerEndpoint { get; set; }
-	}
-
-	/// <summary>
-	/// Takes letters from other threads.
-	/// </summary>
-	public interface ILetterConsumer
-	{
-		void ConsumeLetter(Letter letter);
 	}
 }
