@@ -10,14 +10,15 @@ namespace Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.Multilo
         /// <summary>
         /// Read (data 0x00) answers 7 bytes: AState (2), record pointer (3, big-endian), page id (2, big-endian)
         /// </summary>
-        public static readonly Byte[] ADDRESS_RECORD_POINTER = new Byte[] { 0x86, 0x00, 0x00, 0x00 };
+        public static readonly Byte[] ADDRESS_RECORD_POINTER = new Byte[] { 0x82, 0x00, 0x00, 0x00 };
         #endregion
 
         #region Data flash (records)
         /// <summary>
-        /// One data flash page is read by one command (data 0x10); the record pointer stays below 0x400000 (4 MiB).
+        /// One data flash page (a record page) is read by one command (data 0x10); the record pointer
+        /// stays below 0x400000 (4 MiB).
         /// </summary>
-        public const int DATAFLASH_PAGE_LENGTH = BeltevoProtoConsts.COMM_PAGE_LEN;
+        public const int DATAFLASH_PAGE_LENGTH = 0x1000;
         public const int DATAFLASH_PAGES_COUNT = 0x400000 / DATAFLASH_PAGE_LENGTH;
         public const uint DATAFLASH_LAST_PAGE_ADDRESS = (DATAFLASH_PAGES_COUNT - 1) * DATAFLASH_PAGE_LENGTH;
 
