@@ -10,6 +10,8 @@ using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol;
 using Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol;
 using Melvitia.CommunicationLibraryCommon.Protocols;
+using MulConsts = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol.Consts;
+using DeviceStandIn;
 using Melvitia.Exceptions;
 using Xunit;
 
@@ -26,14 +28,14 @@ namespace Melvitia.Tests.Communication
         }
 
         /// <summary>
-        /// Reads 16 bytes of configuration memory the way callers do: command 0x13 at a subaddress,
-        /// expecting a 0x10 reply at the same subaddress.
+        /// Reads 16 bytes of memory the way callers do: command 0x13 at a subaddress, expecting a
+        /// reply with the same command code and subaddress.
         /// </summary>
         private static MultiloggerProtocolResponse ReadMemory(int port, byte[] address)
         {
             MultiLoggerIdent ident = MultiloggerAt(port);
             var request = new MultiloggerProtocolRequest(SENDER_PC_MULTILOGGER, 0x13, address, new byte[] { 0x10 }, MultiloggerProtocolCmdGroupEnum.Standard);
-            var response = new MultiloggerProtocolResponse { ExpectedCmdCode = 0x10, ExpectedSubAddress = address, ExpectedDataLength = 16 };
+            var response = new MultiloggerProtocolResponse { ExpectedCmdCode = 0x13, ExpectedSubAddress = address, ExpectedDataLength = 16 };
 
             using (var controller = new Controller(ident.ConnIdent, CommunicationConf.Instance))
             {
@@ -53,7 +55,7 @@ namespace Melvitia.Tests.Communication
             using (var peer = LoopbackDevicePeer.Beltevo(req =>
             {
                 int addr = req[6];
-                return LoopbackDevicePeer.Packet(SENDER_MULTILOGGER, req[1], 0x10, req.Skip(3).Take(4).ToArray(), memory.Skip(addr).Take(req[9]).ToArray());
+                return LoopbackDevicePeer.Packet(SENDER_MULTILOGGER, req[1], 0x13, req.Skip(3).Take(4).ToArray(), memory.Skip(addr).Take(req[9]).ToArray());
             }))
             {
                 var response = ReadMemory(peer.Port, new byte[] { 0, 0, 0, 0x20 });
@@ -61,6 +63,34 @@ namespace Melvitia.Tests.Communication
                 Assert.Equal(memory.Skip(0x20).Take(16).ToArray(), response.PacketWithPN.Data);
                 byte[] request = peer.Requests.Single();
                 Assert.Equal(new byte[] { SENDER_PC_MULTILOGGER, response.RequestPacketNumber, 0x13, 0, 0, 0, 0x20, 0, 1, 0x10 }, request.Take(10).ToArray());
+            }
+        }
+
+        [Fact]
+        public void GeneralCommandPingsAndReadsConfigurationMemoryOfTheDeviceStandIn()
+        {
+            using (var device = new MultiloggerStandIn().Listen())
+            {
+                device.Image.SerialNumber = 20261218;
+                for (int i = 0; i < 256; i++)
+                {
+                    device.Image.Eeprom[0x0300 + i] = (byte)(255 - i);
+                }
+
+                MultiLoggerIdent ident = MultiloggerAt(device.Port);
+                using (var controller = new Controller(ident.ConnIdent, CommunicationConf.Instance))
+                {
+                    var ping = new MultiloggerProtocolResponse { ExpectedCmdCode = 1, ExpectedDataLength = 56 };
+                    controller.GeneralCommand(ident, new MultiloggerProtocolRequest(0x00, 1, MulConsts.ADDRESS_ZERO, MulConsts.DATA_EMPTY, MultiloggerProtocolCmdGroupEnum.NodePingCmdGroup), ping);
+
+                    byte[] address = { 0x81, 0x00, 0x03, 0x00 };
+                    var read = new MultiloggerProtocolResponse { ExpectedCmdCode = 0x13, ExpectedSubAddress = address, ExpectedDataLength = 256 };
+                    controller.GeneralCommand(ident, new MultiloggerProtocolRequest(SENDER_PC_MULTILOGGER, 0x13, address, new byte[] { 0x00 }, MultiloggerProtocolCmdGroupEnum.Standard), read);
+
+                    Assert.Equal(new byte[] { 0x20, 0x26, 0x12, 0x18 }, ping.PacketWithPN.Data.Skip(32).Take(4).ToArray());
+                    Assert.Equal(device.Image.Eeprom.Skip(0x0300).Take(256).ToArray(), read.PacketWithPN.Data);
+                    Assert.Equal(2, device.RequestCount);
+                }
             }
         }
 
@@ -86,7 +116,7 @@ namespace Melvitia.Tests.Communication
         {
             using (var peer = LoopbackDevicePeer.Beltevo(req =>
             {
-                byte[] reply = LoopbackDevicePeer.Packet(SENDER_MULTILOGGER, req[1], 0x10, req.Skip(3).Take(4).ToArray(), new byte[16]);
+                byte[] reply = LoopbackDevicePeer.Packet(SENDER_MULTILOGGER, req[1], 0x13, req.Skip(3).Take(4).ToArray(), new byte[16]);
                 reply[reply.Length - 1] ^= 0x01;
                 return reply;
             }))
