@@ -58,7 +58,7 @@ namespace Melvitia.DataLinkBusiness
                     Address = programServerEndpoint.Address.ToString(),
                     Port = programServerEndpoint.Port
                 },
-                ProtocolType = ProtocolTypesEnum.MULTILOGGER,
+                ProtocolType = ProtocolTypesEnum.Multilogger,
                 SerialNumber = -1
             };
 
@@ -134,7 +134,7 @@ namespace Melvitia.DataLinkBusiness
             this.ident = new MultiLoggerIdent()
                     {
                         SerialNumber = pingResponse.SerialNumber,
-                        ProtocolType = ProtocolTypesEnum.MULTILOGGER,
+                        ProtocolType = ProtocolTypesEnum.Multilogger,
                         ConnIdent = new ConnectionIdentTCPIP()
                         {
                             Address = ProgramServerEndpoint.Address.ToString(),
