@@ -126,7 +126,7 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
         /// RS485 address of the device
         /// </summary>
         [DataMember]
-        public Int32 Address { get; set; }
+        public Byte Address { get; set; }
 
         public override PhysicalLayerEnum PhysicalLayer
         {
