@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 
 using Melvitia.Types;
-using EvdaVan;
+using ConvertUtils = EvdaVan.ConvertUtils;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Common.OperationThreads.RSLogger;
 using Melvitia.CommService.Common.OperationThreads.XPort;

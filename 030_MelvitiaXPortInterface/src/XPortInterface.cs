@@ -174,7 +174,7 @@ namespace Melvitia.XPortInterface
             // keeps its previous value.
             if (aData.Length <= offset + 4)
                 return;
-            aItem.SerialNumber = Utils.ConvertUtils.Numerics.BcdSnToInt(aData, offset); 
+            aItem.SerialNumber = EvdaVan.ConvertUtils.Numerics.BcdSnToInt(aData, offset); 
         }
 
         #endregion

@@ -23,11 +23,11 @@ namespace Melvitia.Record.RecordDataTypes
         public double AvgValue { get; protected set; }
         public double MKTValue { get; protected set; }
         public double StdValue { get; protected set; }
-        public string MinValueToString { get { return MinValue.ToString(Utils.ConvertUtils.Numerics.GetDecimalsAsString(Digits)); } }
-        public string MaxValueToString { get { return MaxValue.ToString(Utils.ConvertUtils.Numerics.GetDecimalsAsString(Digits)); } }
-        public string AvgValueToString { get { return AvgValue.ToString(Utils.ConvertUtils.Numerics.GetDecimalsAsString(Digits)); } }
-        public string MKTValueToString { get { return MKTValue.ToString(Utils.ConvertUtils.Numerics.GetDecimalsAsString(Digits > 1 ? Digits : (byte)2)); } }
-        public string StdValueToString { get { return StdValue.ToString(Utils.ConvertUtils.Numerics.GetDecimalsAsString(Digits)); } }
+        public string MinValueToString { get { return MinValue.ToString(EvdaVan.ConvertUtils.Numerics.GetDecimalsAsString(Digits)); } }
+        public string MaxValueToString { get { return MaxValue.ToString(EvdaVan.ConvertUtils.Numerics.GetDecimalsAsString(Digits)); } }
+        public string AvgValueToString { get { return AvgValue.ToString(EvdaVan.ConvertUtils.Numerics.GetDecimalsAsString(Digits)); } }
+        public string MKTValueToString { get { return MKTValue.ToString(EvdaVan.ConvertUtils.Numerics.GetDecimalsAsString(Digits > 1 ? Digits : (byte)2)); } }
+        public string StdValueToString { get { return StdValue.ToString(EvdaVan.ConvertUtils.Numerics.GetDecimalsAsString(Digits)); } }
 
         public AnalogStatisticsChannel(string name, byte digits, bool isAnyError, bool isOnlyError, bool isTimeError,
             uint count, double min, double max, double avg, double mkt, double std)

@@ -87,7 +87,7 @@ namespace Melvitia.XPortInterface.Commands
 
             //Convert the serial number in BCD.
             byte[] bcdNumber = new byte[4];
-            Utils.ConvertUtils.Numerics.IntToBcd(serialNumber, bcdNumber, 0, 4);
+            EvdaVan.ConvertUtils.Numerics.IntToBcd(serialNumber, bcdNumber, 0, 4);
             //Package length equal to 4 bytes, type command 2 bytes and a general command 2 bytes
             byte[] dataFindDevice = { 0, 0, 0, 0x4E, bcdNumber[3], bcdNumber[2], bcdNumber[1], bcdNumber[0] };
 

@@ -5,7 +5,7 @@ using Melvitia.Display.MultiLoggers;
 using Melvitia.Display.Resources;
 using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Turtle.ControlLibrary;
-using EvdaVan;
+using ConvertUtils = EvdaVan.ConvertUtils;
 using System;
 using System.Windows.Media;
 

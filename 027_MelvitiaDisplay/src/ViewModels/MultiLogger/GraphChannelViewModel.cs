@@ -239,7 +239,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
             {
                 //graph missing data as NAN for gap in line
                 dataValue = aValue.Actual.Value;
-                if (aValue.Actual.State == Utils.ConvertUtils.FloatStateEnum.Missing)
+                if (aValue.Actual.State == EvdaVan.ConvertUtils.FloatStateEnum.Missing)
                 {
                     dataValue = Double.NaN;
                 }

@@ -15,7 +15,7 @@ using Melvitia.Display.Models;
 using Melvitia.Display.RSDataTransformer;
 using Melvitia.Display.ViewModels.Graphs;
 using Melvitia.Types;
-using EvdaVan;
+using ConvertUtils = EvdaVan.ConvertUtils;
 using Melvitia.VisionDataModel;
 using System;
 using System.ComponentModel;

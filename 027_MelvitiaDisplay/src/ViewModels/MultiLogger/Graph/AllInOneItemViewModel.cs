@@ -7,7 +7,7 @@ using Melvitia.Display.Resources;
 using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Turtle.ControlLibrary;
 using Melvitia.Turtle.ControlLibrary.Colors.Graph;
-using EvdaVan;
+using ConvertUtils = EvdaVan.ConvertUtils;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;
