@@ -30,9 +30,19 @@ namespace Melvitia.Tests.MSX
             byte[] conf = Bytes(100, 1), devInfo = Bytes(MultiloggerConsts.DEVICE_INFO_BLOCK_LEN, 2), data = Bytes(40, 3);
             byte[] recInfo = MSXEntriesFactory.GetRawDataForRecInfoBlock(new FirmwareMelvitiaType(new byte[] { 1, 2, 3, 4 }), time, ProgramID.Autodownloader, "note");
 
-            MSXEntries entries = MSXEntriesFactory.CreateNewMSXEntries(DevType.Multilogger, "root", 42, time, pcInfo, conf, devInfo, data, recInfo);
-            Assert.Equal(Path.Combine("root", "00000042_20210305_070809.msx"), entries.FileName);
-            Assert.Equal(MSXErrorCodes.NoError, entries.ToByteArray(out byte[] msx));
+            string root = Path.Combine(Path.GetTempPath(), "msx-" + Guid.NewGuid().ToString("N"));
+            MSXEntries entries = MSXEntriesFactory.CreateNewMSXEntries(DevType.Multilogger, root, 42, time, pcInfo, conf, devInfo, data, recInfo);
+            Assert.Equal(Path.Combine(root, "00000042_20210305_070809.msx"), entries.FileName);
+            byte[] msx;
+            try
+            {
+                MSXStorage.SaveToFileResultByException(entries);
+                msx = File.ReadAllBytes(entries.FileName);
+            }
+            finally
+            {
+                if (Directory.Exists(root)) Directory.Delete(root, true);
+            }
 
             Assert.Equal(MSXErrorCodes.NoError, MSXCodec.Decode(msx, 0, msx.Length, out MSXDevType devType, out Dictionary<BlockTypesEnum, MSXBlock> blocks));
             Assert.Equal(MSXDevType.Multilogger, devType);
