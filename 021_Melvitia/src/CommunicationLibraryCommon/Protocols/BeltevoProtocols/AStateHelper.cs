@@ -6,7 +6,7 @@ using System.Collections;
 namespace Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols
 {
     // Állapoty slova
-    public static class AStateHelper
+    public partial class AStateHelper
     {
         #region Own const declarations
         /// <summary>

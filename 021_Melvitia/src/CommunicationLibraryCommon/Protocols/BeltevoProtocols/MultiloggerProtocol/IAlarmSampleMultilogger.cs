@@ -31,6 +31,8 @@ namespace Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.Multilo
     {
         ERR_BATT_CRIT = 0,
 
+        DataFlashCleared = 1,
+
         RtcError = 5,
 
         ExternalPowerSupplyAbsent = 8,
