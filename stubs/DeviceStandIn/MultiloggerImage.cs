@@ -1,32 +1,35 @@
 /*
  * Stand-in device (stubs/, not shipped): the memory image of a Multilogger and the one place where the
- * stand-in keeps what it assumes of the device's byte layout. What the project's own code shows:
+ * stand-in keeps what it assumes of the device's byte layout.
+ * The addresses and data-flash sizes come from 021's Multilogger protocol Consts, the one place the
+ * library, the builder (002) and the codec (036) share. What else the project's own code shows:
  *  - configuration EEPROM 64 KiB = 256 pages of 256 bytes, addressed as {0x81, 0x00, page, offset}
  *    (001 WriteConfigurationOpThread), the configuration number NConf (BCD 01..99) at byte 255
  *    (036 CodecMultilogger: rawConfig[255], global part from 256, channels from 512);
- *  - RTC at {0x84, 0, 0, 0} (021 ULogger/WebSensor2 Consts), 16 bytes read in the order of 021
- *    ReadRtcDataPosConsts, 7 bytes written in the order of WriteRtcDataPosConsts, all BCD;
- *  - data flash pages of 4096 bytes (036 SIZE_RECORD_PAGE), read by cmd 0x13 with data {0x10} and the
- *    page address as sub-address; page id little-endian in bytes 0..1, page mark in bytes 2..3;
- *    record pointer below 0x400000 (001 ReadDataMemoryOpThread);
- *  - the record-pointer reply [AState(2), pointer(3, big-endian), page id(2, big-endian)] (001);
+ *  - RTC: 16 bytes read in the order of 021 ReadRtcDataPosConsts, 7 bytes written in the order of
+ *    WriteRtcDataPosConsts, all BCD;
+ *  - data flash pages read by cmd 0x13 with data {0x10} and the page address as sub-address; page id
+ *    little-endian in bytes 0..1, page mark in bytes 2..3 (001 ReadDataMemoryOpThread);
+ *  - the record-pointer reply [AState(2), pointer(3, big-endian), page id(2, big-endian)] (001), read
+ *    with data {0x00};
  *  - the first 32 bytes of the info block (036 CodecMultilogger.Decode: Firmware, FirmwareX, SCom,
  *    NConf, SetupAct, Slf300mV, SlfBat, IntTem, AState, RamOccP, DeviceTime, Alarm1, Alarm2, MValueTS,
- *    Aux0, Aux1), the setup-act bits (021 SetupActHelper), reply lengths: ping 56, measured data 0xD5,
- *    device states 0x1A (001).
+ *    Aux0, Aux1), the setup-act bits (021 SetupActHelper), state words low byte first (021
+ *    AStateHelper), reply lengths: ping 56, measured data 0xD5, device states 0x1A (001).
  * Assumed here, nothing in the repository shows them (the builder 002 and codec 036 must agree):
  *  - the ping reply is those 32 info bytes, then the serial number in BCD (4 bytes, most significant
- *    digits first) at 32, then the device description (ASCII, NUL-padded) at 36..55;
- *  - the record pointer is read at {0x82, 0, 0, 0} with data {0x00}; the data flash holds 1024 pages;
+ *    digits first, as 009 Numerics.IntToBcd) at 32, then the device description (ASCII, NUL-padded)
+ *    at 36..55;
  *  - device states: AState(2), Alarm1(2), Alarm2(2), SetupAct(1), then the rest of DevStates;
  *    measured data: the MeasuredData bytes as they are set;
- *  - the OK reply's two data bytes are the AState word (low byte first, as 021 AStateHelper reads
- *    state words); the PIN of "deactivate alarms" is its data bytes big-endian; DeviceTime packs
- *    year-2000:6 | month:4 | day:5 | hour:5 | minute:6 | second:6 bits (big-endian);
+ *  - the OK reply's two data bytes are the AState word; the PIN of "deactivate alarms" is its data
+ *    bytes big-endian; DeviceTime packs year-2000:6 | month:4 | day:5 | hour:5 | minute:6 | second:6
+ *    bits (big-endian);
  *  - set setup act (0x1C, data[0]): 0 start PC setup, 1 cancel it, 2 confirm it (NConf + 1 when pages
  *    were written), 9 start record read, 10 cancel it; a keyboard setup rejects them.
  */
 using System;
+using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 
 namespace DeviceStandIn
 {
@@ -34,11 +37,9 @@ namespace DeviceStandIn
     {
         public const int EEPROM_LENGTH = 0x10000;
         public const int NCONF_POS = 255;
-        public const int DATAFLASH_PAGE_LENGTH = 4096;
-        public const int DATAFLASH_PAGES_COUNT = 1024;
+        public const int DATAFLASH_PAGE_LENGTH = Consts.DATAFLASH_PAGE_LENGTH;
+        public const int DATAFLASH_PAGES_COUNT = Consts.DATAFLASH_PAGES_COUNT;
         public const byte AREA_EEPROM = 0x81;
-        public const byte AREA_RECORD_POINTER = 0x82;
-        public const byte AREA_RTC = 0x84;
         public const byte READ_FLASH_PAGE = 0x10;
         public const int PING_LENGTH = 56;
         public const int MEASURED_DATA_LENGTH = 0xD5;

@@ -7,9 +7,11 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 
 namespace DeviceStandIn
 {
@@ -165,33 +167,30 @@ namespace DeviceStandIn
                         Array.Copy(m.DataFlash, address, page, 0, page.Length);
                         return Same(rq, reply, page);
                     }
-                    switch (a[0])
+                    if (a[0] == MultiloggerImage.AREA_EEPROM)
                     {
-                        case MultiloggerImage.AREA_EEPROM:
-                            var bytes = new byte[256];
-                            for (int i = 0; i < bytes.Length; i++) bytes[i] = m.Eeprom[(eepromAddr + i) & 0xFFFF];
-                            return Same(rq, reply, bytes);
-                        case MultiloggerImage.AREA_RTC:
-                            return Same(rq, reply, m.RtcData());
-                        case MultiloggerImage.AREA_RECORD_POINTER:
-                            return Same(rq, reply, m.RecordPointerData());
+                        var bytes = new byte[256];
+                        for (int i = 0; i < bytes.Length; i++) bytes[i] = m.Eeprom[(eepromAddr + i) & 0xFFFF];
+                        return Same(rq, reply, bytes);
                     }
+                    if (a.SequenceEqual(Consts.ADDRESS_RTC)) return Same(rq, reply, m.RtcData());
+                    if (a.SequenceEqual(Consts.ADDRESS_RECORD_POINTER)) return Same(rq, reply, m.RecordPointerData());
                     return ERR_DEVICE;
 
                 case 0x14: // write an address area
-                    switch (a[0])
+                    if (a[0] == MultiloggerImage.AREA_EEPROM)
                     {
-                        case MultiloggerImage.AREA_EEPROM:
-                            if (!pcSetup) return ERR_REJECTED;
-                            if (eepromAddr + rq.Data.Length > MultiloggerImage.EEPROM_LENGTH) return ERR_DEVICE;
-                            Array.Copy(rq.Data, 0, m.Eeprom, eepromAddr, rq.Data.Length);
-                            m.ConfWrittenInSetup = true;
-                            return Ok(reply);
-                        case MultiloggerImage.AREA_RTC:
-                            if (rq.Data.Length < 7) return ERR_DEVICE;
-                            try { m.WriteRtc(rq.Data); }
-                            catch (ArgumentOutOfRangeException) { return ERR_DEVICE; }
-                            return Ok(reply);
+                        if (!pcSetup) return ERR_REJECTED;
+                        if (eepromAddr + rq.Data.Length > MultiloggerImage.EEPROM_LENGTH) return ERR_DEVICE;
+                        Array.Copy(rq.Data, 0, m.Eeprom, eepromAddr, rq.Data.Length);
+                        m.ConfWrittenInSetup = true;
+                        return Ok(reply);
+                    }
+                    if (a.SequenceEqual(Consts.ADDRESS_RTC) && rq.Data.Length >= 7)
+                    {
+                        try { m.WriteRtc(rq.Data); }
+                        catch (ArgumentOutOfRangeException) { return ERR_DEVICE; }
+                        return Ok(reply);
                     }
                     return ERR_DEVICE;
 
