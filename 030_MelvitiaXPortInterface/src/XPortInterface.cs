@@ -72,7 +72,15 @@ namespace Melvitia.XPortInterface
 
                 var ipp = nic.GetIPProperties();
 
-                var ips6 = ipp.GetIPv6Properties();
+                IPv6InterfaceProperties ips6 = null;
+                try
+                {
+                    ips6 = ipp.GetIPv6Properties();
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono does not implement the IPv6 properties of an adapter
+                }
 
                 // Adapters that report no IPv6 properties are skipped, as they give no index for
                 // scoping.
