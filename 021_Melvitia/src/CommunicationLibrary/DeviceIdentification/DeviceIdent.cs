@@ -13,6 +13,7 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
     /// </summary>
     [DataContract]
     [KnownType(typeof(MultiLoggerIdent))]
+    [KnownType(typeof(ULoggerIdent))]
     [KnownType(typeof(RSLoggerIdent))]
     [KnownType(typeof(UnknownDeviceIdent))]
     [KnownType(typeof(MSIdent))]
@@ -74,6 +75,28 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
         public MultiLoggerIdent()
         {
             this.ProtocolType = ProtocolTypesEnum.Multilogger;
+        }
+    }
+
+    /// <summary>
+    /// ULogger device identification (reached over USB: FTDI D2XX or HID)
+    /// </summary>
+    [DataContract]
+    public class ULoggerIdent : DeviceIdent
+    {
+        public override DevType DevType
+        {
+            get { return DevType.ULogger; }
+        }
+
+        public override ConnectionIdentSerialPort GetDefaultConnectionIdentSerialPort
+        {
+            get { throw new System.NotSupportedException(); }
+        }
+
+        public ULoggerIdent()
+        {
+            this.ProtocolType = ProtocolTypesEnum.ULogger;
         }
     }
 }
