@@ -72,7 +72,9 @@ namespace Melvitia.XPortInterface
 
                 var ipp = nic.GetIPProperties();
 
-                var ips6 = ipp.GetIPv6Properties();
+                IPv6InterfaceProperties ips6 = null;
+                // Mono on Linux throws NotImplementedException here; such an adapter is skipped as one without IPv6 properties
+                try { ips6 = ipp.GetIPv6Properties(); } catch (NotImplementedException) { }
 
                 // Adapters that report no IPv6 properties are skipped, as they give no index for
                 // scoping.
