@@ -118,7 +118,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.FlashMonitorProtocol
 					// rest of the reply is left unread.
 					if (flashMonitorPacket.ExpectedReceiveDataPrefix != null && flashMonitorPacket.ExpectedReceiveDataPrefix[i] != readByte)
 					{
-						throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponseData);
+						throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
 					}
 				}
 
