@@ -164,8 +164,7 @@ namespace Melvitia.ObtaZaStorers
             {
                 case MSXDevType.Multilogger:
                     return new ObtaZaStorers.Multilogger.CdbMultiloggerDataStorer(cdb, true, data, devType, sourceName);
-                case MSXDevType.RSLogger200:
-                case MSXDevType.RSLogger500:
+                case MSXDevType.RSLogger:
                     return new ObtaZaStorers.RSLogger.CdbRSLoggerDataStorer(cdb, true, data, devType, sourceName);
                 case MSXDevType.ULogger:
                     return new ObtaZaStorers.ULogger.CdbULoggerDataStorer(cdb, true, data, devType, sourceName);
@@ -355,8 +354,7 @@ namespace Melvitia.ObtaZaStorers
             switch (msxDevType)
             {
                 case MSXDevType.Multilogger: return SourceTypeEnum.MultiloggerFile;
-                case MSXDevType.RSLogger200:
-                case MSXDevType.RSLogger500: return SourceTypeEnum.RSLoggerFile;
+                case MSXDevType.RSLogger: return SourceTypeEnum.RSLoggerFile;
                 case MSXDevType.ULogger: return SourceTypeEnum.ULoggerFile;
                 default: throw new NotImplementedException(string.Format("CdbDataStorer.MSXDevTypeToSourceType({0})", msxDevType));
             }
