@@ -1,5 +1,5 @@
 using Melvitia.Types;
-using EvdaVan;
+using ConvertUtils = EvdaVan.ConvertUtils;
 using System;
 
 namespace Melvitia.Quantities

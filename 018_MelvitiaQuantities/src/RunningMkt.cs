@@ -9,6 +9,7 @@ namespace Melvitia.Quantities
     {
         private const double DELTA_H = 83.14472;
         private const double R = 0.008314472;
+        private const double KELVIN = 273.15;
 
         private double sumExp;
 
@@ -34,7 +35,7 @@ namespace Melvitia.Quantities
         /// <summary>
         /// 現時点のMKTを取得する。
         /// </summary>
-        public float Value => (float)(-DeltaH / R / Math.Log(sumExp));
+        public float Value => (float)(-DeltaH / R / Math.Log(sumExp) - KELVIN);
 
         /// <summary>
         /// 保持している内容を（すべて）クリアする。
@@ -52,7 +53,8 @@ namespace Melvitia.Quantities
         public void Push(float t)
         {
             Count++;
-            double x = (t <= 0) ? 0.0 : Math.Exp(-DeltaH / (R * t));
+            double tk = t + KELVIN;
+            double x = (tk <= 0) ? 0.0 : Math.Exp(-DeltaH / (R * tk));
             sumExp += (x - sumExp) / Count;
         }
     }

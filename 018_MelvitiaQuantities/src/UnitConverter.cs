@@ -1,4 +1,5 @@
 using Melvitia.Configuration.Types;
+using Melvitia.Configuration.Types.Multilogger;
 using System;
 using System.Collections.Generic;
 
@@ -16,14 +17,14 @@ namespace Melvitia.Quantities
 
         static readonly Dictionary<Tuple<TemperatureUnitEnum, TemperatureUnitEnum>, ConvertMethod> I_TEMP_TABLE = new Dictionary<Tuple<TemperatureUnitEnum, TemperatureUnitEnum>, ConvertMethod>()
         {
-            { new Tuple<TemperatureUnitEnum, TemperatureUnitEnum>(TemperatureUnitEnum.DegC, TemperatureUnitEnum.DegF), I_ConvertDegCToDegF },
-            { new Tuple<TemperatureUnitEnum, TemperatureUnitEnum>(TemperatureUnitEnum.DegF, TemperatureUnitEnum.DegC), I_ConvertDegFToDegC },
+            { new Tuple<TemperatureUnitEnum, TemperatureUnitEnum>(TemperatureUnitEnum.celsius, TemperatureUnitEnum.fahrenheit), I_ConvertDegCToDegF },
+            { new Tuple<TemperatureUnitEnum, TemperatureUnitEnum>(TemperatureUnitEnum.fahrenheit, TemperatureUnitEnum.celsius), I_ConvertDegFToDegC },
         };
 
         static readonly Dictionary<Tuple<TemperatureUnitEnum, TemperatureUnitEnum>, ConvertMethod> D_TEMP_TABLE = new Dictionary<Tuple<TemperatureUnitEnum, TemperatureUnitEnum>, ConvertMethod>()
         {
-            { new Tuple<TemperatureUnitEnum, TemperatureUnitEnum>(TemperatureUnitEnum.DegC, TemperatureUnitEnum.DegF), D_ConvertDegCToDegF },
-            { new Tuple<TemperatureUnitEnum, TemperatureUnitEnum>(TemperatureUnitEnum.DegF, TemperatureUnitEnum.DegC), D_ConvertDegFToDegC },
+            { new Tuple<TemperatureUnitEnum, TemperatureUnitEnum>(TemperatureUnitEnum.celsius, TemperatureUnitEnum.fahrenheit), D_ConvertDegCToDegF },
+            { new Tuple<TemperatureUnitEnum, TemperatureUnitEnum>(TemperatureUnitEnum.fahrenheit, TemperatureUnitEnum.celsius), D_ConvertDegFToDegC },
         };
 
 
@@ -38,67 +39,67 @@ namespace Melvitia.Quantities
 
         static readonly Dictionary<Tuple<PressureUnitEnum, PressureUnitEnum>, ConvertMethod> PRESS_TABLE = new Dictionary<Tuple<PressureUnitEnum, PressureUnitEnum>, ConvertMethod>()
         {
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.HPa,    PressureUnitEnum.KPa    ),ConvertHPaToKPa   }, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.HPa,    PressureUnitEnum.MBar   ),ConvertHPaToMBar }, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.HPa,    PressureUnitEnum.MmHg   ),ConvertHPaToMmHg }, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.HPa,    PressureUnitEnum.InHg   ),ConvertHPaToInHg }, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.HPa,    PressureUnitEnum.InH2O  ),ConvertHPaToInH2O}, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.HPa,    PressureUnitEnum.PSIG   ),ConvertHPaToPSI  }, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.HPa,    PressureUnitEnum.Oz_In2 ),ConvertHPaToOzIn2}, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.KPa,    PressureUnitEnum.HPa    ),ConvertKPaToHPa   },                                                                                    
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.KPa,    PressureUnitEnum.MBar   ),value => (ConvertHPaToMBar(ConvertKPaToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.KPa,    PressureUnitEnum.MmHg   ),value => (ConvertHPaToMmHg (ConvertKPaToHPa(value)))},  
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.KPa,    PressureUnitEnum.InHg   ),value => (ConvertHPaToInHg (ConvertKPaToHPa(value)))},  
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.KPa,    PressureUnitEnum.InH2O  ),value => (ConvertHPaToInH2O(ConvertKPaToHPa(value)))},   
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.KPa,    PressureUnitEnum.PSIG   ),value => (ConvertHPaToPSI  (ConvertKPaToHPa(value)))},   
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.KPa,    PressureUnitEnum.Oz_In2 ),value => (ConvertHPaToOzIn2(ConvertKPaToHPa(value)))}, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MBar,   PressureUnitEnum.HPa    ),ConvertMBarToHPa  },
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MBar,   PressureUnitEnum.KPa    ),value => (ConvertHPaToKPa (ConvertMBarToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MBar,   PressureUnitEnum.MmHg   ),value => (ConvertHPaToMmHg(ConvertMBarToHPa(value)))},                                                                                    
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MBar,   PressureUnitEnum.InHg   ),value => (ConvertHPaToInHg(ConvertMBarToHPa(value)))}, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MBar,   PressureUnitEnum.InH2O  ),value => (ConvertHPaToInH2O(ConvertMBarToHPa(value)))}, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MBar,   PressureUnitEnum.PSIG   ),value => (ConvertHPaToPSI(ConvertMBarToHPa(value)))}, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MBar,   PressureUnitEnum.Oz_In2 ),value => (ConvertHPaToOzIn2(ConvertMBarToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.hPa,    PressureUnitEnum.kPa    ),ConvertHPaToKPa   }, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.hPa,    PressureUnitEnum.mbar   ),ConvertHPaToMBar }, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.hPa,    PressureUnitEnum.mmHg   ),ConvertHPaToMmHg }, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.hPa,    PressureUnitEnum.inHg   ),ConvertHPaToInHg }, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.hPa,    PressureUnitEnum.inH2O  ),ConvertHPaToInH2O}, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.hPa,    PressureUnitEnum.PSI   ),ConvertHPaToPSI  }, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.hPa,    PressureUnitEnum.ozIn2 ),ConvertHPaToOzIn2}, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.kPa,    PressureUnitEnum.hPa    ),ConvertKPaToHPa   },                                                                                    
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.kPa,    PressureUnitEnum.mbar   ),value => (ConvertHPaToMBar(ConvertKPaToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.kPa,    PressureUnitEnum.mmHg   ),value => (ConvertHPaToMmHg (ConvertKPaToHPa(value)))},  
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.kPa,    PressureUnitEnum.inHg   ),value => (ConvertHPaToInHg (ConvertKPaToHPa(value)))},  
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.kPa,    PressureUnitEnum.inH2O  ),value => (ConvertHPaToInH2O(ConvertKPaToHPa(value)))},   
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.kPa,    PressureUnitEnum.PSI   ),value => (ConvertHPaToPSI  (ConvertKPaToHPa(value)))},   
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.kPa,    PressureUnitEnum.ozIn2 ),value => (ConvertHPaToOzIn2(ConvertKPaToHPa(value)))}, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mbar,   PressureUnitEnum.hPa    ),ConvertMBarToHPa  },
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mbar,   PressureUnitEnum.kPa    ),value => (ConvertHPaToKPa (ConvertMBarToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mbar,   PressureUnitEnum.mmHg   ),value => (ConvertHPaToMmHg(ConvertMBarToHPa(value)))},                                                                                    
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mbar,   PressureUnitEnum.inHg   ),value => (ConvertHPaToInHg(ConvertMBarToHPa(value)))}, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mbar,   PressureUnitEnum.inH2O  ),value => (ConvertHPaToInH2O(ConvertMBarToHPa(value)))}, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mbar,   PressureUnitEnum.PSI   ),value => (ConvertHPaToPSI(ConvertMBarToHPa(value)))}, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mbar,   PressureUnitEnum.ozIn2 ),value => (ConvertHPaToOzIn2(ConvertMBarToHPa(value)))},
 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MmHg ,  PressureUnitEnum.HPa    ) ,ConvertMmHgToHPa },
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MmHg ,  PressureUnitEnum.KPa    ) ,value => (ConvertHPaToKPa (ConvertMmHgToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MmHg ,  PressureUnitEnum.MBar   ) ,value => (ConvertHPaToMBar(ConvertMmHgToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MmHg ,  PressureUnitEnum.InHg   ) ,value => (ConvertHPaToInHg(ConvertMmHgToHPa(value)))}, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MmHg ,  PressureUnitEnum.InH2O  ) ,value => (ConvertHPaToInH2O(ConvertMmHgToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MmHg ,  PressureUnitEnum.PSIG   ) ,value => (ConvertHPaToPSI(ConvertMmHgToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.MmHg ,  PressureUnitEnum.Oz_In2 ) ,value => (ConvertHPaToOzIn2(ConvertMmHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mmHg ,  PressureUnitEnum.hPa    ) ,ConvertMmHgToHPa },
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mmHg ,  PressureUnitEnum.kPa    ) ,value => (ConvertHPaToKPa (ConvertMmHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mmHg ,  PressureUnitEnum.mbar   ) ,value => (ConvertHPaToMBar(ConvertMmHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mmHg ,  PressureUnitEnum.inHg   ) ,value => (ConvertHPaToInHg(ConvertMmHgToHPa(value)))}, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mmHg ,  PressureUnitEnum.inH2O  ) ,value => (ConvertHPaToInH2O(ConvertMmHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mmHg ,  PressureUnitEnum.PSI   ) ,value => (ConvertHPaToPSI(ConvertMmHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.mmHg ,  PressureUnitEnum.ozIn2 ) ,value => (ConvertHPaToOzIn2(ConvertMmHgToHPa(value)))},
 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InHg,   PressureUnitEnum.HPa    ),ConvertInHgToHPa  },
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InHg,   PressureUnitEnum.KPa    ),value => (ConvertHPaToKPa  (ConvertInHgToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InHg,   PressureUnitEnum.MBar   ),value => (ConvertHPaToMBar (ConvertInHgToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InHg,   PressureUnitEnum.MmHg   ),value => (ConvertHPaToMmHg (ConvertInHgToHPa(value)))}, 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InHg,   PressureUnitEnum.InH2O  ),value => (ConvertHPaToInH2O(ConvertInHgToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InHg,   PressureUnitEnum.PSIG   ),value => (ConvertHPaToPSI  (ConvertInHgToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InHg,   PressureUnitEnum.Oz_In2 ),value => (ConvertHPaToOzIn2(ConvertInHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inHg,   PressureUnitEnum.hPa    ),ConvertInHgToHPa  },
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inHg,   PressureUnitEnum.kPa    ),value => (ConvertHPaToKPa  (ConvertInHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inHg,   PressureUnitEnum.mbar   ),value => (ConvertHPaToMBar (ConvertInHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inHg,   PressureUnitEnum.mmHg   ),value => (ConvertHPaToMmHg (ConvertInHgToHPa(value)))}, 
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inHg,   PressureUnitEnum.inH2O  ),value => (ConvertHPaToInH2O(ConvertInHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inHg,   PressureUnitEnum.PSI   ),value => (ConvertHPaToPSI  (ConvertInHgToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inHg,   PressureUnitEnum.ozIn2 ),value => (ConvertHPaToOzIn2(ConvertInHgToHPa(value)))},
 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InH2O,  PressureUnitEnum.HPa    ),ConvertInH2OToHPa },
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InH2O,  PressureUnitEnum.KPa    ),value => (ConvertHPaToKPa  (ConvertInH2OToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InH2O,  PressureUnitEnum.MBar   ),value => (ConvertHPaToMBar (ConvertInH2OToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InH2O,  PressureUnitEnum.MmHg   ),value => (ConvertHPaToMmHg (ConvertInH2OToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InH2O,  PressureUnitEnum.InHg   ),value => (ConvertHPaToInHg (ConvertInH2OToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InH2O,  PressureUnitEnum.PSIG   ),value => (ConvertHPaToPSI  (ConvertInH2OToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.InH2O,  PressureUnitEnum.Oz_In2 ),value => (ConvertHPaToOzIn2(ConvertInH2OToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inH2O,  PressureUnitEnum.hPa    ),ConvertInH2OToHPa },
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inH2O,  PressureUnitEnum.kPa    ),value => (ConvertHPaToKPa  (ConvertInH2OToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inH2O,  PressureUnitEnum.mbar   ),value => (ConvertHPaToMBar (ConvertInH2OToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inH2O,  PressureUnitEnum.mmHg   ),value => (ConvertHPaToMmHg (ConvertInH2OToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inH2O,  PressureUnitEnum.inHg   ),value => (ConvertHPaToInHg (ConvertInH2OToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inH2O,  PressureUnitEnum.PSI   ),value => (ConvertHPaToPSI  (ConvertInH2OToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.inH2O,  PressureUnitEnum.ozIn2 ),value => (ConvertHPaToOzIn2(ConvertInH2OToHPa(value)))},
 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSIG,   PressureUnitEnum.HPa    ),ConvertPSIToHPa  },
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSIG,   PressureUnitEnum.KPa    ),value => (ConvertHPaToKPa (ConvertPSIToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSIG,   PressureUnitEnum.MBar   ),value => (ConvertHPaToMBar(ConvertPSIToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSIG,   PressureUnitEnum.MmHg   ),value => (ConvertHPaToMmHg(ConvertPSIToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSIG,   PressureUnitEnum.InHg   ),value => (ConvertHPaToInHg(ConvertPSIToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSIG,   PressureUnitEnum.InH2O  ),value => (ConvertHPaToInH2O(ConvertPSIToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSIG,   PressureUnitEnum.Oz_In2 ),value => (ConvertHPaToOzIn2(ConvertPSIToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSI,   PressureUnitEnum.hPa    ),ConvertPSIToHPa  },
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSI,   PressureUnitEnum.kPa    ),value => (ConvertHPaToKPa (ConvertPSIToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSI,   PressureUnitEnum.mbar   ),value => (ConvertHPaToMBar(ConvertPSIToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSI,   PressureUnitEnum.mmHg   ),value => (ConvertHPaToMmHg(ConvertPSIToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSI,   PressureUnitEnum.inHg   ),value => (ConvertHPaToInHg(ConvertPSIToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSI,   PressureUnitEnum.inH2O  ),value => (ConvertHPaToInH2O(ConvertPSIToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.PSI,   PressureUnitEnum.ozIn2 ),value => (ConvertHPaToOzIn2(ConvertPSIToHPa(value)))},
 
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.Oz_In2, PressureUnitEnum.HPa    ),ConvertOzIn2ToHPa},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.Oz_In2, PressureUnitEnum.KPa    ),value => (ConvertHPaToKPa (ConvertOzIn2ToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.Oz_In2, PressureUnitEnum.MBar   ),value => (ConvertHPaToMBar(ConvertOzIn2ToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.Oz_In2, PressureUnitEnum.MmHg   ),value => (ConvertHPaToMmHg(ConvertOzIn2ToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.Oz_In2, PressureUnitEnum.InHg   ),value => (ConvertHPaToInHg(ConvertOzIn2ToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.Oz_In2, PressureUnitEnum.InH2O  ),value => (ConvertHPaToInH2O(ConvertOzIn2ToHPa(value)))},
-            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.Oz_In2, PressureUnitEnum.PSIG   ),value => (ConvertHPaToPSI(ConvertOzIn2ToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.ozIn2, PressureUnitEnum.hPa    ),ConvertOzIn2ToHPa},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.ozIn2, PressureUnitEnum.kPa    ),value => (ConvertHPaToKPa (ConvertOzIn2ToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.ozIn2, PressureUnitEnum.mbar   ),value => (ConvertHPaToMBar(ConvertOzIn2ToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.ozIn2, PressureUnitEnum.mmHg   ),value => (ConvertHPaToMmHg(ConvertOzIn2ToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.ozIn2, PressureUnitEnum.inHg   ),value => (ConvertHPaToInHg(ConvertOzIn2ToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.ozIn2, PressureUnitEnum.inH2O  ),value => (ConvertHPaToInH2O(ConvertOzIn2ToHPa(value)))},
+            {new Tuple<PressureUnitEnum, PressureUnitEnum>(PressureUnitEnum.ozIn2, PressureUnitEnum.PSI   ),value => (ConvertHPaToPSI(ConvertOzIn2ToHPa(value)))},
         };
 
         static float ConvertHPaToPSI    (float value) { return value * 0.01450377F; }
