@@ -15,7 +15,7 @@ namespace Melvitia.Turtle.Main
 		[XmlIgnore]
 		public string this[string columnName]
 		{
-			get { return GetValidationError(columnName, ValidationType.RowBased); }
+			get { return GetValidationError(columnName, ValidationType.userInterfaceValidation); }
 		}
 
 		[XmlIgnore]

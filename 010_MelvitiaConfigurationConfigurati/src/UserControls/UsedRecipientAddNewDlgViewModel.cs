@@ -39,7 +39,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.UserControls
         {
             get
             {
-                if (Recipient.MessageType.Equals(MsgSendingType.Email))
+                if (Recipient.MessageType.Equals(MsgSendingType.eml))
                     return Resources.StrLocal.RecipientAddressTitleEmail;
                 else
                     return Resources.StrLocal.RecipientAddressTitleSMS;
@@ -49,7 +49,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.UserControls
         {
             get
             {
-                if (Recipient.MessageType.Equals(MsgSendingType.Email))
+                if (Recipient.MessageType.Equals(MsgSendingType.eml))
                     return "local@example.com";
                 else
                     return PhoneNumberInfoHelper.PhoneNumberPlusCharRequiredInfoExample;
@@ -60,7 +60,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.UserControls
         {
             get
             {
-                return Recipient.MessageType.Equals(MsgSendingType.Sms);
+                return Recipient.MessageType.Equals(MsgSendingType.sms);
             }
         }
 

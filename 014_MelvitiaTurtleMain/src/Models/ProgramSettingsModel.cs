@@ -102,12 +102,12 @@ namespace Melvitia.Turtle.Main.Models
                     break;
 
                 case "DataFolder":
-                    if (aValidationType == ValidationType.Full)
+                    if (aValidationType == ValidationType.globalClassValidation)
                         error = ValidateDataFolder();
                     break;
 
                 case "Display":
-                    if (aValidationType == ValidationType.Full) ValidateDisplay();
+                    if (aValidationType == ValidationType.globalClassValidation) ValidateDisplay();
                     break;
 
                 default:

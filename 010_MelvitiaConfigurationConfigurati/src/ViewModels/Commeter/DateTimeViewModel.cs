@@ -152,7 +152,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Commeter
 
         public string this[string propertyName]
         {
-            get { return GetValidationError(propertyName, ValidationType.Full); }
+            get { return GetValidationError(propertyName, ValidationType.globalClassValidation); }
         }
 
         public string GetValidationError(string aProperty, ValidationType aType)

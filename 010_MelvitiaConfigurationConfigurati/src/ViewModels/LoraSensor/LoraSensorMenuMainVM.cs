@@ -33,7 +33,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor
 
         public LoraSensorMenuMainVM(ConfigurationViewEnum viewState, ConfigurationLoraSensor configurationData,
             Dispatcher mainDispatcher, byte changeTimeout, VisionDataModel.VisionDataModel visionDM)
-            : base(viewState, configurationData, mainDispatcher, changeTimeout, visionDM, Types.UserRoleEnum.Admin)
+            : base(viewState, configurationData, mainDispatcher, changeTimeout, visionDM, Types.UserRoleEnum.admin)
         {
             CanChangeMode = true;
             UserControl pnlGeneral = new GeneralInformationPnl();

@@ -164,7 +164,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
         {
             get
             {
-                return GetValidationError(propertyName, ValidationType.COMMON);
+                return GetValidationError(propertyName, ValidationType.userInterfaceValidation);
             }
         }
 

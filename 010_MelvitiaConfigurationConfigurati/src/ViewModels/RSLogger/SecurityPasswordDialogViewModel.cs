@@ -148,7 +148,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
 
         public string this[string propName]
         {
-            get { return GetValidationError(propName, ValidationType.Absolute); }
+            get { return GetValidationError(propName, ValidationType.userInterfaceValidation); }
         }
 
         public ValidationError ValidationError { get; set; }

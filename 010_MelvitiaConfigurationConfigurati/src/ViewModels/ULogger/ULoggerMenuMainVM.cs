@@ -82,7 +82,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
         #region Constructors
 
 
-        public ULoggerMenuMainVM(ConfigurationViewEnum viewState, ConfigurationULogger configurationData, Dispatcher mainDispatcher, byte changeTimeout, VisionDataModel.VisionDataModel visionDM, ContentControl factoryDefaultControl, UserRoleEnum userRole = UserRoleEnum.Unknown)
+        public ULoggerMenuMainVM(ConfigurationViewEnum viewState, ConfigurationULogger configurationData, Dispatcher mainDispatcher, byte changeTimeout, VisionDataModel.VisionDataModel visionDM, ContentControl factoryDefaultControl, UserRoleEnum userRole = UserRoleEnum.noSecure)
             : base(viewState, configurationData, mainDispatcher, changeTimeout, visionDM, userRole)
         {
             UserControl pnl = null;

@@ -25,7 +25,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
                     DataUL.Security.Enabled = value;
                     OnPropertyChanged(nameof(Enabled));
                     if (value)
-                        SetPasswordForAdmin(UserRoleEnum.Administrator,
+                        SetPasswordForAdmin(UserRoleEnum.admin,
                             () =>
                             {
                                 DataUL.Security.Enabled = false;
@@ -45,7 +45,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
                     DataUL.Security.IsPowerUser = value;
                     OnPropertyChanged(nameof(IsPowerUser));
                     if (value)
-                        SetPasswordForAdmin(UserRoleEnum.PowerUser,
+                        SetPasswordForAdmin(UserRoleEnum.powerUser,
                             () =>
                             {
                                 DataUL.Security.IsPowerUser = false;
@@ -65,7 +65,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
                     DataUL.Security.IsUser2 = value;
                     OnPropertyChanged(nameof(IsUser2));
                     if (value)
-                        SetPasswordForAdmin(UserRoleEnum.User2,
+                        SetPasswordForAdmin(UserRoleEnum.user2,
                             () =>
                             {
                                 DataUL.Security.IsUser2 = false;
@@ -85,7 +85,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
                     DataUL.Security.IsUser1 = value;
                     OnPropertyChanged(nameof(IsUser1));
                     if (value)
-                        SetPasswordForAdmin(UserRoleEnum.User1,
+                        SetPasswordForAdmin(UserRoleEnum.user1,
                             () =>
                             {
                                 DataUL.Security.IsUser1 = false;
@@ -99,11 +99,11 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
         public UserSecurityVM(ULoggerMenuMainVM rootMainViewModel)
             : base(rootMainViewModel)
         {
-            CanEdit = rootMainViewModel.UserRole <= UserRoleEnum.Administrator;
-            ChangePassAdminCommnad = new RelayCommand((o) => SetPasswordForAdmin(UserRoleEnum.Administrator), (o) => Enabled);
-            ChangePassPwdUserCommnad = new RelayCommand((o) => SetPasswordForAdmin(UserRoleEnum.PowerUser), (o) => IsPowerUser);
-            ChangePassUser2Commnad = new RelayCommand((o) => SetPasswordForAdmin(UserRoleEnum.User2), (o) => IsUser2);
-            ChangePassUser1Commnad = new RelayCommand((o) => SetPasswordForAdmin(UserRoleEnum.User1), (o) => IsUser1);
+            CanEdit = rootMainViewModel.UserRole <= UserRoleEnum.admin;
+            ChangePassAdminCommnad = new RelayCommand((o) => SetPasswordForAdmin(UserRoleEnum.admin), (o) => Enabled);
+            ChangePassPwdUserCommnad = new RelayCommand((o) => SetPasswordForAdmin(UserRoleEnum.powerUser), (o) => IsPowerUser);
+            ChangePassUser2Commnad = new RelayCommand((o) => SetPasswordForAdmin(UserRoleEnum.user2), (o) => IsUser2);
+            ChangePassUser1Commnad = new RelayCommand((o) => SetPasswordForAdmin(UserRoleEnum.user1), (o) => IsUser1);
         }
 
         public RelayCommand ChangePassAdminCommnad { get; private set; }
@@ -123,16 +123,16 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
 
             switch (role)
             {
-                case UserRoleEnum.Administrator:
+                case UserRoleEnum.admin:
                     userSecurityDialogVM.OkAction += (password) => DataUL.Security.AdminPass = password;
                     break;
-                case UserRoleEnum.PowerUser:
+                case UserRoleEnum.powerUser:
                     userSecurityDialogVM.OkAction += (password) => DataUL.Security.PowerUserPass = password;
                     break;
-                case UserRoleEnum.User2:
+                case UserRoleEnum.user2:
                     userSecurityDialogVM.OkAction += (password) => DataUL.Security.User2Pass = password;
                     break;
-                case UserRoleEnum.User1:
+                case UserRoleEnum.user1:
                     userSecurityDialogVM.OkAction += (password) => DataUL.Security.User1Pass = password;
                     break;
                 default:

@@ -19,7 +19,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Channel
 {
     public class ChannelViewModel : MultiLoggerConfCommonVM
     {
-        public List<string> UnitList => new List<string> { DataML.TemperatureUnit == TemperatureUnitEnum.C ? "°C" : DataML.TemperatureUnit == TemperatureUnitEnum.F ? "°F" : StrLocal.UnkStr, "%", "mA", "A", "mV", "V", "Hz", "kHz" };
+        public List<string> UnitList => new List<string> { DataML.TemperatureUnit == TemperatureUnitEnum.celsius ? "°C" : DataML.TemperatureUnit == TemperatureUnitEnum.fahrenheit ? "°F" : StrLocal.UnkStr, "%", "mA", "A", "mV", "V", "Hz", "kHz" };
 
 
         private string quantity;

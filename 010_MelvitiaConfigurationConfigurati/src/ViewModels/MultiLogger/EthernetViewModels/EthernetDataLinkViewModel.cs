@@ -44,7 +44,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
         {
             get
             {
-                return DataML.XPort.DataLink.GetValidationError("Interval", Types.ValidationType.Range) !=
+                return DataML.XPort.DataLink.GetValidationError("Interval", Types.ValidationType.userInterfaceValidation) !=
                        null;
             }
         }

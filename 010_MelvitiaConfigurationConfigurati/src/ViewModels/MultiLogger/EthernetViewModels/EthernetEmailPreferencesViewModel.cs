@@ -16,7 +16,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
         {
             RecipientsSettingVM = new RecipientsViewModel(DataML.XPort.Email.Recipients,
                 DataML.XPort.Email.KeepAliveRecipients.SendOnBeginning, rootMainViewModel, DataML,
-                MsgSendingType.Email);
+                MsgSendingType.eml);
 
             EmailRecipientsListHelpCommand = new RelayCommand((o) =>
             {

@@ -59,8 +59,8 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor.ChannelVi
                 (RootMainViewModel.Ranges as SgxSensorRangesModel).BinarStatesList.TryGetValue(ChanConf.BinarStateLo, out binarAlarmDirection0);
                 (RootMainViewModel.Ranges as SgxSensorRangesModel).BinarStatesList.TryGetValue(ChanConf.BinarStateHi, out binarAlarmDirection1);
                 return new Dictionary<AlarmDirectionEnum, string>() {
-                    {AlarmDirectionEnum.MinusThreshold, binarAlarmDirection0 },
-                    {AlarmDirectionEnum.PlusThreshold, binarAlarmDirection1 }
+                    {AlarmDirectionEnum.down, binarAlarmDirection0 },
+                    {AlarmDirectionEnum.up, binarAlarmDirection1 }
                   };
             }
         }

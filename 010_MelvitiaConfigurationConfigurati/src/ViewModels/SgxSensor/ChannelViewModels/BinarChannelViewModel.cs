@@ -43,7 +43,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor.ChannelVi
             get
             {
                 //if type is contact
-                if (ChanConf.BinaryInputType.Equals(BinaryInputTypeEnum.Contact))
+                if (ChanConf.BinaryInputType.Equals(BinaryInputTypeEnum.contact))
                 {
                     return Resources.StrLocal.BinTypeDescContactConnected;
                 }
@@ -59,7 +59,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor.ChannelVi
         {
             get
             {
-                if (ChanConf.BinaryInputType.Equals(BinaryInputTypeEnum.Contact))
+                if (ChanConf.BinaryInputType.Equals(BinaryInputTypeEnum.contact))
                 {
                     return Resources.StrLocal.BinTypeDescContactDisconnected;
                 }

@@ -61,7 +61,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewMo
                     {
                         ModemSMSRecipientEditDialogViewModel recipVM = new ModemSMSRecipientEditDialogViewModel(this,
                             new Action(() => ApplyNewRecipient()), null, true);
-                        recip = new MsgRecipient(DataUL, MsgSendingType.MSGT_SMS);
+                        recip = new MsgRecipient(DataUL, MsgSendingType.sms);
                         recip.ID = FindFreeRecipID();
                         recipVM.Recip = recip;
                         RootMainViewModel.ModalView = new ModemSMSRecipientEditDialog() { DataContext = recipVM };
@@ -123,7 +123,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewMo
                     { 
                         foreach (AlarmULogger al in ch.Alarms)
                         {
-                            alarm = al.Direction.Equals(AlarmDirectionEnum.ADIR_DOWN) ?
+                            alarm = al.Direction.Equals(AlarmDirectionEnum.down) ?
                                 StrLocal.AlarmStr + " I" : StrLocal.AlarmStr + " II";
                             if (al.AlarmSMSSending.SendOnBeginning.FirstOrDefault(obj => obj.ID == aRecipVM.Recipient.ID) != null)
                                 recipsRemInfo.Add(string.Format(StrLocal.UsedRecipOnChanOnBeginInfo, ch.Number, alarm));
