@@ -61,6 +61,13 @@ namespace Melvitia.Configuration.Types
 		}
 
 		/// <summary>
+		/// User without a configuration, as the XML users list reads it.
+		/// </summary>
+		public User() : this(null)
+		{
+		}
+
+		/// <summary>
 		/// metoda, ktera vraci, zda PIN je z hlediska loggeru pouzitelny
 		/// </summary>
 		public bool PINEnabled()

@@ -103,6 +103,10 @@ namespace Melvitia.Configuration.Types
 			userPermissionMembers.Add(PROPERTY_NAME_PERMISSION, UserPermissionsEnum.recDownload);
 		}
 
+		public UserPermissionItem() : this(null)
+		{
+		}
+
 		public UserPermissionItem(Configuration parentConfiguration)
 			: base(parentConfiguration)
 		{
