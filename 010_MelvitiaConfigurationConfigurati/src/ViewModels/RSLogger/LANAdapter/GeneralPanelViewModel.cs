@@ -127,19 +127,19 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.LANAdapter
         {
             base.LoadDataFrom(config);
 
-            this.IsVisibleDeviceName = config.IsSupported(SetupItemId.DeviceName);
-            this.MaxLengthDeviceName = config.GetMaxLength(SetupItemId.DeviceName) - 1; //-1 for termination;
-            this.ValueDeviceName = config.GetValue(SetupItemId.DeviceName);
+            this.IsVisibleDeviceName = config.IsSupported(SetupItemId.DEVICE_TITLE);
+            this.MaxLengthDeviceName = config.GetMaxLength(SetupItemId.DEVICE_TITLE) - 1; //-1 for termination;
+            this.ValueDeviceName = config.GetValue(SetupItemId.DEVICE_TITLE);
 
-            this.IsVisibleFirmwareVersion = config.IsSupported(SetupItemId.FirmwareVersion);
-            this.ValueFirmwareVersion = config.GetValue(SetupItemId.FirmwareVersion);
+            this.IsVisibleFirmwareVersion = config.IsSupported(SetupItemId.FIRMWARE_VERSION);
+            this.ValueFirmwareVersion = config.GetValue(SetupItemId.FIRMWARE_VERSION);
         }
 
         public override void StoreDataTo(Melvitia.Configuration.Types.XPortFlash.Configuration config)
         {
             base.StoreDataTo(config);
 
-            config.SetValue(SetupItemId.DeviceName, this.ValueDeviceName);
+            config.SetValue(SetupItemId.DEVICE_TITLE, this.ValueDeviceName);
         }
     }
 }

@@ -409,32 +409,32 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.LANAdapter
             base.LoadDataFrom(config);
 
             bool bvalue = false;
-            bool.TryParse(config.GetValue(SetupItemId.EnabledEMail), out bvalue);
-            this.IsVisibleEnabledEMail = config.IsSupported(SetupItemId.EnabledEMail);
+            bool.TryParse(config.GetValue(SetupItemId.SMTP_ENABLED), out bvalue);
+            this.IsVisibleEnabledEMail = config.IsSupported(SetupItemId.SMTP_ENABLED);
             this.ValueEnabledEMail = bvalue;
 
-            this.IsVisibleServerIP = config.IsSupported(SetupItemId.ServerIP);
-            this.ValueServerIP = config.GetValue(SetupItemId.ServerIP);
+            this.IsVisibleServerIP = config.IsSupported(SetupItemId.SMTP_IP);
+            this.ValueServerIP = config.GetValue(SetupItemId.SMTP_IP);
 
-            this.IsVisibleSenderAddress = config.IsSupported(SetupItemId.SenderAddress);
-            this.MaxLengthSenderAddress = config.GetMaxLength(SetupItemId.SenderAddress) - 1; //-1 for termination;
-            this.ValueSenderAddress = config.GetValue(SetupItemId.SenderAddress);
+            this.IsVisibleSenderAddress = config.IsSupported(SetupItemId.EMAIL_SENDER);
+            this.MaxLengthSenderAddress = config.GetMaxLength(SetupItemId.EMAIL_SENDER) - 1; //-1 for termination;
+            this.ValueSenderAddress = config.GetValue(SetupItemId.EMAIL_SENDER);
 
-            this.IsVisibleRecipient1 = config.IsSupported(SetupItemId.Recipient1);
-            this.MaxLengthRecipient1 = config.GetMaxLength(SetupItemId.Recipient1) - 1; //-1 for termination;
-            this.ValueRecipient1 = config.GetValue(SetupItemId.Recipient1);
+            this.IsVisibleRecipient1 = config.IsSupported(SetupItemId.EMAIL_RECIPIENT_1);
+            this.MaxLengthRecipient1 = config.GetMaxLength(SetupItemId.EMAIL_RECIPIENT_1) - 1; //-1 for termination;
+            this.ValueRecipient1 = config.GetValue(SetupItemId.EMAIL_RECIPIENT_1);
 
-            this.IsVisibleRecipient2 = config.IsSupported(SetupItemId.Recipient2);
-            this.MaxLengthRecipient2 = config.GetMaxLength(SetupItemId.Recipient2) - 1; //-1 for termination;
-            this.ValueRecipient2 = config.GetValue(SetupItemId.Recipient2);
+            this.IsVisibleRecipient2 = config.IsSupported(SetupItemId.EMAIL_RECIPIENT_2);
+            this.MaxLengthRecipient2 = config.GetMaxLength(SetupItemId.EMAIL_RECIPIENT_2) - 1; //-1 for termination;
+            this.ValueRecipient2 = config.GetValue(SetupItemId.EMAIL_RECIPIENT_2);
 
-            this.IsVisibleRecipient3 = config.IsSupported(SetupItemId.Recipient3);
-            this.MaxLengthRecipient3 = config.GetMaxLength(SetupItemId.Recipient3) - 1; //-1 for termination;
-            this.ValueRecipient3 = config.GetValue(SetupItemId.Recipient3);
+            this.IsVisibleRecipient3 = config.IsSupported(SetupItemId.EMAIL_RECIPIENT_3);
+            this.MaxLengthRecipient3 = config.GetMaxLength(SetupItemId.EMAIL_RECIPIENT_3) - 1; //-1 for termination;
+            this.ValueRecipient3 = config.GetValue(SetupItemId.EMAIL_RECIPIENT_3);
 
-            this.IsVisibleRecipient4 = config.IsSupported(SetupItemId.Recipient4);
-            this.MaxLengthRecipient4 = config.GetMaxLength(SetupItemId.Recipient4) - 1; //-1 for termination;
-            this.ValueRecipient4 = config.GetValue(SetupItemId.Recipient4);
+            this.IsVisibleRecipient4 = config.IsSupported(SetupItemId.EMAIL_RECIPIENT_4);
+            this.MaxLengthRecipient4 = config.GetMaxLength(SetupItemId.EMAIL_RECIPIENT_4) - 1; //-1 for termination;
+            this.ValueRecipient4 = config.GetValue(SetupItemId.EMAIL_RECIPIENT_4);
 
         }
 
@@ -442,14 +442,14 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.LANAdapter
         {
             base.StoreDataTo(config);
 
-            config.SetValue(SetupItemId.EnabledEMail, this.ValueEnabledEMail.ToString());
-            config.SetValue(SetupItemId.ServerIP, this.ValueServerIP);
-            config.SetValue(SetupItemId.SenderAddress, this.ValueSenderAddress);
+            config.SetValue(SetupItemId.SMTP_ENABLED, this.ValueEnabledEMail.ToString());
+            config.SetValue(SetupItemId.SMTP_IP, this.ValueServerIP);
+            config.SetValue(SetupItemId.EMAIL_SENDER, this.ValueSenderAddress);
 
-            config.SetValue(SetupItemId.Recipient1, this.ValueRecipient1);
-            config.SetValue(SetupItemId.Recipient2, this.ValueRecipient2);
-            config.SetValue(SetupItemId.Recipient3, this.ValueRecipient3);
-            config.SetValue(SetupItemId.Recipient4, this.ValueRecipient4);
+            config.SetValue(SetupItemId.EMAIL_RECIPIENT_1, this.ValueRecipient1);
+            config.SetValue(SetupItemId.EMAIL_RECIPIENT_2, this.ValueRecipient2);
+            config.SetValue(SetupItemId.EMAIL_RECIPIENT_3, this.ValueRecipient3);
+            config.SetValue(SetupItemId.EMAIL_RECIPIENT_4, this.ValueRecipient4);
         }
     }
 }

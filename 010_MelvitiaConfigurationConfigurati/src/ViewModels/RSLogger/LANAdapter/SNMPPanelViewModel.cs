@@ -233,31 +233,31 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.LANAdapter
             base.LoadDataFrom(config);
 
             var valueEnabledTrap = false;
-            bool.TryParse(config.GetValue(SetupItemId.SNMPTrap), out valueEnabledTrap);
-            IsVisibleEnabledTrap = config.IsSupported(SetupItemId.SNMPTrap);
+            bool.TryParse(config.GetValue(SetupItemId.SNMP_ENABLED), out valueEnabledTrap);
+            IsVisibleEnabledTrap = config.IsSupported(SetupItemId.SNMP_ENABLED);
             ValueEnabledTrap = valueEnabledTrap;
 
-            IsVisibleReadPassword = config.IsSupported(SetupItemId.SNMPReadPassword);
-            MaxLengthReadPassword = config.GetMaxLength(SetupItemId.SNMPReadPassword) - 1;
-            ValueReadPassword = config.GetValue(SetupItemId.SNMPReadPassword);
+            IsVisibleReadPassword = config.IsSupported(SetupItemId.SNMP_READ_PASSWORD);
+            MaxLengthReadPassword = config.GetMaxLength(SetupItemId.SNMP_READ_PASSWORD) - 1;
+            ValueReadPassword = config.GetValue(SetupItemId.SNMP_READ_PASSWORD);
 
-            IsVisibleRecipient1IP = config.IsSupported(SetupItemId.TrapRecipient1IP);
-            ValueRecipient1IP = config.GetValue(SetupItemId.TrapRecipient1IP);
-            IsVisibleRecipient2IP = config.IsSupported(SetupItemId.TrapRecipient2IP);
-            ValueRecipient2IP = config.GetValue(SetupItemId.TrapRecipient2IP);
-            IsVisibleRecipient3IP = config.IsSupported(SetupItemId.TrapRecipient3IP);
-            ValueRecipient3IP = config.GetValue(SetupItemId.TrapRecipient3IP);
+            IsVisibleRecipient1IP = config.IsSupported(SetupItemId.TRAP_IP_1);
+            ValueRecipient1IP = config.GetValue(SetupItemId.TRAP_IP_1);
+            IsVisibleRecipient2IP = config.IsSupported(SetupItemId.TRAP_IP_2);
+            ValueRecipient2IP = config.GetValue(SetupItemId.TRAP_IP_2);
+            IsVisibleRecipient3IP = config.IsSupported(SetupItemId.TRAP_IP_3);
+            ValueRecipient3IP = config.GetValue(SetupItemId.TRAP_IP_3);
         }
 
         public override void StoreDataTo(XPortFlashConfiguration config)
         {
             base.StoreDataTo(config);
 
-            config.SetValue(SetupItemId.SNMPTrap, ValueEnabledTrap.ToString());
-            config.SetValue(SetupItemId.SNMPReadPassword, ValueReadPassword);
-            config.SetValue(SetupItemId.TrapRecipient1IP, ValueRecipient1IP);
-            config.SetValue(SetupItemId.TrapRecipient2IP, ValueRecipient2IP);
-            config.SetValue(SetupItemId.TrapRecipient3IP, ValueRecipient3IP);
+            config.SetValue(SetupItemId.SNMP_ENABLED, ValueEnabledTrap.ToString());
+            config.SetValue(SetupItemId.SNMP_READ_PASSWORD, ValueReadPassword);
+            config.SetValue(SetupItemId.TRAP_IP_1, ValueRecipient1IP);
+            config.SetValue(SetupItemId.TRAP_IP_2, ValueRecipient2IP);
+            config.SetValue(SetupItemId.TRAP_IP_3, ValueRecipient3IP);
         }
 
         #endregion

@@ -155,15 +155,15 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.LANAdapter
         {
             base.LoadDataFrom(config);
 
-            var password = config.GetValue(SetupItemId.SetupPassword);
+            var password = config.GetValue(SetupItemId.SETUP_PASSWORD);
 
-            var isVisible = config.IsSupported(SetupItemId.SetupPassword);
+            var isVisible = config.IsSupported(SetupItemId.SETUP_PASSWORD);
 
             IsVisiblePasswordProtection = isVisible;
             ValuePasswordProtection = !string.IsNullOrEmpty(password);
 
             IsVisibleSetupPassword = isVisible;
-            MaxLengthSetupPassword = config.GetMaxLength(SetupItemId.SetupPassword);
+            MaxLengthSetupPassword = config.GetMaxLength(SetupItemId.SETUP_PASSWORD);
             ValueSetupPassword = password;
             ValueConfirmSetupPassword = password;
         }
@@ -172,7 +172,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.LANAdapter
         {
             base.StoreDataTo(config);
 
-            config.SetValue(SetupItemId.SetupPassword, ValueSetupPassword);
+            config.SetValue(SetupItemId.SETUP_PASSWORD, ValueSetupPassword);
         }
 
         #endregion
