@@ -21,12 +21,11 @@ namespace Melvitia.Tests.Configuration
             xport.SNMPReadCommunity = "community-name-17";
             Assert.False(xport.Validate());
             Assert.Contains("DNS", xport.ValidationError.ErrorList.Keys);
-            // the e-mail settings are checked only after the adapter's own settings pass
+            Assert.Contains("Email.From", xport.ValidationError.ErrorList.Keys);
+            Assert.Contains("SNMPReadCommunity", xport.ValidationError.ErrorList.Keys);
+
             xport.DNS = "10.0.0.1";
             xport.SNMPReadCommunity = "public";
-            Assert.False(xport.Validate());
-            Assert.Contains("Email.From", xport.ValidationError.ErrorList.Keys);
-
             xport.Email.From = "logger@example.com";
             Assert.True(xport.Validate());
             Assert.Empty(xport.ValidationError.ErrorList);
