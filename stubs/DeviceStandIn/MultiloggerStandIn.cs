@@ -22,10 +22,6 @@ namespace DeviceStandIn
         public const byte ERR_REJECTED = 0x8A;
 
         public readonly MultiloggerImage Image = new MultiloggerImage();
-        /// <summary>Requests answered so far.</summary>
-        public int RequestCount;
-        /// <summary>When set, the next reply goes out with its CRC spoiled (a line fault).</summary>
-        public bool SpoilNextCrc;
 
         private TcpListener listener;
         private readonly List<TcpClient> clients = new List<TcpClient>();
@@ -44,8 +40,7 @@ namespace DeviceStandIn
                 {
                     TcpClient client;
                     try { client = listener.AcceptTcpClient(); }
-                    catch (SocketException) { return; }
-                    catch (ObjectDisposedException) { return; }
+                    catch (Exception) { return; } // stopped
                     StartThread(() => Serve(client));
                 }
             });
@@ -85,18 +80,11 @@ namespace DeviceStandIn
                         catch (FormatException) { continue; } // a damaged request gets no reply
                         if (request == null) break;
                         byte[] reply = Answer(request).Encode();
-                        if (SpoilNextCrc)
-                        {
-                            SpoilNextCrc = false;
-                            reply[reply.Length - 1] ^= 0x01;
-                            if (reply[reply.Length - 1] == BeltevoFrame.FRAME_DETECT) reply[reply.Length - 1] ^= 0x03;
-                        }
                         stream.Write(reply, 0, reply.Length);
                     }
                 }
             }
-            catch (Exception) when (stopped) { }
-            catch (System.IO.IOException) { }
+            catch (Exception) { } // the connection ends: closed by the peer, or this stand-in stopped
             finally
             {
                 client.Close();
@@ -109,7 +97,6 @@ namespace DeviceStandIn
         {
             lock (Image)
             {
-                Interlocked.Increment(ref RequestCount);
                 var reply = new BeltevoFrame { Sender = SENDER_MULTILOGGER, PacketNumber = rq.PacketNumber };
                 byte error = Work(rq, reply);
                 if (error != 0)

@@ -18,6 +18,7 @@ namespace DeviceStandIn
         {
             var device = new MultiloggerStandIn();
             XPortDiscoveryStandIn discovery = null;
+            ushort port = 10001;
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
                 switch (args[i])
@@ -27,14 +28,15 @@ namespace DeviceStandIn
                         break;
                     case "--port":
                         device.Listen(int.Parse(args[i + 1]));
-                        Console.WriteLine("listening on 127.0.0.1:" + device.Port);
+                        port = (ushort)device.Port;
+                        Console.WriteLine("listening on 127.0.0.1:" + port);
                         break;
                     case "--connect":
                         string[] hp = args[i + 1].Split(':');
                         device.ConnectTo(hp[0], int.Parse(hp[1]));
                         break;
                     case "--discovery":
-                        discovery = new XPortDiscoveryStandIn(device.Image, IPAddress.Parse(args[i + 1])).Start();
+                        discovery = new XPortDiscoveryStandIn(device.Image, IPAddress.Parse(args[i + 1])) { TcpPort = port }.Start();
                         Console.WriteLine("answering discovery on " + args[i + 1] + ":" + XPortDiscoveryStandIn.PORT);
                         break;
                 }

@@ -109,7 +109,8 @@ namespace DeviceStandIn
                             break;
                     }
                 }
-                if (reply != null) udp.Send(reply, reply.Length, from);
+                try { if (reply != null) udp.Send(reply, reply.Length, from); }
+                catch (Exception) { if (stopped) return; }
             }
         }
 
