@@ -22,6 +22,8 @@ namespace DeviceStandIn
         public const byte ERR_REJECTED = 0x8A;
 
         public readonly MultiloggerImage Image = new MultiloggerImage();
+        /// <summary>Requests answered so far.</summary>
+        public int RequestCount;
 
         private TcpListener listener;
         private readonly List<TcpClient> clients = new List<TcpClient>();
@@ -97,6 +99,7 @@ namespace DeviceStandIn
         {
             lock (Image)
             {
+                Interlocked.Increment(ref RequestCount);
                 var reply = new BeltevoFrame { Sender = SENDER_MULTILOGGER, PacketNumber = rq.PacketNumber };
                 byte error = Work(rq, reply);
                 if (error != 0)
