@@ -79,7 +79,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
                     !Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS.ContainsKey(packet.CommandCode) ||
                     packet.Byte2 != Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS[packet.CommandCode] - 2)
                 {
-                    throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                    throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
                 }
 
                 if (Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS[packet.CommandCode] > 3)
@@ -100,7 +100,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
                 {
                     if(packet.Data[0] != 0x15)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                        throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
                     }
 
                     packet.CommandCode = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).EraseDataMem2ndResponseFirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
@@ -110,7 +110,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
                         !Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS.ContainsKey(packet.CommandCode) ||
                         packet.Byte2 != Melvitia.CommunicationLibraryCommon.Protocols.CommeterProtocol.Consts.RESP_CMD_LENS[packet.CommandCode] - 2)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                        throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
                     }
 
                     packet.Data[0] = ReadByte(mem, (Configuration as CommeterProtocolConfiguration).ChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
@@ -119,7 +119,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.CommeterProtocol
 
                     if(packet.Data[0] != 0x15)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                        throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
                     }
                 }
             }
