@@ -1,6 +1,6 @@
 using System;
 
-namespace Melvitia.Types
+namespace Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol
 {
     /// <summary>
     /// Sections of the Multilogger configuration memory, to choose what is read, decoded or
