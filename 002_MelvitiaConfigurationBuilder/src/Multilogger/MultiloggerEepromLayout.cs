@@ -6,7 +6,7 @@
  * BCD, texts NUL-padded in fixed fields, IPv4 addresses 4 bytes.
  *  page 0       serial number 0..3, model 4..11, kind 12..13, dealer 14, hardware bits 15, memory 16, NConf 255
  *  page 1       record/time settings 0..11, PIN protection and PINs 12..17, sensor 18..31,
- *               binary state texts 32..63, inputs 64 (count) + 6 x 19   (pages 1..5 = a record's extended header)
+ *               binary state texts 32..63 (4 x 8, at most 7 characters), inputs 64 (count) + 6 x 19   (pages 1..5 = a record's extended header)
  *  pages 2..5   channels 1..16, 64 bytes each: number, input, type, bits, decimals, description 8, unit 8,
  *               alarms 1 and 2 at 21 and 35 (bits, direction, limit, hysteresis, delay)
  *  page 6       device settings (signals, terminal, power, system alarms, restricted alarm time, calibration)
@@ -248,10 +248,10 @@ namespace Melvitia.Configuration.Builder.Multilogger
                 F32<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 24), c => c.AtmosphericPressure, (c, v) => c.AtmosphericPressure = v),
                 U8<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 28), c => c.CO2MeasureInterval.DataValue, (c, v) => c.CO2MeasureInterval.DataValue = v) } },
             { EepromSectionsEnum.DigitalBinaryInputSetting, new[] {
-                Text<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 32), 8, c => c.BinaryStateTrueDescriptionA, (c, v) => c.BinaryStateTrueDescriptionA = v),
-                Text<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 40), 8, c => c.BinaryStateFalseDescriptionA, (c, v) => c.BinaryStateFalseDescriptionA = v),
-                Text<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 48), 8, c => c.BinaryStateTrueDescriptionB, (c, v) => c.BinaryStateTrueDescriptionB = v),
-                Text<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 56), 8, c => c.BinaryStateFalseDescriptionB, (c, v) => c.BinaryStateFalseDescriptionB = v) } },
+                Text<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 32), 7, c => c.BinaryStateTrueDescriptionA, (c, v) => c.BinaryStateTrueDescriptionA = v),
+                Text<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 40), 7, c => c.BinaryStateFalseDescriptionA, (c, v) => c.BinaryStateFalseDescriptionA = v),
+                Text<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 48), 7, c => c.BinaryStateTrueDescriptionB, (c, v) => c.BinaryStateTrueDescriptionB = v),
+                Text<ConfigurationMultiLogger>(At(Pages.PAGE_GLOBAL, 56), 7, c => c.BinaryStateFalseDescriptionB, (c, v) => c.BinaryStateFalseDescriptionB = v) } },
             { EepromSectionsEnum.DeviceDescription, new[] {
                 Text<ConfigurationMultiLogger>(At(Pages.PAGE_DESCRIPTION, 0), 32, c => c.DeviceDescription, (c, v) => c.DeviceDescription = v) } },
         };
