@@ -3,7 +3,8 @@
  * stand-in keeps what it assumes of the device's byte layout. What the project's own code shows:
  *  - configuration EEPROM 64 KiB = 256 pages of 256 bytes, addressed as {0x81, 0x00, page, offset}
  *    (001 WriteConfigurationOpThread), the configuration number NConf (BCD 01..99) at byte 255
- *    (036 CodecMultilogger: rawConfig[255], global part from 256, channels from 512);
+ *    (036 CodecMultilogger: rawConfig[255], global part from 256, channels from 512); its page map is
+ *    021 EepromSectionPagesHelper, its bytes 002 MultiloggerEepromLayout (an image to load: 002 Encode);
  *  - RTC at {0x84, 0, 0, 0} (021 ULogger/WebSensor2 Consts), 16 bytes read in the order of 021
  *    ReadRtcDataPosConsts, 7 bytes written in the order of WriteRtcDataPosConsts, all BCD;
  *  - data flash pages of 4096 bytes (036 SIZE_RECORD_PAGE), read by cmd 0x13 with data {0x10} and the
@@ -27,13 +28,14 @@
  *    were written), 9 start record read, 10 cancel it; a keyboard setup rejects them.
  */
 using System;
+using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 
 namespace DeviceStandIn
 {
     public class MultiloggerImage
     {
-        public const int EEPROM_LENGTH = 0x10000;
-        public const int NCONF_POS = 255;
+        public const int EEPROM_LENGTH = EepromSectionPagesHelper.EEPROM_LENGTH;
+        public const int NCONF_POS = EepromSectionPagesHelper.NCONF_ADDRESS;
         public const int DATAFLASH_PAGE_LENGTH = 4096;
         public const int DATAFLASH_PAGES_COUNT = 1024;
         public const byte AREA_EEPROM = 0x81;
