@@ -76,10 +76,12 @@ namespace Melvitia.Configuration.Builder.Multilogger
         }
 
         /// <summary>
-        /// Writes the sections of conf into the image from idx; bytes of other sections stay.
+        /// Writes the sections of conf (a ConfigurationMultiLogger) into the image from idx; bytes of other
+        /// sections stay.
         /// </summary>
-        public void Encode(ConfigurationMultiLogger conf, byte[] data, int idx, EepromSectionsEnum sections)
+        public void Encode(Types.Configuration configuration, byte[] data, int idx, EepromSectionsEnum sections)
         {
+            ConfigurationMultiLogger conf = (ConfigurationMultiLogger)configuration;
             if (data.Length - idx < Pages.GetNeededLength(sections))
             {
                 throw new ArgumentException(string.Format("The image from {0} is shorter than the sections {1} need.", idx, sections));
