@@ -83,6 +83,10 @@ namespace Melvitia.Tests.Configuration
             Assert.True(x.Email.KeepAliveEnabled);
             Assert.Equal(7200, x.Email.KeepAliveRepetitionInterval);
             Assert.Equal("soap.example.org", x.Soap.Address);
+            Assert.Equal("operator@example.org", x.Email.Recipients.Single().Address);
+            Assert.Equal("Operator", x.Email.KeepAliveRecipients.SendOnBeginning.Single().Alias);
+            Assert.Equal("operator@example.org", alarm.AlarmEmailSending.SendOnBeginning.Single().Address);
+            Assert.Empty(back.Channels[0].Alarms[0].AlarmEmailSending.SendOnBeginning);
             Assert.True(x.Validate());
         }
 
@@ -197,6 +201,10 @@ namespace Melvitia.Tests.Configuration
             x.Email.KeepAliveEnabled = true;
             x.Email.KeepAliveRepetitionInterval = 7200;
             x.Soap.Address = "soap.example.org";
+            var operatorRecipient = new MsgRecipient(conf, MsgSendingType.eml) { ID = 3, Alias = "Operator", Address = "operator@example.org" };
+            x.Email.Recipients.Add(operatorRecipient);
+            temperature.Alarms[1].AlarmEmailSending.SendOnBeginning.Add(operatorRecipient.CreateNewAndCopy());
+            x.Email.KeepAliveRecipients.SendOnBeginning.Add(operatorRecipient.CreateNewAndCopy());
             return conf;
         }
     }

@@ -197,8 +197,33 @@ namespace Melvitia.Configuration.Builder.Multilogger
                     foreach (var field in Layout.XPortFields) field.Encode(conf.XPort, data, idx + Pages.PAGE_XPORT * Pages.PAGE_LENGTH);
                     break;
                 case EepromSectionsEnum.EMail:
-                    foreach (var field in Layout.EmailFields) field.Encode(conf.XPort.Email, data, idx + Pages.PAGE_EMAIL * Pages.PAGE_LENGTH);
-                    break;
+                    {
+                        EmailMultilogger email = conf.XPort.Email;
+                        foreach (var field in Layout.EmailFields) field.Encode(email, data, idx + Layout.EMAIL_ADDRESS);
+                        int at = idx + Layout.RECIPIENTS_COUNT_ADDRESS;
+                        if (email.Recipients.Count > Layout.RECIPIENTS_MAX) throw new ArgumentException("More e-mail recipients than " + Layout.RECIPIENTS_MAX);
+                        data[at] = (byte)email.Recipients.Count;
+                        Array.Clear(data, at + 1, Layout.RECIPIENTS_MAX * Layout.RECIPIENT_LENGTH);
+                        for (int i = 0; i < email.Recipients.Count; i++)
+                        {
+                            foreach (var field in Layout.RecipientFields) field.Encode(email.Recipients[i], data, at + 1 + i * Layout.RECIPIENT_LENGTH);
+                        }
+                        MsgSending[] sendings = Layout.EmailSendings(email);
+                        for (int i = 0; i < sendings.Length; i++)
+                        {
+                            EncodeSending(sendings[i], data, idx + Layout.SENDINGS_ADDRESS + i * Layout.SENDING_LENGTH);
+                        }
+                        Array.Clear(data, idx + Layout.ALARM_SENDINGS_ADDRESS, Pages.CHANNELS_COUNT * 2 * Layout.SENDING_LENGTH);
+                        foreach (ChannelMultilogger channel in conf.Channels)
+                        {
+                            if (channel.Number < 1 || channel.Number > Pages.CHANNELS_COUNT) throw new ArgumentException("No channel slot for channel " + channel.Number);
+                            for (int alarm = 0; alarm < 2; alarm++)
+                            {
+                                EncodeSending(channel.Alarms[alarm].AlarmEmailSending, data, idx + Layout.AlarmSendingAddress(channel.Number, alarm));
+                            }
+                        }
+                        break;
+                    }
             }
         }
 
@@ -271,9 +296,77 @@ namespace Melvitia.Configuration.Builder.Multilogger
                     foreach (var field in Layout.XPortFields) field.Decode(conf.XPort, raw, idx + Pages.PAGE_XPORT * Pages.PAGE_LENGTH);
                     break;
                 case EepromSectionsEnum.EMail:
-                    foreach (var field in Layout.EmailFields) field.Decode(conf.XPort.Email, raw, idx + Pages.PAGE_EMAIL * Pages.PAGE_LENGTH);
-                    break;
+                    {
+                        EmailMultilogger email = conf.XPort.Email;
+                        foreach (var field in Layout.EmailFields) field.Decode(email, raw, idx + Layout.EMAIL_ADDRESS);
+                        int at = idx + Layout.RECIPIENTS_COUNT_ADDRESS;
+                        if (raw[at] > Layout.RECIPIENTS_MAX) throw new FormatException(string.Format("{0} e-mail recipients", raw[at]));
+                        var recipients = new ObservableCollection<MsgRecipient>();
+                        for (int i = 0; i < raw[at]; i++)
+                        {
+                            var recipient = new MsgRecipient(conf);
+                            foreach (var field in Layout.RecipientFields) field.Decode(recipient, raw, at + 1 + i * Layout.RECIPIENT_LENGTH);
+                            recipients.Add(recipient);
+                        }
+                        email.Recipients = recipients;
+                        MsgSending[] sendings = Layout.EmailSendings(email);
+                        for (int i = 0; i < sendings.Length; i++)
+                        {
+                            DecodeSending(sendings[i], conf, raw, idx + Layout.SENDINGS_ADDRESS + i * Layout.SENDING_LENGTH);
+                        }
+                        foreach (ChannelMultilogger channel in conf.Channels)
+                        {
+                            if (channel.Number < 1 || channel.Number > Pages.CHANNELS_COUNT) continue;
+                            for (int alarm = 0; alarm < 2; alarm++)
+                            {
+                                DecodeSending(channel.Alarms[alarm].AlarmEmailSending, conf, raw, idx + Layout.AlarmSendingAddress(channel.Number, alarm));
+                            }
+                        }
+                        break;
+                    }
             }
+        }
+
+        /// <summary>
+        /// A sending's values and the IDs of the recipients it goes to (the e-mail recipients list holds them).
+        /// </summary>
+        private static void EncodeSending(MsgSending sending, byte[] data, int at)
+        {
+            foreach (var field in Layout.SendingFields) field.Encode(sending, data, at);
+            EncodeRecipientIds(sending.SendOnBeginning, data, at + Layout.SENDING_ON_BEGINNING_OFFSET);
+            EncodeRecipientIds(sending.SendOnExpiration, data, at + Layout.SENDING_ON_EXPIRATION_OFFSET);
+        }
+
+        private static void EncodeRecipientIds(ObservableCollection<MsgRecipient> recipients, byte[] data, int at)
+        {
+            if (recipients.Count > Layout.SENDING_RECIPIENTS_MAX) throw new ArgumentException("A sending to more recipients than " + Layout.SENDING_RECIPIENTS_MAX);
+            data[at] = (byte)recipients.Count;
+            Array.Clear(data, at + 1, Layout.SENDING_RECIPIENTS_MAX);
+            for (int i = 0; i < recipients.Count; i++) data[at + 1 + i] = recipients[i].ID;
+        }
+
+        private static void DecodeSending(MsgSending sending, ConfigurationMultiLogger conf, byte[] raw, int at)
+        {
+            foreach (var field in Layout.SendingFields) field.Decode(sending, raw, at);
+            sending.SendOnBeginning = DecodeRecipientIds(conf, raw, at + Layout.SENDING_ON_BEGINNING_OFFSET);
+            sending.SendOnExpiration = DecodeRecipientIds(conf, raw, at + Layout.SENDING_ON_EXPIRATION_OFFSET);
+        }
+
+        private static ObservableCollection<MsgRecipient> DecodeRecipientIds(ConfigurationMultiLogger conf, byte[] raw, int at)
+        {
+            if (raw[at] > Layout.SENDING_RECIPIENTS_MAX) throw new FormatException(string.Format("A sending to {0} recipients", raw[at]));
+            var recipients = new ObservableCollection<MsgRecipient>();
+            for (int i = 0; i < raw[at]; i++)
+            {
+                byte id = raw[at + 1 + i];
+                MsgRecipient known = null;
+                foreach (MsgRecipient recipient in conf.XPort.Email.Recipients)
+                {
+                    if (recipient.ID == id) known = recipient;
+                }
+                recipients.Add(known != null ? known.CreateNewAndCopy() : new MsgRecipient(conf) { ID = id });
+            }
+            return recipients;
         }
     }
 }

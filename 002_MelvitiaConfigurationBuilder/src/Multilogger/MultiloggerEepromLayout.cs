@@ -13,8 +13,10 @@
  *  page 7       users: security on 0, count 1, 8 x 30 (name 16, PIN 4, password 8, permission)
  *  pages 8..11  per channel recalculation and user calibration, 64 bytes each
  *  pages 12..15 LAN module: addresses and services 0..52, DataLink 64..180, SOAP 256..456
- *  pages 16..17 e-mail settings 0..234, notices 256..383
- *  page 24      device description
+ *  pages 16..27 e-mail: settings 0..234, notices 256..383, sending on memory, system error and keep-alive
+ *               384 + 3 x 51, recipients 544 (count) + 8 x 91, each channel's two alarms' sending
+ *               1280 + 16 x 102 (a sending: flag, message texts, then the IDs of its recipients)
+ *  page 28      device description
  */
 using System;
 using System.Collections.Generic;
@@ -62,6 +64,14 @@ namespace Melvitia.Configuration.Builder.Multilogger
         public const int USERS_ADDRESS = Pages.PAGE_USERS * Pages.PAGE_LENGTH;
         public const int USER_LENGTH = 30;
         public const int USERS_MAX = 8;
+        public const int EMAIL_ADDRESS = Pages.PAGE_EMAIL * Pages.PAGE_LENGTH;
+        public const int SENDINGS_ADDRESS = EMAIL_ADDRESS + 384;
+        public const int SENDING_LENGTH = 51;
+        public const int SENDING_RECIPIENTS_MAX = 8;
+        public const int RECIPIENTS_COUNT_ADDRESS = EMAIL_ADDRESS + 544;
+        public const int RECIPIENT_LENGTH = 91;
+        public const int RECIPIENTS_MAX = 8;
+        public const int ALARM_SENDINGS_ADDRESS = EMAIL_ADDRESS + 1280;
 
         private static int At(int page, int offset) { return page * Pages.PAGE_LENGTH + offset; }
 
@@ -321,6 +331,42 @@ namespace Melvitia.Configuration.Builder.Multilogger
             Bytes<User>(20, 8, u => u.Password, (u, v) => u.Password = v),
             U8<User>(28, u => (byte)u.UserPermissions.Permission, (u, v) => u.UserPermissions.Permission = (UserPermissionsEnum)v),
         };
+
+        /// <summary>One e-mail recipient (of at most 8), from RECIPIENTS_COUNT_ADDRESS + 1 + i * RECIPIENT_LENGTH.</summary>
+        public static readonly EepromField<MsgRecipient>[] RecipientFields =
+        {
+            U8<MsgRecipient>(0, r => r.ID, (r, v) => r.ID = v),
+            U8<MsgRecipient>(1, r => (byte)r.MessageType, (r, v) => r.MessageType = (MsgSendingType)v),
+            Bits<MsgRecipient>(2, (r => r.Enabled, (r, v) => r.Enabled = v), (r => r.IsUsed, (r, v) => r.IsUsed = v)),
+            Text<MsgRecipient>(3, 24, r => r.Alias, (r, v) => r.Alias = v),
+            Text<MsgRecipient>(27, 40, r => r.Address, (r, v) => r.Address = v),
+            Text<MsgRecipient>(67, 24, r => r.Note, (r, v) => r.Note = v),
+        };
+
+        /// <summary>
+        /// A sending's own values; the IDs of its recipients follow, on beginning at 33 (count, 8 IDs) and on
+        /// expiration at 42.
+        /// </summary>
+        public static readonly EepromField<MsgSending>[] SendingFields =
+        {
+            Bits<MsgSending>(0, (m => m.SendOnExpirationIsUsed, (m, v) => m.SendOnExpirationIsUsed = v)),
+            Text<MsgSending>(1, 16, m => m.MessageOnBeginning, (m, v) => m.MessageOnBeginning = v),
+            Text<MsgSending>(17, 16, m => m.MessageOnExpiration, (m, v) => m.MessageOnExpiration = v),
+        };
+        public const int SENDING_ON_BEGINNING_OFFSET = 33;
+        public const int SENDING_ON_EXPIRATION_OFFSET = 42;
+
+        /// <summary>The sendings of the e-mail settings, in their order from SENDINGS_ADDRESS.</summary>
+        public static MsgSending[] EmailSendings(EmailMultilogger email)
+        {
+            return new[] { email.MemoryOccupancyAlarmRecipients, email.SystemErrorAlarmRecipients, email.KeepAliveRecipients };
+        }
+
+        /// <summary>Address of the sending of a channel's alarm (0 or 1).</summary>
+        public static int AlarmSendingAddress(int number, int alarm)
+        {
+            return ALARM_SENDINGS_ADDRESS + ((number - 1) * 2 + alarm) * SENDING_LENGTH;
+        }
 
         /// <summary>The LAN module's settings, from page PAGE_XPORT.</summary>
         public static readonly EepromField<XPortMultilogger>[] XPortFields =

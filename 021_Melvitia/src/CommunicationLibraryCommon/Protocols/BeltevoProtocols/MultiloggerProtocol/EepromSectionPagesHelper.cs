@@ -34,9 +34,9 @@ namespace Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.Multilo
         public const int PAGE_CHANNEL_COMPUTE = 8;
         /// <summary>LAN module: addresses, services, DataLink, SOAP (4 pages).</summary>
         public const int PAGE_XPORT = 12;
-        /// <summary>E-mail sending (2 pages).</summary>
+        /// <summary>E-mail: settings, recipients, what is sent to whom (12 pages).</summary>
         public const int PAGE_EMAIL = 16;
-        public const int PAGE_DESCRIPTION = 24;
+        public const int PAGE_DESCRIPTION = 28;
 
         private static readonly Dictionary<EepromSectionsEnum, int[]> sectionPages = new Dictionary<EepromSectionsEnum, int[]>
         {
@@ -53,7 +53,7 @@ namespace Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.Multilo
             { EepromSectionsEnum.BooleanChannels, Range(PAGE_CHANNELS, 4) },
             { EepromSectionsEnum.ChannelCompute, Range(PAGE_CHANNEL_COMPUTE, 4) },
             { EepromSectionsEnum.XPort, Range(PAGE_XPORT, 4) },
-            { EepromSectionsEnum.EMail, Range(PAGE_EMAIL, 2) },
+            { EepromSectionsEnum.EMail, Range(PAGE_EMAIL, 12) },
             { EepromSectionsEnum.DeviceDescription, new[] { PAGE_DESCRIPTION } },
             // what decoding a record needs besides its own page headers
             { EepromSectionsEnum.RecFlBegin, new[] { PAGE_PRODUCTION, PAGE_GLOBAL, 2, 3, 4, 5, PAGE_DESCRIPTION } },
