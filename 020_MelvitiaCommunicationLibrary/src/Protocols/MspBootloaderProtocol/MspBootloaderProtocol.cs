@@ -103,7 +103,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.MspBootloaderProtocol
 					// the rest of the reply is not read.
 					if (mspBootloaderPacket.ExpectedReceiveDataPrefix != null && mspBootloaderPacket.ExpectedReceiveDataPrefix[i] != readByte)
 					{
-						throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponseData);
+						throw DevCommException.Create(DevCommErrorEnum.UnexpectedResponse);
 					}
 				}
 
