@@ -55,5 +55,13 @@ namespace Melvitia.Errors
         RSLib_GetDecodedRecordError,
 
         RSLib_EncodeConfigurationError,
+
+        Page_IncompleteSize,
+
+        Page_NotEnabledDetailMAven,
+
+        Page_MArkEND,
+
+        Page_ChannelOrderMismatch,
     }
 }

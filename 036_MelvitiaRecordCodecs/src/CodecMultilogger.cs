@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Types;
 using EvdaVan.ConvertUtils;
+using Melvitia.Errors;
+using AlarmChannelMultilogger = Melvitia.RecordCodecs.Multilogger.AlarmChannelMultilogger;
+using AlarmSampleMultilogger = Melvitia.RecordCodecs.Multilogger.AlarmSampleMultilogger;
 
 namespace Melvitia.RecordCodecs
 {
@@ -12,7 +17,7 @@ namespace Melvitia.RecordCodecs
 	/// Dekóduje pole binárního záznamu a aktivní konfigurace včetně zaznamenaných hodnot 
 	/// do objektu RecordData
 	/// </summary>
-	public class CodecMultilogger
+	public class CodecMultilogger : Codec
 	{
 		// Definice zarážek struktur záznamu
 		static private readonly ushort PART_MARK_HEAD_EXTEND =			// dolní polovina zarážky záhlaví využívaného (od FW +++ v3.00)
@@ -90,23 +95,11 @@ namespace Melvitia.RecordCodecs
 		private const ushort SW_BIT_BINARY_INPUT_2 = 0x0001;
 		private const ushort SW_BIT_BINARY_INPUT_3 = 0x0002;
 
-		// Dekódovaná binární data v podobě v jaké nám je dal přenosový protokol
-		private byte[] rawData, rawConfig;
-
-		// Indexy záhlaví jednotlivých stránek v poli rawData
-		private List<int> pageIndexes;
-
-		// Index od kterého se dekódují binární data získaná z přenosového protokolu a pomocí něj dode počátek dalšího záhlaví
-		private int rawDataIndex;
-
 		// Index za koncem aktuální stránky, mimo touto stránku nemá dekodér platnou informaci
 		private int rawDataTail;
 
 		// Uložené hodnoty u posledních informací u posledních dekodovaných záznamů
 		private ushort lastAlarms1, lastAlarms2, lastStatusWord;
-
-		// Poslední záznam byl ukončen buď klávesnicí nebo komunikací a je nutné vypsat stav kanálu
-		private bool lastRecordTerminated;
 
 		// Poslední přidaná konfigurace
 		private ConfigurationMultiLogger lastConfig;
@@ -115,7 +108,7 @@ namespace Melvitia.RecordCodecs
 		private Device lastAddedDevice;
 
 		// Poslední přidaný alarmový kanál již byl dekódován
-		private AlarmChannel lastAddedAlarmChannel;
+		private AlarmChannelMultilogger lastAddedAlarmChannel;
 
 		// Příznaky kanálů, které mají povolený alespoň jeden alarm
 		private ushort lastEnableAlarmsFlags;
@@ -147,34 +140,22 @@ namespace Melvitia.RecordCodecs
 			public DateTime ValidTime { get; set; }
 		};
 
-		// Dekódovaná data z přenosové protokolu
-		public RecordData RecordData { get; private set; }
-
-		// Chybové stavy spojené v výskytem chyb v dekodéru
-		public List<ErrorReport> ErrorReports { get; private set; }
-
 		// Konstruktor dekodéru
-		public CodecMultilogger()
+		public CodecMultilogger() : this(null, null)
 		{
-			rawConfig = new byte[SIZE_RAW_CONFIG];
-			pageIndexes = new List<int>();
-			lastAddedSampleTimes = new Dictionary<int, LastAddedSampleTime>();
-			for (int i = 1; i <= ALARM_CHANNEL_PHYSICAL_NUMBER; i++) { lastAddedSampleTimes.Add(i, new LastAddedSampleTime { RealTime = DateTime.MinValue, ValidTime = DateTime.MinValue }); }
-
-			RecordData = new RecordData();
-			ErrorReports = new List<ErrorReport>();
 		}
 
-		// Zjistí počet nastavených bitů ve 16-ibitové hodnotě (počet 1-ek ve 16-bit.hodnotě)
-		private static int CountBits(ushort value)
+		// Konstruktor dekodéru dat záznamu a konfigurace, které dekóduje Decode()
+		public CodecMultilogger(byte[] rawData, byte[] rawConfig) : base(rawData, rawConfig, null)
 		{
-			int result = 0;
-			while (value != 0)
-			{
-				result++;
-				value &= (ushort)(value - 1);
-			}
-			return result;
+			lastAddedSampleTimes = new Dictionary<int, LastAddedSampleTime>();
+			for (int i = 1; i <= ALARM_CHANNEL_PHYSICAL_NUMBER; i++) { lastAddedSampleTimes.Add(i, new LastAddedSampleTime { RealTime = DateTime.MinValue, ValidTime = DateTime.MinValue }); }
+		}
+
+		// Dekódování dat předaných konstruktoru
+		public override bool Decode()
+		{
+			return Decode(rawData, rawConfig);
 		}
 
 		// Funkce vytvoří indexy záhlaví jednotlivých stránek v poli rawData.
@@ -278,7 +259,7 @@ namespace Melvitia.RecordCodecs
 		// Přidá nový alarmový kanál do záznamu
 		private void AddNewAlarmChannel()
 		{
-			lastAddedAlarmChannel = new AlarmChannel();
+			lastAddedAlarmChannel = new AlarmChannelMultilogger();
 			lastAddedAlarmChannel.Id = GetLastChannelId() + 1;
 			lastAddedAlarmChannel.DeviceId = GetLastDeviceId();
 			lastAddedAlarmChannel.PhysicalNumber = ALARM_CHANNEL_PHYSICAL_NUMBER;
@@ -343,7 +324,7 @@ namespace Melvitia.RecordCodecs
 				if (chml.Recording && chml.GetDataType(lastConfig.Inputs) == ChannelMultilogger.DataTypeEnum.Binary)
 				{
 					BinaryChannel ch;
-					if (!CreateBinaryChannel(lastConfig, chml, out ch)) { ErrorReports.Add(new ErrorReport(rawDataIndex, ErrorCodes.InvalidInput)); }
+					if (!CreateBinaryChannel(lastConfig, chml, out ch)) { ErrorReports.Add(new ErrorReport(rawDataIndex, ErrorCodes.InvalidInput)); continue; }
 					ch.Id = GetLastChannelId() + 1;
 					ch.DeviceId = GetLastDeviceId();
 					RecordData.Channels.Add(ch);
@@ -393,7 +374,7 @@ namespace Melvitia.RecordCodecs
 			ushort alarms2 = (ushort)(rawData[rawDataIndex + POS_HEAD_ALARM2] + 256 * rawData[rawDataIndex + POS_HEAD_ALARM2 + 1]);
 			ushort statusWord = (ushort)(rawData[rawDataIndex + POS_HEAD_STATUS_WORD] + 256 * rawData[rawDataIndex + POS_HEAD_STATUS_WORD + 1]);
 			bool terminated = (rawData[rawDataIndex + POS_SHEAD_PAGE_TYPE] & 0x01) == 0;
-			intervalSeconds  = (new RecordInterval(rawData[rawDataIndex + POS_HEAD_INTERVAL])).ToSeconds();
+			intervalSeconds  = (new RecordInterval(rawData[rawDataIndex + POS_HEAD_INTERVAL], null)).ToSeconds();
 			analogAverage = (rawData[rawDataIndex + POS_HEAD_REC_MODE_2] & 0b100111) == 0b100000;
 			fixedRecord = (rawData[rawDataIndex + POS_HEAD_REC_MODE_2] & 0b000111) == 0;
 			lastPageAnalogChannelsFlags = (ushort)(rawData[rawDataIndex + POS_HEAD_Z_CHANN] + 256 * rawData[rawDataIndex + POS_HEAD_Z_CHANN + 1]);
@@ -417,7 +398,7 @@ namespace Melvitia.RecordCodecs
 				lastRecordTerminated = false;
 
 				/* dekoduji hlavičku záznamu jako poplach s NEEs = RecOn  */
-				DecodeAlarmSample(false, dateTime, AlarmActionsMultilogger.RecOn, alarms1, alarms1, alarms2, alarms2, statusWord,statusWord);
+				DecodeAlarmSample(false, dateTime, AlarmActions.RecOn, alarms1, alarms1, alarms2, alarms2, statusWord,statusWord);
 
 				// Dekoduji stavy stavových bitů v aktuální stavovým slově jako binární vzorky, ten wordStates je ctyří bitý to ale potřebuji jenom 2 z nich.
 				DecodeBinarySamples(false, true, dateTime, alarms1, alarms1, alarms2, alarms2, statusWord, statusWord);
@@ -448,8 +429,8 @@ namespace Melvitia.RecordCodecs
 			ushort statusWord = (ushort)(rawData[rawDataIndex + POS_HEAD_STATUS_WORD] + 256 * rawData[rawDataIndex + POS_HEAD_STATUS_WORD + 1]);
 			bool terminated = (rawData[rawDataIndex + POS_HEAD_INTERVAL] & 0x01) == 0;
 			intervalSeconds = lastConfig.RecordInterval.ToSeconds();
-			analogAverage = lastConfig.RecordType == Melvitia.Configuration.Types.RecordTypeEnum.AD && lastConfig.RecordMode == RecordModeEnum.Average;
-			fixedRecord = lastConfig.RecordType == Melvitia.Configuration.Types.RecordTypeEnum.FD;
+			analogAverage = lastConfig.RecordMode == RecordModeEnum.avgMinMax;
+			fixedRecord = lastConfig.RecordType == RecordTypeEnum.common;
 
 			if (noInfo)
 			{
@@ -468,7 +449,7 @@ namespace Melvitia.RecordCodecs
 				lastRecordTerminated = false;
 
 				/* dekoduji hlavičku záznamu jako poplach s NEEs = RecOn  */
-				DecodeAlarmSample(false, dateTime, AlarmActionsMultilogger.RecOn, alarms1, alarms1, alarms2, alarms2, statusWord, statusWord);
+				DecodeAlarmSample(false, dateTime, AlarmActions.RecOn, alarms1, alarms1, alarms2, alarms2, statusWord, statusWord);
 
 				// Dekoduji stavy stavových bitů v aktuální stavovým slově jako binární vzorky, ten wordStates je ctyří bitý to ale potřebuji jenom 2 z nich.
 				DecodeBinarySamples(false, true, dateTime, alarms1, alarms1, alarms2, alarms2, statusWord, statusWord);
@@ -502,7 +483,7 @@ namespace Melvitia.RecordCodecs
 		}
 
 		// Dekoduje vzorek alarmu
-		private void DecodeAlarmSample(bool onChangeOnly, DateTime dateTime, AlarmActionsMultilogger alarmAction, ushort oldAlarms1, ushort newAlarms1, ushort oldAlarms2, ushort newAlarms2, ushort oldStatusWord, ushort newStatusWord)
+		private void DecodeAlarmSample(bool onChangeOnly, DateTime dateTime, AlarmActions alarmAction, ushort oldAlarms1, ushort newAlarms1, ushort oldAlarms2, ushort newAlarms2, ushort oldStatusWord, ushort newStatusWord)
 		{
 			bool write = true;
 			if (onChangeOnly)
@@ -543,7 +524,7 @@ namespace Melvitia.RecordCodecs
 			while (ix < ex)
 			{
 				Channel ch = RecordData.Channels[ix++];
-				ChannelMultilogger chml = lastConfig.Channels.Find((ChannelMultilogger _ch) => _ch.Number == ch.PhysicalNumber);
+				ChannelMultilogger chml = lastConfig.Channels.FirstOrDefault((ChannelMultilogger _ch) => _ch.Number == ch.PhysicalNumber);
 				if (chml != null && (chml.Input == 2 || chml.Input == 3))
 				{
 					ushort bit = (ushort)(1 << ch.PhysicalNumber - 1);
@@ -684,7 +665,7 @@ namespace Melvitia.RecordCodecs
 		}
 
 		// Dekóduje binární záznam
-		private void DecodeBinaryRecord(ref DateTime dateTime, AlarmActionsMultilogger action)
+		private void DecodeBinaryRecord(ref DateTime dateTime, AlarmActions action)
 		{
 			if (rawDataIndex > rawDataTail - SIZE_BINARY_RECORD)
 			{
@@ -694,7 +675,7 @@ namespace Melvitia.RecordCodecs
 			}
 
 			// U poplachů které mají charakter ukončení záznamu je nutné povolit force flags vzorku analogových kanálů aby hodnoty zapsali přerušení
-			if (action == AlarmActionsMultilogger.RecOffFromKeyboard || action == AlarmActionsMultilogger.RecOffFromComputer)
+			if (action == AlarmActions.RecOffFromDevice || action == AlarmActions.RecOffFromComputer)
 			{
 				lastRecordTerminated = true;
 
@@ -715,7 +696,7 @@ namespace Melvitia.RecordCodecs
 			ushort statusWord = (ushort)(rawData[rawDataIndex + POS_DATA_STATUS_WORD] + (rawData[rawDataIndex + POS_DATA_STATUS_WORD + 1] << 8));
 
 			// Nejprve dekoduji záznam jako poplach s danou akcí
-			DecodeAlarmSample(action == AlarmActionsMultilogger.None, dateTime, action, lastAlarms1, alarms1, lastAlarms2, alarms2, lastStatusWord, statusWord);
+			DecodeAlarmSample(action == AlarmActions.None, dateTime, action, lastAlarms1, alarms1, lastAlarms2, alarms2, lastStatusWord, statusWord);
 
 			// Dekoduji stavy stavových bitů v aktuálním stavovým slově jako binární vzorky, ten wordStates je ctyří bitý to ale potřebuji jenom 2 z nich.
 			DecodeBinarySamples(true, false, dateTime, lastAlarms1, alarms1, lastAlarms2, alarms2, lastStatusWord, statusWord);
@@ -743,7 +724,7 @@ namespace Melvitia.RecordCodecs
 		}
 
 		// Dekoduje záznam mutace (off-mute) alarmu
-		private void DecodeMuteRecord(ref DateTime dateTime, AlarmActionsMultilogger action)
+		private void DecodeMuteRecord(ref DateTime dateTime, AlarmActions action)
 		{
 			if (rawDataIndex > rawDataTail - SIZE_MUTE_RECORD)
 			{
@@ -793,17 +774,17 @@ namespace Melvitia.RecordCodecs
 				else if (part2 == PART_MARK_BINARY_RECORD)
 				{
 					tryDecodeAnalogSamples = false;
-					DecodeBinaryRecord(ref dateTime, AlarmActionsMultilogger.None);
+					DecodeBinaryRecord(ref dateTime, AlarmActions.None);
 				}
 				else if (part2 == PART_MARK_BINARY_STOP_KEYB)
 				{
 					tryDecodeAnalogSamples = false;
-					DecodeBinaryRecord(ref dateTime, AlarmActionsMultilogger.RecOffFromKeyboard);
+					DecodeBinaryRecord(ref dateTime, AlarmActions.RecOffFromDevice);
 				}
 				else if (part2 == PART_MARK_BINARY_STOP_COMP)
 				{
 					tryDecodeAnalogSamples = false;
-					DecodeBinaryRecord(ref dateTime, AlarmActionsMultilogger.RecOffFromComputer);
+					DecodeBinaryRecord(ref dateTime, AlarmActions.RecOffFromComputer);
 				}
 				else if (part2 == PART_MARK_ANALOG_RECORD)
 				{
@@ -813,12 +794,12 @@ namespace Melvitia.RecordCodecs
 				else if (part2 == PART_MARK_ALARM_STOP_KEYB)
 				{
 					tryDecodeAnalogSamples = false;
-					DecodeMuteRecord(ref dateTime, AlarmActionsMultilogger.MuteFromKeyboard);
+					DecodeMuteRecord(ref dateTime, AlarmActions.MuteFromDevice);
 				}
 				else if (part2 == PART_MARK_ALARM_STOP_COMP)
 				{
 					tryDecodeAnalogSamples = false;
-					DecodeMuteRecord(ref dateTime, AlarmActionsMultilogger.MuteFromComputer);
+					DecodeMuteRecord(ref dateTime, AlarmActions.MuteFromComputer);
 				}
 				else if (tryDecodeAnalogSamples)
 				{
@@ -885,7 +866,7 @@ namespace Melvitia.RecordCodecs
 			this.rawData = rawData;
 
 			// Zkopíruji konfiguraci
-			Array.Copy(rawConfig, this.rawConfig, SIZE_RAW_CONFIG);
+			this.rawConfig = (byte[])rawConfig.Clone();
 
 			// Vymažu chyby
 			ErrorReports.Clear();
@@ -930,15 +911,6 @@ namespace Melvitia.RecordCodecs
 			}
 
 			return ErrorReports.Count == 0;
-		}
-
-		// Vrací řetězec s chybami oddělenými čárkou, vhodný pro výpis do logu
-		public string ErrorReportsToString()
-		{
-			string s = "";
-			foreach (ErrorReport er in ErrorReports) { s += string.Format(Resources.StrLocal.FmtRecordCodecsErrorCodeToString, er.ErrorCode, er.Position); }
-			if (s.Length > 2) { return s.Substring(0, s.Length - 2); }
-			return s;
 		}
 
 	}

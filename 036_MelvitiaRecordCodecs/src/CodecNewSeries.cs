@@ -2,8 +2,6 @@ using System;
 using Melvitia.Configuration.Types;
 using Melvitia.Errors;
 using EvdaVan.ConvertUtils;
-using EvdaVan.QuantityUtils;
-using EvdaVan.StringUtils;
 
 namespace Melvitia.RecordCodecs
 {

@@ -5,8 +5,6 @@ namespace Melvitia.RecordCodecs
   /// </summary>
   public class DeviceNewSeries : Device
   {
-    public byte ConfigNumber { get; set; }
-
     public DeviceNewSeries()
       : base()
     {

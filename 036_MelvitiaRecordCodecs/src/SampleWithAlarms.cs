@@ -2,8 +2,8 @@ using System;
 
 namespace Melvitia.RecordCodecs {
 
-    public class SampleWithAlarms : Sample {
-        public Boolean Alarm1State { get; set; }
-        public Boolean Alarm2State { get; set; }
+    public abstract class SampleWithAlarms : SampleNewSeries {
+        public override Boolean Alarm1State { get; set; }
+        public override Boolean Alarm2State { get; set; }
     }
 }

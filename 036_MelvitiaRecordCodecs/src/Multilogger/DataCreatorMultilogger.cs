@@ -23,7 +23,7 @@ namespace Melvitia.RecordCodecs.Multilogger
         /// <returns>Новый аналоговый канал</returns>
         protected override ChannelNewSeries CreateAnalogChannel()
         {
-            return new AnalogChannelMultilogger();
+            return new AnalogChannel();
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Melvitia.RecordCodecs.Multilogger
         /// <returns>Новый бинарный канал</returns>
         protected override ChannelNewSeries CreateBinaryChannel()
         {
-            return new BinaryChannelMultilogger();
+            return new BinaryChannel();
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace Melvitia.RecordCodecs.Multilogger
         /// <returns>Новый отсчет для аналогового канала</returns>
         protected override SampleNewSeries CreateAnalogSample()
         {
-            return new AnalogSampleMultilogger();
+            return new AnalogSample();
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Melvitia.RecordCodecs.Multilogger
         /// <returns>Новый усредненный отсчет для аналогового канала</returns>
         protected override SampleNewSeries CreateAnalogAverageSample()
         {
-            return new AnalogAverageSampleMultilogger();
+            return new AnalogAverageSample();
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Melvitia.RecordCodecs.Multilogger
         /// <returns>Новый отсчет для бинарного канала</returns>
         protected override SampleNewSeries CreateBinarySample()
         {
-            return new BinarySampleMultilogger();
+            return new BinarySample();
         }
 
         /// <summary>

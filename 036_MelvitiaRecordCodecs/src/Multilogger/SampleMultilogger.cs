@@ -32,12 +32,12 @@ namespace Melvitia.RecordCodecs.Multilogger
         /// <summary>
         /// 1 тревога состояния
         /// </summary>
-        public bool Alarm1State { get; set; }
+        public override bool Alarm1State { get; set; }
 
         /// <summary>
         /// 2 тревога состояния
         /// </summary>
-        public bool Alarm2State { get; set; }
+        public override bool Alarm2State { get; set; }
 
         /// <summary>
         /// Конструктор по умолчанию

@@ -1,5 +1,5 @@
 using System.Linq;
-using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
+using ULoggerProtocol = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.ULoggerProtocol;
 
 namespace Melvitia.RecordCodecs.ULogger
 {

@@ -1,5 +1,4 @@
 using Melvitia.Configuration.Types;
-using EvdaVan.QuantityUtils;
 
 namespace Melvitia.RecordCodecs.ULogger
 {
@@ -17,12 +16,12 @@ namespace Melvitia.RecordCodecs.ULogger
 
     protected override ChannelNewSeries CreateAnalogChannel()
     {
-      return new AnalogChannelULogger();
+      return new AnalogChannel();
     }
 
     protected override ChannelNewSeries CreateBinaryChannel()
     {
-      return new BinaryChannelULogger();
+      return new BinaryChannel();
     }
 
     protected override ChannelNewSeries CreateAlarmChannel()
@@ -32,17 +31,17 @@ namespace Melvitia.RecordCodecs.ULogger
 
     protected override SampleNewSeries CreateAnalogSample()
     {
-      return new AnalogSampleULogger();
+      return new AnalogSample();
     }
 
     protected override SampleNewSeries CreateAnalogAverageSample()
     {
-      return new AnalogAverageSampleULogger();
+      return new AnalogAverageSample();
     }
     
       protected override SampleNewSeries CreateBinarySample()
     {
-      return new BinarySampleULogger();
+      return new BinarySample();
     }
 
     protected override SampleNewSeries CreateAlarmSample()
