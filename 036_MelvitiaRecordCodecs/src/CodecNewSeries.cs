@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using Melvitia.Configuration.Types;
 using Melvitia.Errors;
+using Melvitia.Types;
 using EvdaVan.ConvertUtils;
 
 namespace Melvitia.RecordCodecs
@@ -50,6 +52,12 @@ namespace Melvitia.RecordCodecs
     protected abstract void UpdateEnableAlarmsFlags();
     protected abstract void DecodeAlarmSample(bool onChangeOnly, DateTime dateTime, AlarmActions alarmAction, ushort oldAlarms1, ushort newAlarms1, ushort oldAlarms2, ushort newAlarms2, ushort oldAState, ushort newAState);
     protected abstract void DecodeBinarySamples(bool onChangeOnly, bool interrupt, DateTime dateTime, ushort oldAlarms1, ushort newAlarms1, ushort oldAlarms2, ushort newAlarms2, ushort oldStatusWord, ushort newStatusWord);
+    protected abstract int ConfigRecordIntervalSeconds { get; }
+    protected abstract bool ConfigAnalogAverage { get; }
+    protected abstract bool ConfigFixedRecord { get; }
+
+    //index za koncem aktualni stranky
+    protected int rawDataTail;
 
     protected void CreatePageIndexes()
     {
@@ -171,6 +179,322 @@ namespace Melvitia.RecordCodecs
       this.lastAState = aState;
 
       rawDataIndex += this.rawDataHelper.HeadSimple.Area.Size;
+    }
+
+    private void DecodeExtendedHead(bool pageFirst, out DateTime dateTime, out int intervalSeconds, out bool analogAverage, out bool fixedRecord)
+    {
+      byte configNumber = RawDataHelperNewSeries.GetByte(rawData, rawDataIndex, rawDataHelper.HeadExtend.ConfigNumberArea);
+      bool noInfo = pageFirst || lastConfigNumber != configNumber;
+      if (noInfo)
+      {
+        //konfigurace ze zahlavi stranky
+        rawConfig[255] = configNumber;
+        Array.Copy(rawData, rawDataIndex + rawDataHelper.HeadExtend.GlobalConfigArea.Offset, rawConfig, 256, rawDataHelper.HeadExtend.GlobalConfigArea.Size);
+        Array.Copy(rawData, rawDataIndex + rawDataHelper.HeadExtend.ChannelConfigArea.Offset, rawConfig, 512, rawDataHelper.HeadExtend.ChannelConfigArea.Size);
+        CreateNewConfig();
+      }
+
+      dateTime = RawDataHelperNewSeries.GetDateTime(rawData, rawDataIndex, rawDataHelper.HeadExtend.DateAndTimeArea);
+      UInt16 alarms1 = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, rawDataHelper.HeadExtend.Alarm1StatesArea);
+      UInt16 alarms2 = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, rawDataHelper.HeadExtend.Alarm2StatesArea);
+      UInt16 aState = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, rawDataHelper.HeadExtend.AStateArea);
+      bool terminated = (RawDataHelperNewSeries.GetByte(rawData, rawDataIndex, rawDataHelper.HeadExtend.PageDescriptionArea) & 0x01) == 0x00;
+      intervalSeconds = ConfigRecordIntervalSeconds;
+      analogAverage = ConfigAnalogAverage;
+      fixedRecord = ConfigFixedRecord;
+
+      if (noInfo)
+      {
+        AddNewDevice(configNumber);
+        AddNewAlarmChannel();
+        AddNewBinaryChannels();
+        AddNewAnalogChannels(analogAverage);
+        lastPageAnalogChannelsFlags = lastAddedAnalogChannelsFlags;
+        lastPageAnalogChannelsCount = lastAddedAnalogChannelsCount;
+        UpdateEnableAlarmsFlags();
+      }
+
+      if (noInfo || terminated || lastRecordTerminated)
+      {
+        lastRecordTerminated = false;
+        DecodeAlarmSample(false, dateTime, AlarmActions.RecOn, alarms1, alarms1, alarms2, alarms2, aState, aState);
+        DecodeBinarySamples(false, true, dateTime, alarms1, alarms1, alarms2, alarms2, aState, aState);
+      }
+
+      this.lastConfigNumber = configNumber;
+      this.lastAlarms1 = alarms1;
+      this.lastAlarms2 = alarms2;
+      this.lastAState = aState;
+
+      rawDataIndex += this.rawDataHelper.HeadExtend.Area.Size;
+    }
+
+    //dekoduje binarni zaznam (zmena stavu nebo ukonceni zaznamu)
+    private void DecodeBinaryRecord(ref DateTime dateTime, AlarmActions action)
+    {
+      if (rawDataIndex > rawDataTail - rawDataHelper.RecordBinary.Area.Size)
+      {
+        ErrorReports.Add(new ErrorReport(rawDataIndex, ErrorCodes.CutBinaryRecord));
+        rawDataIndex = rawDataTail;
+        return;
+      }
+
+      if (action == AlarmActions.RecOffFromDevice || action == AlarmActions.RecOffFromComputer || action == AlarmActions.RecOffFromFirmware)
+      {
+        lastRecordTerminated = true;
+        //prvni vzorky analogovych kanalu po ukonceni zaznamu nesou preruseni
+        for (int ix = lastAddedAnalogChannelsIndex; ix < lastAddedAnalogChannelsIndex + lastAddedAnalogChannelsCount; ix++)
+        {
+          lastAnalogForcedInterruptFlags |= (ushort)(1 << RecordData.Channels[ix].PhysicalNumber - 1);
+        }
+      }
+
+      dateTime = RawDataHelperNewSeries.GetDateTime(rawData, rawDataIndex, rawDataHelper.RecordBinary.DateAndTimeArea);
+      UInt16 alarms1 = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, rawDataHelper.RecordBinary.Alarm1StatesArea);
+      UInt16 alarms2 = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, rawDataHelper.RecordBinary.Alarm2StatesArea);
+      UInt16 aState = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, rawDataHelper.RecordBinary.AStateArea);
+
+      DecodeAlarmSample(action == AlarmActions.None, dateTime, action, lastAlarms1, alarms1, lastAlarms2, alarms2, lastAState, aState);
+      DecodeBinarySamples(true, false, dateTime, lastAlarms1, alarms1, lastAlarms2, alarms2, lastAState, aState);
+      FixLastAnalogSamplesAlarms(dateTime, alarms1, alarms2);
+
+      lastAlarms1 = alarms1;
+      lastAlarms2 = alarms2;
+      lastAState = aState;
+      rawDataIndex += rawDataHelper.RecordBinary.Area.Size;
+    }
+
+    //dekoduje casovou znacku analogoveho zaznamu
+    private void DecodeAnalogRecord(ref DateTime dateTime)
+    {
+      if (rawDataIndex > rawDataTail - rawDataHelper.RecordAnalog.Area.Size)
+      {
+        ErrorReports.Add(new ErrorReport(rawDataIndex, ErrorCodes.CutAnalogRecord));
+        rawDataIndex = rawDataTail;
+        return;
+      }
+      dateTime = RawDataHelperNewSeries.GetDateTime(rawData, rawDataIndex, rawDataHelper.RecordAnalog.DateAndTimeArea);
+      rawDataIndex += rawDataHelper.RecordAnalog.Area.Size;
+    }
+
+    //dekoduje ztiseni alarmu
+    private void DecodeMuteRecord(ref DateTime dateTime, AlarmActions action)
+    {
+      if (rawDataIndex > rawDataTail - rawDataHelper.RecordMute.Area.Size)
+      {
+        ErrorReports.Add(new ErrorReport(rawDataIndex, ErrorCodes.CutMuteRecord));
+        rawDataIndex = rawDataTail;
+        return;
+      }
+      dateTime = RawDataHelperNewSeries.GetDateTime(rawData, rawDataIndex, rawDataHelper.RecordMute.DateAndTimeArea);
+      UInt16 oldAState = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, rawDataHelper.RecordMute.AStateOldArea);
+      UInt16 aState = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, rawDataHelper.RecordMute.AStateArea);
+
+      DecodeAlarmSample(false, dateTime, action, lastAlarms1, lastAlarms1, lastAlarms2, lastAlarms2, oldAState, aState);
+
+      lastAState = aState;
+      rawDataIndex += rawDataHelper.RecordMute.Area.Size;
+    }
+
+    //dekoduje blok analogovych hodnot (jedna hodnota na kazdy bit poradi kanalu)
+    private void DecodeAnalogSamples(bool analogAverage, ref DateTime dateTime, int intervalSeconds)
+    {
+      int valueSize = analogAverage ? 12 : 4;
+      if (rawDataIndex > rawDataTail - valueSize * lastPageAnalogChannelsCount)
+      {
+        ErrorReports.Add(new ErrorReport(rawDataIndex, ErrorCodes.CutAnalogValues));
+        rawDataIndex = rawDataTail;
+        return;
+      }
+
+      int lastAddedSamplesCount = lastAddedAnalogSamplesCount;
+      int lastAddedSamplesIndex = lastAddedAnalogSamplesIndex;
+      lastAddedAnalogSamplesCount = 0;
+      lastAddedAnalogSamplesIndex = RecordData.Samples.Count;
+
+      for (int channelNumber = 1; channelNumber <= 16; channelNumber++)
+      {
+        ushort bit = (ushort)(1 << channelNumber - 1);
+        if ((lastPageAnalogChannelsFlags & bit) == 0)
+        {
+          continue;
+        }
+        int ch = RecordData.Channels.FindIndex(lastAddedAnalogChannelsIndex, lastAddedAnalogChannelsCount, _ch => _ch.PhysicalNumber == channelNumber);
+        if (ch < 0)
+        {
+          rawDataIndex += valueSize;
+          continue;
+        }
+
+        int chId = RecordData.Channels[ch].Id;
+        bool interrupt;
+        if ((lastAnalogEnableInterruptFlags & bit) == 0)
+          interrupt = false;
+        else if ((lastAnalogForcedInterruptFlags & bit) != 0)
+          interrupt = true;
+        else
+        {
+          int sp = RecordData.Samples.FindIndex(lastAddedSamplesIndex, lastAddedSamplesCount, s => s.ChannelId == chId);
+          interrupt = sp < 0 || (dateTime - RecordData.Samples[sp].DateTime).TotalSeconds != intervalSeconds;
+        }
+
+        bool p = (lastEnableAlarmsFlags & bit) != 0;
+        AnalogSample sample = (AnalogSample)(analogAverage ? dataCreator.CreateAnalogAverageSample(chId) : dataCreator.CreateAnalogSample(chId));
+        sample.Interrupt = interrupt;
+        sample.DateTime = dateTime;
+        sample.Alarm1State = p && (lastAlarms1 & bit) != 0;
+        sample.Alarm2State = p && (lastAlarms2 & bit) != 0;
+        sample.Value = new FloatAndState(rawData, rawDataIndex);
+        rawDataIndex += 4;
+        if (sample is AnalogAverageSample)
+        {
+          ((AnalogAverageSample)sample).ValueMin = new FloatAndState(rawData, rawDataIndex);
+          ((AnalogAverageSample)sample).ValueMax = new FloatAndState(rawData, rawDataIndex + 4);
+          rawDataIndex += 8;
+        }
+        RecordData.Samples.Add(sample);
+        lastAddedAnalogSamplesCount += 1;
+
+        lastAnalogEnableInterruptFlags |= bit;
+        lastAnalogForcedInterruptFlags &= (ushort)(~bit);
+      }
+      dateTime = dateTime.AddSeconds(intervalSeconds);
+    }
+
+    //opravi alarmy poslednich analogovych vzorku se stejnym casem
+    private void FixLastAnalogSamplesAlarms(DateTime dateTime, ushort alarms1, ushort alarms2)
+    {
+      for (int ix = lastAddedAnalogSamplesIndex; ix < lastAddedAnalogSamplesIndex + lastAddedAnalogSamplesCount; ix++)
+      {
+        Sample s = RecordData.Samples[ix];
+        if (!s.DateTime.Equals(dateTime))
+          continue;
+        Channel ch = RecordData.Channels.FirstOrDefault(_ch => _ch.Id == s.ChannelId);
+        if (ch != null)
+        {
+          ushort bit = (ushort)(1 << ch.PhysicalNumber - 1);
+          bool p = (lastEnableAlarmsFlags & bit) != 0;
+          s.Alarm1State = p && (alarms1 & bit) != 0;
+          s.Alarm2State = p && (alarms2 & bit) != 0;
+        }
+      }
+    }
+
+    private void DecodePage(int pageNumber, bool pageFirst)
+    {
+      rawDataIndex = pageIndexes[pageNumber];
+      rawDataTail = rawDataIndex + rawDataHelper.RecordPage.Area.Size;
+
+      DateTime dateTime; int intervalSeconds; bool analogAverage; bool fixedRecord;
+      UInt16 part = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, rawDataHelper.HeadSimple.MarkPart.Area);
+      if (part == rawDataHelper.HeadSimple.MarkPart.Value)
+        DecodeSimpleHead(pageFirst, out dateTime, out intervalSeconds, out analogAverage, out fixedRecord);
+      else
+        DecodeExtendedHead(pageFirst, out dateTime, out intervalSeconds, out analogAverage, out fixedRecord);
+
+      bool tryDecodeAnalogSamples = lastPageAnalogChannelsCount > 0;
+      RawDataHelperNewSeries h = rawDataHelper;
+      do
+      {
+        UInt16 part2 = RawDataHelperNewSeries.GetUInt16(rawData, rawDataIndex, h.RecordBinary.MarkPartOnChange.Area);
+        UInt32 full = RawDataHelperNewSeries.GetUInt32(rawData, rawDataIndex, h.RecordPage.MarkFull.Area);
+        if (full == h.RecordPage.MarkFull.Value)
+          rawDataIndex = rawDataTail;
+        else if (lastRecordTerminated)
+        {
+          ErrorReports.Add(new ErrorReport(rawDataIndex, ErrorCodes.EndOfPageExpected));
+          rawDataIndex = rawDataTail;
+        }
+        else if (part2 == h.RecordBinary.MarkPartOnChange.Value)
+        {
+          tryDecodeAnalogSamples = false;
+          DecodeBinaryRecord(ref dateTime, AlarmActions.None);
+        }
+        else if (part2 == h.RecordBinary.MarkPartOnStopFromDevice.Value)
+        {
+          tryDecodeAnalogSamples = false;
+          DecodeBinaryRecord(ref dateTime, AlarmActions.RecOffFromDevice);
+        }
+        else if (part2 == h.RecordBinary.MarkPartOnStopFromComputer.Value)
+        {
+          tryDecodeAnalogSamples = false;
+          DecodeBinaryRecord(ref dateTime, AlarmActions.RecOffFromComputer);
+        }
+        else if (part2 == h.RecordBinary.MarkPartOnStopFromFirmware.Value)
+        {
+          tryDecodeAnalogSamples = false;
+          DecodeBinaryRecord(ref dateTime, AlarmActions.RecOffFromFirmware);
+        }
+        else if (part2 == h.RecordAnalog.MarkPart.Value)
+        {
+          tryDecodeAnalogSamples = lastPageAnalogChannelsCount > 0;
+          DecodeAnalogRecord(ref dateTime);
+        }
+        else if (part2 == h.RecordMute.MarkPartOnMuteFromDevice.Value)
+        {
+          tryDecodeAnalogSamples = false;
+          DecodeMuteRecord(ref dateTime, AlarmActions.MuteFromDevice);
+        }
+        else if (part2 == h.RecordMute.MarkPartOnMuteFromComputer.Value)
+        {
+          tryDecodeAnalogSamples = false;
+          DecodeMuteRecord(ref dateTime, AlarmActions.MuteFromComputer);
+        }
+        else if (tryDecodeAnalogSamples)
+          DecodeAnalogSamples(analogAverage, ref dateTime, intervalSeconds);
+        else
+        {
+          ErrorReports.Add(new ErrorReport(rawDataIndex, ErrorCodes.InvalidMark));
+          rawDataIndex += h.RecordPage.MarkFull.Area.Size;
+        }
+      } while (rawDataIndex < rawDataTail);
+    }
+
+    public override bool Decode()
+    {
+      ErrorReports.Clear();
+      if (rawData == null)
+      {
+        ErrorReports.Add(new ErrorReport(0, ErrorCodes.RawDataNull));
+        return false;
+      }
+      if (rawConfig == null)
+      {
+        ErrorReports.Add(new ErrorReport(0, ErrorCodes.RawConfigNull));
+        return false;
+      }
+      //konfigurace se prepisuje ze zahlavi stranek, kopie zustava volajicimu nedotcena
+      rawConfig = (byte[])rawConfig.Clone();
+
+      CreatePageIndexes();
+      RecordData.Clear();
+
+      lastAlarms1 = 0;
+      lastAlarms2 = 0;
+      lastAState = 0;
+      lastConfigNumber = 0;
+      lastRecordTerminated = false;
+      lastAddedBinaryChannelsCount = 0;
+      lastAddedBinaryChannelsIndex = 0;
+      lastAddedBinaryChannelsFlags = 0;
+      lastAddedAnalogChannelsCount = 0;
+      lastAddedAnalogChannelsIndex = 0;
+      lastAddedAnalogChannelsFlags = 0;
+      lastAnalogEnableInterruptFlags = 0xFFFF;
+      lastAnalogForcedInterruptFlags = 0;
+      lastAddedAnalogSamplesCount = 0;
+      lastAddedAnalogSamplesIndex = 0;
+
+      for (int i = 0; i < pageIndexes.Count; i++)
+        DecodePage(i, i == 0);
+
+      foreach (Sample s in RecordData.Samples)
+      {
+        if (s.DateTime < RecordData.MinDateTime) RecordData.MinDateTime = s.DateTime;
+        if (s.DateTime > RecordData.MaxDateTime) RecordData.MaxDateTime = s.DateTime;
+      }
+
+      return ErrorReports.Count == 0;
     }
 
     public CodecNewSeries(byte[] rawData, byte[] rawConfig, byte[] rawDevInfo, byte[] rawRecInfo, bool decodeDevInfoRequested)
