@@ -315,12 +315,12 @@ namespace Melvitia.AutodownloaderBusiness
                                 csvPath = Path.Combine(path, devIdent.SerialNumberInfo) + ".csv";
                             }
 
-                            ConvertRecordDataTypeToCSV.DecimalSeparator csvDecimalSeparator = ConvertRecordDataTypeToCSV.DecimalSeparator.Point;
+                            ConvertRecordDataTypeToCSV.DecimalSeparator csvDecimalSeparator = ConvertRecordDataTypeToCSV.DecimalSeparator.dot;
                             // Only an exact "," selects a comma, and every other configured value
                             // gives a point.
                             if (businessManager.Cfg.AdvacedConf.ExportToCSVConf.DecimalSeparator == ",")
                             {
-                                csvDecimalSeparator = ConvertRecordDataTypeToCSV.DecimalSeparator.Comma;
+                                csvDecimalSeparator = ConvertRecordDataTypeToCSV.DecimalSeparator.comma;
                             }
 
                             var rows = ConvertRecordDataTypeToCSV.Decode(model, csvDecimalSeparator);

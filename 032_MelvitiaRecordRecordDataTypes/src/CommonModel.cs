@@ -1,4 +1,4 @@
-namespace Melvitia.Record.RecordDataTypes {
+namespace Melvitia.Record.RecordDataTypes.DataGridModels {
     using System;
     using System.Collections.Generic;
 
@@ -36,12 +36,23 @@ namespace Melvitia.Record.RecordDataTypes {
             set;
         }
 
+        // Data jsou vybrána filtrem
+        public bool IsFiltered {
+            get;
+            set;
+        }
+
         // Конструктор
         public CommonModel(Header header, List<object[]> dynList, DateTime minDateTime, DateTime maxDateTime) {
             Header = header;
             Data = dynList;
             MinDateTime = minDateTime;
             MaxDateTime = maxDateTime;
+        }
+
+        public CommonModel(Header header, List<object[]> dynList, DateTime minDateTime, DateTime maxDateTime, bool isFiltered)
+            : this(header, dynList, minDateTime, maxDateTime) {
+            IsFiltered = isFiltered;
         }  
     }
 }

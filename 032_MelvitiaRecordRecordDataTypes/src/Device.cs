@@ -1,8 +1,10 @@
-namespace Melvitia.Record.RecordDataTypes
+namespace Melvitia.Record.RecordDataTypes.DataGridModels
 {
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;
+    using Melvitia.RecordCodecs;
     
     public class Device
     {
@@ -20,6 +22,12 @@ namespace Melvitia.Record.RecordDataTypes
 
         // Описание прибора
         public string Description {
+            get;
+            set;
+        }
+
+        // Druh přístroje
+        public CodecsSettings.DeviceTypeID Kind {
             get;
             set;
         }
@@ -57,6 +65,7 @@ namespace Melvitia.Record.RecordDataTypes
             this.SerialNumber = device.SerialNumber;
             this.ModelName = device.ModelName;
             this.Description = device.Description;
+            this.Kind = (CodecsSettings.DeviceTypeID)device.Kind;
         }
     }
 }

@@ -1,4 +1,4 @@
-namespace Melvitia.Record.RecordDataTypes
+namespace Melvitia.Record.RecordDataTypes.DataGridModels
 {
     public class Header
     {

@@ -6,7 +6,12 @@ namespace Melvitia.Record.RecordDataTypes.Calculate
     using Melvitia.Record.RecordDataTypes.DataGridModels;
     using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;
     using Melvitia.Record.RecordDataTypes.DataGridModels.Samples;
+    using Melvitia.Record.RecordDataTypes.Models;
     using Melvitia.RecordCodecs;
+    using AnalogChannel = Melvitia.Record.RecordDataTypes.DataGridModels.Columns.AnalogChannel;
+    using BinaryChannel = Melvitia.Record.RecordDataTypes.DataGridModels.Columns.BinaryChannel;
+    using InterruptSample = Melvitia.RecordCodecs.InterruptSample;
+    using SampleWithAlarms = Melvitia.Record.RecordDataTypes.DataGridModels.Samples.SampleWithAlarms;
     using AnalogSample = Melvitia.Record.RecordDataTypes.DataGridModels.Samples.AnalogSample;
     using BinarySample = Melvitia.Record.RecordDataTypes.DataGridModels.Samples.BinarySample;
     using Channel = Melvitia.Record.RecordDataTypes.DataGridModels.Columns.Channel;

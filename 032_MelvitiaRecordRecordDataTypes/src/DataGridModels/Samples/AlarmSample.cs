@@ -1,4 +1,3 @@
-using Melvitia.RecordCodecs;
 using Melvitia.RecordCodecs.Multilogger;
 using Melvitia.RecordCodecs.ULogger;
 using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;

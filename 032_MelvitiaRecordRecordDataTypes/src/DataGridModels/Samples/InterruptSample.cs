@@ -1,5 +1,4 @@
 using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;
-using Melvitia.RecordCodecs;
 
 namespace Melvitia.Record.RecordDataTypes.DataGridModels.Samples
 {

@@ -4,8 +4,10 @@ using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.RecordCodecs;
 using Melvitia.Record.RecordDataTypes.DataGridModels;
 using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;
+using AlarmChannel = Melvitia.Record.RecordDataTypes.DataGridModels.Columns.AlarmChannel;
+using Channel = Melvitia.Record.RecordDataTypes.DataGridModels.Columns.Channel;
 
-namespace Melvitia.Record.RecordGUI.Models
+namespace Melvitia.Record.RecordDataTypes.Models
 {
     public class FilterModel : ModelBase
     {

@@ -1,6 +1,6 @@
 using Melvitia.GUICompoment.MVVMCommon;
 
-namespace Melvitia.Record.RecordGUI.Models
+namespace Melvitia.Record.RecordDataTypes.Models
 {
     public class AlarmsFilterModel : ModelBase
     {

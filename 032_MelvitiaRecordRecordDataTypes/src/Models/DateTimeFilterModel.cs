@@ -2,7 +2,7 @@ using System;
 
 using Melvitia.GUICompoment.MVVMCommon;
 
-namespace Melvitia.Record.RecordGUI.Models
+namespace Melvitia.Record.RecordDataTypes.Models
 {
     public class DateTimeFilterModel : ModelBase
     {

@@ -1,8 +1,8 @@
 using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;
-using Melvitia.Record.RecordGUI.Resources;
+using Melvitia.Record.RecordDataTypes.Resources;
 
-namespace Melvitia.Record.RecordGUI.Models
+namespace Melvitia.Record.RecordDataTypes.Models
 {
     public class ChannelFilterModel : ModelBase
     {
