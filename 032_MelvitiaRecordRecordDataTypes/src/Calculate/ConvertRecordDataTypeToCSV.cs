@@ -27,7 +27,7 @@ namespace Melvitia.Record.RecordDataTypes.Calculate
             if (decimalSeparator != 0)
             {
                 flag = true;
-                CultureInfo createSpecificCulture = CultureInfo.CreateSpecificCulture(currentCulture.IetfLanguageTag);
+                CultureInfo createSpecificCulture = (CultureInfo)CultureInfo.CreateSpecificCulture(currentCulture.IetfLanguageTag).Clone();
                 if (decimalSeparator == DecimalSeparator.dot)
                 {
                     createSpecificCulture.NumberFormat = CultureInfo.CreateSpecificCulture("en").NumberFormat;
