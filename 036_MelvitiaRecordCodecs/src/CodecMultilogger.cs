@@ -10,6 +10,7 @@ using EvdaVan.ConvertUtils;
 using Melvitia.Errors;
 using AlarmChannelMultilogger = Melvitia.RecordCodecs.Multilogger.AlarmChannelMultilogger;
 using AlarmSampleMultilogger = Melvitia.RecordCodecs.Multilogger.AlarmSampleMultilogger;
+using RecordDataMultilogger = Melvitia.RecordCodecs.Multilogger.RecordDataMultilogger;
 
 namespace Melvitia.RecordCodecs
 {
@@ -148,6 +149,7 @@ namespace Melvitia.RecordCodecs
 		// Konstruktor dekodéru dat záznamu a konfigurace, které dekóduje Decode()
 		public CodecMultilogger(byte[] rawData, byte[] rawConfig) : base(rawData, rawConfig, null)
 		{
+			RecordData = new RecordDataMultilogger();
 			lastAddedSampleTimes = new Dictionary<int, LastAddedSampleTime>();
 			for (int i = 1; i <= ALARM_CHANNEL_PHYSICAL_NUMBER; i++) { lastAddedSampleTimes.Add(i, new LastAddedSampleTime { RealTime = DateTime.MinValue, ValidTime = DateTime.MinValue }); }
 		}

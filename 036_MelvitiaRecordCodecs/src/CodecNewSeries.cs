@@ -59,6 +59,28 @@ namespace Melvitia.RecordCodecs
     //index za koncem aktualni stranky
     protected int rawDataTail;
 
+    //posledni skutecny a platny cas vzorku kazdeho kanalu (podle fyzickeho cisla)
+    private readonly System.Collections.Generic.Dictionary<int, DateTime[]> lastSampleTimes = new System.Collections.Generic.Dictionary<int, DateTime[]>();
+
+    //vzorky kanalu se stejnym casem posouva o 100 ms, nejvyse do 900 ms; vraci false, kdyz se vzorek uz nezapise
+    protected bool FixDateTimeForNewSample(int channelNumber, ref DateTime dateTime)
+    {
+      DateTime[] last;
+      if (lastSampleTimes.TryGetValue(channelNumber, out last) && dateTime.Equals(last[1]))
+      {
+        if ((last[0] - last[1]).Milliseconds >= 900)
+        {
+          ErrorReports.Add(new ErrorReport(rawDataIndex, ErrorCodes.TooManySameTimes));
+          return false;
+        }
+        last[0] = last[0].AddMilliseconds(100);
+        dateTime = last[0];
+        return true;
+      }
+      lastSampleTimes[channelNumber] = new DateTime[] { dateTime, dateTime };
+      return true;
+    }
+
     protected void CreatePageIndexes()
     {
       pageIndexes.Clear();
@@ -484,6 +506,7 @@ namespace Melvitia.RecordCodecs
       lastAnalogForcedInterruptFlags = 0;
       lastAddedAnalogSamplesCount = 0;
       lastAddedAnalogSamplesIndex = 0;
+      lastSampleTimes.Clear();
 
       for (int i = 0; i < pageIndexes.Count; i++)
         DecodePage(i, i == 0);

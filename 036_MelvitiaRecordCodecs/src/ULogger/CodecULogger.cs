@@ -153,6 +153,8 @@ namespace Melvitia.RecordCodecs.ULogger
         if (!changed)
           return;
       }
+      if (!FixDateTimeForNewSample(lastAddedAlarmChannel.PhysicalNumber, ref dateTime))
+        return;
       AlarmSampleULogger s = (AlarmSampleULogger)dataCreator.CreateAlarmSample(lastAddedAlarmChannel.Id);
       s.Interrupt = false;
       s.DateTime = dateTime;
@@ -177,9 +179,12 @@ namespace Melvitia.RecordCodecs.ULogger
         bool newState = (newStatusWord & bb) != 0;
         if (onChangeOnly && oldState == newState && (p && (oldAlarms1 & bit) != 0) == newAlarm1 && (p && (oldAlarms2 & bit) != 0) == newAlarm2)
           continue;
+        DateTime sampleTime = dateTime;
+        if (!FixDateTimeForNewSample(ch.PhysicalNumber, ref sampleTime))
+          continue;
         BinarySample sample = (BinarySample)dataCreator.CreateBinarySample(ch.Id);
         sample.Interrupt = interrupt;
-        sample.DateTime = dateTime;
+        sample.DateTime = sampleTime;
         sample.Alarm1State = newAlarm1;
         sample.Alarm2State = newAlarm2;
         sample.State = newState;
