@@ -73,8 +73,14 @@ namespace Melvitia.XPortInterface
                 var ipp = nic.GetIPProperties();
 
                 IPv6InterfaceProperties ips6 = null;
-                // Mono on Linux throws NotImplementedException here; such an adapter is skipped as one without IPv6 properties
-                try { ips6 = ipp.GetIPv6Properties(); } catch (NotImplementedException) { }
+                try
+                {
+                    ips6 = ipp.GetIPv6Properties();
+                }
+                catch (NotImplementedException)
+                {
+                    // Mono does not implement the IPv6 properties of an adapter
+                }
 
                 // Adapters that report no IPv6 properties are skipped, as they give no index for
                 // scoping.
