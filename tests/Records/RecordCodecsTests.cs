@@ -87,6 +87,19 @@ namespace Melvitia.Tests.Records
         }
 
         [Fact]
+        public void DamagedULoggerPagesGiveErrorReportsAndTheRestDecodes()
+        {
+            byte[] good = Page(ULogHead(0, T0, 0, 0, 0x01), Value(1.25f), Item(0xFFD4, 0, At(1)), U16(0), U16(0xFFEE));
+            Codec codec = new CodecULogger(Join(good, Page(U16(1), U16(0x1234)), new byte[10]), ULoggerConfig());
+
+            Assert.False(codec.Decode());
+            Assert.Contains(codec.ErrorReports, e => e.ErrorCode == ErrorCodes.InvalidMark && e.Position == 40);
+            Assert.Contains(codec.ErrorReports, e => e.ErrorCode == ErrorCodes.Page_NotEnabledDetailMAven && e.Position == PAGE);
+            Assert.Contains(codec.ErrorReports, e => e.ErrorCode == ErrorCodes.Page_IncompleteSize && e.Position == 2 * PAGE);
+            Assert.Equal(1.25f, Assert.Single(codec.RecordData.Samples.OfType<AnalogSample>()).Value.Value);
+        }
+
+        [Fact]
         public void RSLoggerRecordWithoutTheNativeLibraryFailsWithAnErrorReport()
         {
             Codec codec = new Melvitia.RecordCodecs.RSLogger.CodecRSLogger(new byte[PAGE], new byte[512], 0x0100);
