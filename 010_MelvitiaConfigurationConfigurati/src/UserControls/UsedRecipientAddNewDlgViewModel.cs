@@ -10,7 +10,7 @@ using Melvitia.Configuration.ConfigurationGUI.Others;
 
 namespace Melvitia.Configuration.ConfigurationGUI.UserControls
 {
-    public class UsedRecipientAddNewDlgViewModel : ModelBase
+    public class UsedRecipientAddNewDlgViewModel : Melvitia.GUICompoment.MVVMCommon.ModelBase
     {
         #region declarations  
 

@@ -1,5 +1,6 @@
 using Melvitia.Configuration.ConfigurationGUI.Resources;
 using Melvitia.Configuration.Types;
+using Melvitia.Configuration.Types.Multilogger;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

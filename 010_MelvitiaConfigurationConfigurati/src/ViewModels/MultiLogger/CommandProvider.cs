@@ -1,6 +1,6 @@
 /*
  * Attached properties that let XAML bind an ICommand to a left mouse click on any UIElement,
- * passing a ConfigPageIDs value as the command parameter. Setting MouseClickCommand triggers
+ * passing a ConfigPageMultiloggerIDs value as the command parameter. Setting MouseClickCommand triggers
  * MouseClickChanged, which subscribes or unsubscribes one shared static handler. When the left
  * button is released, the handler reads both properties from the clicked element and executes the
  * command.
@@ -20,13 +20,13 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
                                                    new PropertyChangedCallback(MouseClickChanged)));
 
         /// <summary>
-        /// Elements without a CommandParameter pass ConfigPageIDs.unknown to the command.
+        /// Elements without a CommandParameter pass ConfigPageMultiloggerIDs.unknown to the command.
         /// </summary>
         public static DependencyProperty CommandParameterProperty =
             DependencyProperty.RegisterAttached("CommandParameter",
-                                                typeof(ConfigPageIDs),
+                                                typeof(ConfigPageMultiloggerIDs),
                                                 typeof(CommandProvider),
-                                                new FrameworkPropertyMetadata(ConfigPageIDs.unknown));
+                                                new FrameworkPropertyMetadata(ConfigPageMultiloggerIDs.unknown));
 
 
 
@@ -72,14 +72,14 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
             command.Execute(element.GetValue(CommandParameterProperty));
         }
 
-        public static void SetCommandParameter(DependencyObject target, ConfigPageIDs value)
+        public static void SetCommandParameter(DependencyObject target, ConfigPageMultiloggerIDs value)
         {
             target.SetValue(CommandParameterProperty, value);
         }
 
-        public static ConfigPageIDs GetCommandParameter(DependencyObject target)
+        public static ConfigPageMultiloggerIDs GetCommandParameter(DependencyObject target)
         {
-            return (ConfigPageIDs)target.GetValue(CommandParameterProperty);
+            return (ConfigPageMultiloggerIDs)target.GetValue(CommandParameterProperty);
         }
     }
 }

@@ -1,9 +1,7 @@
 using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Configuration.ConfigurationGUI.Resources;
-using Melvitia.Configuration.ConfigurationGUI.Utils;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.ChannelsViewModel;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.InputViewModels;
-using Melvitia.Configuration.ConfigurationGUI.Views.Multilogger.ChannelViews;
 using Melvitia.Configuration.ConfigurationGUI.Views.Multilogger.InputViews;
 using Melvitia.Configuration.Types.Multilogger;
 using System;

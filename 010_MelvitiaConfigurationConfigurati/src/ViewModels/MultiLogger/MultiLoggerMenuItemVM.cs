@@ -1,7 +1,5 @@
-using Melvitia.Configuration.Resources;
 using Melvitia.Configuration.Types.Multilogger;
 using System.Windows.Controls;
-using Melvitia.GUICompoment.GUICompomentBasic;
 using Melvitia.Configuration.Types;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger

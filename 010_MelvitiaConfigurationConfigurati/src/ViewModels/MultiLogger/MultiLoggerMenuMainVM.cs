@@ -11,7 +11,6 @@ using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.SecurityVie
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Types.Ranges.MultiLogger;
-using Melvitia.VisionDataModel.Controls.Configuration;
 using System.Windows.Controls;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger

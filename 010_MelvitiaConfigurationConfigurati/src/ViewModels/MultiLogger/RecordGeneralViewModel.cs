@@ -40,19 +40,19 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
                             DataML.TimeOfLastPropertyChanged = System.DateTime.Now;
                             switch (DataML.RecordType)
                             {
-                                case RecordTypeEnum.Common:
+                                case RecordTypeEnum.common:
                                     IsCommon = true;
                                     IsControledBinary = false;
                                     break;
-                                case RecordTypeEnum.ControledBinary:
+                                case RecordTypeEnum.controlledByBinaryInput:
                                     IsCommon = false;
                                     IsControledBinary = true;
-                                    DataML.RecordMode = RecordModeEnum.OnTrgByAuto;
+                                    DataML.RecordMode = RecordModeEnum.sample;
                                     break;
-                                case RecordTypeEnum.Triggered:
+                                case RecordTypeEnum.onAlarmOnly:
                                     IsCommon = false;
                                     IsControledBinary = false;
-                                    DataML.RecordMode = RecordModeEnum.OnTrgByAuto;
+                                    DataML.RecordMode = RecordModeEnum.sample;
                                     break;
                             }
 
@@ -113,8 +113,8 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
             DataML.RecordAlarms = true;
             DataML.FuncIsEditMode = del;
 
-            IsControledBinary = DataML.RecordType == RecordTypeEnum.ControledBinary;
-            IsCommon = DataML.RecordType == RecordTypeEnum.Common;
+            IsControledBinary = DataML.RecordType == RecordTypeEnum.controlledByBinaryInput;
+            IsCommon = DataML.RecordType == RecordTypeEnum.common;
 
             if (DataML.EnergySavingMode)
             {

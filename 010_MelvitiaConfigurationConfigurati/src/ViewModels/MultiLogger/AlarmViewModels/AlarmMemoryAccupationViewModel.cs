@@ -18,7 +18,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.AlarmVi
 
             RecipientsSettingVM = new RecipientsViewModel(DataML.XPort.Email.Recipients,
                 DataML.XPort.Email.MemoryOccupancyAlarmRecipients.SendOnBeginning,
-                rootMainViewModel, DataML, MsgSendingType.Standard);
+                rootMainViewModel, DataML, MsgSendingType.eml);
             EmailRecipientsListHelpCommand = new RelayCommand(o =>
             {
                 var view = new EmailRecipientsListHelpView();

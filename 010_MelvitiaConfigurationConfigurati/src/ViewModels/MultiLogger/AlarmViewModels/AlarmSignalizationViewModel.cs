@@ -9,7 +9,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.AlarmVi
         {
             get
             {                
-                return DataML.LEDOption == LEDOptionEnum.Green;
+                return DataML.LEDOption == LEDOptionEnum.redOrangeGreen;
             }
 
             set
@@ -19,11 +19,11 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.AlarmVi
                 DataML.FuncIsEditMode = (a, b) => a();
                 if (value)
                 {
-                    DataML.LEDOption = LEDOptionEnum.Green;
+                    DataML.LEDOption = LEDOptionEnum.redOrangeGreen;
                 }
                 else
                 {
-                    DataML.LEDOption = LEDOptionEnum.Red;
+                    DataML.LEDOption = LEDOptionEnum.redOrange;
                 }
                 
                 DataML.FuncIsEditMode = del;
@@ -51,7 +51,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.AlarmVi
         {
             get
             {
-                if (DataML.LEDOption == LEDOptionEnum.Green)
+                if (DataML.LEDOption == LEDOptionEnum.redOrangeGreen)
                 {
                     return StrLocal.LEDAlarmSignalDescription1;
                 }

@@ -45,7 +45,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.AlarmVi
 
             RecipientsSettingVM = new RecipientsViewModel(DataML.XPort.Email.Recipients,
                 DataML.XPort.Email.SystemErrorAlarmRecipients.SendOnBeginning,
-                rootMainViewModel, DataML, MsgSendingType.Standard);
+                rootMainViewModel, DataML, MsgSendingType.eml);
 
             EmailRecipientsListHelpCommand = new RelayCommand(o =>
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Melvitia.Configuration.Types;
-using Melvitia.Configuration.Types.ConfigurationTypes;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Types.Ranges;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.ChannelsViewModel;

@@ -1,5 +1,4 @@
 using Melvitia.Configuration.Types;
-using Melvitia.Configuration.Types.ConfigurationTypes;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Types.Ranges;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.ChannelsViewModel;

@@ -3,6 +3,7 @@ using Melvitia.Configuration.Types.Ranges;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.ChannelsViewModel;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.Settings;
 using Melvitia.Types;
+using Melvitia.Types.Multilogger;
 using Microsoft.Win32;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.InputViewModels

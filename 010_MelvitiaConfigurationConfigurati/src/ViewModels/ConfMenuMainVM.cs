@@ -1,0 +1,324 @@
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Threading;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using Melvitia.Configuration.Types;
+using Melvitia.Configuration.Types.Ranges;
+using Melvitia.GUICompoment.GUICompomentBasic.Menu;
+using Melvitia.GUICompoment.MVVMCommon;
+using Melvitia.ServiceUtils.EventHandlers;
+
+namespace Melvitia.Configuration.ConfigurationGUI.ViewModels
+{
+    /// <summary>
+    /// Root of a device family's configuration editor: the edited configuration, its ranges, the tree menu,
+    /// the modal view and the edit-mode lifecycle (apply, cancel, save to file, inactivity timeout).
+    /// </summary>
+    public abstract class ConfMenuMainVM : ViewModelBase, IDisposable
+    {
+        #region Delegate
+        public delegate void FunctionNoParamDelegate();
+        public delegate void FunctionWithConfigurationDataDelegate(Melvitia.Configuration.Types.Configuration data);
+        #endregion //Delegate
+
+        #region Events
+        public event EventHandler ChangeTimeoutEvent;
+        public event LogMessageEventHandler LogMessageEvent;
+        #endregion //Events
+
+        #region Fields
+        Melvitia.Configuration.Types.Configuration data;
+
+        protected ObservableCollection<MenuItemViewModel> menuItems;
+        object lockerMenuItems;
+
+        internal RangesModel ranges;
+
+        ConfigrationStateEnum state;
+
+        byte changeTimeout;
+        BackgroundWorker changeTimeoutWorker;
+
+        bool isMenuEnabled;
+        bool isModalView;
+        UserControl modalView;
+        UserControl simpleView;
+        bool canChangeMode;
+
+        public FunctionWithConfigurationDataDelegate ApplyConfigurationChanges;
+        public FunctionNoParamDelegate CancelChanges;
+        public FunctionNoParamDelegate SaveToFileConfiguration;
+        public FunctionNoParamDelegate SendTestEmails;
+
+        public DialogYesNoDelegate IsEditModeDelegate = new DialogYesNoDelegate((y, n) => { y(null); });
+
+        #endregion //Fields
+
+        #region Constructors
+
+        public ConfMenuMainVM(ConfigurationViewEnum viewState, Melvitia.Configuration.Types.Configuration configurationData, Dispatcher mainDispatcher, byte changeTimeout,
+            Melvitia.VisionDataModel.VisionDataModel visionDM, UserRoleEnum userRole = UserRoleEnum.noSecure)
+            : base()
+        {
+            this.ViewState = viewState;
+            this.isMenuEnabled = true;
+            this.changeTimeout = changeTimeout;
+            this.MainDispatcher = mainDispatcher;
+            this.data = configurationData;
+            this.VisionDM = visionDM;
+            this.UserRole = userRole;
+
+            this.lockerMenuItems = new object();
+            this.menuItems = new ObservableCollection<MenuItemViewModel>();
+
+            this.InitRanges();
+            switch (this.ViewState)
+            {
+                case ConfigurationViewEnum.lockEdit:
+                    {
+                        this.state = ConfigrationStateEnum.view;
+                        configurationData.FuncIsEditMode = (YesAction, NoAction) =>
+                        {
+                            if (this.State == ConfigrationStateEnum.view)
+                            {
+                                this.IsEditModeDelegate((o) =>
+                                {
+                                    this.State = ConfigrationStateEnum.edit;
+                                    YesAction();
+                                    this.InitChangeTimeout(changeTimeout);
+                                }, (o) =>
+                                {
+                                    this.State = ConfigrationStateEnum.view;
+                                    NoAction();
+                                });
+                            }
+                            else
+                            {
+                                YesAction();
+                            }
+                        };
+                        this.SaveToFileCommand = new RelayCommand((o) => { this.SaveToFileConfiguration(); });
+                        this.CancelChangesCommand = new RelayCommand((o) =>
+                        {
+                            this.CancelChanges();
+                            this.State = ConfigrationStateEnum.view;
+                        });
+                        this.ApplyChangesCommand = new RelayCommand((o) => { this.ApplyConfigurationChanges(this.Data); });
+                    }; break;
+                case ConfigurationViewEnum.freeEdit:
+                case ConfigurationViewEnum.fileEdit:
+                    {
+                        this.State = ConfigrationStateEnum.edit;
+
+                        configurationData.FuncIsEditMode = (YesAction, NoAction) => { YesAction(); };
+                        this.SaveToFileCommand = new RelayCommand((o) => { this.SaveToFileConfiguration(); });
+                        this.CancelChangesCommand = new RelayCommand((o) => { this.CancelChanges(); });
+                        this.ApplyChangesCommand = new RelayCommand((o) => { this.ApplyConfigurationChanges(this.Data); });
+                    }; break;
+                case ConfigurationViewEnum.readOnly:
+                default:
+                    {
+                        this.state = ConfigrationStateEnum.view;
+                        configurationData.FuncIsEditMode = (YesAction, NoAction) => { };
+                    };
+                    break;
+            }
+        }
+        #endregion //Constructors
+
+        #region Command
+
+        public RelayCommand SaveToFileCommand { get; private set; }
+        public RelayCommand CancelChangesCommand { get; private set; }
+        public RelayCommand ApplyChangesCommand { get; private set; }
+
+        #endregion //Command
+
+        #region Menu Item
+        public void AddMenuItem(MenuItemViewModel menuItem)
+        {
+            lock (this.lockerMenuItems)
+            {
+                this.menuItems.Add(menuItem);
+            }
+        }
+        public bool RemoveMenuItem(MenuItemViewModel menuItem)
+        {
+            lock (this.lockerMenuItems)
+            {
+                return this.menuItems.Remove(menuItem);
+            }
+        }
+        #endregion //Menu Item
+
+        #region Change Timeout
+        public void InitChangeTimeout(byte changeTimeout)
+        {
+            this.changeTimeout = changeTimeout;
+            this.data.TimeOfLastPropertyChanged = DateTime.Now;
+            this.changeTimeoutWorker = new BackgroundWorker() { WorkerSupportsCancellation = true };
+            this.changeTimeoutWorker.DoWork += new DoWorkEventHandler(changeTimeoutWorker_DoWork);
+            this.changeTimeoutWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(changeTimeoutWorker_RunWorkerCompleted);
+            this.changeTimeoutWorker.RunWorkerAsync();
+        }
+        void changeTimeoutWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            while ((DateTime.Now - this.Data.TimeOfLastPropertyChanged).TotalMinutes < this.changeTimeout && !this.changeTimeoutWorker.CancellationPending)
+            {
+                Thread.Sleep(1000);
+            }
+            e.Cancel = this.changeTimeoutWorker.CancellationPending;
+        }
+        void changeTimeoutWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (!e.Cancelled)
+            {
+                this.ChangeTimeoutEvent?.Invoke(this, null);
+            }
+        }
+        #endregion //Timeout
+
+        #region Properties
+
+        public ConfigurationViewEnum ViewState { get; protected set; }
+
+        public Dispatcher MainDispatcher { get; protected set; }
+
+        public Melvitia.VisionDataModel.VisionDataModel VisionDM { get; private set; }
+
+        /// <summary>
+        /// Role of the user: a role at or below admin may edit.
+        /// </summary>
+        public UserRoleEnum UserRole { get; private set; }
+
+        public ObservableCollection<MenuItemViewModel> MenuItems { get { return this.menuItems; } }
+
+        public bool IsMenuEnabled
+        {
+            get { return this.isMenuEnabled; }
+            set
+            {
+                this.isMenuEnabled = value;
+                this.OnPropertyChanged("IsMenuEnabled");
+            }
+        }
+
+        public bool IsModalView
+        {
+            get { return this.isModalView; }
+            set
+            {
+                this.isModalView = value;
+                this.OnPropertyChanged("IsModalView");
+            }
+        }
+        public UserControl ModalView
+        {
+            get { return this.modalView; }
+            set
+            {
+                this.modalView = value;
+                this.OnPropertyChanged("ModalView");
+            }
+        }
+
+        /// <summary>
+        /// The family's one-page view, shown instead of the menu when the mode is changed.
+        /// </summary>
+        public UserControl SimpleView
+        {
+            get { return this.simpleView; }
+            set
+            {
+                this.simpleView = value;
+                this.OnPropertyChanged("SimpleView");
+            }
+        }
+
+        /// <summary>
+        /// Whether the family offers the simple view beside the menu.
+        /// </summary>
+        public bool CanChangeMode
+        {
+            get { return this.canChangeMode; }
+            set
+            {
+                this.canChangeMode = value;
+                this.OnPropertyChanged("CanChangeMode");
+            }
+        }
+
+        public Melvitia.Configuration.Types.Configuration Data
+        {
+            get { return data; }
+            set { this.data = value; }
+        }
+        public RangesModel Ranges { get { return this.ranges; } }
+
+        public ConfigrationStateEnum State
+        {
+            get { return this.state; }
+            set
+            {
+                if (this.state != value)
+                {
+                    this.state = value;
+                    this.OnPropertyChanged("State");
+                }
+            }
+        }
+
+        public bool IsEditMode
+        {
+            get { return this.state == ConfigrationStateEnum.edit; }
+        }
+
+        #endregion //Properties
+
+        #region Methods
+        internal abstract void InitRanges();
+
+        private bool InternalFindAndShowMenuItem(ObservableCollection<MenuItemViewModel> aItems, int aID)
+        {
+            for (int i = 0; i < aItems.Count; i++)
+            {
+                if (aItems[i].Children.Count != 0)
+                {
+                    if (this.InternalFindAndShowMenuItem(aItems[i].Children, aID))
+                    {
+                        return true;
+                    }
+                }
+                if (aItems[i] is ConfMenuItemVM && (aItems[i] as ConfMenuItemVM).PageID == aID)
+                {
+                    aItems[i].IsExpanded = true;
+                    aItems[i].IsSelected = true;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public void FindAndShowMenuItem(int aID)
+        {
+            this.InternalFindAndShowMenuItem(this.menuItems, aID);
+        }
+
+        internal void RaiseLogMessageEvent(object sender, LogMessageEventArgs e)
+        {
+            this.LogMessageEvent?.Invoke(sender, e);
+        }
+
+        public virtual void Dispose()
+        {
+            if (changeTimeoutWorker != null)
+            {
+                this.changeTimeoutWorker.CancelAsync();
+                this.changeTimeoutWorker.Dispose();
+            }
+        }
+        #endregion //Methods
+    }
+}
