@@ -75,6 +75,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Commeter
 
         public DateTimeViewModel(CommeterMenuMainVM rootMainViewModel) : base(rootMainViewModel)
         {
+            ValidationError = new ValidationError();
             timer = new DeviceDateTimeTimer(ConfData.TimeClock, ConfData.RelatedSystemTimeClock);
             timer.NewTimeEvent += Timer_NewTimeEvent;
             timer.Start();

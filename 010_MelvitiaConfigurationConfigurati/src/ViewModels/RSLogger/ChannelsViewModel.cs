@@ -32,9 +32,13 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
             {
                 switch (channel.InputType)
                 {
-                    case InputTypeEnum.ANALOG_OLD:
-                    case InputTypeEnum.ANALOG:
-                    case InputTypeEnum.RND:
+                    case InputTypeEnum.pt1000:
+                    case InputTypeEnum.ni1000:
+                    case InputTypeEnum.humidity:
+                    case InputTypeEnum.dewPointCalculated:
+                    case InputTypeEnum.temperatureDifferenceCalculated:
+                    case InputTypeEnum.counter16DifferenceCalculated:
+                    case InputTypeEnum.counter32DifferenceCalculated:
                         if (ConfData.Kind == (int)RSLoggerDeviceType.RSLOGGER_COUNTER)
                         {
                             channels.Add(new ChannelViewModels.CounterChannelViewModel(channel, ConfData, RootMainViewModel));
@@ -52,19 +56,15 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
                             }
                             break;
                         }
-                    case InputTypeEnum.VOLTAGE:
+                    case InputTypeEnum.voltageOrCurrent:
                         channels.Add(new ChannelViewModels.VoltageChannelViewModel(channel, ConfData, RootMainViewModel));
                         break;
-                    case InputTypeEnum.BINAR:
+                    case InputTypeEnum.binar:
                         channels.Add(new ChannelViewModels.BinarChannelViewModel(channel, ConfData, RootMainViewModel));
                         break;
-                    case InputTypeEnum.COUNTER:
-                    case InputTypeEnum.COUNTER2:
+                    case InputTypeEnum.counter16bit:
+                    case InputTypeEnum.counter32bit:
                         channels.Add(new ChannelViewModels.CounterChannelViewModel(channel, ConfData, RootMainViewModel));
-                        break;
-                    case InputTypeEnum.PT100_1K:
-                    case InputTypeEnum.PT100:
-                        channels.Add(new ChannelViewModels.CommonChannelViewModel(channel, ConfData, RootMainViewModel));
                         break;
                 }
 

@@ -88,6 +88,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
         public DateTimeViewModel(RSLoggerMenuMainVM rootMainViewModel)
             : base(rootMainViewModel)
         {
+            ValidationError = new ValidationError();
 
             timer = new DeviceDateTimeTimer(ConfData.TimeClock, ConfData.RelatedSystemTimeClock);
             timer.NewTimeEvent += new DeviceDateTimeTimer.DeviceDateTimeTimerEventHandler(timer_NewTimeEvent);

@@ -133,7 +133,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
 
         bool IsExternalControlByBinSignalAvailableGet()
         {
-            return ConfData.Channels.FirstOrDefault(o => o.Number == 4 && o.InputType == InputTypeEnum.BINAR) != null;
+            return ConfData.Channels.FirstOrDefault(o => o.Number == 4 && o.InputType == InputTypeEnum.binar) != null;
         }
 
         bool IsPolarityForExtSignalControlAvailableGet()

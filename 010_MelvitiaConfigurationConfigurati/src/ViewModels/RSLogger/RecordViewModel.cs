@@ -1,4 +1,3 @@
-using Melvitia.Configuration.ConfigurationGUI.Helpers;
 using Melvitia.Configuration.ConfigurationGUI.Views.RSLogger;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.RSLogger;
@@ -42,7 +41,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
 		}
 
 		public Visibility RecordIntervalAndTypeVisibility => 
-			(ConfData.Kind == (RSLoggers)534) ? Visibility.Collapsed : Visibility.Visible;
+			(ConfData.Kind == 534) ? Visibility.Collapsed : Visibility.Visible;
 
 		#region RecordIntervalLowPowerConsumptioCheck
 
@@ -77,7 +76,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
 			{
 				ConfData.LowPowerConsumption = false;
 				ConfData.RecordInterval = setterValue;
-				OnPropertyChanged(nameof(LowPowerConsumption));
+				OnPropertyChanged(nameof(ConfData.LowPowerConsumption));
 			}
 			else
 				OnPropertyChanged(nameof(RecordInterval));
@@ -90,18 +89,18 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
 			switch(ConfData.Kind)
             {
 
-				case (RSLoggers)264:   //RSM
-				case (RSLoggers)271:   //RSM S
+				case 264:   //RSM
+				case 271:   //RSM S
 					if (firmwareCheck >= 533)
 						VerifyLowPowerConsumption(aValue);
 					else
 						ConfData.RecordInterval = aValue;
 						break;
 
-				case (RSLoggers)520:   //RSE L
-				case (RSLoggers)521:   //RSE M
-				case (RSLoggers)522:   //RSE S
-				case (RSLoggers)527:   //RSE XS
+				case 520:   //RSE L
+				case 521:   //RSE M
+				case 522:   //RSE S
+				case 527:   //RSE XS
 					if (firmwareCheck >= 277)
 						VerifyLowPowerConsumption(aValue);
 					else
@@ -119,7 +118,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
 
         public bool IsApproximateRemainingRecordTimeAvailable =>
 			ConfData.ApproximateRemainingRecordTimeHelper.IsValid
-			&& ConfData.RecordMode == RecordTypeRSLoggerEnum.Overwrite;
+			&& ConfData.RecordWriteMethod == Types.Multilogger.RecordWriteMethodEnum.cyclic;
 
 		public bool SpecialApproxRemainRecTimeInfoVisible =>
 			ConfData.ApproximateRemainingRecordTimeHelper.YearsCount +

@@ -94,6 +94,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
         public SecurityPasswordDialogViewModel(SecurityViewModel aParent)
         {
             parent = aParent;
+            ValidationError = new ValidationError();
             InitializeCommands();
         }
 
@@ -169,7 +170,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
 
         string ValidateVerificationPasswordString()
         {
-            string error = "";
+            string error = null;
             if (!IsPasswordVerified)
                 error = "The passwords do not match.";
 

@@ -19,9 +19,9 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
             set
             {
                 ChanConf.Recording = value;
-                if (Conf.Kind == (int)RSLoggerType.XRCG44)
+                if (Conf.Kind == CMTFileKind.rsLgF6)
                 {
-                    var c5 = Conf.Channels.FirstOrDefault(o => o.Number != ChanConf.Number && o.InputType.Equals(InputTypeEnum.Control));
+                    var c5 = Conf.Channels.FirstOrDefault(o => o.Number != ChanConf.Number && o.InputType.Equals(InputTypeEnum.binar));
                     if (c5 != null) c5.Recording = value;
                 }
             }
@@ -31,17 +31,17 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
         {
             get
             {
-                return Conf.ExternalSignalPolarity == ExternalSignalPolarityEnum.TriggerOnSet;
+                return Conf.ExternalSignalPolarity == Types.ExternalSignalPolarityEnum.logical1;
             }
             set
             {
                 if (value)
                 {
-                    Conf.ExternalSignalPolarity = ExternalSignalPolarityEnum.TriggerOnSet;
+                    Conf.ExternalSignalPolarity = Types.ExternalSignalPolarityEnum.logical1;
                 }
                 else
                 {
-                    Conf.ExternalSignalPolarity = ExternalSignalPolarityEnum.TriggerOnReset;
+                    Conf.ExternalSignalPolarity = Types.ExternalSignalPolarityEnum.logical0;
                 }
             }
         }

@@ -11,7 +11,7 @@ using Melvitia.Configuration.ConfigurationGUI.Views.RSLogger.ChannelViews;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelViewModels
 {
-    public abstract class ChannelViewModel : ModelBase
+    public abstract class ChannelViewModel : Melvitia.GUICompoment.MVVMCommon.ModelBase
     {
         #region Properties / Commands
 
@@ -57,7 +57,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
             }
         }
         public ConfMenuMainVM RootMainViewModel { get; private set; }
-        public bool IsChanBinar { get { return chanConf.InputType.Equals(InputTypeEnum.Control); } }
+        public bool IsChanBinar { get { return chanConf.InputType.Equals(InputTypeEnum.binar); } }
        
         public virtual Visibility DecimalsVisibility
         {
@@ -80,23 +80,23 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
                 var result = string.Empty;
                 switch (ChanConf.InputType)
                 {
-                    case InputTypeEnum.TempPt:
+                    case InputTypeEnum.pt1000:
                         result = StrLocal.RSLoggerInputTypeInfoTempPt;
                         break;
 
-                    case InputTypeEnum.TempNi:
+                    case InputTypeEnum.ni1000:
                         result = StrLocal.RSLoggerInputTypeInfoTempNi;
                         break;
 
-                    case InputTypeEnum.Humidity:
+                    case InputTypeEnum.humidity:
                         result = StrLocal.RSLoggerInputTypeInfoHum;
                         break;
 
-                    case InputTypeEnum.Control:
+                    case InputTypeEnum.binar:
                         result = StrLocal.RSLoggerInputTypeInfoBinar;
                         break;
 
-                    case InputTypeEnum.Voltage:
+                    case InputTypeEnum.voltageOrCurrent:
                         if (Conf.Kind == (int)RSLoggerType.XRC084 ||
                             Conf.Kind == (int)RSLoggerType.XRC084AR ||
                             Conf.Kind == (int)RSLoggerType.XRCG84 ||
@@ -110,24 +110,24 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
                         }
                         break;
 
-                    case InputTypeEnum.Counter16:
+                    case InputTypeEnum.counter16bit:
                         result = StrLocal.RSLoggerInputTypeInfoCounter16;
                         break;
 
-                    case InputTypeEnum.Counter32:
+                    case InputTypeEnum.counter32bit:
                         result = StrLocal.RSLoggerInputTypeInfoCounter32;
                         break;
 
-                    case InputTypeEnum.TempDiff:
+                    case InputTypeEnum.temperatureDifferenceCalculated:
                         result = StrLocal.RSLoggerInputTypeInfoTempDiff;
                         break;
 
-                    case InputTypeEnum.CounterDiff8:
-                    case InputTypeEnum.CounterDiff16:
+                    case InputTypeEnum.counter16DifferenceCalculated:
+                    case InputTypeEnum.counter32DifferenceCalculated:
                         result = StrLocal.RSLoggerInputTypeInfoCounterDiff;
                         break;
 
-                    case InputTypeEnum.Dewpoint:
+                    case InputTypeEnum.dewPointCalculated:
                         result = StrLocal.RSLoggerInputTypeInfoDewPoint;
                         break;
 
@@ -163,7 +163,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
                     {
                         if (Conf.Channels[i].Number != ChanConf.Number)
                         {
-                            if (!(Conf.Channels[i].InputType.Equals(InputTypeEnum.Control) || 
+                            if (!(Conf.Channels[i].InputType.Equals(InputTypeEnum.binar) || 
                                   Conf.Channels[i].Number == 5 || Conf.Channels[i].Number == 6))
                             {
                                 canBeSetOff &= !Conf.Channels[i].Recording;
@@ -194,13 +194,13 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
             {
                 switch (ChanConf.InputType)
                 {
-                    case InputTypeEnum.TempPt:
-                    case InputTypeEnum.TempNi:
-                    case InputTypeEnum.TempDiff:
-                    case InputTypeEnum.Dewpoint:
+                    case InputTypeEnum.pt1000:
+                    case InputTypeEnum.ni1000:
+                    case InputTypeEnum.temperatureDifferenceCalculated:
+                    case InputTypeEnum.dewPointCalculated:
                         return "°C";
 
-                    case InputTypeEnum.Humidity:
+                    case InputTypeEnum.humidity:
                         return "%";
 
                     default:

@@ -21,17 +21,17 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
         {
             get
             {
-                return ChanConf.InputType.Equals(InputTypeEnum.Counter32);
+                return ChanConf.InputType.Equals(InputTypeEnum.counter32bit);
             }
             set
             {
                 if (value)
                 {
-                    ChanConf.InputType = InputTypeEnum.Counter32;
+                    ChanConf.InputType = InputTypeEnum.counter32bit;
                 }
                 else
                 {
-                    ChanConf.InputType = InputTypeEnum.Counter16;
+                    ChanConf.InputType = InputTypeEnum.counter16bit;
                 }
                 OnPropertyChanged("InputTypeInfo");
             }

@@ -9,7 +9,6 @@
  * chosen by the input type. Length, cross-section and mode live only in this view model and start
  * from the constructor defaults.
  */
-using Melvitia.Configuration.ConfigurationGUI.Interfaces;
 using System;
 using System.Collections.Generic;
 
@@ -160,7 +159,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
                 double correctionInfo;
                 // Ni input uses the nickel conversion, and every other input type falls through to
                 // the Pt conversion.
-                if (ChanConf.InputType.Equals(Types.RSLogger.InputTypeEnum.Ni))
+                if (ChanConf.InputType.Equals(Types.RSLogger.InputTypeEnum.ni1000))
                 {
                     // The stored negative value is added to a fixed base resistance, the sum is
                     // converted to a temperature, and 20 is subtracted; when the conversion
