@@ -1,0 +1,38 @@
+using Melvitia.Configuration.ConfigurationGUI.ViewModels.Common;
+using Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger;
+using Xunit;
+
+namespace Melvitia.Tests.ConfigurationGUI
+{
+    public class ConfigurationGUITests
+    {
+        [Fact]
+        public void RSLoggerPasswordDialogValidatesOnlyMatchingPasswords()
+        {
+            var dialog = new SecurityPasswordDialogViewModel(null) { PasswordString = "secret", VerificationPasswordString = "secret" };
+            Assert.True(dialog.Validate());
+            Assert.Null(dialog["VerificationPasswordString"]);
+
+            dialog.VerificationPasswordString = "secreT";
+            Assert.False(dialog.Validate());
+            Assert.Contains("VerificationPasswordString", dialog.ValidationError.ErrorList.Keys);
+        }
+
+        [Fact]
+        public void UserPasswordDialogAcceptsOnlyEqualAlphanumericPasswords()
+        {
+            string accepted = null;
+            var dialog = new UserSecurityDialogVM("Admin") { Pass = "abc123", ConfPass = "abc123", OkAction = p => accepted = p };
+            Assert.True(dialog.OkCommand.CanExecute(null));
+            dialog.OkCommand.Execute(null);
+            Assert.Equal("abc123", accepted);
+
+            dialog.ConfPass = "abc124";
+            Assert.False(dialog.OkCommand.CanExecute(null));
+
+            dialog.Pass = dialog.ConfPass = "abc 12";
+            Assert.NotEqual(string.Empty, dialog["Pass"]);
+            Assert.False(dialog.OkCommand.CanExecute(null));
+        }
+    }
+}
