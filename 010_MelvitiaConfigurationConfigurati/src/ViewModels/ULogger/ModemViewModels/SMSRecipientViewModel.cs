@@ -283,7 +283,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewMo
         {
             if (DataUL.Channels.Count <= 0)
             {
-                return null;
+                return new ObservableCollection<ChannelAlarmViewModel>();
             }
 
             List<ChannelULogger> measuringChannels = DataUL.Channels.Where(o => o.Measuring && (o.Alarms[0].Enabled || o.Alarms[1].Enabled)).ToList();
@@ -302,7 +302,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewMo
                         if (channel.Alarms[alarmIdx].AlarmSMSSending.SendOnBeginning.Where(obj => obj.ID == recipient.ID).ToList().Count == 0)
                         {
                             chanAlarmVM = new ChannelAlarmViewModel(null);
-                            chanAlarmVM.ID = FindFreeChannelAlarmID(ChannelAlarms);
+                            chanAlarmVM.ID = FindFreeChannelAlarmID(new ObservableCollection<ChannelAlarmViewModel>(ChannelAlarms.Concat(coll)));
                             chanAlarmVM.ChannelID = channel.Number;
                             chanAlarmVM.AlarmNo = alarmIdx + 1;
                             chanAlarmVM.ChannelDescription = channel.Description;
@@ -312,7 +312,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewMo
                         if (channel.Alarms[alarmIdx].AlarmSMSSending.SendOnExpiration.Where(obj => obj.ID == recipient.ID).ToList().Count == 0)
                         {
                             chanAlarmVM = new ChannelAlarmViewModel(null);
-                            chanAlarmVM.ID = FindFreeChannelAlarmID(ChannelAlarms);
+                            chanAlarmVM.ID = FindFreeChannelAlarmID(new ObservableCollection<ChannelAlarmViewModel>(ChannelAlarms.Concat(coll)));
                             chanAlarmVM.ChannelID = channel.Number;
                             chanAlarmVM.AlarmNo = alarmIdx + 1;
                             chanAlarmVM.ChannelDescription = channel.Description;
