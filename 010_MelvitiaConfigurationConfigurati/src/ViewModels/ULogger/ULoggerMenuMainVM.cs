@@ -14,7 +14,6 @@ using Melvitia.Configuration.ConfigurationGUI.Views.ULogger.ModemViews;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.ULogger;
 using Melvitia.Configuration.Types.Ranges.ULogger;
-using Melvitia.GUICompoment.GUICompomentCircularProgressBar;
 using Melvitia.Types;
 using Melvitia.VisionCommon;
 using Melvitia.VisionDataModel;

@@ -7,16 +7,11 @@ using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Ranges.ULogger;
 using Melvitia.Configuration.Types.ULogger;
 using System.Windows;
-using Melvitia.GUICompoment.GUICompomentCircularProgressBar;
 using Melvitia.Configuration.ConfigurationGUI.Views.ULogger;
 using Melvitia.Configuration.ConfigurationGUI.Views.Common;
 using Melvitia.VisionCommon;
-using Melvitia.MVVMCommon.Helpers;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.Common;
 using Melvitia.Configuration.ConfigurationGUI.Resources;
-using Melvitia.Configuration.ConfigurationGUI.Helpers;
-using Melvitia.Configuration.ConfigurationGUI.Controls;
-using GUICompoment.GUICompomentTabGroup;
 using Melvitia.Configuration.ConfigurationGUI.Views.Common;
 using Melvitia.Configuration.ConfigurationGUI.Views.ULogger;
 using Melvitia.Configuration.ConfigurationGUI.Views.ULogger.AlarmViews;
@@ -27,7 +22,6 @@ using Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.CO2MonitorVMs;
 using Melvitia.Configuration.ConfigurationGUI.Views.ULogger.CO2MonitorViews;
 using System.Windows.Controls;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewModels;
-using Melvitia.Configuration.ConfigurationGUI.Models.ULogger.GeneralModels;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
 {

@@ -4,7 +4,6 @@ using System.Windows;
 
 using Melvitia.Configuration;
 using Melvitia.GUICompoment.MVVMCommon;
-using Melvitia.Configuration.Resources;
 using Melvitia.Configuration.Types.ULogger;
 using Melvitia.Configuration.ConfigurationGUI.Views.ULogger.AlarmUC;
 using Melvitia.Configuration.ConfigurationGUI.Resources;

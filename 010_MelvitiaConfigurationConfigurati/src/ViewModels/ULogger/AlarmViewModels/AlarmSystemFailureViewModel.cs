@@ -6,7 +6,6 @@ using System.Windows;
 
 using Melvitia.Configuration;
 using Melvitia.GUICompoment.MVVMCommon;
-using Melvitia.Configuration.Resources;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.ULogger;
 using Melvitia.Configuration.ConfigurationGUI.Resources;

@@ -4,7 +4,6 @@
  * action and an undo action to the data's edit-mode delegate.
  */
 using Melvitia.Configuration.Types.ULogger;
-using MVVMCommon.Helpers;
 using System;
 using System.Linq;
 using System.Windows;

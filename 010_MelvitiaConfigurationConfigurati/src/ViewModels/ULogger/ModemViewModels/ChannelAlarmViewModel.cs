@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Melvitia.GUICompoment.MVVMCommon;
-using Types.ULogger;
 using Melvitia.Configuration.ConfigurationGUI.Resources;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewModels

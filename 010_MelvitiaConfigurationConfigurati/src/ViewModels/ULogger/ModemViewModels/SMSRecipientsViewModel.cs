@@ -1,5 +1,4 @@
 using Melvitia.Configuration.ConfigurationGUI.Resources;
-using Melvitia.Configuration.ConfigurationGUI.ViewModels.Helpers;
 using Melvitia.Configuration.ConfigurationGUI.Views.ULogger.ModemViews;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.ULogger;

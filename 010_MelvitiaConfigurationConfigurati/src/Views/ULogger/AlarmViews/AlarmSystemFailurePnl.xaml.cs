@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace Melvitia.Configuration.ConfigurationGUI.Views.ULogger.AlarmViews
+{
+    public partial class AlarmSystemFailurePnl : UserControl
+    {
+        public AlarmSystemFailurePnl()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace Melvitia.Configuration.ConfigurationGUI.Views.ULogger.CO2MonitorViews
+{
+    public partial class AlarmSettingsPnl : UserControl
+    {
+        public AlarmSettingsPnl()
+        {
+            InitializeComponent();
+        }
+    }
+}
