@@ -5,7 +5,6 @@ using Melvitia.Configuration.Types.SgxSensor;
 using Melvitia.GUICompoment.GUICompomentBasic.Menu;
 using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Reports.ReportConfig;
-using Melvitia.Reports.ReportGeneratorSummaryVM;
 using Melvitia.VisionDataModel;
 using System.Windows.Controls;
 using System.Windows.Threading;

@@ -1,15 +1,10 @@
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor.ChannelViewModels;
 using Melvitia.Configuration.ConfigurationGUI.Views.SgxSensor.ChannelViews;
 using Melvitia.Configuration.Types;
-using Melvitia.Configuration.Types.Interfaces;
 using Melvitia.Configuration.Types.Ranges.SgxSensor;
 using Melvitia.Configuration.Types.SgxSensor;
 using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Reports.ReportConfig;
-using Melvitia.Reports.ReportConfig.SgxSensor;
-using Melvitia.Reports.ReportGeneratorSummaryVM;
-using Melvitia.Reports.ReportGeneratorSummaryVM.ItemGenerators;
-using Melvitia.Reports.Types;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -41,5 +41,49 @@ namespace Melvitia.Types.Cloud.Configuration
     /// </summary>
     public class DeviceUserRecalculationVM
     {
+        /// <summary>
+        /// The user recalculation of each channel, by channel number.
+        /// </summary>
+        public Dictionary<byte, UserRecalculationVM> UserRecalculationChannels { get; set; } = new Dictionary<byte, UserRecalculationVM>();
+    }
+
+    /// <summary>
+    /// A channel's two-point user recalculation: the raw values Raw1 and Raw2 are shown as Final1 and Final2,
+    /// the values between them on the line through both points, with the user's unit and decimals.
+    /// </summary>
+    public class UserRecalculationVM
+    {
+        public bool IsUsed { get; set; }
+        public string Description { get; set; }
+        public string Unit { get; set; }
+        public byte Decimal { get; set; }
+        public double Raw1 { get; set; }
+        public double Raw2 { get; set; }
+        public double Final1 { get; set; }
+        public double Final2 { get; set; }
+
+        /// <summary>
+        /// Slope of the line: final units per raw unit.
+        /// </summary>
+        public double GetK()
+        {
+            return (Final2 - Final1) / (Raw2 - Raw1);
+        }
+
+        /// <summary>
+        /// The final value of a raw value.
+        /// </summary>
+        public double RecalculationY(double x)
+        {
+            return Final1 + (x - Raw1) * GetK();
+        }
+
+        /// <summary>
+        /// The raw value of a final value.
+        /// </summary>
+        public double RecalculationX(double y)
+        {
+            return Raw1 + (y - Final1) / GetK();
+        }
     }
 }

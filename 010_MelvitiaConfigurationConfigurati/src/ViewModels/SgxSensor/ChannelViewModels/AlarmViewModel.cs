@@ -1,6 +1,7 @@
 using Melvitia.Configuration.ConfigurationGUI.Views;
 using Melvitia.Configuration.ConfigurationGUI.Views.SgxSensor.ChannelViews;
 using Melvitia.Configuration.Types;
+using AlarmDirectionEnum = Melvitia.Configuration.Types.Multilogger.AlarmDirectionEnum;
 using Melvitia.Configuration.Types.Ranges.SgxSensor;
 using Melvitia.Configuration.Types.SgxSensor;
 using Melvitia.GUICompoment.MVVMCommon;
