@@ -108,7 +108,6 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels
                         this.ApplyChangesCommand = new RelayCommand((o) => { this.ApplyConfigurationChanges(this.Data); });
                     }; break;
                 case ConfigurationViewEnum.freeEdit:
-                case ConfigurationViewEnum.fileEdit:
                     {
                         this.State = ConfigrationStateEnum.edit;
 
