@@ -7,7 +7,7 @@ namespace Melvitia.CommService.Common
     [DataContract]
     [KnownType(typeof(MultiloggerKeepEditConfFromPcModeResponseData))]
     [KnownType(typeof(ULoggerKeepEditConfFromPcModeResponseData))]
-    public class OpChainAncestorResponseData : OpResponseData
+    public class OpChainAncestorResponseData : OpResponseData, IOpChainAncestorResponseData
     {
     }
 }

@@ -2,11 +2,11 @@ using System;
 using System.Runtime.Serialization;
 
 using Melvitia.Types;
-using EvdaVan;
+using ConvertUtils = EvdaVan.ConvertUtils;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Common.OperationThreads.RSLogger;
 using Melvitia.CommService.Common.OperationThreads.XPort;
-using Melvitia.CommService.Common.OperationThreads.UnknownDevice;
+using Melvitia.CommService.Common.OperationThreads.DummySearchDevice;
 using Melvitia.CommService.Common.OperationThreads.Commeter;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
 using Melvitia.CommService.Common.OperationThreads.WebSensor2;

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using System.Runtime.Serialization;
 
-using EvdaVan;
+using ConvertUtils = EvdaVan.ConvertUtils;
 using Melvitia.StringUtils;
 
 using Melvitia.CommService.Common;
