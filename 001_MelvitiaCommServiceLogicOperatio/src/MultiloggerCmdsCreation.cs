@@ -1,7 +1,4 @@
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
-using ConvertUtils = Melvitia.Utilities.Conversion.ConvertUtils;
-using Melvitia.CommService.Common.Protocols.Cmds.Beltevo.Multilogger;
-using Melvitia.Utilities.Strings;
 
 namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
 {

@@ -1,14 +1,6 @@
 using System;
-using HTS.Utilities;
-using ErrorContainer;
-using Melvitia.CommService.Logic.Devices;
 
-using Melvitia.Exceptions;
-using Melvitia.CommService.Logic.Helper;
-using ConvertUtils;
-using Melvitia.CommService.Common.Controllers.InegrityCheckSchedule;
-
-namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
+namespace Melvitia.CommService.Logic.OperationThreads.Common
 {
     public class ProgressBounds
     {
@@ -56,6 +48,10 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
         }
         
     }
+}
+
+namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
+{
     public delegate bool GetTerminatedDelegate();
     public delegate bool SetOpProgressRatioDelegate(double ratio);
     public delegate bool WaitUntilCmdDoneWithSetErrorToOperationDelegate(Command cmd, bool setOpToDone);

@@ -14,6 +14,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             this.Packet = new RSLoggerRequestPacket() { CommandCode = commandCode, Byte1 = byte1, Byte2 = byte2, Byte3 = byte3 };
         }
 
+        public RSLoggerProtocolRequest(RSLoggerQueryCodeEnum queryCode, RSLoggerDataCodeEnum dataCode, byte byte2, byte byte3)
+            : this((byte)queryCode, (byte)dataCode, byte2, byte3)
+        {
+        }
+
         public RSLoggerRequestPacket Packet
         {
             get;

@@ -8,6 +8,7 @@ using Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol;
 using Melvitia.CommService.Common.OperationThreads.DummySearchDevice;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Logic.OperationThreads.Multilogger;
+using Consts = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol.Consts;
 
 
 namespace Melvitia.CommService.Logic.OperationThreads.DummySearchDevice
