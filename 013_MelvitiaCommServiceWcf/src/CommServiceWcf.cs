@@ -232,10 +232,16 @@ namespace Melvitia.CommService.Wcf
 
                 foreach ( var port in availPorts)
                 {
-                    SerialPort serialPort = new SerialPort(port);
-                    if (!serialPort.IsOpen)
+                    // A port is free when it opens; one that another program holds (or a dead one) refuses.
+                    using (SerialPort serialPort = new SerialPort(port))
                     {
-                        availFreeCommports.Push(port);
+                        try
+                        {
+                            serialPort.Open();
+                            serialPort.Close();
+                            availFreeCommports.Push(port);
+                        }
+                        catch (Exception) { }
                     }
                 }
 

@@ -41,6 +41,22 @@ namespace Melvitia.CommunicationLibrary.DeviceIdentification
             }
         }
 
+        public String DeviceTypeInfo
+        {
+            get
+            {
+                return DevType.ToString();
+            }
+        }
+
+        public String ConnectionInfo
+        {
+            get
+            {
+                return ConnIdent != null ? ConnIdent.ConnToString() : "NULL";
+            }
+        }
+
         public virtual Object Clone()
         {
             DeviceIdent ident = (DeviceIdent)this.MemberwiseClone();
