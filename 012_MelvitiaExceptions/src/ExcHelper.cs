@@ -30,7 +30,24 @@ namespace Melvitia.Exceptions
 
 		public static FaultException ExceptionToFault(Exception exception)
 		{
-			return new FaultException<CommServiceFaultDetail>(ExceptionToDetail(exception), new FaultReason(new ExcExplorer(exception).UserMessage));
+			return new CommServiceFaultException(ExceptionToDetail(exception), new FaultReason(new ExcExplorer(exception).UserMessage));
+		}
+
+		/// <summary>
+		/// Writes the detail as a CommServiceFaultDetail (the type the operations' FaultContract names,
+		/// the derived detail type marked inside it), so the client reads it whatever its type. Mono
+		/// writes a detail under the name of its own type, which the client then does not read.
+		/// </summary>
+		private class CommServiceFaultException : FaultException<CommServiceFaultDetail>
+		{
+			public CommServiceFaultException(CommServiceFaultDetail detail, FaultReason reason) : base(detail, reason)
+			{
+			}
+
+			public override System.ServiceModel.Channels.MessageFault CreateMessageFault()
+			{
+				return System.ServiceModel.Channels.MessageFault.CreateFault(Code, Reason, Detail, new System.Runtime.Serialization.DataContractSerializer(typeof(CommServiceFaultDetail)));
+			}
 		}
 	}
 }

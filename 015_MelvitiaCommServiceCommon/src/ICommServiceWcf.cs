@@ -10,8 +10,11 @@ namespace Melvitia.CommService.Common
 	/// <summary>
 	/// Device operations by ticket, and the serial ports and USB devices of the service's machine.
 	/// Every operation gives its errors to the client as a fault with a CommServiceFaultDetail.
+	/// The configuration name is the assembly-qualified type name: Mono resolves a configured
+	/// contract by that name, and otherwise searches the types of every loaded assembly, which fails
+	/// once an assembly whose references are missing here (WPF) is loaded.
 	/// </summary>
-	[ServiceContract]
+	[ServiceContract(ConfigurationName = "Melvitia.CommService.Common.ICommServiceWcf, Melvitia.CommService.Common")]
 	public interface ICommServiceWcf
 	{
 		[OperationContract]

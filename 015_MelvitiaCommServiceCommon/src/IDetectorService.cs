@@ -10,7 +10,8 @@ namespace Melvitia.CommService.Common
 	/// Duplex: a subscribed client hears of plugged and unplugged USB devices and of Ethernet
 	/// search results through its IDetectorCallback.
 	/// </summary>
-	[ServiceContract(SessionMode = SessionMode.Required, CallbackContract = typeof(IDetectorCallback))]
+	[ServiceContract(ConfigurationName = "Melvitia.CommService.Common.IDetectorService, Melvitia.CommService.Common",
+	                 SessionMode = SessionMode.Required, CallbackContract = typeof(IDetectorCallback))]
 	public interface IDetectorService
 	{
 		[OperationContract]
