@@ -27,7 +27,6 @@ namespace Melvitia.Tests.CommService
 
         public CommServiceFixture()
         {
-            System.Threading.ThreadPool.SetMinThreads(32, 32);
             Address = new Uri(string.Format("net.tcp://127.0.0.1:{0}/CommService", FreePort()));
             Host = new ServiceHost(typeof(CommServiceWcf));
             Host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), Address);
@@ -80,8 +79,7 @@ namespace Melvitia.Tests.CommService
                 Assert.True(DateTime.Now < end, "operation not done in time");
                 Thread.Sleep(50);
             }
-            try { return client.GetOpResult(ticket); }
-            catch (FaultException<CommServiceFaultDetail> f) { var d = f.Detail; string m = ""; while (d != null) { m += d.Type + ": " + d.Message + " | "; d = d.InnerException; } Console.WriteLine("DBG " + m); throw; }
+            return client.GetOpResult(ticket);
         }
 
         private static TDetail Fault<TDetail>(Action call) where TDetail : CommServiceFaultDetail
@@ -174,11 +172,12 @@ namespace Melvitia.Tests.CommService
                 int requests = fx.Device.RequestCount;
 
                 Assert.True(second.StartOpForMultiClientOps(ident, OpType.Ping, null, 30, out unused, out response));
+                // A plain StartOp is sent to StartOpForMultiClientOps for it.
+                Assert.Equal(OperationErrorEnum.NOT_SUPPORTED, Fault<OperationExcDetail>(() => second.StartOp(ident, OpType.Ping, null, 30)).Error);
                 first.CancelOp(ticket);
 
                 Assert.Equal(fx.Device.Image.SerialNumber, Assert.IsType<MultiloggerPingResponseData>(response).SerialNumber);
                 Assert.Equal(requests, fx.Device.RequestCount);
-                // A plain StartOp is sent to StartOpForMultiClientOps for such an operation.
             }
         }
 

@@ -45,22 +45,25 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
             tcp.Client.DualMode = true;
 
             var ifaceConn = (ConnectionIdentTCPIP)currentConnIdent;
-            var iar = tcp.BeginConnect(ifaceConn.Address, ifaceConn.Port, null, null);
-            var wh = iar.AsyncWaitHandle;
-
-            try
+            // A blocking connect on its own thread, waited for with the timeout. Under Mono the
+            // completion of BeginConnect runs on the thread pool, which a process serving WCF keeps
+            // busy for seconds, so the wait timed out although the device had accepted.
+            var address = System.Net.Dns.GetHostAddresses(ifaceConn.Address)[0];
+            Exception connectException = null;
+            var connect = new System.Threading.Thread(() =>
             {
-                if (!wh.WaitOne(timeouts.ConnectTimeout, false) && !tcp.Connected)
-                {
-                    tcp.Close();
-                    throw new TimeoutException();
-                }
-
-                tcp.EndConnect(iar);
+                try { tcp.Connect(address, ifaceConn.Port); }
+                catch (Exception ex) { connectException = ex; }
+            }) { IsBackground = true };
+            connect.Start();
+            if (!connect.Join(timeouts.ConnectTimeout))
+            {
+                tcp.Close();
+                throw new TimeoutException();
             }
-            finally
+            if (connectException != null)
             {
-                wh.Close();
+                throw connectException;
             }
 
             var ns = tcp.GetStream();
