@@ -8,7 +8,8 @@ namespace Melvitia.CommService.Common
 	
     public class DetectorClient : DuplexClientBase<IDetectorService>, IDetectorService
     {
-        public DetectorClient(object callbackInstance) : base(callbackInstance) { }
+        // Through an InstanceContext: Mono builds the channel from the .config only on that path.
+        public DetectorClient(object callbackInstance) : base(new InstanceContext(callbackInstance)) { }
 
         public void Subscribe()                              { Channel.Subscribe(); }
         public void Unsubscribe()                            { Channel.Unsubscribe(); }
