@@ -1,76 +1,90 @@
-/*
- * DeviceIdents of the USB devices the communication service lists and reports: FTDI D2XX devices by
- * their serial number, USB HID loggers (VID 0xA600, PID 0xE700) by their HID serial number, and the
- * MSP430 bootloader (VID 0x2047, PID 0x0200). The device type of an FTDI or HID logger is found by
- * AutodetectPing, so its ident is an UnknownDeviceIdent on that connection. A Windows USB device ID
- * reads "USB\VID_xxxx&PID_xxxx\serial".
- */
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
 
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.CommunicationLibraryCommon.DeviceIdentification;
-using Melvitia.CommunicationLibraryCommon.Protocols;
 
 namespace Melvitia.CommunicationLibraryCommon.PhysicalLayer
 {
-    internal static class Win32UsbDeviceId
+    /// <summary>
+    /// Device identifications of the USB devices seen by the Windows device id of their USB hub node
+    /// ("USB\VID_vvvv&amp;PID_pppp\serialnumber") or by their serial number
+    /// </summary>
+    internal static class UsbDeviceId
     {
-        private static readonly Regex idRegex = new Regex(@"VID_([0-9A-F]{4})&PID_([0-9A-F]{4})\\+([^\\]+)$", RegexOptions.IgnoreCase);
+        private static readonly Regex DEVICE_ID = new Regex(@"VID_([0-9A-F]{4})&PID_([0-9A-F]{4})\\(.+)$", RegexOptions.IgnoreCase);
 
-        public static bool TryParse(string deviceId, out string vid, out string pid, out string serialNumber)
+        public static bool TryParse(string deviceId, out string vendorId, out string productId, out string serialNumber)
         {
-            vid = pid = serialNumber = null;
-            Match m = deviceId == null ? Match.Empty : idRegex.Match(deviceId);
-            if (!m.Success)
-                return false;
-            vid = m.Groups[1].Value.ToUpperInvariant();
-            pid = m.Groups[2].Value.ToUpperInvariant();
-            serialNumber = m.Groups[3].Value;
-            return true;
+            Match m = deviceId == null ? Match.Empty : DEVICE_ID.Match(deviceId);
+            vendorId = m.Success ? m.Groups[1].Value.ToUpperInvariant() : null;
+            productId = m.Success ? m.Groups[2].Value.ToUpperInvariant() : null;
+            serialNumber = m.Success ? m.Groups[3].Value : null;
+            return m.Success;
         }
     }
 
+    /// <summary>
+    /// ULoggers behind an FTDI D2XX USB serial chip
+    /// </summary>
     public static class FtdiD2xxSerialNumberHelper
     {
         public const string FTDI_VENDOR_ID = "0403";
+        public const string FTDI_PRODUCT_ID = "6001";
 
         /// <summary>
-        /// Null for an empty serial number
+        /// Baud rate of a ULogger on its FTDI chip (assumed; no file of the project names it)
         /// </summary>
-        public static DeviceIdent CreateDeviceIdentFromD2xxSerialNumber(string serialNumber)
+        public const int ULOGGER_BAUDRATE = 115200;
+
+        /// <summary>
+        /// The ULogger on the FTDI chip with serial number <paramref name="d2xxSerialNumber"/>; null when there is none.
+        /// Its own serial number is learnt from its ping.
+        /// </summary>
+        public static DeviceIdent CreateDeviceIdentFromD2xxSerialNumber(string d2xxSerialNumber)
         {
-            if (string.IsNullOrEmpty(serialNumber))
+            if (String.IsNullOrEmpty(d2xxSerialNumber))
+            {
                 return null;
-            return new UnknownDeviceIdent { ConnIdent = new ConnectionIdentFtdid2xx { SerialNumber = serialNumber } };
+            }
+
+            return new ULoggerIdent
+            {
+                ConnIdent = new ConnectionIdentFtdid2xx { VendorId = FTDI_VENDOR_ID, ProductId = FTDI_PRODUCT_ID, SerialNumber = d2xxSerialNumber, Baudrate = ULOGGER_BAUDRATE }
+            };
         }
 
         /// <summary>
-        /// Null when the ID is not an FTDI device's
+        /// The FTDI device of a USB hub device id; null for another device.
         /// </summary>
         public static DeviceIdent CreateDeviceIdentFromWin32UsbHubDeviceId(string deviceId)
         {
-            string vid, pid, serialNumber;
-            if (!Win32UsbDeviceId.TryParse(deviceId, out vid, out pid, out serialNumber) || vid != FTDI_VENDOR_ID)
+            string vid, pid, sn;
+            if (!UsbDeviceId.TryParse(deviceId, out vid, out pid, out sn) || vid != FTDI_VENDOR_ID || pid != FTDI_PRODUCT_ID)
+            {
                 return null;
-            return CreateDeviceIdentFromD2xxSerialNumber(serialNumber);
+            }
+
+            return CreateDeviceIdentFromD2xxSerialNumber(sn);
         }
     }
 
+    /// <summary>
+    /// ULoggers (VID 0xA600, PID 0xE700) and the MSP430 bootloader (VID 0x2047, PID 0x0200) on USB HID
+    /// </summary>
     public static class UsbHIDHelper
     {
-        public const int ULOGGER_VID = 0xA600;
-        public const int ULOGGER_PID = 0xE700;
-        public const int MSP_BOOTLOADER_VID = 0x2047;
-        public const int MSP_BOOTLOADER_PID = 0x0200;
+        public const string ULOGGER_VENDOR_ID = "A600";
+        public const string ULOGGER_PRODUCT_ID = "E700";
+        public const string MSP_BOOTLOADER_VENDOR_ID = "2047";
+        public const string MSP_BOOTLOADER_PRODUCT_ID = "0200";
 
-        public static DeviceIdent CreateULoggerDeviceIdentFromHidSn(string hidSerialNumber)
+        public static DeviceIdent CreateULoggerDeviceIdentFromHidSn(string serialNumber)
         {
-            return new UnknownDeviceIdent
+            return new ULoggerIdent
             {
-                ProtocolType = ProtocolTypesEnum.ULogger,
-                ConnIdent = new ConnectionIdentUsbHid { VendorId = ULOGGER_VID.ToString("X4"), ProductId = ULOGGER_PID.ToString("X4"), SerialNumber = hidSerialNumber }
+                ConnIdent = new ConnectionIdentUsbHid { VendorId = ULOGGER_VENDOR_ID, ProductId = ULOGGER_PRODUCT_ID, SerialNumber = serialNumber }
             };
         }
 
@@ -78,22 +92,24 @@ namespace Melvitia.CommunicationLibraryCommon.PhysicalLayer
         {
             return new MspBootloaderIdent
             {
-                ConnIdent = new ConnectionIdentUsbHid { VendorId = MSP_BOOTLOADER_VID.ToString("X4"), ProductId = MSP_BOOTLOADER_PID.ToString("X4") }
+                ConnIdent = new ConnectionIdentUsbHid { VendorId = MSP_BOOTLOADER_VENDOR_ID, ProductId = MSP_BOOTLOADER_PRODUCT_ID }
             };
         }
 
         /// <summary>
-        /// Null when the ID is not a HID logger's, or no such logger is attached
+        /// The ULogger of a USB hub device id when a HID ULogger with that serial number is attached; else null.
         /// </summary>
         public static DeviceIdent CreateULoggerDeviceIdentFromWin32UsbHubDeviceIdWithEnumerateCheck(string deviceId)
         {
-            string vid, pid, serialNumber;
-            if (!Win32UsbDeviceId.TryParse(deviceId, out vid, out pid, out serialNumber)
-                || vid != ULOGGER_VID.ToString("X4") || pid != ULOGGER_PID.ToString("X4"))
+            string vid, pid, sn;
+            if (!UsbDeviceId.TryParse(deviceId, out vid, out pid, out sn) || vid != ULOGGER_VENDOR_ID || pid != ULOGGER_PRODUCT_ID)
+            {
                 return null;
-            if (!HidLibrary.HidDevices.Enumerate(ULOGGER_VID, ULOGGER_PID).Any(d => d.DeviceSerialNumberAsStr == serialNumber))
-                return null;
-            return CreateULoggerDeviceIdentFromHidSn(serialNumber);
+            }
+
+            bool attached = HidLibrary.HidDevices.Enumerate(0xA600, new int[] { 0xE700 }).Any(d => d.DeviceSerialNumberAsStr == sn);
+
+            return attached ? CreateULoggerDeviceIdentFromHidSn(sn) : null;
         }
     }
 }
