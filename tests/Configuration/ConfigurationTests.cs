@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Types.ULogger;
@@ -18,12 +21,11 @@ namespace Melvitia.Tests.Configuration
             xport.SNMPReadCommunity = "community-name-17";
             Assert.False(xport.Validate());
             Assert.Contains("DNS", xport.ValidationError.ErrorList.Keys);
-            // the e-mail settings are checked only after the adapter's own settings pass
+            Assert.Contains("Email.From", xport.ValidationError.ErrorList.Keys);
+            Assert.Contains("SNMPReadCommunity", xport.ValidationError.ErrorList.Keys);
+
             xport.DNS = "10.0.0.1";
             xport.SNMPReadCommunity = "public";
-            Assert.False(xport.Validate());
-            Assert.Contains("Email.From", xport.ValidationError.ErrorList.Keys);
-
             xport.Email.From = "logger@example.com";
             Assert.True(xport.Validate());
             Assert.Empty(xport.ValidationError.ErrorList);
@@ -73,6 +75,23 @@ namespace Melvitia.Tests.Configuration
 
             user.Pin = 4321;
             Assert.Null(conf.GetValidationError("DeviceConfPINProtection", ValidationType.globalClassValidation));
+        }
+
+        [Fact]
+        public void UsersListRoundTripsThroughXml()
+        {
+            var conf = new ConfigurationMultiLogger();
+            var users = new List<User> { new User(conf) { Name = "Operator", Pin = 4321 } };
+            users[0].UserPermissions.Permission = UserPermissionsEnum.alarmMute;
+
+            var serializer = new XmlSerializer(typeof(List<User>));
+            var text = new StringWriter();
+            serializer.Serialize(text, users);
+            var read = (List<User>)serializer.Deserialize(new StringReader(text.ToString()));
+
+            Assert.Equal("Operator", read[0].Name);
+            Assert.Equal(4321u, read[0].Pin);
+            Assert.Equal(UserPermissionsEnum.alarmMute, read[0].UserPermissions.Permission);
         }
 
         [Fact]
