@@ -2,10 +2,8 @@ using System;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.Exceptions;
-using ConvertUtils = Melvitia.Utilities.Conversion.ConvertUtils;
-using CommTypes = Melvitia.CommService.Common.ComTypes;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
-using Melvitia.CommService.Common.Protocols.Cmds.Beltevo.Multilogger;
+using MultiloggerProtocol = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
 {
     public class WriteToRtcOpThd : MultiloggerOpThread

@@ -54,6 +54,7 @@ namespace Melvitia.CommService.Logic
                     { OpType.ReadCurrentDevStates, (id, t, d) => new ReadCurrentDevStatesOpThread(id, t, d) },
                     { OpType.ReadCurrentMeasuredData, (id, t, d) => new ReadCurrentMeasuredDataOpThread(id, t, d) },
                     { OpType.ReadFromRtc, (id, t, d) => new ReadFromRtcOpThd(id, t, d) },
+                    { OpType.WriteToRtc, (id, t, d) => new WriteToRtcOpThd(id, t, d) },
                 }
             },
         };
