@@ -2,13 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using FastReport;
+using FastReport.Data;
 using FastReport.Table;
 using FastReport.Utils;
 using FastReport.Export.Pdf;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Data;
-using Melvitia.Record.RecordDataTypes;
+using Melvitia.Record.RecordDataTypes.DataGridModels;
+using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;
+using Melvitia.Record.RecordDataTypes.DataGridModels.Samples;
 using Melvitia.ReportUtils.ReportRecordData.Multilogger;
 
 namespace Melvitia.ReportUtils.ReportRecordCode.Multilogger
@@ -75,31 +78,31 @@ namespace Melvitia.ReportUtils.ReportRecordCode.Multilogger
             StatesTable.Columns.Add("Action", typeof(string));
 
             /* Заполняем */
-            foreach (IDictionary<string, object> row in virtualizationChannels.Data)
+            foreach (object[] row in virtualizationChannels.Data)
             {
                 DataRow valueRow = null;
                 DataRow stateRow = null;
-                foreach (object col in row.Values)
+                foreach (object col in row)
                     if ((col is BinarySample) || (col is AnalogSample) || (col is AnalogAverageSample))
                     {
-                        ReportRecordValueFlags value = (col as Sample).Interrupt ? ReportRecordValueFlags.Interrupt : ReportRecordValueFlags.None;
+                        ReportRecordValueFlags value = (col as Sample).Interrupt ? ReportRecordValueFlags.Interrupt : ReportRecordValueFlags.ZeroAllFlags;
                         if ((col as SampleWithAlarms).Alarm1State)
-                            value |= ReportRecordValueFlags.Alarm1;
+                            value |= ReportRecordValueFlags.Alarm1Active;
                         if ((col as SampleWithAlarms).Alarm2State)
-                            value |= ReportRecordValueFlags.Alarm2;
+                            value |= ReportRecordValueFlags.Alarm2Active;
                         ReportRecordValue cellValue = new ReportRecordValue((col as Sample).ToString(), value);
 
                         if (valueRow == null)
                         {
                             valueRow = ValuesTable.NewRow();
-                            valueRow["DateTimes"] = (row.Values.First() as DateTimeCell).DateTime;
+                            valueRow["DateTimes"] = (row.First() as DateTimeCell).DateTime;
                         }
                         valueRow[(col as Sample).ChannelSettings.PropertyNameColumn] = cellValue;
                     }
                     else if (col is AlarmSample)
                     {
                         stateRow = StatesTable.NewRow();
-                        stateRow["DateTimes"] = (row.Values.First() as DateTimeCell).DateTime;
+                        stateRow["DateTimes"] = (row.First() as DateTimeCell).DateTime;
                         stateRow["AudioAlarmActive"] = (col as AlarmSample).AudioAlarmActive;
                         stateRow["AlarmOutputActive"] = (col as AlarmSample).AlarmOutputActive;
                         stateRow["ExternalPowerLost"] = (col as AlarmSample).ExternalPowerLost;
@@ -123,6 +126,35 @@ namespace Melvitia.ReportUtils.ReportRecordCode.Multilogger
 
         #region Show
 
+        /* Обработчики сценария шаблона: строка заголовка и строка на каждую запись ValuesTable */
+        private void tableValues_ManualBuild(object sender, EventArgs e)
+        {
+            TableObject table = sender as TableObject;
+            DataSourceBase rowData = table.Report.GetDataSource("ValuesTable");
+            rowData.Init();
+            table.PrintRow(0);
+            table.PrintColumns();
+            while (rowData.HasMoreRows)
+            {
+                table.PrintRow(1);
+                table.PrintColumns();
+                rowData.Next();
+            }
+        }
+
+        /* Прерывание - серый фон, активная тревога 1/2 - красный квадрат */
+        private void valueCell_AfterData(object sender, EventArgs e)
+        {
+            TableCell cell = sender as TableCell;
+            ReportRecordValue value = cell.Value as ReportRecordValue;
+            if (value == null)
+                return;
+            cell.FillColor = (value.Flags & ReportRecordValueFlags.Interrupt) != 0 ? Color.LightGray : Color.White;
+            List<ShapeObject> shapes = cell.ChildObjects.OfType<ShapeObject>().ToList();
+            shapes[0].FillColor = (value.Flags & ReportRecordValueFlags.Alarm1Active) != 0 ? Color.Red : Color.Transparent;
+            shapes[1].FillColor = (value.Flags & ReportRecordValueFlags.Alarm2Active) != 0 ? Color.Red : Color.Transparent;
+        }
+
         private void RecreateReportTable(Report report, string tableName)
         {
             TableObject tableValues = report.FindObject(tableName) as TableObject;
@@ -130,6 +162,7 @@ namespace Melvitia.ReportUtils.ReportRecordCode.Multilogger
             tableValues.RowCount = 2;
             tableValues.FixedColumns = 1;
             tableValues.FixedRows = 1;
+            tableValues.ManualBuild += tableValues_ManualBuild;
 
             int i = 0;
             int j = -1;
@@ -202,6 +235,7 @@ namespace Melvitia.ReportUtils.ReportRecordCode.Multilogger
                                     cell.AddChild(shape2);
 
                                     cell.AfterDataEvent = "valueCell_AfterData";
+                                    cell.AfterData += valueCell_AfterData;
                                 }
                                 cell.Border.Lines = BorderLines.All;
                                 cell.Font = new Font("Tahoma", 9.75F, FontStyle.Regular);

@@ -6,7 +6,8 @@ namespace Melvitia.ReportUtils.ReportRecordData.Multilogger
         ZeroAllFlags = 0,
         Alarm1Active = (1 << 0),
         Alarm2Active = (1 << 1),
-        IsFirstValue = (1 << 2)
+        IsFirstValue = (1 << 2),
+        Interrupt = (1 << 3)
     }
 
     public class ReportRecordValue

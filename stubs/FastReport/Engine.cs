@@ -87,6 +87,7 @@ namespace FastReport
         {
             band.OnBeforeLayout();
             DataSourceBase ds = (band as DataBand)?.DataSource;
+            if (ds == null && band is DataBand && ((DataBand)band).DataSourceName != null) ds = report.GetDataSource(((DataBand)band).DataSourceName);
             if (ds == null)
             {
                 PrintBandOnce(band, isData, null);
@@ -309,8 +310,12 @@ namespace FastReport
                 po.Table = printed; po.Row = r; po.Column = c; po.IsData = isData;
                 current.Objects.Add(po);
                 foreach (ReportComponentBase child in cell.ChildObjects.OfType<ReportComponentBase>())
+                {
+                    // a child anchored right only follows the right edge of its auto-sized column
+                    float left = child.Left + ((child.Anchor & (AnchorStyles.Left | AnchorStyles.Right)) == AnchorStyles.Right ? widths[c] - cell.Width : 0);
                     current.Objects.Add(new PreparedObject { IsShape = child is ShapeObject, Border = child.Border, FillColor = child.FillColor,
-                        Bounds = new RectangleF(x + child.Left, y + child.Top, child.Width, child.Height), IsData = isData });
+                        Bounds = new RectangleF(x + left, y + child.Top, child.Width, child.Height), IsData = isData });
+                }
                 x += widths[c];
             }
             return y + heights[r];

@@ -224,6 +224,8 @@ namespace FastReport
         /// <summary>The rows the band prints once each; without one it prints once.</summary>
         [Browsable(false)]
         public Data.DataSourceBase DataSource { get; set; }
+        /// <summary>The name of the registered data source that a loaded report's band prints.</summary>
+        internal string DataSourceName;
     }
 
     /// <summary>A page: paper in millimetres, its title, data bands and footer.</summary>

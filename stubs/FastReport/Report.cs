@@ -226,6 +226,7 @@ namespace FastReport
             Type type = typeof(Report).Assembly.GetTypes().First(t => t.Name == e.Name.LocalName && typeof(Base).IsAssignableFrom(t));
             Base obj = (Base)Activator.CreateInstance(type, true);
             LoadProperties(e, obj);
+            if (obj is DataBand) ((DataBand)obj).DataSourceName = (string)e.Attribute("DataSource");
             foreach (XElement child in e.Elements())
             {
                 if (child.Name == "Border") LoadProperties(child, ((ReportComponentBase)obj).Border);

@@ -62,7 +62,13 @@ namespace FastReport.Table
             TableCell c = new TableCell();
             CopyTo(c);
             c.RowSpan = RowSpan; c.ColSpan = ColSpan; c.AfterDataEvent = AfterDataEvent;
-            c.children.AddRange(children);
+            // each printed cell has its own copies of its shapes, which its AfterData handlers may change
+            foreach (Base child in children)
+            {
+                ReportComponentBase copy = (ReportComponentBase)Activator.CreateInstance(child.GetType());
+                ((ReportComponentBase)child).CopyTo(copy);
+                c.AddChild(copy);
+            }
             return c;
         }
     }

@@ -12,9 +12,10 @@ using Xunit;
 namespace Melvitia.Tests.Reports
 {
     // Needs an X display (Xvfb): the exports ask for the file name in a Save dialog, answered here with OK.
+    [Collection("Save dialogs")]
     public class ReportExportTests
     {
-        private static void AnswerSaveDialog(Action export)
+        internal static void AnswerSaveDialog(Action export)
         {
             using (var timer = new Timer { Interval = 100 })
             {
