@@ -102,7 +102,7 @@ namespace Melvitia.Tests.Reports
                 string text = Squeeze(string.Join(" ", pdf.GetPages().Select(p => p.Text)));
                 foreach (string expected in ChannelNames().Concat(new[] { "12345678", "Cold room", "record.msx", "20.5", "21.0", "22.0", "23.0", "open", "RecOffFromDevice" }))
                     Assert.Contains(Squeeze(expected), text);
-                // the alarm 2 square of the 22.0 cell is filled red, the first value's cells are grey (the record starts)
+                // the alarm 2 square of the 22.0 cell, and no other, is filled red
                 var red = pdf.GetPages().SelectMany(p => p.Paths).Where(p => p.IsFilled && p.FillColor.ToRGBValues() == (1.0, 0.0, 0.0)).ToList();
                 Assert.Single(red);
                 var value = pdf.GetPages().SelectMany(p => p.GetWords()).First(w => w.Text == "22.0");
