@@ -1,5 +1,5 @@
 /*
- * Code-behind for the wrapper view, whose markup holds an empty grid; the constructor only loads
+ * Code-behind for the wrapper view, whose markup shows the Content of its WrapperViewModel; the constructor only loads
  * it.
  */
 using System.Windows;

@@ -8,6 +8,7 @@ using Melvitia.Turtle.ControlLibrary;
 using ConvertUtils = EvdaVan.ConvertUtils;
 using System;
 using System.Windows.Media;
+using Melvitia.Display.ViewModels.Graphs;
 
 namespace Melvitia.Display.ViewModels.MultiLogger
 {
@@ -208,7 +209,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
 					return;
 				}
 				binarAxisVisible = value;
-				OnPropertyChanged("YAxisAutoTicks");
+				OnPropertyChanged("BinarAxisVisible");
 			}
 		}
 		#endregion
@@ -340,7 +341,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
             else
             {
                 value = aValue.Actual.Value;
-                if (aValue.Actual.State == (ConvertUtils.FloatStateEnum.Reset | ConvertUtils.FloatStateEnum.Stale))
+                if (aValue.Actual.State == ConvertUtils.FloatStateEnum.Reset || aValue.Actual.State == ConvertUtils.FloatStateEnum.Stale)
                 {
                     value = double.NaN;
                 }

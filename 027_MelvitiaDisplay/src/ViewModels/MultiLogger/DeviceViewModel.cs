@@ -230,6 +230,15 @@ namespace Melvitia.Display.ViewModels.MultiLogger
         public System.Windows.Input.ICommand DeactivateMemoryAlarmCommand { get; private set; }
         public System.Windows.Input.ICommand MuteCommand { get; private set; }
         public System.Windows.Input.ICommand ResetMinMaxValuesCommand { get; private set; }
+        public System.Windows.Input.ICommand ClearCounterCommand { get; private set; }
+
+        /// <summary>
+        /// True when an input of the configuration is a counter, so the clear-counter command is offered.
+        /// </summary>
+        public bool HasCounter
+        {
+            get { return Configuration != null && Configuration.Inputs.Exists(i => i.IsProbeCounter); }
+        }
 
         /// <summary>
         /// Each command reads the serial number when it runs, so it uses the current configuration.
@@ -246,6 +255,11 @@ namespace Melvitia.Display.ViewModels.MultiLogger
             {
                 if (MuteDelegate != null)
                     MuteDelegate(this, new DeviceEventArgs(DeviceSettings.Configuration.SerialNumber.ToBCDInt()));
+            });
+            ClearCounterCommand = new RelayCommand((o) =>
+            {
+                if (ClearCounterDelegate != null)
+                    ClearCounterDelegate(this, new DeviceEventArgs(DeviceSettings.Configuration.SerialNumber.ToBCDInt()));
             });
             ResetMinMaxValuesCommand = new RelayCommand((o) =>
             {
@@ -272,6 +286,8 @@ namespace Melvitia.Display.ViewModels.MultiLogger
         internal EventHandler<DeviceEventArgs> DeactivateMemoryAlarmDelegate;
 
         internal EventHandler<DeviceEventArgs> MuteDelegate;
+
+        internal EventHandler<DeviceEventArgs> ClearCounterDelegate;
         #endregion
 
         #region Methods
@@ -425,7 +441,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
                 // A full reload happens only when channels or time differ, and the graph reloads
                 // before the views are rebuilt. Otherwise the new configuration is only swapped
                 // in, and the computed properties are notified.
-                if (!Configuration.IsSameChannelsSettings(configuration) || Configuration.IsTimeChanged(configuration))
+                if (!Configuration.IsSameChannelsSettings(configuration) || configuration.IsTimeChanged)
                 {
                     GraphViewModel.ReLoadByDevice(this);
                     load(configuration);

@@ -33,17 +33,22 @@ namespace Melvitia.Display.ViewModels.MultiLogger
   {
     #region Eventos
 
-    internal event EventHandlers.BoolChangeEventHandler ChangeIsSettingsVisibleEvent;
-    internal event EventHandlers.BoolChangeEventHandler ChangeIsMinMaxValuesViewEvent;
+    internal event BoolChangeEventHandler ChangeIsSettingsVisibleEvent;
+    internal event BoolChangeEventHandler ChangeIsMinMaxValuesViewEvent;
     /// <summary>
     /// These are plain delegate fields, not events, so assigning one replaces any earlier handler
     /// instead of adding to it.
     /// </summary>
     internal System.EventHandler<DeviceEventArgs> RefreshMinMaxTimeMarkDelegate;
-    internal System.EventHandler<EraseMinMaxValuesEventArgs> EraseMinMaxValuesDelegate;
-    internal System.EventHandler<DeviceEventArgs> DeactivateMemoryAlarmDelegate;
-    internal System.EventHandler<DeviceEventArgs> MuteDelegate;
-    internal event EventHandlers.LogMessageEventHandler LogMessageEvent;
+    /// <summary>
+    /// The device commands, set by the owner (014), which sends them to the device. A Multilogger
+    /// clears all its min/max values at once, so a channel's erase request also comes here.
+    /// </summary>
+    public DisplayCommandDelegate ResetMinMaxValuesDelegate;
+    public DisplayCommandDelegate ClearCounterDelegate;
+    public DisplayCommandDelegate DeactivateMemoryAlarmDelegate;
+    public DisplayCommandDelegate MuteDelegate;
+    internal event LogMessageEventHandler LogMessageEvent;
     #endregion
 
     #region Public properties
@@ -199,12 +204,12 @@ namespace Melvitia.Display.ViewModels.MultiLogger
           deviceVM.DeactivateMemoryAlarmDelegate = delegate(object sender, DeviceEventArgs e)
             {
               if (this.DeactivateMemoryAlarmDelegate != null)
-                this.DeactivateMemoryAlarmDelegate(sender, e);
+                this.DeactivateMemoryAlarmDelegate();
             };
           deviceVM.MuteDelegate = delegate(object sender, DeviceEventArgs e)
             {
               if (this.MuteDelegate != null)
-                this.MuteDelegate(sender, e);
+                this.MuteDelegate();
             };
           deviceVM.RefreshMinMaxTimeMarkDelegate = delegate(object sender, DeviceEventArgs e)
             {
@@ -218,8 +223,13 @@ namespace Melvitia.Display.ViewModels.MultiLogger
           };
           deviceVM.EraseMinMaxValuesDelegate = delegate(object sender, EraseMinMaxValuesEventArgs e)
             {
-              if (this.EraseMinMaxValuesDelegate != null)
-                this.EraseMinMaxValuesDelegate(sender, e);
+              if (this.ResetMinMaxValuesDelegate != null)
+                this.ResetMinMaxValuesDelegate();
+            };
+          deviceVM.ClearCounterDelegate = delegate(object sender, DeviceEventArgs e)
+            {
+              if (this.ClearCounterDelegate != null)
+                this.ClearCounterDelegate();
             };
           // Invoke is synchronous, so the device is already in the bound collection before the
           // lock is released. A second data packet for the same serial therefore finds it instead

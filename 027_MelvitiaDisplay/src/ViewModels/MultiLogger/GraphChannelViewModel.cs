@@ -12,6 +12,7 @@ using Abt.Controls.SciChart;
 using Abt.Controls.SciChart.Model.DataSeries;
 using Abt.Controls.SciChart.Visuals.Axes;
 using System.Windows.Media;
+using Melvitia.Display.ViewModels.Graphs;
 
 namespace Melvitia.Display.ViewModels.MultiLogger
 {
@@ -146,7 +147,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
                 }
 
                 binarAxisVisible = value;
-                OnPropertyChanged("YAxisAutoTicks");
+                OnPropertyChanged("BinarAxisVisible");
             }
         }
 

@@ -17,6 +17,7 @@ using Melvitia.Display.ViewModels.MultiLogger.Graph;
 using Melvitia.Types;
 using Melvitia.Display.Models;
 using System.Windows.Media;
+using Melvitia.Display.ViewModels.Graphs;
 using Melvitia.Turtle.ControlLibrary;
 using System;
 using System.Collections.Generic;
@@ -31,7 +32,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
   {
     #region Eventos
 
-    public event EventHandlers.LogMessageEventHandler LogMessageEvent;
+    public event LogMessageEventHandler LogMessageEvent;
 
 
     #endregion
@@ -250,7 +251,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
 
     /// <summary>
     /// Builds the chart subtitle from the input and channel descriptions. When the input is not
-    /// found, the channel is labelled as calculated and its Decimals value is appended.
+    /// found, the channel is labelled as calculated and its description is appended.
     /// </summary>
     public ChanByChanChartViewModel NewChanByChanChart(ChannelViewModel channelViewModel)
     {
@@ -259,7 +260,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger
       string subtitle = "";
 
       if (inp == null)
-        subtitle = string.Format("{0} - ", StrLocal.CalculatedStr) + channelViewModel.ChannelData.Decimals;
+        subtitle = string.Format("{0} - ", StrLocal.CalculatedStr) + channelViewModel.ChannelData.Description;
       else
         subtitle = inp.Description + " - " + channelViewModel.ChannelData.Description;
       #endregion

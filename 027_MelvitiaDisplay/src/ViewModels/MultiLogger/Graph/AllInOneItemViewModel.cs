@@ -288,7 +288,7 @@ namespace Melvitia.Display.ViewModels.MultiLogger.Graph
                 }
                 else
                 {
-                    if (aIsInterrupt || aValue == null || aValue.Actual.State == (ConvertUtils.FloatStateEnum.Reset | ConvertUtils.FloatStateEnum.Stale))
+                    if (aIsInterrupt || aValue == null || aValue.Actual.State == ConvertUtils.FloatStateEnum.Reset || aValue.Actual.State == ConvertUtils.FloatStateEnum.Stale)
                     {
                         (aSeriesViewModel.DataSeries as IXyDataSeries<DateTime, double>).Append(aValueTime, Double.NaN);
                     }

@@ -1,6 +1,5 @@
 using Abt.Controls.SciChart;
 using Abt.Controls.SciChart.Model.DataSeries;
-using Melvitia.Configuration.Logger.Multilogger;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Display.Models;
 using Melvitia.Display.MultiLoggers;
@@ -8,8 +7,6 @@ using Melvitia.Display.Resources;
 using Melvitia.Display.Views.MultiLogger.Graph;
 using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Turtle.ControlLibrary;
-using Melvitia.Types.Configuration;
-using Melvitia.Types.DataModel;
 using Melvitia.Turtle.ControlLibrary.Colors.Graph;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using AbtSci = Abt.Controls.SciChart;
 using Abt.Controls.SciChart.Visuals;
-using Abt.Controls.SciChart.Visuals.Annotations;
 using Abt.Controls.SciChart.Visuals.Axes;
 using Abt.Controls.SciChart.Visuals.RenderableSeries;
 using VM = Melvitia.Display.ViewModels.MultiLogger;
