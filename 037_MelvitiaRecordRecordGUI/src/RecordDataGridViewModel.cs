@@ -8,7 +8,6 @@
 using System;
 using System.ComponentModel;
 using Melvitia.Record.RecordGUI.RecordDataGrid.ViewModels;
-using Melvitia.Record.RecordCode.Filters;
 
 namespace Melvitia.Record.RecordGUI
 {

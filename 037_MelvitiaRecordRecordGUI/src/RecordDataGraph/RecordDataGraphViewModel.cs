@@ -13,7 +13,6 @@ using Melvitia.Record.RecordGUI.RecordDataGraph.ViewModels;
 using System.Collections.ObjectModel;
 using System.Windows.Data;
 using Abt.Controls.SciChart.Model.DataSeries;
-using Melvitia.Record.RecordCode.Filters;
 using System.Windows.Media.Animation;
 using Abt.Controls.SciChart.Visuals.Axes;
 using Melvitia.Record.RecordGUI.RecordDataGraph.ViewModels.Graphs;
@@ -24,7 +23,6 @@ using Abt.Controls.SciChart.ChartModifiers;
 using Melvitia.Record.RecordGUI.RecordDataGraph.ViewModels.Settings;
 using Melvitia.Turtle.ControlLibrary.EventHandlers;
 using Melvitia.Record.RecordGUI.RecordDataGraph.Views.Graphs;
-using Melvitia.Record.RecordGUI.RecordDataGraph.Helpers;
 
 namespace Melvitia.Record.RecordGUI.RecordDataGraph
 {
@@ -709,14 +707,18 @@ namespace Melvitia.Record.RecordGUI.RecordDataGraph.ViewModels.Settings
         }
 
         /// <summary>
-        /// Only a checked button should write back. The parameter names the mode, and that member
-        /// is returned whatever the bool says.
+        /// Only a checked button writes back: an unchecked one gives Binding.DoNothing. The parameter
+        /// names the mode.
         /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             string text = parameter as string;
             // value must be a bool. This cast runs before the parameter is checked.
             bool useValue = (bool)value;
+            if (!useValue)
+            {
+                return System.Windows.Data.Binding.DoNothing;
+            }
 
             object desiredValue;
 

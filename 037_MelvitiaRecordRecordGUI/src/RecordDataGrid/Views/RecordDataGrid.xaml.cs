@@ -1,4 +1,5 @@
-using Melvitia.Record.RecordDataTypes;
+using Melvitia.Record.RecordDataTypes.DataGridModels;
+using Melvitia.Record.RecordDataTypes.DataGridModels.Columns;
 using Melvitia.Record.RecordGUI.RecordDataGrid.Views.ItemGridPnls;
 using System;
 using System.Collections.Generic;
@@ -80,7 +81,7 @@ namespace Melvitia.Record.RecordGUI.RecordDataGrid.Views
                 style.Setters.Add(new Setter(DataGridColumnHeader.BorderThicknessProperty, new Thickness(0, 0, 1, 0)));
 
                 AsyncVirtualizingCollection<IDictionary<string, object>> records;
-                CellProvider cp = new CellProvider(DataOfDataGrid.Data);
+                CellProvider cp = new CellProvider(DataOfDataGrid.Data, DataOfDataGrid.Header);
                 records = new AsyncVirtualizingCollection<IDictionary<string, object>>(cp, 500, 60000);
 
                 dataGrid = new DataGrid
@@ -95,7 +96,7 @@ namespace Melvitia.Record.RecordGUI.RecordDataGrid.Views
                     AutoGenerateColumns = false,
                     ColumnHeaderStyle = style,
                     SelectionMode = DataGridSelectionMode.Single,
-                    ItemsSource = DataOfDataGrid.Data,
+                    ItemsSource = records,
                     RowHeaderWidth = 0,
                     FrozenColumnCount = 1,
                 };

@@ -1,4 +1,4 @@
-using Melvitia.Record.RecordDataTypes;
+using Melvitia.Record.RecordDataTypes.DataGridModels;
 using Melvitia.Record.RecordGUI.RecordDataGrid.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
@@ -21,13 +21,26 @@ namespace Melvitia.Record.RecordGUI.RecordDataGrid.Views
             header.GradientStops.Add(new GradientStop((Color)ColorConverter.ConvertFromString("#ff0F5495"), 0.0));
             header.GradientStops.Add(new GradientStop((Color)ColorConverter.ConvertFromString("#ff04396B"), 1));
 
-            RecordDataGrid data = new RecordDataGrid(virtualizationChannelsData) { HeaderBackground = header, HeaderForeground = Brushes.White };
+            this.header = header;
+            filter.DataContext = filterViewModel;
+            ShowData(virtualizationChannelsData);
+        }
+
+        private LinearGradientBrush header;
+        private RecordDataGrid data;
+
+        /// <summary>
+        /// Shows the rows of the table model (again after a filter was applied).
+        /// </summary>
+        public void ShowData(CommonModel virtualizationChannelsData)
+        {
+            if (data != null)
+                grd.Children.Remove(data);
+
+            data = new RecordDataGrid(virtualizationChannelsData) { HeaderBackground = header, HeaderForeground = Brushes.White };
             data.Render();
 
-            filter.DataContext = filterViewModel;
-
             grd.Children.Add(data);
-
         }
     }
 }
