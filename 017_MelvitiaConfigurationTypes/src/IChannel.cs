@@ -5,5 +5,6 @@ namespace Melvitia.Configuration.Types
     /// </summary>
     public interface IChannel
     {
+        byte Number { get; }
     }
 }

@@ -12,7 +12,6 @@ using Melvitia.Configuration.Types.SgxSensor;
 using Melvitia.CommService.Common.OperationThreads;
 using Melvitia.CommService.Common.OperationThreads.SgxSensor;
 using Melvitia.Display.Models;
-using Melvitia.Display.RSDataTransformer;
 using Melvitia.Display.ViewModels.Graphs;
 using Melvitia.Types;
 using ConvertUtils = EvdaVan.ConvertUtils;

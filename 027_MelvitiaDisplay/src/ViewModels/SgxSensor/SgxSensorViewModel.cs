@@ -17,10 +17,8 @@ using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads;
 using Melvitia.CommService.Common.OperationThreads.SgxSensor;
 using Melvitia.Display.Models;
-using Melvitia.Display.RSDataTransformer;
 using Melvitia.Display.ViewModels.Graphs;
 using Melvitia.VisionDataModel;
-using Melvitia.VisionDataModel.RS;
 
 
 namespace Melvitia.Display.ViewModels.SgxSensor
