@@ -82,6 +82,8 @@ namespace Melvitia.Display.ViewModels
             {
                 if (value)
                     DeviceSettings.AddChannelIsVisibleGraph(ChannelConfiguration.Number);
+                else
+                    DeviceSettings.RemoveChannelIsVisibleGraph(ChannelConfiguration.Number);
                 isGraphItemVisible = value;
                 OnPropertyChanged("IsGraphItemVisible");
             }
