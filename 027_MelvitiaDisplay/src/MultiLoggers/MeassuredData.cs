@@ -31,7 +31,7 @@ namespace Melvitia.Display.MultiLoggers
             if (timeInArray.Length != 4)
                 throw new ArgumentOutOfRangeException(StrLocal.ExcMessage1, StrLocal.ExcMessage2);
 
-            this.time = DateTimeUtils.BytesToDateTime(timeInArray, 0);
+            this.time = EvdaVan.ConvertUtils.DateTimeUtils.BytesToDateTime(timeInArray, 0);
         }
 
         public ushort Alarm1 { get; set; }

@@ -486,9 +486,9 @@ namespace Melvitia.Display.ViewModels.ULogger
                 for (int i = 1; i <= 8; i++)
                 {
                     int j = i - 1;
-                    DateTime clrTime = DateTimeConverts.BytesToDateTime(ulogCurrentMeasuredData.ClrTimes[j], 0);
-                    DateTime maxTime = DateTimeConverts.BytesToDateTime(ulogCurrentMeasuredData.MaxTimes[j], 0);
-                    DateTime minTime = DateTimeConverts.BytesToDateTime(ulogCurrentMeasuredData.MinTimes[j], 0);
+                    DateTime clrTime = EvdaVan.ConvertUtils.DateTimeUtils.BytesToDateTime(ulogCurrentMeasuredData.ClrTimes[j], 0);
+                    DateTime maxTime = EvdaVan.ConvertUtils.DateTimeUtils.BytesToDateTime(ulogCurrentMeasuredData.MaxTimes[j], 0);
+                    DateTime minTime = EvdaVan.ConvertUtils.DateTimeUtils.BytesToDateTime(ulogCurrentMeasuredData.MinTimes[j], 0);
                     this.MinMaxTimeDeviceMarks.UpdateMinMaxMarksValueChannel(i, clrTime, minTime, maxTime);
                 }
             }
@@ -506,7 +506,7 @@ namespace Melvitia.Display.ViewModels.ULogger
         /// </summary>
         private void RefreshAState(ULoggerReadCurrentMeasuredDataResponseData uloggerCurrentMeasuredData)
         {
-            DateTime newValue = DateTimeConverts.BytesToDateTime(uloggerCurrentMeasuredData.ATime, 0);
+            DateTime newValue = EvdaVan.ConvertUtils.DateTimeUtils.BytesToDateTime(uloggerCurrentMeasuredData.ATime, 0);
             // The first response creates and starts the timer with the device time paired with the
             // PC time. Later responses only resynchronise it, so one timer and one handler exist
             // for the life of the view model.
