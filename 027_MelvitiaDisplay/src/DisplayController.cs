@@ -2,7 +2,8 @@
  * Entry of the online display for its owner (014): builds the display's shared model, its charts
  * and its general view model from the display settings, and gives the view to show. Measured data
  * of a Multilogger comes in through NewDisplayData; the device commands leave through the
- * GeneralViewModel's delegates, which the owner sets.
+ * GeneralViewModel's delegates, which the owner sets. A timer refreshes the shown values every
+ * second, so a value that stops coming in is shown as not available.
  */
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Display.Models;
@@ -23,6 +24,8 @@ namespace Melvitia.Display
 		public GeneralViewModel GeneralViewModel { get; private set; }
 
 		public UserControl View { get; private set; }
+
+		private System.Timers.Timer refreshTimer;
 
 		/// <param name="isFullLicence">Licence of the device family shown (custom displays pass true).</param>
 		public DisplayController(Dispatcher dispatcher, DisplaySettingsModel displaySettings, bool isFullLicence)
@@ -45,6 +48,10 @@ namespace Melvitia.Display
 					DataContext = new WrapperViewModel { Content = new GraphView { DataContext = graphViewModel.AllInOneVM } }
 				};
 			}));
+
+			refreshTimer = new System.Timers.Timer(1000);
+			refreshTimer.Elapsed += (s, e) => GeneralViewModel.Refresh();
+			refreshTimer.Start();
 		}
 
 		/// <summary>A reading of a Multilogger's current measured data (213 bytes).</summary>
@@ -55,6 +62,7 @@ namespace Melvitia.Display
 
 		public void Dispose()
 		{
+			refreshTimer.Dispose();
 			GeneralViewModel.Dispose();
 			GeneralViewModel.GraphViewModel.Dispose();
 		}
