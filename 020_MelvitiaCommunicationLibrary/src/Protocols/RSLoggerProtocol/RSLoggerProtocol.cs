@@ -66,14 +66,14 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
         /// Returns true for an error status, after its checksum has been read and verified, meaning
         /// the reply has no more bytes; returns false when data may follow. Unknown statuses,
         /// command codes missing from RESPONSES_DATA_LENGTHS, and command codes that differ from
-        /// the request's are all rejected as BadResponseParsePacketErrorNotSpecified errors. Because the status is checked
+        /// the request's are all rejected as BadResponseCRC errors. Because the status is checked
         /// first, an error reply skips the command code checks.
         /// </summary>
         private bool CheckCmdCodeAndStatusByte(RSLoggerResponsePacket packet, MemoryStream mem, byte requestCommandCode)
         {
             if (!Consts.ALL_STATUSES.Contains(packet.Status))
             {
-                throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
             if (Consts.ERR_STATUSES.Contains(packet.Status))
             {
@@ -84,11 +84,11 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             // InternalReceive find an entry.
             if (!Consts.RESPONSES_DATA_LENGTHS.ContainsKey(packet.CommandCode))
             {
-                throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
             if (packet.CommandCode != requestCommandCode)
             {
-                throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
             }
 
             return false;
@@ -146,7 +146,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
                 {
                     if (packet.Status != (byte)StatusCodes.OK)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                        throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
                     }
                 }
                 else
@@ -156,7 +156,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
                     // same command code checks, have a matching checksum and end with OK.
                     if (packet.Status != (byte)StatusCodes.DataMemEmpty)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                        throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
                     }
                     packet.CommandCode = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseFirstCharToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
                     packet.Status = ReadByte(mem, (Configuration as RSLoggerProtocolConfiguration).EraseDataMem2ndResponseChartToCharTimeout, DevCommErrorEnum.DevNotRespondTimeouted);
@@ -169,7 +169,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
                     ReadAndVerifyCheckSum(packet, mem);
                     if (packet.Status != (byte)StatusCodes.OK)
                     {
-                        throw DevCommException.Create(DevCommErrorEnum.BadResponseParsePacketErrorNotSpecified);
+                        throw DevCommException.Create(DevCommErrorEnum.BadResponseCRC);
                     }
                 }
             }
@@ -238,7 +238,7 @@ namespace Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol
             // response for the RS logger type.
             if (Consts.ERR_STATUSES.Contains(rsResponse.Packet.Status))
             {
-                throw DevCommException.CreateErrorResponse(rsResponse.Packet.Status, DeviceErrorResponseCodeDevTypeEnum.RSLogger);
+                throw DevCommException.CreateErrorResponse(rsResponse.Packet.Status, Types.DevType.RSLogger);
             }
         }
 
