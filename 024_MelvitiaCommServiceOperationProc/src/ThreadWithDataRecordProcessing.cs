@@ -278,9 +278,9 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 					}	// if (Terminated)
 
 					cdbDataStorer.ProcessPart();
-				} while (cdbDataStorer.State == CdbStorerStateEnum.Working);
+				} while (cdbDataStorer.State == CdbStorerStateEnum.InProgress);
 
-				if (cdbDataStorer.State != CdbStorerStateEnum.Finished)
+				if (cdbDataStorer.State != CdbStorerStateEnum.Done)
 				{
 					Log(LogTypeEnum.ErrorToUser, string.Format("Storing to database failed at {0}% : {1}",
 						cdbDataStorer.Progress, cdbDataStorer.ErrorMsg));

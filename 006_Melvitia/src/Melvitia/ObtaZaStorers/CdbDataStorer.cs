@@ -164,8 +164,7 @@ namespace Melvitia.ObtaZaStorers
             {
                 case MSXDevType.Multilogger:
                     return new ObtaZaStorers.Multilogger.CdbMultiloggerDataStorer(cdb, true, data, devType, sourceName);
-                case MSXDevType.RSLogger200:
-                case MSXDevType.RSLogger500:
+                case MSXDevType.RSLogger:
                     return new ObtaZaStorers.RSLogger.CdbRSLoggerDataStorer(cdb, true, data, devType, sourceName);
                 case MSXDevType.ULogger:
                     return new ObtaZaStorers.ULogger.CdbULoggerDataStorer(cdb, true, data, devType, sourceName);
@@ -212,7 +211,8 @@ namespace Melvitia.ObtaZaStorers
             encBinSmplCnt = 0;
             encAlrmSmplCnt = 0;
 
-            samplesCnt = data.Samples.Count();
+            // the batches are written out at the last sample that is stored: skipped samples after it would leave them unwritten
+            samplesCnt = data.Samples.FindLastIndex(smpl => !(smpl is ModemSampleULogger)) + 1;
         }
 
         /// <summary>
@@ -355,8 +355,7 @@ namespace Melvitia.ObtaZaStorers
             switch (msxDevType)
             {
                 case MSXDevType.Multilogger: return SourceTypeEnum.MultiloggerFile;
-                case MSXDevType.RSLogger200:
-                case MSXDevType.RSLogger500: return SourceTypeEnum.RSLoggerFile;
+                case MSXDevType.RSLogger: return SourceTypeEnum.RSLoggerFile;
                 case MSXDevType.ULogger: return SourceTypeEnum.ULoggerFile;
                 default: throw new NotImplementedException(string.Format("CdbDataStorer.MSXDevTypeToSourceType({0})", msxDevType));
             }
@@ -478,6 +477,7 @@ namespace Melvitia.ObtaZaStorers
                 case RecordCodecs.DataTypeEnum.Analog: return GenericDataTypeEnum.Real;
                 case RecordCodecs.DataTypeEnum.Binary: return GenericDataTypeEnum.Integer;
                 case RecordCodecs.DataTypeEnum.File: return GenericDataTypeEnum.File;
+                case RecordCodecs.DataTypeEnum.Alarm: return GenericDataTypeEnum.Alarm;
                 case RecordCodecs.DataTypeEnum.String: throw new NotSupportedException();
                 default:
                     {

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using Ci = Melvitia.ObtaZa;
 using Melvitia.RecordCodecs;
+using Melvitia.RecordCodecs.Multilogger;
 using Melvitia.ObtaZaStorers.Common;
 using Melvitia.ObtaZaStorers.Constants;
 
@@ -125,7 +126,7 @@ namespace Melvitia.ObtaZaStorers.Multilogger
                     isInserted = cdb.procInsertMulAlarm(DbIdVirtCh, alrmSmpl.DateTime, dbIdSource, alrmSmpl.Interrupt,
                         AlarmSampleAlarmsIntToCdbBytes(alrmSmpl.Alarm1States), AlarmSampleAlarmsIntToCdbBytes(alrmSmpl.Alarm2States),
                         CommunicationLibraryCommon.Protocols.BeltevoProtocols.BeltevoProtoAStateHelper.Multilogger.GetCdbMulAlarmFlagsFromAlarmSampleAsBytes(alrmSmpl),
-                        AlarmSampleActionToByte(alrmSmpl.Action));
+                        AlarmSampleActionToByte(alrmSmpl.AlarmAction));
                     break;
 
                 default:
@@ -198,7 +199,7 @@ namespace Melvitia.ObtaZaStorers.Multilogger
                     // get correctly typed input
                     AlarmSampleMultilogger alrmSmpl = (AlarmSampleMultilogger)smpl;
                     // encode input data
-                    rec = Encoding.ASCII.GetBytes(String.Format(StrConst.FmtStoreDataBatchAlarm + "\r", DbIdVirtCh, smpl.DateTime.ToString(StrConst.FixDTFormatISO8601), alrmSmpl.Alarm1States.ToString(), alrmSmpl.Alarm2States.ToString(), CommunicationLibraryCommon.Protocols.BeltevoProtocols.BeltevoProtoAStateHelper.Multilogger.GetCdbMulAlarmFlagsFromAlarmSampleAsInt(alrmSmpl), AlarmSampleActionToByte(alrmSmpl.Action), ((smpl.Interrupt) ? StrConst.FixInterruptState1 : StrConst.FixInterruptState0)));
+                    rec = Encoding.ASCII.GetBytes(String.Format(StrConst.FmtStoreDataBatchAlarm + "\r", DbIdVirtCh, smpl.DateTime.ToString(StrConst.FixDTFormatISO8601), alrmSmpl.Alarm1States.ToString(), alrmSmpl.Alarm2States.ToString(), CommunicationLibraryCommon.Protocols.BeltevoProtocols.BeltevoProtoAStateHelper.Multilogger.GetCdbMulAlarmFlagsFromAlarmSampleAsInt(alrmSmpl), AlarmSampleActionToByte(alrmSmpl.AlarmAction), ((smpl.Interrupt) ? StrConst.FixInterruptState1 : StrConst.FixInterruptState0)));
                     recLen = rec.Length;
                     // NOTE: Buffer can store samples only from one channel !!!
                     // store encoded samples
@@ -280,24 +281,24 @@ namespace Melvitia.ObtaZaStorers.Multilogger
         /// Serialize alarm cation into CDB format
         /// </summary>
         /// <param name="action">Type of argument is RecordCodecs.AlarmAction</param>
-        public static Byte AlarmSampleActionToByte(AlarmAction action)
+        public static Byte AlarmSampleActionToByte(AlarmActions action)
         {
-            if (action == AlarmAction.None)
+            if (action == AlarmActions.None)
                 return 0;
 
-            else if (action == AlarmAction.RecOn)
+            else if (action == AlarmActions.RecOn)
                 return 1;
 
-            else if (action == AlarmAction.MuteFromDevice)
+            else if (action == AlarmActions.MuteFromDevice)
                 return 2;
 
-            else if (action == AlarmAction.MuteFromComputer)
+            else if (action == AlarmActions.MuteFromComputer)
                 return 3;
 
-            else if (action == AlarmAction.RecOffFromDevice)
+            else if (action == AlarmActions.RecOffFromDevice)
                 return 4;
 
-            else if (action == AlarmAction.RecOffFromComputer)
+            else if (action == AlarmActions.RecOffFromComputer)
                 return 5;
 
             else

@@ -178,7 +178,7 @@ namespace Melvitia.ObtaZaStorers.ULogger
                     }
                 case GenericDataTypeEnum.File:
                     {
-                        RecordCodecs.AlarmSampleULogger alarmSmpl = (RecordCodecs.AlarmSampleULogger)smpl;
+                        RecordCodecs.ULogger.AlarmSampleULogger alarmSmpl = (RecordCodecs.ULogger.AlarmSampleULogger)smpl;
 
                         sucess = cdb.procInsertULoggerAlarm(
                             (int?)DbIdVirtCh, //@DBIDCHNLDATATVAL
@@ -188,7 +188,7 @@ namespace Melvitia.ObtaZaStorers.ULogger
                             new byte[]{ (byte)alarmSmpl.Alarm1States }, //Alarm1State
                             new byte[]{ (byte)alarmSmpl.Alarm2States }, //Alarm2State
                             BeltevoProtoAStateHelper.ULogger.GetCdbAlarmFlagsFromAlarmSampleAsBytes(alarmSmpl), // AlarmFlags
-                            CdbULoggerDataStorer.AlarmSampleActionToByte(alarmSmpl.Action) //Action
+                            CdbULoggerDataStorer.AlarmSampleActionToByte(alarmSmpl.AlarmAction) //Action
                             );
 
                         break;
@@ -270,7 +270,7 @@ namespace Melvitia.ObtaZaStorers.ULogger
                     }
                 case GenericDataTypeEnum.File:
                     {
-                        RecordCodecs.AlarmSampleULogger alarmSmpl = (RecordCodecs.AlarmSampleULogger)smpl;
+                        RecordCodecs.ULogger.AlarmSampleULogger alarmSmpl = (RecordCodecs.ULogger.AlarmSampleULogger)smpl;
 
                         encRow = Encoding.ASCII.GetBytes(string.Format("{0};{1};{2};{3};{4};{5};{6}\r",
                             DbIdVirtCh, //@DBIDCHNLDATATVAL
@@ -278,7 +278,7 @@ namespace Melvitia.ObtaZaStorers.ULogger
                             alarmSmpl.Alarm1States, // Alarm1States
                             alarmSmpl.Alarm2States, // Alarm2States
                             BeltevoProtoAStateHelper.ULogger.GetCdbAlarmFlagsFromAlarmSampleAsInt(alarmSmpl), //Flags
-                            CdbULoggerDataStorer.AlarmSampleActionToByte(alarmSmpl.Action), // Action
+                            CdbULoggerDataStorer.AlarmSampleActionToByte(alarmSmpl.AlarmAction), // Action
                             (smpl.Interrupt ? "1" : "0") // Interrupt
                             ));
 
@@ -355,33 +355,33 @@ namespace Melvitia.ObtaZaStorers.ULogger
             
         }
 
-        public static byte AlarmSampleActionToByte(RecordCodecs.AlarmAction action)
+        public static byte AlarmSampleActionToByte(RecordCodecs.AlarmActions action)
         {
-            if (object.Equals(action, RecordCodecs.AlarmAction.None))
+            if (object.Equals(action, RecordCodecs.AlarmActions.None))
             {
                 return 0;
             }
-            if (object.Equals(action, RecordCodecs.AlarmAction.RecOn))
+            if (object.Equals(action, RecordCodecs.AlarmActions.RecOn))
             {
                 return 1;
             }
-            if (object.Equals(action, RecordCodecs.AlarmAction.MuteFromDevice))
+            if (object.Equals(action, RecordCodecs.AlarmActions.MuteFromDevice))
             {
                 return 2;
             }
-            if (object.Equals(action, RecordCodecs.AlarmAction.MuteFromComputer))
+            if (object.Equals(action, RecordCodecs.AlarmActions.MuteFromComputer))
             {
                 return 3;
             }
-            if (object.Equals(action, RecordCodecs.AlarmAction.RecOffFromDevice))
+            if (object.Equals(action, RecordCodecs.AlarmActions.RecOffFromDevice))
             {
                 return 4;
             }
-            if (object.Equals(action, RecordCodecs.AlarmAction.RecOffFromComputer))
+            if (object.Equals(action, RecordCodecs.AlarmActions.RecOffFromComputer))
             {
                 return 5;
             }
-            if (object.Equals(action, RecordCodecs.AlarmAction.RecOffFromFirmware))
+            if (object.Equals(action, RecordCodecs.AlarmActions.RecOffFromFirmware))
             {
                 return 6;
             }
