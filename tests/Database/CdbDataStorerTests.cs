@@ -4,6 +4,8 @@ using Melvitia.ObtaZa;
 using Melvitia.ObtaZaStorers;
 using Melvitia.ObtaZaStorers.Common;
 using Melvitia.RecordCodecs;
+using Melvitia.Types;
+using EvdaVan.ConvertUtils;
 using Xunit;
 using static Melvitia.Tests.Database.CdbTests;
 using static Melvitia.Tests.Records.RecordMemory;
@@ -57,6 +59,29 @@ namespace Melvitia.Tests.Database
 
             Assert.Equal(new[] { 0, 1, 0, 3, 0, 11 }, new[] { second.Devs.Inserted, second.Devs.Ignored, second.Chans.Inserted, second.Chans.Ignored, second.Samples.Inserted, second.Samples.Ignored });
             Assert.Equal(11L, Query(pars, "SELECT (SELECT COUNT(*) FROM DataAnalog) + (SELECT COUNT(*) FROM DataBinary) + (SELECT COUNT(*) FROM DataAlarm)"));
+        }
+        [Fact]
+        public void MultiloggerOnlineValuesAreStoredWithTheirDevice()
+        {
+            ConnPars pars = LoadConnPars();
+            DateTime deviceTime = new DateTime(2026, 5, 4, 10, 30, 0);
+
+            using (MultiloggerOnlineCdbStorer storer = new Cdb(pars).CreateMultiloggerOnlineCdbStorer())
+            {
+                storer.procInsertOnlineMulDataToTmp(1, 1, "Room", "Temperature", "°C", 1, null, null,
+                    new FloatAndStateCommon(4.5f), new FloatAndStateCommon(3f), new FloatAndStateCommon(0, FloatStateEnum.Undef), false, true, false);
+                storer.procInsertOnlineMulDataToTmp(3, 2, "Door", "Contact", null, 0, "closed", "open",
+                    new FloatAndStateCommon(0, FloatStateEnum.Undef), new FloatAndStateCommon(0, FloatStateEnum.Undef), new FloatAndStateCommon(0, FloatStateEnum.Undef), true, false, false);
+                storer.procInsertDataLinkMul("DataLink on test", DateTime.UtcNow, deviceTime, 87654321, "Freezer", 5,
+                    new byte[] { 0, 1 }, new byte[] { 0, 0 }, new byte[] { 0x20, 0 }, 60, "device-ip");
+            }
+
+            string ids = "(SELECT v.IdVirtCh FROM VirtChannel v JOIN Device d ON d.IdDevice = v.IdDevice WHERE d.SerialNumber = 87654321)";
+            Assert.Equal("4.5 3 - 2", Query(pars, "SELECT CONCAT_WS(' ', Value, ValueMin, COALESCE(ValueMax, '-'), Flags) FROM DataAnalog WHERE Dt = '2026-05-04 10:30' AND IdVirtCh IN " + ids));
+            Assert.Equal(1L, Convert.ToInt64(Query(pars, "SELECT State FROM DataBinary WHERE Dt = '2026-05-04 10:30' AND IdVirtCh IN " + ids)));
+            Assert.Equal("0001 2000", Query(pars, "SELECT CONCAT_WS(' ', HEX(Alarm1), HEX(AlarmFlags)) FROM DataAlarm WHERE Dt = '2026-05-04 10:30' AND IdVirtCh IN " + ids));
+            Assert.Equal("Freezer 60", Query(pars, "SELECT CONCAT_WS(' ', d.Description, l.OnlineInterval) FROM DataLinkMul l JOIN Device d ON d.IdDevice = l.IdDevice WHERE d.SerialNumber = 87654321"));
+            Assert.Equal(0L, Query(pars, "SELECT COUNT(*) FROM OnlineMulDataTmp"));
         }
     }
 }
