@@ -4,6 +4,7 @@ using Melvitia.ObtaZa;
 using Melvitia.ObtaZaStorers;
 using Melvitia.ObtaZaStorers.Common;
 using Melvitia.RecordCodecs;
+using Melvitia.RecordCodecs.ULogger;
 using Melvitia.Types;
 using EvdaVan.ConvertUtils;
 using Xunit;
@@ -15,9 +16,9 @@ namespace Melvitia.Tests.Database
     [Collection("ObtaZa database")]
     public class CdbDataStorerTests
     {
-        private static CdbStorerResult Store(Cdb cdb, RecordData rec)
+        private static CdbStorerResult Store(Cdb cdb, RecordData rec, MSXDevType devType = MSXDevType.Multilogger)
         {
-            CdbDataStorer storer = CdbDataStorer.Create(cdb, rec, MSXDevType.Multilogger, "cold-room.msx");
+            CdbDataStorer storer = CdbDataStorer.Create(cdb, rec, devType, "cold-room.msx");
             storer.Init();
             do
             {
@@ -60,6 +61,24 @@ namespace Melvitia.Tests.Database
             Assert.Equal(new[] { 0, 1, 0, 3, 0, 11 }, new[] { second.Devs.Inserted, second.Devs.Ignored, second.Chans.Inserted, second.Chans.Ignored, second.Samples.Inserted, second.Samples.Ignored });
             Assert.Equal(11L, Query(pars, "SELECT (SELECT COUNT(*) FROM DataAnalog) + (SELECT COUNT(*) FROM DataBinary) + (SELECT COUNT(*) FROM DataAlarm)"));
         }
+        [Fact]
+        public void ULoggerRecordIsStoredWithItsAlarmChannel()
+        {
+            ConnPars pars = LoadConnPars();
+            byte[] data = Join(Page(ULogHead(0, T0.AddDays(7), 0, 0x0001, 0x01), Value(1.25f), Value(1.5f),
+                Item(0xFFD4, 0x0000, T0.AddDays(7).AddSeconds(2 * Interval), 0x01)));
+            Codec codec = new CodecULogger(data, ULoggerConfig(), fwVerArr: new byte[] { 1, 2 });
+            Assert.True(codec.Decode(), codec.ErrorReportsToString());
+
+            CdbStorerResult res = Store(new Cdb(pars), codec.RecordData, MSXDevType.ULogger);
+
+            Assert.Equal(3, res.Chans.Inserted + res.Chans.Ignored);
+            Assert.Equal(codec.RecordData.Samples.Count, res.Samples.Inserted + res.Samples.Ignored);
+            string ids = "(SELECT v.IdVirtCh FROM VirtChannel v JOIN Device d ON d.IdDevice = v.IdDevice WHERE d.DevFamily = 3 AND d.SerialNumber = 112233)";
+            Assert.Equal((long)codec.RecordData.Samples.Count, Query(pars, string.Format("SELECT (SELECT COUNT(*) FROM DataAnalog WHERE IdVirtCh IN {0}) + (SELECT COUNT(*) FROM DataBinary WHERE IdVirtCh IN {0}) + (SELECT COUNT(*) FROM DataAlarm WHERE IdVirtCh IN {0})", ids)));
+            Assert.Equal("9:3 2:2 1:1", Query(pars, "SELECT GROUP_CONCAT(CONCAT(v.PhysicalNumber, ':', v.DataType) ORDER BY v.IdVirtCh SEPARATOR ' ') FROM VirtChannel v JOIN Device d ON d.IdDevice = v.IdDevice WHERE d.DevFamily = 3 AND d.SerialNumber = 112233"));
+        }
+
         [Fact]
         public void MultiloggerOnlineValuesAreStoredWithTheirDevice()
         {
