@@ -62,21 +62,27 @@ namespace Melvitia.Tests.Database
             Assert.Equal(11L, Query(pars, "SELECT (SELECT COUNT(*) FROM DataAnalog) + (SELECT COUNT(*) FROM DataBinary) + (SELECT COUNT(*) FROM DataAlarm)"));
         }
         [Fact]
-        public void ULoggerRecordIsStoredWithItsAlarmChannel()
+        public void ULoggerRecordIsStoredWithItsAlarmChannelAndAModemSampleAtTheEndSkipped()
         {
             ConnPars pars = LoadConnPars();
+            string ids = "(SELECT v.IdVirtCh FROM VirtChannel v JOIN Device d ON d.IdDevice = v.IdDevice WHERE d.DevFamily = 3 AND d.SerialNumber = 112233)";
+            foreach (string table in new[] { "DataAlarm", "DataAnalog", "DataBinary" })
+            {
+                Query(pars, "DELETE FROM " + table + " WHERE IdVirtCh IN " + ids);
+            }
             byte[] data = Join(Page(ULogHead(0, T0.AddDays(7), 0, 0x0001, 0x01), Value(1.25f), Value(1.5f),
                 Item(0xFFD4, 0x0000, T0.AddDays(7).AddSeconds(2 * Interval), 0x01)));
             Codec codec = new CodecULogger(data, ULoggerConfig(), fwVerArr: new byte[] { 1, 2 });
             Assert.True(codec.Decode(), codec.ErrorReportsToString());
+            int stored = codec.RecordData.Samples.Count;
+            codec.RecordData.Samples.Add(new ModemSampleULogger { ChannelId = codec.RecordData.Channels[0].Id, DateTime = T0.AddDays(8) });
 
             CdbStorerResult res = Store(new Cdb(pars), codec.RecordData, MSXDevType.ULogger);
 
             Assert.Equal(3, res.Chans.Inserted + res.Chans.Ignored);
-            Assert.Equal(codec.RecordData.Samples.Count, res.Samples.Inserted + res.Samples.Ignored);
-            string ids = "(SELECT v.IdVirtCh FROM VirtChannel v JOIN Device d ON d.IdDevice = v.IdDevice WHERE d.DevFamily = 3 AND d.SerialNumber = 112233)";
-            Assert.Equal((long)codec.RecordData.Samples.Count, Query(pars, string.Format("SELECT (SELECT COUNT(*) FROM DataAnalog WHERE IdVirtCh IN {0}) + (SELECT COUNT(*) FROM DataBinary WHERE IdVirtCh IN {0}) + (SELECT COUNT(*) FROM DataAlarm WHERE IdVirtCh IN {0})", ids)));
-            Assert.Equal("9:3 2:2 1:1", Query(pars, "SELECT GROUP_CONCAT(CONCAT(v.PhysicalNumber, ':', v.DataType) ORDER BY v.IdVirtCh SEPARATOR ' ') FROM VirtChannel v JOIN Device d ON d.IdDevice = v.IdDevice WHERE d.DevFamily = 3 AND d.SerialNumber = 112233"));
+            Assert.Equal(stored, res.Samples.Inserted);
+            Assert.Equal((long)stored, Query(pars, string.Format("SELECT (SELECT COUNT(*) FROM DataAnalog WHERE IdVirtCh IN {0}) + (SELECT COUNT(*) FROM DataBinary WHERE IdVirtCh IN {0}) + (SELECT COUNT(*) FROM DataAlarm WHERE IdVirtCh IN {0})", ids)));
+            Assert.Equal("9:3 2:2 1:1", Query(pars, "SELECT GROUP_CONCAT(CONCAT(v.PhysicalNumber, ':', v.DataType) ORDER BY v.IdVirtCh SEPARATOR ' ') FROM VirtChannel v WHERE v.IdVirtCh IN " + ids));
         }
 
         [Fact]
