@@ -56,5 +56,13 @@ namespace Melvitia.Configuration.Types.ULogger
         co2,
         co2Percent,
         batteryVoltage,
+        // Computed by the online display from a temperature and an RH channel (027 ULoggerViewModel).
+        AbsoluteHumidity,
+        SpecificHumidity,
+        MixRatio,
+        SpecificEnthalpy,
+        Humidex,
+        // A channel the online display hides on the hd35at_t1d kind.
+        Grms,
     }
 }

@@ -26,6 +26,7 @@ namespace Melvitia.CommService.Common.OperationThreads.ULogger
 	[KnownType(typeof(ULoggerReadConfResponseData))]
 	[KnownType(typeof(ULoggerReadDataMemoryResponseData))]
 	[KnownType(typeof(ULoggerKeepEditConfFromPcModeResponseData))]
+	[KnownType(typeof(ULoggerReadCurrentMeasuredDataResponseData))]
 	public class ULoggerResponseData : OpResponseData
 	{
 	}

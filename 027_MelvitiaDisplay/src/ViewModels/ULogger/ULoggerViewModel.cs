@@ -11,7 +11,7 @@
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
 using Melvitia.Configuration.Types;
-using Melvitia.Configuration.Types.Resources;
+using Melvitia.Display.Resources;
 using Melvitia.Configuration.Types.ULogger;
 using Melvitia.Display.Models;
 using Melvitia.Display.ViewModels.Graphs;
@@ -20,6 +20,7 @@ using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.ServiceUtils;
 using Melvitia.ServiceUtils.EventHandlers;
 using Melvitia.Types;
+using Melvitia.VisionDataModel;
 using EvdaVan.ConvertUtils;
 using System;
 using System.Collections.Generic;
@@ -416,7 +417,7 @@ namespace Melvitia.Display.ViewModels.ULogger
         /// after IsAlarm is set from Alarm1 and Alarm2, because it only ORs more causes into that
         /// value.
         /// </summary>
-        public override void NewDisplayData(Configuration configuration, IReadCurrentMeasuredResponseData currentMeasuredData, DateTime valuePCTime)
+        public override void NewDisplayData(Configuration.Types.Configuration configuration, IReadCurrentMeasuredResponseData currentMeasuredData, DateTime valuePCTime)
         {
             #region initialize
 
@@ -625,7 +626,7 @@ namespace Melvitia.Display.ViewModels.ULogger
                 // keeps repeated Loads from adding duplicates. When HasUloggerComputedValues is
                 // false none of these blocks run, so derived channels already in the configuration
                 // stay.
-                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.Humidity))
+                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.absoluteHumidity))
                 {
                     ChannelULogger channel = this.ULoggerConfiguration.Channels.FirstOrDefault(ch => ch.Type == ChannelTypeEnum.AbsoluteHumidity);
                     if (channel == null)
@@ -655,7 +656,7 @@ namespace Melvitia.Display.ViewModels.ULogger
                 #region m humidity gram per kilogram
 
                 // Specific humidity uses channel number 10.
-                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.SpecificHumidity))
+                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.specificHumidity))
                 {
                     ChannelULogger channel = this.ULoggerConfiguration.Channels.FirstOrDefault(ch => ch.Type == ChannelTypeEnum.SpecificHumidity);
                     if (channel == null)
@@ -685,7 +686,7 @@ namespace Melvitia.Display.ViewModels.ULogger
                 #region d humidity gram per kilogram
 
                 // Mix ratio uses number 11 and the same "g/Kg" unit string as specific humidity.
-                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.MixRatio))
+                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.mixingRatio))
                 {
                     ChannelULogger channel = this.ULoggerConfiguration.Channels.FirstOrDefault(ch => ch.Type == ChannelTypeEnum.MixRatio);
                     if (channel == null)
@@ -715,7 +716,7 @@ namespace Melvitia.Display.ViewModels.ULogger
                 #region enthalpy kiloJoule per kilogram
 
                 // Specific enthalpy uses number 12 and is reported in kJ/kg.
-                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.SpecificEnthalpy))
+                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.specificEnthalpy))
                 {
                     ChannelULogger channel = this.ULoggerConfiguration.Channels.FirstOrDefault(ch => ch.Type == ChannelTypeEnum.SpecificEnthalpy);
                     if (channel == null)
@@ -745,7 +746,7 @@ namespace Melvitia.Display.ViewModels.ULogger
                 #region humidex
 
                 // Humidex uses number 13 and is reported in °C.
-                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.Humidex))
+                if (this.tempUnitAndCompQuantitySettings.ComputedQuantities.Exists(i => i == ComputedQuantitiesEnum.humidex))
                 {
                     ChannelULogger channel = this.ULoggerConfiguration.Channels.FirstOrDefault(ch => ch.Type == ChannelTypeEnum.Humidex);
                     if (channel == null)
