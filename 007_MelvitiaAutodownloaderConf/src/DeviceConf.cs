@@ -44,13 +44,14 @@ namespace Melvitia.AutodownloaderConf
 
     public DeviceConf Clone()
     {
-      // IsSecure, UserName and Password are not passed to the copy, so the clone gets their
-      // defaults.
       return new DeviceConf(DevIdent.Clone() as DeviceIdent,
         ScheduleConf != null ? ScheduleConf.Clone() : null)
       {
         RecordDesc = RecordDesc,
-        DeleteRecordAfterAutodownload = DeleteRecordAfterAutodownload
+        DeleteRecordAfterAutodownload = DeleteRecordAfterAutodownload,
+        IsSecure = IsSecure,
+        UserName = UserName,
+        Password = Password != null ? (byte[])Password.Clone() : null
       }
       ;
     }

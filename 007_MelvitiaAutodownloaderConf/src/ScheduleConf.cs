@@ -20,7 +20,7 @@ namespace Melvitia.AutodownloaderConf
     public ScheduleConf()
     {
       Kind = ScheduleKind.OnceADay;
-      OnceDayDays = DayOfWeekFlaggedEnum.Every;
+      OnceDayDays = DayOfWeekFlaggedEnum.All;
       // Only the TimeOfDay part is used; the date part is ignored by both scheduling and the info
       // text.
       OnceDayTimeOfDay = new DateTime(1, 1, 1, 0, 0, 0);
@@ -140,14 +140,14 @@ namespace Melvitia.AutodownloaderConf
                 tmpDays.Clear();
               }
             };
-            // Relies on the enum values being in weekday order; None and Every are combined values
+            // Relies on the enum values being in weekday order; None and All are combined values
             // and are skipped so they do not break or join runs.
             foreach(DayOfWeekFlaggedEnum x in Enum.GetValues(typeof(DayOfWeekFlaggedEnum)))
             {
               switch (x)
               {
                 case DayOfWeekFlaggedEnum.None: break;
-                case DayOfWeekFlaggedEnum.Every: break;
+                case DayOfWeekFlaggedEnum.All: break;
                 default:
                   {
                     if (OnceDayDays.HasFlag(x)) tmpDays.Add(x);

@@ -37,8 +37,10 @@ namespace Melvitia.AutodownloaderBusiness
 					try
 					{
 						TurtleConsts.Instance.LoadXMLInitFile();
-						Cfg = AutodownloaderConfiguration.LoadConf(System.IO.Path.Combine(TurtleConsts.Instance.AppDataFolder, "AutodownloaderConfiguration.xml"));
-						Cfg.SetFileStorerAndDeviceConfsNotAssignedToDefault();
+						string cfgFile = System.IO.Path.Combine(TurtleConsts.Instance.AppDataFolder, "AutodownloaderConfiguration.xml");
+						Cfg = AutodownloaderConfiguration.LoadConf(cfgFile);
+						if (Cfg == null) throw new System.IO.FileNotFoundException("Configuration file is missing or unreadable.", cfgFile);
+						Cfg.SetAllNotAssignedToDefault();
 						Cfg.Verify();
 						if (Cfg.FileStorerConf.DestFolder == null)
 						{
@@ -52,6 +54,7 @@ namespace Melvitia.AutodownloaderBusiness
 					{
 						BusinessLog.Append(LogTypeEnum.Error, string.Format("BusinessManager: Failed to load configuration: {0}", exc.Message));
 						BusinessLog.Append(LogTypeEnum.Diagnostics, string.Format("BusinessManager: Failed to load configuration: {0}", new ExcExplorer(exc).FullDebug));
+						Thread.Sleep(1000);
 					}
 				}
 

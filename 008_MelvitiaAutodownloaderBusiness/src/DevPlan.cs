@@ -48,7 +48,7 @@ namespace Melvitia.AutodownloaderBusiness
 			if (asapMechanismIsActive)
 			{
 				NearestPointExists = true;
-				NearestPointDT = DateTimeHelper.RoundUp(now, IntervalHelper.GetIntervalTimeSpan(IntervalEnum.Minute1));
+				NearestPointDT = DateTimeHelper.RoundUp(now, IntervalHelper.GetIntervalTimeSpan(IntervalEnum._1min));
 			}
 			else
 			{

@@ -7,11 +7,10 @@ using Melvitia.AutodownloaderBusiness;
 using Melvitia.AutodownloaderConf;
 using Melvitia.ObtaZa;
 using Melvitia.CommService.Common;
-using Melvitia.CommService.Common.Authenticity;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Common.OperationThreads.RSLogger;
 using Melvitia.CommService.Common.OperationThreads.ULogger;
-using Melvitia.CommService.Common.OperationThreads.UnknownDevice;
+using Melvitia.CommService.Common.OperationThreads.DummySearchDevice;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.CommServiceOperationProcessorForServices;
 using Melvitia.Exceptions;
@@ -59,7 +58,7 @@ namespace Melvitia.AutodownloaderBusiness
             {
                 secureCommCredentials = new SecureCommCredentials
                 {
-                    PasswordType = SecureCommCredentials.PasswordTypeEnum.Sha1Pass, // always Sha1Pass in AutodownloaderService
+                    PasswordType = SecureCommCredentials.PasswordTypeEnum.Sha1ComputedHash, // always Sha1Pass in AutodownloaderService
                     Username = devPlan.DevConf.UserName,
                     Sha1Pass = new Func<byte[]>(() =>	    // ensure sent is copy of password not it
                     {
@@ -141,7 +140,7 @@ namespace Melvitia.AutodownloaderBusiness
                     BusinessLog.Append(LogTypeEnum.Info, $"{ProcessorInfo} : Data memory successfully downloaded.");
 
                     // erase memory
-                    if (devPlan.DevConf.DeleteRecordAfterAutodownload && devPlan.DevIdent.DevType != DevType.RSLogger)
+                    if (devPlan.DevConf.DeleteRecordAfterAutodownload && DevIdent.DevType != DevType.RSLogger)
                     {
                         // EraseDevRecord returns false on success. A failed erase does not stop
                         // the run, but the result will be reported as failed.
@@ -267,7 +266,7 @@ namespace Melvitia.AutodownloaderBusiness
                 {
                     // A failed or terminated decode ends the run before any export, so nothing
                     // partial is written to CSV or the database.
-                    if (DecodeData(DevIdent.DevType, data, ref recData))
+                    if (DecodeData(DevIdent.DevType, data, out recData))
                     {
                         return;
                     }
@@ -500,11 +499,11 @@ namespace Melvitia.AutodownloaderBusiness
             Exception exDoOperation;
             var result = DoOperation(searchIdent, OpType.AutodetectPing, null, out OpResponseData, out exDoOperation);
 
-            if (Terminated || result == OperationProcessorResultEnum.TERMINATED)
+            if (Terminated || result == OperationProcessorResultEnum.Canceled)
             {
                 return true;
             }
-            else if (result == OperationProcessorResultEnum.Exception)
+            else if (result == OperationProcessorResultEnum.Error)
             {
                 LogAppendDelegate(LogTypeEnum.Error,
                                   string.Format($"{(LogInfo != string.Empty ? LogInfo + ": " : string.Empty)} DeviceIdentification: {DevIdent} Autodetect ping failed:{Environment.NewLine}{{0}}",
@@ -537,11 +536,11 @@ namespace Melvitia.AutodownloaderBusiness
             Exception exDoOperation;
             var result = DoOperation(DevIdent, OpType.Ping, null, out OpResponseData, out exDoOperation);
 
-            if (Terminated || result == OperationProcessorResultEnum.TERMINATED)
+            if (Terminated || result == OperationProcessorResultEnum.Canceled)
             {
                 return true;
             }
-            else if (result == OperationProcessorResultEnum.Exception)
+            else if (result == OperationProcessorResultEnum.Error)
             {
                 LogAppendDelegate(LogTypeEnum.Error,
                                   string.Format($"{(LogInfo != string.Empty ? LogInfo + ": " : string.Empty)} DeviceIdentification: {DevIdent} Ping failed:{Environment.NewLine}{{0}}",
@@ -571,7 +570,7 @@ namespace Melvitia.AutodownloaderBusiness
             {
                 switch (businessManager.Cfg.FileStorerConf.SubfolderBy)
                 {
-                    case FileStorerSubfolderByEnum.None:
+                    case FileStorerSubfolderByEnum.SN:
                         return PreparePath(businessManager.Cfg.FileStorerConf.DestFolder,
                                            PingResponse.SerialNumber);
 
