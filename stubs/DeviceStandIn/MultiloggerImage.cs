@@ -5,7 +5,8 @@
  * library, the builder (002) and the codec (036) share. What else the project's own code shows:
  *  - configuration EEPROM 64 KiB = 256 pages of 256 bytes, addressed as {0x81, 0x00, page, offset}
  *    (001 WriteConfigurationOpThread), the configuration number NConf (BCD 01..99) at byte 255
- *    (036 CodecMultilogger: rawConfig[255], global part from 256, channels from 512);
+ *    (036 CodecMultilogger: rawConfig[255], global part from 256, channels from 512); its page map is
+ *    021 EepromSectionPagesHelper, its bytes 002 MultiloggerEepromLayout (an image to load: 002 Encode);
  *  - RTC: 16 bytes read in the order of 021 ReadRtcDataPosConsts, 7 bytes written in the order of
  *    WriteRtcDataPosConsts, all BCD;
  *  - data flash pages read by cmd 0x13 with data {0x10} and the page address as sub-address; page id
@@ -35,8 +36,8 @@ namespace DeviceStandIn
 {
     public class MultiloggerImage
     {
-        public const int EEPROM_LENGTH = 0x10000;
-        public const int NCONF_POS = 255;
+        public const int EEPROM_LENGTH = EepromSectionPagesHelper.EEPROM_LENGTH;
+        public const int NCONF_POS = EepromSectionPagesHelper.NCONF_ADDRESS;
         public const int DATAFLASH_PAGE_LENGTH = Consts.DATAFLASH_PAGE_LENGTH;
         public const int DATAFLASH_PAGES_COUNT = Consts.DATAFLASH_PAGES_COUNT;
         public const byte AREA_EEPROM = 0x81;
