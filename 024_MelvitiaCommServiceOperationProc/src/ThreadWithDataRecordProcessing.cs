@@ -193,7 +193,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 						{
 							MultiloggerReadDataMemoryResponseData multiloggerReadDataMemoryResponseData = readDevRecordResponseData as MultiloggerReadDataMemoryResponseData;
 							codec = new CodecMultilogger(multiloggerReadDataMemoryResponseData.Data,
-								multiloggerReadDataMemoryResponseData.ReadConfData.ConfData);
+								multiloggerReadDataMemoryResponseData.ReadConf.ConfData);
 						}
 						break;
 
@@ -209,8 +209,8 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 						{
 							ULoggerReadDataMemoryResponseData uloggerReadDataMemoryResponseData = readDevRecordResponseData as ULoggerReadDataMemoryResponseData;
 							codec = new CodecULogger(uloggerReadDataMemoryResponseData.Data,
-								uloggerReadDataMemoryResponseData.ReadConfData.ConfData,
-								fwVerArr: uloggerReadDataMemoryResponseData.ReadConfData.FwVerArr);
+								uloggerReadDataMemoryResponseData.ReadConf.ConfData,
+								fwVerArr: uloggerReadDataMemoryResponseData.ReadConf.FwVerArr);
 						}
 						break;
 
