@@ -206,7 +206,10 @@ namespace Melvitia.AutodownloaderBusiness
                         case DevType.Multilogger:
 
                             msxEntries = MsxMultiloggerHelper.DataMemoryToMsxEntries(
-                                data as MultiloggerReadDataMemoryResponseData,
+                                (data as MultiloggerReadDataMemoryResponseData).Data,
+                                (data as IRecordsResponseData).ReadConfData.ConfData,
+                                (data as IRecordsResponseData).ReadConfData.FwVerArr,
+                                (data as IRecordsResponseData).ReadConfData.DeviceInfoData,
                                 path,
                                 pingResponse.SerialNumber,
                                 timeOfOperation,
@@ -219,7 +222,10 @@ namespace Melvitia.AutodownloaderBusiness
                         case DevType.RSLogger:
 
                             msxEntries = MsxRSLoggerHelper.DataMemoryToMsxEntries(
-                                data as RSLoggerReadDataMemoryResponseData,
+                                (data as RSLoggerReadDataMemoryResponseData).Data,
+                                (data as IRecordsResponseData).ReadConfData.ConfData,
+                                (data as IRecordsResponseData).ReadConfData.FwVerArr,
+                                (data as IRecordsResponseData).ReadConfData.DeviceInfoData,
                                 path,
                                 PingResponse.SerialNumber,
                                 timeOfOperation,
@@ -232,7 +238,10 @@ namespace Melvitia.AutodownloaderBusiness
                         case DevType.ULogger:
 
                             msxEntries = MsxULoggerHelper.DataMemoryToMsxEntries(
-                                data as ULoggerReadDataMemoryResponseData,
+                                (data as ULoggerReadDataMemoryResponseData).Data,
+                                (data as IRecordsResponseData).ReadConfData.ConfData,
+                                (data as IRecordsResponseData).ReadConfData.FwVerArr,
+                                (data as IRecordsResponseData).ReadConfData.DeviceInfoData,
                                 path,
                                 PingResponse.SerialNumber,
                                 timeOfOperation,
