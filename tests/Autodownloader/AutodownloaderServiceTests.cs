@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using Melvitia.AutodownloaderBusiness;
+using Melvitia.AutodownloaderConf;
+using Melvitia.CommService.Common;
+using Melvitia.CommService.Wcf;
+using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.VisionCommon;
+using Xunit;
+
+namespace Melvitia.Tests.Autodownloader
+{
+    /// <summary>
+    /// The business layer the Autodownloader service starts (BusinessManagerWrapper.Create), with
+    /// its configuration in the app data folder (XDG_CONFIG_HOME points Mono's ApplicationData at a
+    /// temporary folder) and the communication service hosted in this process at the address of the
+    /// tests' .config, which OperationProcessor's CommServiceClient takes.
+    /// </summary>
+    public class AutodownloaderServiceTests
+    {
+        private static int ClosedPort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static Result WaitForResult(string resultsFile, DeviceIdent ident, Func<Result, bool> what, TimeSpan timeout)
+        {
+            DateTime end = DateTime.Now + timeout;
+            while (DateTime.Now < end)
+            {
+                Thread.Sleep(200);
+                try
+                {
+                    Result r = ResultsController.Load(resultsFile).GetResult(ident);
+                    if (r != null && what(r)) return r;
+                }
+                catch (Exception) { }   // the service may be writing the file
+            }
+            return null;
+        }
+
+        [Fact]
+        public void DeviceThatDoesNotAnswerRecordsAFailureAndIsRetried()
+        {
+            string oldXdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            string tmp = Path.Combine(Path.GetTempPath(), "autodl-" + Guid.NewGuid().ToString("N"));
+            var host = new ServiceHost(typeof(CommServiceWcf));
+            host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:9411/CommService");
+            host.Open();
+            BusinessManagerWrapper service = null;
+            try
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", tmp);
+                Directory.CreateDirectory(TurtleConsts.Instance.AppDataFolder);
+
+                var ident = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = ClosedPort() }, SerialNumber = 4242 };
+                var conf = new AutodownloaderConfiguration();
+                conf.FileStorerConf.DestFolder = Path.Combine(tmp, "records");
+                conf.DeviceConfs.Add(new DeviceConf(ident, new ScheduleConf { OnceDayTimeOfDay = DateTime.Now.AddSeconds(2), DwnlAsSoonAsPosAfterFailOrSvcOff = true }));
+                AutodownloaderConfiguration.SaveConf(conf, Path.Combine(TurtleConsts.Instance.AppDataFolder, AutodownloaderConfiguration.CONF_FILENAME));
+                string resultsFile = Path.Combine(TurtleConsts.Instance.AppDataFolder, ResultsController.RESULTS_FILENAME);
+
+                service = BusinessManagerWrapper.Create();
+
+                Result failed = WaitForResult(resultsFile, ident, r => !r.Success, TimeSpan.FromSeconds(30));
+                Assert.NotNull(failed);
+                // after a failure the device is planned as soon as possible: at the next whole minute
+                Result retried = WaitForResult(resultsFile, ident, r => r.DT > failed.DT, TimeSpan.FromSeconds(75));
+                Assert.NotNull(retried);
+                Assert.False(retried.Success);
+                Assert.False(Directory.Exists(conf.FileStorerConf.DestFolder));
+            }
+            finally
+            {
+                if (service != null) service.Stop();
+                host.Abort();
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
+                if (Directory.Exists(tmp)) Directory.Delete(tmp, true);
+            }
+        }
+    }
+}
