@@ -1,5 +1,4 @@
 using Melvitia.ObtaZa;
-using Melvitia.ZenveNix;
 using Melvitia.ObtaZaStorers.Multilogger;
 using Melvitia.CommunicationLibrary;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
@@ -185,7 +184,7 @@ namespace Melvitia.DataLinkBusiness
                     bool canRunHistory = cache.DecodedConfig.XPort.DataLink.RecordDownloadEnabled;
 
                     if (canRunHistory == true 
-                        && FwHelper.CompareFw(pingResponse.FW, Consts.FW_VER_XPORT_FROM_BATTERY) >= 0)
+                        && FwHelper.CompareFw(pingResponse.FW, DataLinkConsts.FW_VER_XPORT_FROM_BATTERY) >= 0)
                     {
                         //can reach battery state
 
@@ -196,11 +195,11 @@ namespace Melvitia.DataLinkBusiness
                             return;
                         }
 
-                        var aState = AStateHelper.ByteArrayToAState(((MultiloggerReadCurrentDevStatesResponseData)responseData).AState, 0);
+                        var aState = AStateHelper.ByteArrayToAState(((MultiloggerReadCurrentDevStatesResponseData)responseData).Data, 0);
 
                         bool o = AStateHelper.Multilogger.GetAStateBit(aState, AStateBitsMultiloggerEnum.ERR_BATT_CRIT);
 
-                        if (o == false)
+                        if (o == true)
                         {
                             canRunHistory = false;
                         }
@@ -266,19 +265,19 @@ namespace Melvitia.DataLinkBusiness
                 return true;
             }
 
-            if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.KILLED)
+            if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Canceled)
             {
                 //business manager will end device connection
 
 
                 return true;
             }
-            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.ERROR)
+            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Error)
             {
                 //nobody was with me during ping command but I was with someone
 
 
-                if (errSource == OperationProcessor.ErrorSourceEnum.OTHER_SOURCE)
+                if (errSource == OperationProcessor.ErrorSourceEnum.Other)
                 {
                     BusinessLog.Append(LogTypeEnum.Warning, string.Format(
                         "{0}: Opposite communication endpoint does not responded correctly. Unknown client call this service.",
@@ -311,11 +310,11 @@ namespace Melvitia.DataLinkBusiness
                 return true;
             }
 
-            if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.KILLED)
+            if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Canceled)
             {
                 return true;
             }
-            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.ERROR)
+            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Error)
             {
                 BusinessLog.Append(LogTypeEnum.Error, string.Format(
                   "{0}: Read current measured data failed:" + Environment.NewLine + "{1}",

@@ -103,11 +103,11 @@ namespace Melvitia.DataLinkBusiness
             {
                 return true;
             }
-            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.KILLED)
+            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Canceled)
             {
                 return true;
             }
-            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.ERROR)
+            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Error)
             {
 
                 //could not receive configuration yet! It must be before storer puts some online data.

@@ -4,7 +4,6 @@ using Melvitia.Configuration.Builder;
 using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Multilogger;
-using Melvitia.Configuration.Types.Multilogger.Enums;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.Exceptions;
@@ -18,6 +17,10 @@ namespace Melvitia.DataLinkBusiness
   {
     public const EepromSectionsEnum CFG_PAGES_ENUM = EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT;
     public static readonly System.Collections.BitArray CFG_PAGES_MASK = EepromSectionPagesHelper.GetPageFlags(CFG_PAGES_ENUM);
+    /// <summary>
+    /// Firmware (as the ping reports it) from which the device states tell the battery state.
+    /// </summary>
+    public static readonly byte[] FW_VER_XPORT_FROM_BATTERY = { 0x02, 0x00 };
   }
 
   public class MultiloggerCache

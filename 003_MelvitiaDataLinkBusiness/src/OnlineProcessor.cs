@@ -159,7 +159,7 @@ namespace Melvitia.DataLinkBusiness
                 {
                     if (channel.Measuring == true)
                     {
-                        if (channel.GetDataType(cache.DecodedConfig.Inputs) == Configuration.Types.Multilogger.ChannelMultilogger.DataTypeEnum.DIGITAL)
+                        if (channel.GetDataType(cache.DecodedConfig.Inputs) == Configuration.Types.Multilogger.ChannelMultilogger.DataTypeEnum.Binary)
                         {
                             BinaryChannel binaryChannel;
 
@@ -174,7 +174,7 @@ namespace Melvitia.DataLinkBusiness
                         {
                             channelList.Add(
                                 CodecMultilogger.CreateAnalogChannel(
-                                    cache.DecodedConfig.RecordMode == Configuration.Types.RecordModeEnum.AVERAGE,
+                                    cache.DecodedConfig.RecordMode == Configuration.Types.Multilogger.RecordModeEnum.avgMinMax,
                                     cache.DecodedConfig,
                                     channel));
                         }
@@ -192,7 +192,7 @@ namespace Melvitia.DataLinkBusiness
                         MultiloggerChannelCurrentMeassuredDataDecoded meassured = 
                             (MultiloggerChannelCurrentMeassuredDataDecoded)data.GetChannelByNumber(channel.PhysicalNumber);
 
-                        if (channel is BinaryChannel && channel.DeviceType == DevType.BINARY)
+                        if (channel is BinaryChannel && channel.DataType == DataTypeEnum.Binary)
                         {
                             builder.AppendLine(string.Format("#{0} {1} {2}/{3} value = {4}/{5}/{6}",
                                 ((BinaryChannel)channel).PhysicalNumber,
@@ -255,7 +255,7 @@ namespace Melvitia.DataLinkBusiness
                         {
                             BinaryChannel binaryChannel = (BinaryChannel)channel;
 
-                            int i = channel.InputNumber;
+                            int i = ((Melvitia.Configuration.Types.Multilogger.ChannelMultilogger)binaryChannel.ConfigChannel).Input;
 
                             if (i != 2 && i != 3)
                             {
@@ -338,11 +338,11 @@ namespace Melvitia.DataLinkBusiness
                 return true;
             }
 
-            if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.KILLED)
+            if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Canceled)
             {
                 return true;
             }
-            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.ERROR)
+            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Error)
             {
                 BusinessLog.Append(LogTypeEnum.Error, string.Format(
                   "{0}: Read current measured data failed:" + Environment.NewLine + "{1}",
@@ -377,11 +377,11 @@ namespace Melvitia.DataLinkBusiness
                 return true;
             }
 
-            if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.KILLED)
+            if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Canceled)
             {
                 return true;
             }
-            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.ERROR)
+            else if (r == CommServiceOperationProcessorForServices.OperationProcessorResultEnum.Error)
             {
                 BusinessLog.Append(LogTypeEnum.Error, string.Format(
                   "{0}: Keep connection ping failed:" + Environment.NewLine + "{1}",

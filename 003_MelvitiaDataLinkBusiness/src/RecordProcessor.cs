@@ -4,7 +4,6 @@ using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
-using Melvitia.Configuration.Types.Multilogger.Enums;
 using Melvitia.CommServiceOperationProcessorForServices;
 using Melvitia.DataLinkCommon;
 using Melvitia.Exceptions;
@@ -82,7 +81,9 @@ namespace Melvitia.DataLinkBusiness
             throw new Exception("Can not prepare destination path.", ex);
           }
 
-          msx = MsxMultiloggerHelper.DataMemoryToMsxEntries(multiloggerReadDataMemoryResponseData, path, cache.SN, historyDateTimeMovedToPast, GetPCInfo(), ProgramID.DATALINK, pingResponse.DeviceDescription ?? "");
+          msx = MsxMultiloggerHelper.DataMemoryToMsxEntries(multiloggerReadDataMemoryResponseData.Data, multiloggerReadDataMemoryResponseData.ReadConf.ConfData,
+            multiloggerReadDataMemoryResponseData.ReadConf.FwVerArr, multiloggerReadDataMemoryResponseData.ReadConf.DeviceInfoData,
+            path, cache.SN, historyDateTimeMovedToPast, GetPCInfo(), ProgramID.DATALINK, pingResponse.DeviceDescription ?? "");
           MSXStorage.SaveToFileResultByException(msx);
           Log(LogTypeEnum.Info, string.Format("Data memory successfully saved to file \"{0}\".", msx.FileName));
         }

@@ -36,6 +36,8 @@ namespace Melvitia.CommService.Common.OperationThreads.Multilogger
 		#endregion
 
 		public ArraySegment<byte> FW { get { return new ArraySegment<byte>(Data, 0, 2); } }
+		/// <summary>Customer ID: the last byte of the extended firmware (assumed; 0 standard, 255 not set).</summary>
+		public byte CustID { get { return Data[5]; } }
 		public byte NConf { get { return Data[7]; } }
 		public byte SetupAct { get { return Data[8]; } }
 		public ushort AState { get { return (ushort)(Data[15] | (Data[16] << 8)); } }
