@@ -38,7 +38,8 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
 
         /// <summary>
         /// Pings the device. The operation fails when another device answers than the serial number
-        /// of the DeviceIdent names (unless the request asks to skip that check) and, with
+        /// of the DeviceIdent names (unless the request asks to skip that check, or the serial number
+        /// is not known yet: -1, as DataLink asks who connected) and, with
         /// checkSetupActIsRegular, when a setup is active on the device.
         /// </summary>
         protected override bool StartComm(bool checkSetupActIsRegular = true)
@@ -53,7 +54,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             LastStartCommResponseData = new MultiloggerPingResponseData(((MultiloggerProtocolResponse)cmd.Response).Packet.Data);
 
             bool snCheckSkip = requestData != null && requestData.StartCommSNCheckSkipRequested;
-            if (!snCheckSkip && DeviceIdent.SerialNumber.HasValue && DeviceIdent.SerialNumber.Value != LastStartCommResponseData.SerialNumber)
+            if (!snCheckSkip && DeviceIdent.SerialNumber.HasValue && DeviceIdent.SerialNumber.Value >= 0 && DeviceIdent.SerialNumber.Value != LastStartCommResponseData.SerialNumber)
             {
                 SetOpFailed(DevCommException.Create(string.Format("Expected serial number {0}, the device answered {1}.", DeviceIdent.SerialNumber.Value, LastStartCommResponseData.SerialNumber),
                     DevCommErrorEnum.StartOfCommunicationDetectedDifferentDeviceThenExpected));
