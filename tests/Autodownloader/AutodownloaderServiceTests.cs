@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using Melvitia.AutodownloaderBusiness;
@@ -22,15 +20,6 @@ namespace Melvitia.Tests.Autodownloader
     /// </summary>
     public class AutodownloaderServiceTests
     {
-        private static int ClosedPort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         private static Result WaitForResult(string resultsFile, DeviceIdent ident, Func<Result, bool> what, TimeSpan timeout)
         {
             DateTime end = DateTime.Now + timeout;
@@ -61,7 +50,7 @@ namespace Melvitia.Tests.Autodownloader
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", tmp);
                 Directory.CreateDirectory(TurtleConsts.Instance.AppDataFolder);
 
-                var ident = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = ClosedPort() }, SerialNumber = 4242 };
+                var ident = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = 1 }, SerialNumber = 4242 };
                 var conf = new AutodownloaderConfiguration();
                 conf.FileStorerConf.DestFolder = Path.Combine(tmp, "records");
                 conf.DeviceConfs.Add(new DeviceConf(ident, new ScheduleConf { OnceDayTimeOfDay = DateTime.Now.AddSeconds(2), DwnlAsSoonAsPosAfterFailOrSvcOff = true }));
