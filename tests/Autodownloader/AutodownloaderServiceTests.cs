@@ -13,11 +13,38 @@ using Xunit;
 namespace Melvitia.Tests.Autodownloader
 {
     /// <summary>
+    /// Tests whose programs reach the communication service through the default CommServiceClient of
+    /// the tests' .config share one host at that address (two hosts cannot share the port).
+    /// </summary>
+    [CollectionDefinition(NAME)]
+    public class CommServiceAtConfigAddress : ICollectionFixture<CommServiceAtConfigAddress.Host>
+    {
+        public const string NAME = "Communication service at the tests' .config address";
+
+        public sealed class Host : IDisposable
+        {
+            private readonly ServiceHost host = new ServiceHost(typeof(CommServiceWcf));
+
+            public Host()
+            {
+                host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:9411/CommService");
+                host.Open();
+            }
+
+            public void Dispose()
+            {
+                host.Abort();
+            }
+        }
+    }
+
+    /// <summary>
     /// The business layer the Autodownloader service starts (BusinessManagerWrapper.Create), with
     /// its configuration in the app data folder (XDG_CONFIG_HOME points Mono's ApplicationData at a
     /// temporary folder) and the communication service hosted in this process at the address of the
     /// tests' .config, which OperationProcessor's CommServiceClient takes.
     /// </summary>
+    [Collection(CommServiceAtConfigAddress.NAME)]
     public class AutodownloaderServiceTests
     {
         private static Result WaitForResult(string resultsFile, DeviceIdent ident, Func<Result, bool> what, TimeSpan timeout)
@@ -41,9 +68,6 @@ namespace Melvitia.Tests.Autodownloader
         {
             string oldXdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             string tmp = Path.Combine(Path.GetTempPath(), "autodl-" + Guid.NewGuid().ToString("N"));
-            var host = new ServiceHost(typeof(CommServiceWcf));
-            host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:9411/CommService");
-            host.Open();
             BusinessManagerWrapper service = null;
             try
             {
@@ -70,7 +94,6 @@ namespace Melvitia.Tests.Autodownloader
             finally
             {
                 if (service != null) service.Stop();
-                host.Abort();
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
                 if (Directory.Exists(tmp)) Directory.Delete(tmp, true);
             }
