@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using Melvitia.AutodownloaderBusiness;
@@ -15,22 +13,40 @@ using Xunit;
 namespace Melvitia.Tests.Autodownloader
 {
     /// <summary>
+    /// Tests whose programs reach the communication service through the default CommServiceClient of
+    /// the tests' .config share one host at that address (two hosts cannot share the port).
+    /// </summary>
+    [CollectionDefinition(NAME)]
+    public class CommServiceAtConfigAddress : ICollectionFixture<CommServiceAtConfigAddress.Host>
+    {
+        public const string NAME = "Communication service at the tests' .config address";
+
+        public sealed class Host : IDisposable
+        {
+            private readonly ServiceHost host = new ServiceHost(typeof(CommServiceWcf));
+
+            public Host()
+            {
+                host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:9411/CommService");
+                host.Open();
+            }
+
+            public void Dispose()
+            {
+                host.Abort();
+            }
+        }
+    }
+
+    /// <summary>
     /// The business layer the Autodownloader service starts (BusinessManagerWrapper.Create), with
     /// its configuration in the app data folder (XDG_CONFIG_HOME points Mono's ApplicationData at a
     /// temporary folder) and the communication service hosted in this process at the address of the
     /// tests' .config, which OperationProcessor's CommServiceClient takes.
     /// </summary>
+    [Collection(CommServiceAtConfigAddress.NAME)]
     public class AutodownloaderServiceTests
     {
-        private static int ClosedPort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         private static Result WaitForResult(string resultsFile, DeviceIdent ident, Func<Result, bool> what, TimeSpan timeout)
         {
             DateTime end = DateTime.Now + timeout;
@@ -52,16 +68,13 @@ namespace Melvitia.Tests.Autodownloader
         {
             string oldXdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             string tmp = Path.Combine(Path.GetTempPath(), "autodl-" + Guid.NewGuid().ToString("N"));
-            var host = new ServiceHost(typeof(CommServiceWcf));
-            host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:9411/CommService");
-            host.Open();
             BusinessManagerWrapper service = null;
             try
             {
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", tmp);
                 Directory.CreateDirectory(TurtleConsts.Instance.AppDataFolder);
 
-                var ident = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = ClosedPort() }, SerialNumber = 4242 };
+                var ident = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = 1 }, SerialNumber = 4242 };
                 var conf = new AutodownloaderConfiguration();
                 conf.FileStorerConf.DestFolder = Path.Combine(tmp, "records");
                 conf.DeviceConfs.Add(new DeviceConf(ident, new ScheduleConf { OnceDayTimeOfDay = DateTime.Now.AddSeconds(2), DwnlAsSoonAsPosAfterFailOrSvcOff = true }));
@@ -81,7 +94,6 @@ namespace Melvitia.Tests.Autodownloader
             finally
             {
                 if (service != null) service.Stop();
-                host.Abort();
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
                 if (Directory.Exists(tmp)) Directory.Delete(tmp, true);
             }
