@@ -1,0 +1,204 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using DeviceStandIn;
+using Melvitia.CommService.Common;
+using Melvitia.CommService.Common.OperationThreads.Multilogger;
+using Melvitia.CommService.Wcf;
+using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
+using Melvitia.Configuration.Builder.Multilogger;
+using Melvitia.Configuration.Types.Multilogger;
+using Melvitia.DataLinkBusiness;
+using Melvitia.DataLinkCommon;
+using Melvitia.ObtaZa;
+using Melvitia.ServiceUtils;
+using Melvitia.Tests.Database;
+using Melvitia.Tests.Records;
+using Xunit;
+
+namespace Melvitia.Tests.DataLink
+{
+    /// <summary>
+    /// Runs alone: the communication service at the address of the tests' .config, and the ObtaZa database.
+    /// </summary>
+    [CollectionDefinition("DataLink service", DisableParallelization = true)]
+    public class DataLinkServiceCollection
+    {
+    }
+
+    [Collection("DataLink service")]
+    public class DataLinkServiceTests
+    {
+        private static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static T WaitFor<T>(Func<T> what, TimeSpan timeout) where T : class
+        {
+            DateTime end = DateTime.Now + timeout;
+            T got = null;
+            while (got == null && DateTime.Now < end)
+            {
+                Thread.Sleep(200);
+                try { got = what(); }
+                catch (Exception) { }
+            }
+            return got;
+        }
+
+        /// <summary>
+        /// RecordMemory's Multilogger configuration under serial number sn, with DataLink online values every
+        /// 3 seconds and a record download every minute when recordDownload.
+        /// </summary>
+        private static byte[] DataLinkConfigImage(int sn, bool recordDownload)
+        {
+            var conf = new ConfigurationMultiLogger();
+            new ConfigurationBuilderMultilogger().Decode(RecordMemory.MultiloggerConfig(), 0, conf, EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT,
+                new Melvitia.Types.FirmwareMelvitiaType(new byte[] { 2, 0x10 }), out _);
+            conf.SerialNumber.Data = MultiloggerImage.SnToBcd(sn);
+            conf.XPort.DataLink.Interval = 3;
+            conf.XPort.DataLink.RecordDownloadInterval = recordDownload ? 1 : 0;
+            byte[] image = new byte[EepromSectionPagesHelper.EEPROM_LENGTH];
+            new ConfigurationBuilderMultilogger().Encode(conf, image, 0, EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT);
+            return image;
+        }
+
+        /// <summary>
+        /// The business layer the service starts (BusinessManagerWrapper.Create) with the communication service
+        /// hosted here, and the device stand-in, holding a configuration and a record, connected in to the tunnel.
+        /// </summary>
+        /// <param name="configurationCached">the service holds the device's configuration from an earlier connection</param>
+        private static void RunWithTunnelledMultilogger(Action<int, ConnPars, string> check, bool configurationCached)
+        {
+            string root = Path.Combine(Path.GetTempPath(), "datalink-" + Guid.NewGuid().ToString("N"));
+            int sn = 30000000 + Math.Abs(Environment.TickCount % 1000000);
+            ConnPars db = CdbTests.LoadConnPars();
+            DataLinkConfig.Instance.DeviceServerPort = FreePort();
+            DataLinkConfig.Instance.ProgramServerPortRangeFrom = DataLinkConfig.Instance.ProgramServerPortRangeTo = FreePort();
+            DataLinkConfig.Instance.ConnPars = db;
+            DataLinkConfig.Instance.DataFilesRootDir = root;
+            BusinessLog.Instance.WhatTypesToAppend = new[] { LogTypeEnum.Info, LogTypeEnum.Debug, LogTypeEnum.Error };
+            BusinessLog.Instance.FilePath = Path.Combine(Path.GetTempPath(), "datalink-" + Guid.NewGuid().ToString("N") + ".log");
+
+            var host = new ServiceHost(typeof(CommServiceWcf));
+            host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:9411/CommService");
+            host.Open();
+            var device = new MultiloggerStandIn();
+            device.Image.SerialNumber = sn;
+            byte[] conf = DataLinkConfigImage(sn, !configurationCached);
+            Array.Copy(conf, device.Image.Eeprom, conf.Length);
+            byte[] record = RecordMemory.MultiloggerRecord();
+            Array.Copy(record, device.Image.DataFlash, record.Length);
+            device.Image.RecordPointer = (uint)record.Length;
+            device.Image.MeasuredData[1] = device.Image.NConf;
+            RecordMemory.Time(new DateTime(2026, 12, 18, 10, 0, 0)).CopyTo(device.Image.MeasuredData, 6);
+            RecordMemory.Value(21.5f).CopyTo(device.Image.MeasuredData, 14);     // channel 1
+            if (configurationCached)
+            {
+                MultiloggerCache cache = CacheTables.Instance.GetMultiloggerCacheAndLockItForProcessing(sn);
+                cache.SetConfig(new MultiloggerReadConfResponseData { ConfData = conf, FwVerArr = device.Image.Firmware });
+                CacheTables.Instance.UnlockForProcessing(sn);
+            }
+            BusinessManagerWrapper service = BusinessManagerWrapper.Create();
+            try
+            {
+                WaitFor(() => device.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort), TimeSpan.FromSeconds(10));
+                check(sn, db, root);
+            }
+            finally
+            {
+                service.Stop();
+                device.Dispose();
+                host.Abort();
+                if (Directory.Exists(root)) Directory.Delete(root, true);
+                File.Delete(BusinessLog.Instance.FilePath);
+                BusinessLog.Instance.FilePath = null;
+                BusinessLog.Instance.WhatTypesToAppend = Log.LOG_STANDARD;
+            }
+        }
+
+        [Fact]
+        public void TunnelledMultiloggerIsIdentifiedAndItsOnlineValuesAreStored()
+        {
+            RunWithTunnelledMultilogger((sn, db, root) =>
+            {
+                string device = string.Format("(SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn);
+                Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
+                    .FirstOrDefault(l => l.EndsWith("Multilogger detected. SN = " + sn)), TimeSpan.FromSeconds(20)));
+
+                // the round of online values, at the device time, with the DataLink interval of the configuration
+                Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
+                    .FirstOrDefault(l => l.EndsWith("OnlineStorer successfully finished.")), TimeSpan.FromSeconds(20)));
+                Assert.Equal(3, (int)CdbTests.Query(db, "SELECT OnlineInterval FROM DataLinkMul WHERE IdDevice = " + device));
+                Assert.Equal(21.5, (double)CdbTests.Query(db, "SELECT Value FROM DataAnalog a JOIN VirtChannel c ON c.IdVirtCh = a.IdVirtCh WHERE c.PhysicalNumber = 1 AND a.Dt = '2026-12-18 10:00:00' AND c.IdDevice = " + device));
+            }, true);
+        }
+
+        [Fact(Skip = "needs the communication service's ReadConf and ReadRecordInDataMemory operations (issue 9)")]
+        public void TunnelledMultiloggersConfigurationAndRecordAreReadAndTheRecordStored()
+        {
+            RunWithTunnelledMultilogger((sn, db, root) =>
+            {
+                string device = string.Format("(SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn);
+                string msx = WaitFor(() => Directory.GetFiles(root, "*.msx", SearchOption.AllDirectories).SingleOrDefault(), TimeSpan.FromSeconds(30));
+                Assert.NotNull(msx);
+                Assert.Contains(sn.ToString(), msx);
+                Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
+                    .FirstOrDefault(l => l.EndsWith("Data memory successfully exported to database.")), TimeSpan.FromSeconds(30)));
+                Assert.Equal(4L, CdbTests.Query(db, "SELECT COUNT(*) FROM DataAnalog a JOIN VirtChannel c ON c.IdVirtCh = a.IdVirtCh WHERE c.PhysicalNumber = 1 AND a.Dt < '2026-03-03' AND c.IdDevice = " + device));
+            }, false);
+        }
+
+        [Fact]
+        public void ServiceStartedByMonoServiceAnswersItsDiagPage()
+        {
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "Melvitia.sln")))
+                repo = Path.GetDirectoryName(repo.TrimEnd(Path.DirectorySeparatorChar));
+            string dir = Path.Combine(Path.GetTempPath(), "datalinksvc-" + Guid.NewGuid().ToString("N"));
+            foreach (string f in Directory.GetFiles(Path.Combine(repo, "026_MelvitiaDataLinkService", "bin", "Debug", "net48")))
+            {
+                Directory.CreateDirectory(dir);
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            }
+            int diagPort = FreePort();
+            File.WriteAllText(Path.Combine(dir, "DataLinkConfig.xml"), string.Format(
+                "<DataLinkConfig><DiagPort>{0}</DiagPort><DeviceServerPort>{1}</DeviceServerPort><DataFilesRootDir>{2}</DataFilesRootDir></DataLinkConfig>",
+                diagPort, FreePort(), dir));
+            string lockFile = Path.Combine(dir, "svc.lock");
+            Process.Start(new ProcessStartInfo("mono-service", string.Format("-l:{0} -m:DataLinkSvc Melvitia.DataLinkService.exe", lockFile))
+            {
+                WorkingDirectory = dir,
+                UseShellExecute = false
+            }).WaitForExit();
+            try
+            {
+                string page = WaitFor(() => new WebClient().DownloadString(string.Format("http://127.0.0.1:{0}/diag/", diagPort)), TimeSpan.FromSeconds(20));
+                Assert.NotNull(page);
+                Assert.Contains("Started (UTC)", page);
+                // the business log as the app.config's LogCfg setting configures it
+                Assert.Contains("BusinessManager thread starting", File.ReadAllText(Path.Combine(dir, "business.log")));
+            }
+            finally
+            {
+                if (File.Exists(lockFile))
+                {
+                    Process svc = Process.GetProcessById(int.Parse(File.ReadAllText(lockFile).Trim()));
+                    Process.Start("kill", svc.Id.ToString()).WaitForExit();
+                    svc.WaitForExit(10000);
+                }
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
