@@ -20,17 +20,17 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             Command cmd;
             byte[] responseBytes1 = null;
             switch (RequestData.Switch) {
-                case MultiloggerClearCounterAndMinMaxSwitchEnum.ClearAllMinMaxValues:
+                case ClearCounterAndMinMaxSwitchEnum.ClearCounter:
                     responseBytes1 = new byte[] { 0x00, 0x00, 0x00, 0x00 };
                     break;
-                case MultiloggerClearCounterAndMinMaxSwitchEnum.ClearSelectedMinMaxValues:
+                case ClearCounterAndMinMaxSwitchEnum.ClearMinMaxValues:
                     responseBytes1 = new byte[] { 0x00, 0x00, 0x00, 0x01 };
                     break;
                 default:
                     throw new InvalidOperationException("ClearCounterAndMinMaxValuesThd.Body: unexpected RequestData.Switch value");
             }
             var responseBytes2 = new byte[2];
-            if (RequestData.Switch == MultiloggerClearCounterAndMinMaxSwitchEnum.ClearSelectedMinMaxValues)
+            if (RequestData.Switch == ClearCounterAndMinMaxSwitchEnum.ClearMinMaxValues)
             {
                 RequestData.ClearMinMaxChannelsMask.CopyTo(responseBytes2, 0);
                 Array.Reverse(responseBytes2);

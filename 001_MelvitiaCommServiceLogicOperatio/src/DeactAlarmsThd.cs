@@ -21,10 +21,10 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             byte[] responseBytes1 = null;
             switch (RequestData.Switch)
             {
-                case DeactAlarmSwitchEnum.DeactivateAll:
+                case DeactAlarmSwitchEnum.Mute:
                     responseBytes1 = new byte[] { 0x00, 0x00, 0x00, 0x00 };
                     break;
-                case DeactAlarmSwitchEnum.DeactivateByPin:
+                case DeactAlarmSwitchEnum.EraseAlarmsMem:
                     responseBytes1 = new byte[] { 0x00, 0x00, 0x00, 0x01 };
                     break;
                 default:

@@ -17,7 +17,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
         protected override Type GetOpRequestDataType() { return typeof(MultiloggerKeepEditConfFromPcModeRequestData); }
         protected override void Body()
         {
-            if (StartSetupActKeeping(CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol.SetupActEnum.EditConfFromPcMode)) return;
+            if (StartSetupActKeeping(CommunicationLibraryCommon.Protocols.BeltevoProtocols.SetupActEnum.PCSetupActive)) return;
 
             bool success = false;
             bool opInUndertakeBySuccessorOp = false;

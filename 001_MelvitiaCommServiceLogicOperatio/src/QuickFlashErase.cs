@@ -4,6 +4,7 @@ using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Logic.OperationThreads.Common;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol;
+using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 
 namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
@@ -16,7 +17,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
         protected override bool CanOpRequestDataBeNull() { return true; }
         protected override void Body()
         {
-            if (StartSetupActKeeping(SetupActEnum.DataFlashErase)) return;
+            if (StartSetupActKeeping(SetupActEnum.RecordReadActive)) return;
 
             bool success = false;
             bool opInUndertakeBySuccessorOp = false;

@@ -6,6 +6,8 @@ using Melvitia.CommService.Logic.OperationThreads.Common;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol;
+using AStateHelper = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.AStateHelper;
+using SetupActEnum = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.SetupActEnum;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 using Melvitia.Exceptions;
 
@@ -19,7 +21,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
 
         protected override void Body()
         {
-            if (StartSetupActKeeping(SetupActEnum.DataFlashRead)) return;
+            if (StartSetupActKeeping(SetupActEnum.RecordReadActive)) return;
             
             MultiloggerReadDataMemoryResponseData readDataMemoryData = null;
             bool undertakenBySuccesorOp = false;
@@ -96,7 +98,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             // read pages - first guess
             uint readPageAddress = 0; // page address for read data
             int readPagesCount = (int)(pointerAddress / Consts.DATAFLASH_PAGE_LENGTH) + 1; // page count for read data
-            if (aState[AStateBitsEnum.DataFlashCleared]) // special cases when pointer is all 1
+            if (aState[AStateBitsMultiloggerEnum.DataFlashCleared]) // special cases when pointer is all 1
             {
                 readPageAddress = (pointerAddress / Consts.DATAFLASH_PAGE_LENGTH) * Consts.DATAFLASH_PAGE_LENGTH;
                 readPagesCount = Consts.DATAFLASH_PAGES_COUNT;
@@ -144,7 +146,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
 
             // --------- read and prepare complete data
 
-            if (aState[AStateBitsEnum.DataFlashCleared] && readPages2List.Count < Consts.DATAFLASH_PAGES_COUNT - 1)
+            if (aState[AStateBitsMultiloggerEnum.DataFlashCleared] && readPages2List.Count < Consts.DATAFLASH_PAGES_COUNT - 1)
                 throw DevCommException.Create(string.Format("Count of read pages: ({0})", readPages2List.Count), DevCommErrorEnum.InvalidPageOrder);
 
             // prepare data

@@ -2,10 +2,7 @@ using System;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.Exceptions;
-using ConvertUtils = Melvitia.Utilities.Conversion.ConvertUtils;
-using ComTypes = Melvitia.CommService.Common.ComTypes;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
-using Melvitia.CommService.Common.Protocols.Cmds.Beltevo.Multilogger;
 
 namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
 {
@@ -31,15 +28,15 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
 
         protected override void Body()
         {
-            if (LastStartCommResponseData.WhatSetupActSays != MultiloggerProtocol.SetupActEnum.KEEP_EDIT_CONF_FROM_PC &&
-                LastStartCommResponseData.WhatSetupActSays != MultiloggerProtocol.SetupActEnum.REGULAR)
+            if (LastStartCommResponseData.WhatSetupActSays != SetupActEnum.PCSetupActive &&
+                LastStartCommResponseData.WhatSetupActSays != SetupActEnum.NoneInProgress)
             {//incorrect setup_act returned
                 throw DevCommException.Create(
                     MultiloggerPingResponseData.SetupActEnumToOperationErrorEnum(LastStartCommResponseData.WhatSetupActSays));
             }
-            if (LastStartCommResponseData.WhatSetupActSays != MultiloggerProtocol.SetupActEnum.KEEP_EDIT_CONF_FROM_PC)
+            if (LastStartCommResponseData.WhatSetupActSays != SetupActEnum.PCSetupActive)
             {
-                if (StartSetupActKeeping(MultiloggerProtocol.SetupActEnum.KEEP_EDIT_CONF_FROM_PC))
+                if (StartSetupActKeeping(SetupActEnum.PCSetupActive))
                     return;
             }
             else
@@ -71,7 +68,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
                     if (LastStartCommResponseData.NConf != ((MultiloggerKeepEditConfFromPcModeResponseData)this.RequestData.AncestorResponseData).NConf)
                         throw DevCommException.Create(DevCommErrorEnum.NConfChangedDuringKeepingMode);
 
-                    StartSetupActKeeping(MultiloggerProtocol.SetupActEnum.EDIT_CONF_READ_MEASURED_DATA_FROM_PC);
+                    StartSetupActKeeping(SetupActEnum.RecordReadActive);
                     try
                     {
                         if (ReadDataMemoryOpThread.ReadDataMemory(
@@ -97,7 +94,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
                     if (StartComm())
                         return;
 
-                    StartSetupActKeeping(MultiloggerProtocol.SetupActEnum.KEEP_EDIT_CONF_FROM_PC);
+                    StartSetupActKeeping(SetupActEnum.PCSetupActive);
                     setupActNeedsCancel = false;
 
                     //restart communication
@@ -132,6 +129,8 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
                     if (pavetToWrite)
                         countOfPagesToWrite++;
                 }
+                if (this.RequestData.PagesMask[0])
+                    countOfPagesToWrite--;
 
 
                 int pagesDone = 0;
@@ -166,10 +165,10 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
                             if (WaitUntilCmdDoneWithSetErrorToOperation(cmd, false))
                                 return;
                         }
+                        pagesDone++;
+                        if (SetOpProgressRatio(progressBounds.TransformRatioToBounds((double)pagesDone / countOfPagesToWrite)))
+                            return;
                     }
-                    pagesDone++;
-                    if (SetOpProgressRatio(progressBounds.TransformRatioToBounds((double)pagesDone / countOfPagesToWrite)))
-                        return;
                     pageIndex++;
                 } while (pageIndex < 256);
                 

@@ -14,5 +14,10 @@ namespace EvdaVan.ConvertUtils
         {
             return DEVICE_EPOCH.AddSeconds(BitConverter.ToUInt32(data, index));
         }
+
+        public static byte[] DateTimeToBytes(DateTime dt)
+        {
+            return BitConverter.GetBytes((uint)(dt - DEVICE_EPOCH).TotalSeconds);
+        }
     }
 }

@@ -25,6 +25,7 @@ namespace Melvitia.CommService.Common
 	[KnownType(typeof(SgxSensorRequestData))]
 	[KnownType(typeof(LoraSensorRequestData))]
 	[KnownType(typeof(FlashMonitorRequestData))]
+	[KnownType(typeof(OpChainSuccessorRequestData))]
 	public abstract class OpRequestData : OperationData
 	{
 		#region DataMembers

@@ -29,6 +29,7 @@ namespace Melvitia.CommService.Common
 	[KnownType(typeof(LoraSensorResponseData))]
 	[KnownType(typeof(FlashMonitorResponseData))]
 	[KnownType(typeof(WebSensor2ResponseData))]
+	[KnownType(typeof(OpChainAncestorResponseData))]
     public abstract class OpResponseData : OperationData
     {
         protected OpResponseData() { }

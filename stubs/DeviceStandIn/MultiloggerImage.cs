@@ -155,6 +155,14 @@ namespace DeviceStandIn
             return d;
         }
 
+        /// <summary>The ping's 32 info bytes, then 16 display values of 24 bytes (zero here).</summary>
+        public byte[] DeviceInfoData()
+        {
+            var d = new byte[Consts.DEVICE_INFO_READ_LENGTH];
+            Array.Copy(PingData(), d, 32);
+            return d;
+        }
+
         public byte[] DevStatesData()
         {
             var d = (byte[])DevStates.Clone();

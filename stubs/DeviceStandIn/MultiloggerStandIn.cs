@@ -165,6 +165,7 @@ namespace DeviceStandIn
                     }
                     if (a.SequenceEqual(Consts.ADDRESS_RTC)) return Same(rq, reply, m.RtcData());
                     if (a.SequenceEqual(Consts.ADDRESS_RECORD_POINTER)) return Same(rq, reply, m.RecordPointerData());
+                    if (a.SequenceEqual(Consts.ADDRESS_DEVICE_INFO)) return Same(rq, reply, m.DeviceInfoData());
                     return ERR_DEVICE;
 
                 case 0x14: // write an address area
@@ -209,7 +210,7 @@ namespace DeviceStandIn
                     if ((m.SetupAct & MultiloggerImage.SETUP_KEYBOARD) != 0) return ERR_REJECTED;
                     switch (rq.Data[0])
                     {
-                        case 0: m.SetupAct |= MultiloggerImage.SETUP_PC; m.ConfWrittenInSetup = false; break;
+                        case 0: if (!pcSetup) m.ConfWrittenInSetup = false; m.SetupAct |= MultiloggerImage.SETUP_PC; break; // again: kept
                         case 1: m.SetupAct &= unchecked((byte)~MultiloggerImage.SETUP_PC); break;
                         case 2:
                             if (!pcSetup) return ERR_REJECTED;

@@ -55,6 +55,13 @@ namespace Melvitia.CommService.Logic
                     { OpType.ReadCurrentMeasuredData, (id, t, d) => new ReadCurrentMeasuredDataOpThread(id, t, d) },
                     { OpType.ReadFromRtc, (id, t, d) => new ReadFromRtcOpThd(id, t, d) },
                     { OpType.WriteToRtc, (id, t, d) => new WriteToRtcOpThd(id, t, d) },
+                    { OpType.ReadConf, (id, t, d) => new MultiloggerReadConfigurationOpThread(id, t, d) },
+                    { OpType.ReadRecordInDataMemory, (id, t, d) => new ReadDataMemoryOpThread(id, t, d) },
+                    { OpType.EraseRecordInDataMemory, (id, t, d) => new QuickFlashErase(id, t, d) },
+                    { OpType.KeepEditConfFromPcMode, (id, t, d) => new KeepEditConfFromPcModeOpThread(id, t, d) },
+                    { OpType.WriteConf, (id, t, d) => new WriteConfigurationOpThread(id, t, d) },
+                    { OpType.DeactAlarms, (id, t, d) => new DeactAlarmsThd(id, t, d) },
+                    { OpType.ClearCounterAndMinMaxValues, (id, t, d) => new ClearCounterAndMinMaxValuesThd(id, t, d) },
                 }
             },
         };

@@ -16,5 +16,13 @@ namespace Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerPr
 			// Replaces the base value with exactly these two codes.
 			ErrorResponseRepeatForResponseCodes = new byte[] { 0x8a, 0x82 };
 		}
+
+		/// <summary>
+		/// The received packet as a Multilogger packet
+		/// </summary>
+		public MultiloggerPacket MultiloggerPacket
+		{
+			get { return new MultiloggerPacket(Packet.Sender, Packet.CommandCode, Packet.SubAddress, Packet.Data) { PacketNumber = PacketWithPN.PacketNumber }; }
+		}
 	}
 }

@@ -11,6 +11,14 @@ namespace Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.Multilo
         /// Read (data 0x00) answers 7 bytes: AState (2), record pointer (3, big-endian), page id (2, big-endian)
         /// </summary>
         public static readonly Byte[] ADDRESS_RECORD_POINTER = new Byte[] { 0x82, 0x00, 0x00, 0x00 };
+
+        /// <summary>
+        /// Read answers DEVICE_INFO_READ_LENGTH bytes: the 32 info bytes, then 16 display values of 24
+        /// bytes; the PC adds its start and end times to make the DEVICE_INFO_LENGTH info block of a record.
+        /// </summary>
+        public static readonly Byte[] ADDRESS_DEVICE_INFO = new Byte[] { 0x83, 0x00, 0x00, 0x00 };
+        public const int DEVICE_INFO_READ_LENGTH = 32 + 16 * 24;
+        public const int DEVICE_INFO_LENGTH = 512;
         #endregion
 
         #region Data flash (records)
