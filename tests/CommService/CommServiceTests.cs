@@ -29,7 +29,7 @@ namespace Melvitia.Tests.CommService
         {
             Address = new Uri(string.Format("net.tcp://127.0.0.1:{0}/CommService", FreePort()));
             Host = new ServiceHost(typeof(CommServiceWcf));
-            Host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), Address);
+            Host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding("tcpNoSec"), Address);
             Host.Open();
         }
 
