@@ -139,7 +139,7 @@ namespace Melvitia.CommService.Common
 					try { detectorClientProxy.Unsubscribe(); } catch { }
 				
 				if (detectorClientProxy != null && detectorClientProxy.InnerDuplexChannel.State == CommunicationState.Opened)
-					try { detectorClientProxy.Close(); } catch { }				
+					try { ((ICommunicationObject)detectorClientProxy).Close(TimeSpan.FromSeconds(1)); } catch { detectorClientProxy.Abort(); }  // Mono: a plain Close of a duplex channel blocks 60 s				
 			}
 			
 			disposed = true;

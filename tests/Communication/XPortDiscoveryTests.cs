@@ -39,6 +39,13 @@ static class Probe
         public string LibNs, DevNs, DevAddress, Output;
         public readonly MultiloggerImage Image = new MultiloggerImage { SerialNumber = 20261218, Description = "Hall 3" };
 
+        /// <summary>The probe's source, the assemblies it references (beside the tests' own), and its .config.</summary>
+        protected virtual string ProbeSource { get { return PROBE; } }
+        protected virtual string ProbeReferences { get { return "Melvitia.XPortInterface.dll Melvitia.XPortInterfaceDataTypes.dll"; } }
+        protected virtual string ProbeConfig { get { return null; } }
+
+        private static int fixtures;
+
         public XPortDiscoveryFixture()
         {
             try
@@ -54,7 +61,7 @@ static class Probe
 
         private void Build()
         {
-            string tag = Process.GetCurrentProcess().Id.ToString();
+            string tag = Process.GetCurrentProcess().Id + "x" + System.Threading.Interlocked.Increment(ref fixtures);
             LibNs = "mlvlib" + tag;
             DevNs = "mlvdev" + tag;
             var rnd = new Random();
@@ -67,6 +74,7 @@ static class Probe
             Run("ip", string.Format("-n {0} addr add {1}2/24 dev vd{2}", DevNs, net, tag));
             Run("ip", string.Format("-n {0} link set vl{1} up", LibNs, tag));
             Run("ip", string.Format("-n {0} link set vd{1} up", DevNs, tag));
+            Run("ip", string.Format("-n {0} link set lo up", LibNs));
             // the library broadcasts to 255.255.255.255, which needs a route
             Run("ip", string.Format("-n {0} route add default dev vl{1}", LibNs, tag));
 
@@ -74,8 +82,10 @@ static class Probe
             string bin = Path.GetDirectoryName(new Uri(typeof(FindDevice).Assembly.CodeBase).LocalPath);
             string dir = Path.Combine(Path.GetTempPath(), "xportprobe" + tag);
             Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "Probe.cs"), PROBE);
-            Run("mcs", string.Format("-r:{0}/Melvitia.XPortInterface.dll -r:{0}/Melvitia.XPortInterfaceDataTypes.dll -out:{1}/Probe.exe {1}/Probe.cs", bin, dir));
+            File.WriteAllText(Path.Combine(dir, "Probe.cs"), ProbeSource);
+            if (ProbeConfig != null) File.WriteAllText(Path.Combine(dir, "Probe.exe.config"), ProbeConfig);
+            string refs = string.Join(" ", Array.ConvertAll(ProbeReferences.Split(' '), r => r.StartsWith("Melvitia.") ? "-r:" + bin + "/" + r : "-r:" + r));
+            Run("mcs", string.Format("{0} -out:{1}/Probe.exe {1}/Probe.cs", refs, dir));
 
             using (new XPortDiscoveryStandIn(Image, IPAddress.Any, DevNs) { TcpPort = 10123 }.Start())
             {
