@@ -157,6 +157,22 @@ namespace Melvitia.Tests.CommService
         }
 
         [Fact]
+        public void CanceledEditModeEndsThePcSetup()
+        {
+            using (var client = fx.NewClient())
+            {
+                MultiloggerKeepEditConfFromPcModeResponseData keep;
+                uint keepTicket = KeepEditMode(client, out keep);
+                Assert.Equal(MultiloggerImage.SETUP_PC, Image.SetupAct);
+
+                client.CancelOp(keepTicket);
+
+                for (int i = 0; i < 100 && Image.SetupAct != 0; i++) Thread.Sleep(50);
+                Assert.Equal(0, Image.SetupAct);
+            }
+        }
+
+        [Fact]
         public void RtcWrittenIsReadBackWithinTheAllowedDrift()
         {
             using (var client = fx.NewClient())

@@ -38,6 +38,11 @@ namespace Melvitia.CommService.Logic
         public bool Done { get; private set; }
 
         /// <summary>
+        /// Sent even when its operation ended meanwhile (the end of a setup activity)
+        /// </summary>
+        internal bool SendAfterOpEnded { get; set; }
+
+        /// <summary>
         /// Done without an error: Response holds the device's answer
         /// </summary>
         public bool SuccDone { get { return Done && Exception == null; } }

@@ -112,8 +112,9 @@ namespace Melvitia.CommService.Logic
                         continue;
                     }
 
-                    // The command of an operation that has ended (canceled, timed out) is not sent.
-                    if (!Operations.Instance.ContainsOp(cmd.OpId))
+                    // The command of an operation that has ended (canceled, timed out) is not sent,
+                    // unless it is the clean-up that leaves the device as it was.
+                    if (!cmd.SendAfterOpEnded && !Operations.Instance.ContainsOp(cmd.OpId))
                     {
                         cmd.SetDone(new OperationException("Operation ended before its command was sent.", OperationErrorEnum.OpNotFndByTicket));
                         continue;

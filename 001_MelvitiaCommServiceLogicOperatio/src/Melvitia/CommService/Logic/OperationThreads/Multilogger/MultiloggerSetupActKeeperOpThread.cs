@@ -71,6 +71,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             SetupActEnum setupAct = keptSetupAct;
             keptSetupAct = SetupActEnum.NoneInProgress;
             Command cmd = CreateCmdForOkResponse(0x1C, Consts.ADDRESS_ZERO, new byte[] { (byte)GetSetupActCode(setupAct, false) });
+            cmd.SendAfterOpEnded = true;
             cmdsTable.Add(cmd);
             cmd.DoneWaitHandle.WaitOne();
             if (!cmd.SuccDone)
