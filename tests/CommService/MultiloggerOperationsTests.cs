@@ -138,6 +138,30 @@ namespace Melvitia.Tests.CommService
         }
 
         [Fact]
+        public void WriteReadsTheRecordFirstSetsTheClockAndDeletesTheRecord()
+        {
+            lock (Image) { Image.EraseDataFlash(); Image.AppendRecord(new byte[] { 9, 8, 7 }, Consts.DATAFLASH_SIMPLE_HEADER_MARK); }
+            byte[] record = Image.DataFlash.Take(MultiloggerImage.DATAFLASH_PAGE_LENGTH).ToArray();
+            using (var client = fx.NewClient())
+            {
+                MultiloggerKeepEditConfFromPcModeResponseData keep;
+                uint keepTicket = KeepEditMode(client, out keep);
+                var request = WriteConf(keepTicket, Pages(7), new byte[EepromSectionPagesHelper.EEPROM_LENGTH]);
+                request.ReadMeasuredDataRequested = true;
+                request.DeleteMeasuredDataRequested = true;
+                request.WriteToRTCRequested = true;
+                request.WriteToRtcData = new MultiloggerWriteToRtcRequestData { DtDevice = DateTime.Now.AddDays(-3), DtCommService = client.Now() };
+
+                var written = Assert.IsType<MultiloggerWriteConfResponseData>(Run(client, OpType.WriteConf, request));
+
+                Assert.Equal(record, written.ReadDataMemoryResponseData.Data);
+                Assert.Equal(0u, Image.RecordPointer);
+                Assert.InRange(Image.RtcOffset.TotalDays, -3.001, -2.999);
+                Assert.Equal(0, Image.SetupAct);
+            }
+        }
+
+        [Fact]
         public void NConfChangedDuringKeepingRefusesTheWrite()
         {
             byte[] page1 = EepromPage(1);
