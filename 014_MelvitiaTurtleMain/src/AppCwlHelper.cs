@@ -26,11 +26,11 @@ namespace Melvitia.Turtle.Main
 
         #region Informace pripojeni na server
 
-        /// <summary>Adresa</summary>
-        public const string LIC_SERVER = "http://registration.example";
+        /// <summary>Adresa (application setting LicServer)</summary>
+        public static string LIC_SERVER = System.Configuration.ConfigurationManager.AppSettings["LicServer"] ?? "http://registration.example";
 
-        /// <summary>Port pro aktivacni Http service</summary>
-        public const int LIC_SERVER_PORT = 80;
+        /// <summary>Port pro aktivacni Http service (application setting LicServerPort)</summary>
+        public static int LIC_SERVER_PORT = int.Parse(System.Configuration.ConfigurationManager.AppSettings["LicServerPort"] ?? "80");
 
         /// <summary>
         /// Z cryptolic.

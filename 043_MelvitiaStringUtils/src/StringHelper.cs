@@ -61,5 +61,13 @@ namespace Melvitia.StringUtils
             }
             return sb;
         }
+
+        /// <summary>
+        /// The text cut to at most maxLength characters.
+        /// </summary>
+        public static string Truncate(this string text, int maxLength)
+        {
+            return text.Length <= maxLength ? text : text.Substring(0, maxLength);
+        }
     }
 }
