@@ -1,3 +1,4 @@
+using Melvitia.Types;
 using System;
 using System.Threading;
 using System.Windows;

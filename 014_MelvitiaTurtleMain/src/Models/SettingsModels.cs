@@ -108,7 +108,7 @@ namespace Melvitia.Turtle.Main.Models
 
     /// <summary>Connection to the database the records are exported to</summary>
     [Serializable]
-    public class DatabaseConnectionParameters : ModelBase
+    public class DatabaseConnectionParameters : Melvitia.Turtle.Main.ModelBase
     {
         private DatabaseServerTypeEnum serverType;
         public DatabaseServerTypeEnum ServerType

@@ -1,5 +1,4 @@
 using Melvitia.CWL;
-using Melvitia.Turtle.Main.ViewModels.ModelViewModels;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;

@@ -1,3 +1,4 @@
+using Melvitia.Types;
 using System;
 using System.Threading;
 using System.Windows;
@@ -68,14 +69,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                 this.SelectedDeviceType = this.deviceViewModel.Type;
                 switch (this.deviceViewModel.ConnType)
                 {
-                    case PhysicalLayerEnum.Serial:
+                    case PhysicalLayerEnum.SerialPort:
                         ConnectionIdentSerialPort identSP = this.deviceViewModel.CommunicationIdent.ConnIdent as ConnectionIdentSerialPort;
                         this.ConnSerialP = new SerialPortConnectionModel { Com = identSP.NameSerialPort, Baudrate = identSP.Baudrate, Databits = identSP.Databits, StopBits = identSP.StopBits, Parity = identSP.Parity };
                         break;
                     case PhysicalLayerEnum.TCPIP:
                         this.ConnTcpIpSelectItem = new DeviceModel(this.deviceViewModel.CommunicationIdent);
                         break;
-                    case PhysicalLayerEnum.USB:
+                    case PhysicalLayerEnum.Ftdid:
                         this.ConnUsbSelectedItem = new DeviceModel(this.deviceViewModel.CommunicationIdent);
                         break;
                     default:
@@ -115,7 +116,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             get { return this.selectedDeviceConnType; }
             set
             {
-                if (value == PhysicalLayerEnum.USB)
+                if (value == PhysicalLayerEnum.Ftdid)
                 {
                     this.RefreshUSBDevices();
                 } else if (value == PhysicalLayerEnum.TCPIP)
@@ -352,7 +353,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
         {
             get
             {
-                if (this.SelectedDeviceConnType == Melvitia.CommunicationLibraryCommon.PhysicalLayer.PhysicalLayerEnum.USB && this.ConnUsbSelectedItem == null)
+                if (this.SelectedDeviceConnType == Melvitia.CommunicationLibraryCommon.PhysicalLayer.PhysicalLayerEnum.Ftdid && this.ConnUsbSelectedItem == null)
                 {
                     return false;
                 }
@@ -543,7 +544,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
             DeviceModel deviceModel = null;
             switch (this.SelectedDeviceConnType)
             {
-                case PhysicalLayerEnum.Serial:
+                case PhysicalLayerEnum.SerialPort:
                     MultiLoggerIdent loggerSerialPortIdent = new MultiLoggerIdent();
 
                     ConnectionIdentSerialPort serialPortConn = new ConnectionIdentSerialPort { NameSerialPort = this.ConnSerialP.Com, Address = this.ConnSerialP.Address, Baudrate = this.ConnSerialP.Baudrate, Databits = this.ConnSerialP.Databits, StopBits = this.ConnSerialP.StopBits, Parity = this.ConnSerialP.Parity };
@@ -563,7 +564,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                         deviceModel = new DeviceModel(loggerTcpIpIdent);
                     }
                     break;
-                case PhysicalLayerEnum.USB:
+                case PhysicalLayerEnum.Ftdid:
                     deviceModel = this.ConnUsbSelectedItem;
                     break;
                 default:
@@ -657,7 +658,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                 if (CommSerClientSingleton.Detector != null)
                 {
                     this.DoFindEthernetDevices = true;
-                    CommSerClientSingleton.Detector.StartEthernetSearcher(usePing: false);
+                    CommSerClientSingleton.Detector.StartEthernetSearcher(false);
                     CommSerClientSingleton.Detector.EthernetSearchResultArived += this.Detector_EthernetSearchResultArived;
                 }
             }

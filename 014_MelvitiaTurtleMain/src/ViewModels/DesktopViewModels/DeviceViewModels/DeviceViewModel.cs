@@ -15,8 +15,6 @@ using EvdaVan.ConvertUtils;
 using Melvitia.Turtle.Main.CommToService;
 using Melvitia.Turtle.Main.CommToService.Processes;
 using Melvitia.Turtle.Main.CommToService.Operations;
-using Melvitia.GUICompoment.Asycdialog;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceManagers;
 using Melvitia.GUICompoment.Wizard;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
 using Melvitia.Turtle.Main.Containers;

@@ -6,6 +6,7 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DisplayViews;
+using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews;
 using System;
 using System.Collections.Generic;
 using System.Linq;

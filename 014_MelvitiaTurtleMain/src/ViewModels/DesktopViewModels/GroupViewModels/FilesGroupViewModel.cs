@@ -6,7 +6,7 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
-using Melvitia.Turtle.Main.Views.DesktopViews.FileViews;
+using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels
 {

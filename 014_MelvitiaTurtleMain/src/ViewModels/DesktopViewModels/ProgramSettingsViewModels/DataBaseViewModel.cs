@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Threading;
 using Melvitia.ObtaZa;
-using Melvitia.Turtle.CLibrary;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
@@ -92,7 +91,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewM
             {
                 if (value && !TurtleCwl.Instance.IsFull(Melvitia.Types.DevType.E))
                 {
-                    TabItemViewModels.TabItemViewModel tabItemViewModel = DesktopViewModelContainer.Instance.SelectedItemViewModel.SelectedTab;
+                    TabItemViewModel tabItemViewModel = DesktopViewModelContainer.Instance.SelectedItemViewModel.SelectedTab;
                     tabItemViewModel.Dialog = new DesktopDialogViewModel(DialogModeEnum.Ok, "Cannot use this function (licence restriction).", "Program version not allow this function. You can register your program using right licence.");
                 }
                 else

@@ -1,3 +1,4 @@
+using Melvitia.Types;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Display;
@@ -12,6 +13,7 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.ViewModels.DialogViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DisplayViews;
+using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

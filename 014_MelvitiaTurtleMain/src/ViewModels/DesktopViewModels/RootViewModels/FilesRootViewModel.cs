@@ -5,7 +5,7 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
-using Melvitia.Turtle.Main.Views.DesktopViews.FileViews;
+using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
 {
@@ -77,7 +77,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
         private void OpenFile()
         {
             this.IsExpanded = true;
-            System.Windows.Forms.OpenFileDialog openFileDlg = new System.Windows.Forms.OpenFileDialog() { InitialDirectory = Melvitia.Turtle.Main.Settings.TurtleConsts.Instance.DefaultDataFolder };
+            System.Windows.Forms.OpenFileDialog openFileDlg = new System.Windows.Forms.OpenFileDialog() { InitialDirectory = Melvitia.Turtle.Main.TurtleConsts.Instance.DefaultDataFolder };
             if (openFileDlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 this.SetWaitingPnl(DesktopItemTypeEnum.Home, "Please wait. Loading data.");

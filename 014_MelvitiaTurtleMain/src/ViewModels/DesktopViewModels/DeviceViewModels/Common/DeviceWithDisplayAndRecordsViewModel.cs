@@ -1,12 +1,10 @@
+using Melvitia.Types;
 using Melvitia.CommService.Common;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
-using Melvitia.Configuration.Types.Display;
-using Melvitia.Turtle.Main.CommToService.Exchanges;
 using Melvitia.Turtle.Main.CommToService.Operations;
 using Melvitia.Turtle.Main.CommToService.Processes;
 using Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers;
 using Melvitia.Turtle.Main.Containers;
-using Melvitia.Turtle.Main.Helpers;
 using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels;
@@ -22,17 +20,12 @@ using System.Windows;
 using System.Windows.Input;
 using Melvitia.Configuration.Types.Multilogger;
 using System.IO;
-using Melvitia.Configuration.Types.Common;
 using Melvitia.Exceptions;
 using System.ServiceProcess;
 using Melvitia.MSXUtils;
 using System.ComponentModel;
-using Melvitia.CommunicationLibrary.Services;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DataGridItemViews;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
-using Melvitia.RecordsGUI.TablesHeader;
-using Melvitia.TableExportImport.RecordsTable;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common
 {

@@ -7,7 +7,6 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DisplayViewModels;
 using System.Collections.ObjectModel;
 using System.Windows;
 using Melvitia.Turtle.Main.Models;
-using Melvitia.Turtle.Main.Helpers;
 using Melvitia.Display;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Common
@@ -65,7 +64,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
                     {
                         displayDesktop.BaseOnDeviceViewModel.Visible = Visibility.Collapsed;
                         displayDesktop.Visible = Visibility.Collapsed;
-                        (displayDesktop.BaseOnDeviceViewModel.OwnerDeviceViewModel as DeviceViewModel).ShowTab(
+                        ((displayDesktop.BaseOnDeviceViewModel as DisplayViewModel).OwnerDeviceViewModel as DeviceViewModel).ShowTab(
                             DesktopItemTypeEnum.Home);
                     }
                     else

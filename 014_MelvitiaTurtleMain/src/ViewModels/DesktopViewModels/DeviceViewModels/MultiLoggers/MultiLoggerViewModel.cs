@@ -26,6 +26,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 
 	using Melvitia.CommService.Common.OperationThreads.Multilogger;
 	using Melvitia.CommService.Common.OperationThreads;
+	using Melvitia.CommService.Common;
 	using Melvitia.CommunicationLibrary.DeviceIdentification;
 	using Melvitia.Configuration.Types;
 	using Melvitia.Configuration.Types.Multilogger;
@@ -37,9 +38,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 	using EvdaVan;
 	using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 	using Melvitia.MSXUtils;
-	using Melvitia.Configuration.Types.ConfigurationTypeUtils;
-	using Melvitia.Turtle.Main.Containers.DeviceViewModelContainerSub;
-	using Melvitia.Configuration.Types.ConfigurationTypeUtils.MultiloggerConfigurationTypeUtils;
 	using Melvitia.Exceptions;
 
 	using Melvitia.Display.Models;
@@ -47,7 +45,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 
 	using EvdaVan.ConvertUtils;
 	using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
-	using Melvitia.CommunicationLibrary.Common;
 
 	/// <summary>
 	/// MultiLoggerViewModel class is for MultiLogger
@@ -303,7 +300,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 		/// <summary>
 		/// Gets type of device for associate property with device models
 		/// </summary>
-		public override Melvitia.CommunicationLibrary.DeviceIdentification.DevType Type
+		public override Melvitia.Types.DevType Type
 		{
 			get { return Melvitia.Types.DevType.XPORT_MULTILOGGER; }
 		}

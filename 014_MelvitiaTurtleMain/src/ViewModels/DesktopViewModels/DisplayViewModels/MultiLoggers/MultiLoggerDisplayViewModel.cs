@@ -1,7 +1,6 @@
 #region Using directives
 
 using Melvitia.Display.ViewModels.MultiLogger;
-using Melvitia.Turtle.Main.Enums;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.MultiLoggers;
 using Melvitia.Turtle.Main.Views.DesktopViews.DisplayViews.MultiLoggers;
