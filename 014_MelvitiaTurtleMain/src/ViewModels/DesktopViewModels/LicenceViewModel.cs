@@ -742,7 +742,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels
         }
 
         private string multiloggerModuleOfflineActWizResultTitle;
-        private string MultiloggerModuleOfflineActWizResultTitle
+        public string MultiloggerModuleOfflineActWizResultTitle
         {
             get { return multiloggerModuleOfflineActWizResultTitle; }
             set
@@ -753,7 +753,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels
         }
 
         private string multiloggerModuleOfflineActWizResultInfo;
-        private string MultiloggerModuleOfflineActWizResultInfo
+        public string MultiloggerModuleOfflineActWizResultInfo
         {
             get { return multiloggerModuleOfflineActWizResultInfo; }
             set

@@ -694,7 +694,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                     lock (this.lockerListOfEthernetDevices)
                     {
                         if (this.ListOfEthernetDevices.FirstOrDefault(d => (d.DeviceIdent.ConnIdent as ConnectionIdentTCPIP).Address.ToString() == item.IPAddress.ToString()
-                            && (d.DeviceIdent.ConnIdent as ConnectionIdentTCPIP).Port == (int)item.Port.Value) == null)
+                            && (d.DeviceIdent.ConnIdent as ConnectionIdentTCPIP).Port == connIdent.Port) == null)
                         {
                             Application.Current.Dispatcher.Invoke(new Action(() => 
                             { 

@@ -347,7 +347,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels {
             EditDeviceCommand = new RelayCommand(o => {
                 WizardView temp = new WizardView();
                 temp.DataContext = new DeviceDetailViewModel(this);
-                AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.MDevice, temp) { HeaderTitle = "Edit Device", IsSelected = true, CanClose = true });
+                AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.EditDevice, temp) { HeaderTitle = "Edit Device", IsSelected = true, CanClose = true });
             });
         }
 

@@ -539,13 +539,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
                     FileViewModel fileViewModel = GetFileViewModel(filePath);
 
                     List<FilesGroupViewModel> fileGroups = ManageDeviceViewModelContainer.Instance.Files.GetGroups();
-                    FilesGroupViewModel groupParent = fileGroups.FirstOrDefault(w => w.AssociateDeviceSerialNumber == SerialNumber);
+                    FilesGroupViewModel groupParent = fileGroups.FirstOrDefault(w => w.AssociateDeviceSerialNumber == (SerialNumber ?? 0));
                     if (groupParent == null)
                     {
-                        if (SerialNumber != null)
                         {
                             groupParent = new FilesGroupViewModel(
-                                            SerialNumber.Value, Desc);
+                                            SerialNumber ?? 0, Desc);
                             ManageDeviceViewModelContainer.Instance.Files.AddItemVM(groupParent);
                         }
                     }

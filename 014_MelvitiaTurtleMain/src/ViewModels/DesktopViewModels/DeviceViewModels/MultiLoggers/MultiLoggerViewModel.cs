@@ -542,7 +542,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 				this.Fwx.Data = pingProccesData.FWx;
 			}
 
-			ushort state = BitConverter.ToUInt16(currentStates.AState, 0);
+			ushort state = currentStates.AState;
 			this.IsRTCLowVoltage = Numerics.GetBit(state, 8);
 			this.ActualizeTime(DateTimeUtils.BytesToDateTime(currentStates.ATime, 0), DateTime.Now);
 			this.IsLogging = Numerics.GetBit(state, 7);
@@ -606,14 +606,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 			MultiloggerReadConfResponseData data = readConfigurationProcessData.ResponseData as MultiloggerReadConfResponseData;
 
 			builder.Decode(
-				data.Data,
+				data.ConfData,
 				0,
 				deviceConfigurationData,
 				readConfigurationProcessData.Sections,
 				data.DtDevice,
 				data.DtCommService,
 				data.LowVoltageDetect);
-			deviceConfigurationData.Firmware = this.FW;
+			deviceConfigurationData.Firmware = new FourBytesType { Data = this.FW };
 
 			if (this.Fwx.Data != null)
 			{
@@ -749,7 +749,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 			this.Configuration.MainViewModel.ApplyConfigurationChanges =
 				o =>
 				{
-					bool timeChanged = this.ConfigurationDataMultiLogger.IsTimeChanged(this.DeviceInfoData as ConfigurationMultiLogger);
+					bool timeChanged = this.ConfigurationDataMultiLogger.IsTimeChanged;
 					if ((this.DeviceInfoData as ConfigurationMultiLogger).ConfSavedInRecord)
 					{
 						if ((this.DeviceInfoData as ConfigurationMultiLogger).RecordWriteMethod == this.ConfigurationDataMultiLogger.RecordWriteMethod && !timeChanged)
@@ -855,7 +855,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 		internal override void DownloadRecordAfterWriteConfiguration(ProccesCompletedEventArg processData)
 		{
 			MultiloggerWriteConfResponseData data = processData.ResponseData as MultiloggerWriteConfResponseData;
-			this.DownloadRecordsCompleted(data.ReadDataMemoryData);
+			this.DownloadRecordsCompleted(data.ReadDataMemoryResponseData);
 		}
 
 		#endregion
@@ -998,9 +998,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 		{
 			MSXEntriesMultilogger entry = new MSXEntriesMultilogger(path, serialNumber, dateTime);
 			entry.PCInfoBlock = new MSXBlockMultilogger(1, 0);
-			entry.DevConfBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).ReadConfData.Data);
+			entry.DevConfBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).ReadConf.ConfData);
 			entry.DevDataBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).Data);
-			entry.DevInfoBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).ReadConfData.DeviceInfoData);
+			entry.DevInfoBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).ReadConf.DeviceInfoData);
 
 			MSXStorageMultilogger.SaveToFile(entry);
 

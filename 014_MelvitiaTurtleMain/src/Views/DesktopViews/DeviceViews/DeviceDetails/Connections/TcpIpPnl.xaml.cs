@@ -29,7 +29,7 @@ namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails.Conn
         {
             try
             {
-                var deviceDetailViewModel = (sender as ListView).DataContext as DeviceDetailViewModel;
+                var deviceDetailViewModel = ItemsControl.ItemsControlFromItemContainer(sender as ListViewItem).DataContext as DeviceDetailViewModel;
                 deviceDetailViewModel.Finish();
             }
             catch { }
