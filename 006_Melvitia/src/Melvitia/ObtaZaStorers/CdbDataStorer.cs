@@ -211,7 +211,8 @@ namespace Melvitia.ObtaZaStorers
             encBinSmplCnt = 0;
             encAlrmSmplCnt = 0;
 
-            samplesCnt = data.Samples.Count();
+            // the batches are written out at the last sample that is stored: skipped samples after it would leave them unwritten
+            samplesCnt = data.Samples.FindLastIndex(smpl => !(smpl is ModemSampleULogger)) + 1;
         }
 
         /// <summary>
@@ -476,6 +477,7 @@ namespace Melvitia.ObtaZaStorers
                 case RecordCodecs.DataTypeEnum.Analog: return GenericDataTypeEnum.Real;
                 case RecordCodecs.DataTypeEnum.Binary: return GenericDataTypeEnum.Integer;
                 case RecordCodecs.DataTypeEnum.File: return GenericDataTypeEnum.File;
+                case RecordCodecs.DataTypeEnum.Alarm: return GenericDataTypeEnum.Alarm;
                 case RecordCodecs.DataTypeEnum.String: throw new NotSupportedException();
                 default:
                     {
