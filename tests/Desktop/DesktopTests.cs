@@ -11,6 +11,10 @@ namespace Melvitia.Tests.Desktop
     /// The desktop program's licence helper and program settings. 014 is a WPF program, so these classes are
     /// compiled into the tests from its sources (tests csproj) rather than referenced through its assembly.
     /// </summary>
+    [CollectionDefinition("UserSettings", DisableParallelization = true)]
+    public class UserSettingsCollection { }
+
+    [Collection("UserSettings")]
     public class DesktopTests
     {
         [Fact]
@@ -52,11 +56,23 @@ namespace Melvitia.Tests.Desktop
             changed.DBConnPars.Server = "localhost";
             changed.Config.EditModeTimeout = 7;
 
-            ProgramSettingsContainer.Save(changed);
-            Melvitia.Turtle.Main.Properties.Settings.Default.Reload();
-            ProgramSettingsContainer.Load();
+            // Under Mono a user.config beside the tests hides the WCF client endpoints of the tests' .config: it is removed afterwards.
+            ProgramSettingsModel loaded;
+            try
+            {
+                ProgramSettingsContainer.Save(changed);
+                Melvitia.Turtle.Main.Properties.Settings.Default.Reload();
+                ProgramSettingsContainer.Load();
+                loaded = ProgramSettingsContainer.ProgramSettings;
+            }
+            finally
+            {
+                string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                foreach (string userConfig in System.IO.Directory.GetFiles(local, "user.config", System.IO.SearchOption.AllDirectories))
+                    if (userConfig.Contains("Melvitia.Tests"))
+                        System.IO.File.Delete(userConfig);
+            }
 
-            ProgramSettingsModel loaded = ProgramSettingsContainer.ProgramSettings;
             Assert.NotSame(changed, loaded);
             Assert.Equal(12, loaded.ShortcutViewSeconds);
             Assert.Equal(SubFolderNamedByEnum.serialnumber, loaded.SubFolderNamedBy);
