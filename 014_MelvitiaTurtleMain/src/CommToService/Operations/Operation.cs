@@ -1,9 +1,7 @@
 using System;
 using System.Threading;
 using Melvitia.CommService.Common;
-using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
 
 namespace Melvitia.Turtle.Main.CommToService.Operations
 {
@@ -11,7 +9,7 @@ namespace Melvitia.Turtle.Main.CommToService.Operations
 	/// One operation of the communication service on a device, run by its ticket: started, polled until it is
 	/// done (its progress reported), then its result (or its fault) is taken.
 	/// </summary>
-	public class Operation
+	public partial class Operation
 	{
 		/// <summary>Seconds the service keeps an operation whose client stopped asking for it</summary>
 		public const uint CLIENT_TIMEOUT_SEC = 30;
@@ -33,11 +31,6 @@ namespace Melvitia.Turtle.Main.CommToService.Operations
 
 		private readonly Func<CommServiceClient> client;
 		private volatile bool cancelRequested;
-
-		public Operation(DeviceIdent device, OpType opType, OpRequestData requestData)
-			: this(device, opType, requestData, () => CommSerClientSingleton.Client)
-		{
-		}
 
 		/// <summary>An operation run through the given client</summary>
 		public Operation(DeviceIdent device, OpType opType, OpRequestData requestData, Func<CommServiceClient> client)
@@ -109,28 +102,6 @@ namespace Melvitia.Turtle.Main.CommToService.Operations
 				catch { }
 				IsCancel = true;
 			}
-		}
-	}
-
-	/// <summary>The device's ping</summary>
-	public class PingOperation : Operation
-	{
-		public PingOperation(DeviceViewModel vm)
-			: base(vm.CommunicationIdent, OpType.Ping, new MultiloggerRequestData())
-		{
-		}
-	}
-
-	/// <summary>Operation that enters the device's edit mode</summary>
-	public interface IStartEditingOperation
-	{
-	}
-
-	public class StartEditingOperation : Operation, IStartEditingOperation
-	{
-		public StartEditingOperation(DeviceIdent device, OpRequestData requestData)
-			: base(device, OpType.KeepEditConfFromPcMode, requestData)
-		{
 		}
 	}
 }
