@@ -1,5 +1,4 @@
 using Melvitia.CWL;
-using Melvitia.Turtle.Main.ViewModels.ModelViewModels;
 using System;
 using System.ComponentModel;
 using System.Diagnostics;
@@ -743,7 +742,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels
         }
 
         private string multiloggerModuleOfflineActWizResultTitle;
-        private string MultiloggerModuleOfflineActWizResultTitle
+        public string MultiloggerModuleOfflineActWizResultTitle
         {
             get { return multiloggerModuleOfflineActWizResultTitle; }
             set
@@ -754,7 +753,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels
         }
 
         private string multiloggerModuleOfflineActWizResultInfo;
-        private string MultiloggerModuleOfflineActWizResultInfo
+        public string MultiloggerModuleOfflineActWizResultInfo
         {
             get { return multiloggerModuleOfflineActWizResultInfo; }
             set

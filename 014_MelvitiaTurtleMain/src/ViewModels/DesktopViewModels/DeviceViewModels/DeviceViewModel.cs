@@ -15,8 +15,6 @@ using EvdaVan.ConvertUtils;
 using Melvitia.Turtle.Main.CommToService;
 using Melvitia.Turtle.Main.CommToService.Processes;
 using Melvitia.Turtle.Main.CommToService.Operations;
-using Melvitia.GUICompoment.Asycdialog;
-using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceManagers;
 using Melvitia.GUICompoment.Wizard;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels;
 using Melvitia.Turtle.Main.Containers;
@@ -349,7 +347,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels {
             EditDeviceCommand = new RelayCommand(o => {
                 WizardView temp = new WizardView();
                 temp.DataContext = new DeviceDetailViewModel(this);
-                AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.MDevice, temp) { HeaderTitle = "Edit Device", IsSelected = true, CanClose = true });
+                AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.EditDevice, temp) { HeaderTitle = "Edit Device", IsSelected = true, CanClose = true });
             });
         }
 

@@ -26,6 +26,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 
 	using Melvitia.CommService.Common.OperationThreads.Multilogger;
 	using Melvitia.CommService.Common.OperationThreads;
+	using Melvitia.CommService.Common;
 	using Melvitia.CommunicationLibrary.DeviceIdentification;
 	using Melvitia.Configuration.Types;
 	using Melvitia.Configuration.Types.Multilogger;
@@ -37,9 +38,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 	using EvdaVan;
 	using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 	using Melvitia.MSXUtils;
-	using Melvitia.Configuration.Types.ConfigurationTypeUtils;
-	using Melvitia.Turtle.Main.Containers.DeviceViewModelContainerSub;
-	using Melvitia.Configuration.Types.ConfigurationTypeUtils.MultiloggerConfigurationTypeUtils;
 	using Melvitia.Exceptions;
 
 	using Melvitia.Display.Models;
@@ -47,7 +45,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 
 	using EvdaVan.ConvertUtils;
 	using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
-	using Melvitia.CommunicationLibrary.Common;
 
 	/// <summary>
 	/// MultiLoggerViewModel class is for MultiLogger
@@ -303,7 +300,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 		/// <summary>
 		/// Gets type of device for associate property with device models
 		/// </summary>
-		public override Melvitia.CommunicationLibrary.DeviceIdentification.DevType Type
+		public override Melvitia.Types.DevType Type
 		{
 			get { return Melvitia.Types.DevType.XPORT_MULTILOGGER; }
 		}
@@ -545,7 +542,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 				this.Fwx.Data = pingProccesData.FWx;
 			}
 
-			ushort state = BitConverter.ToUInt16(currentStates.AState, 0);
+			ushort state = currentStates.AState;
 			this.IsRTCLowVoltage = Numerics.GetBit(state, 8);
 			this.ActualizeTime(DateTimeUtils.BytesToDateTime(currentStates.ATime, 0), DateTime.Now);
 			this.IsLogging = Numerics.GetBit(state, 7);
@@ -609,14 +606,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 			MultiloggerReadConfResponseData data = readConfigurationProcessData.ResponseData as MultiloggerReadConfResponseData;
 
 			builder.Decode(
-				data.Data,
+				data.ConfData,
 				0,
 				deviceConfigurationData,
 				readConfigurationProcessData.Sections,
 				data.DtDevice,
 				data.DtCommService,
 				data.LowVoltageDetect);
-			deviceConfigurationData.Firmware = this.FW;
+			deviceConfigurationData.Firmware = new FourBytesType { Data = this.FW };
 
 			if (this.Fwx.Data != null)
 			{
@@ -752,7 +749,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 			this.Configuration.MainViewModel.ApplyConfigurationChanges =
 				o =>
 				{
-					bool timeChanged = this.ConfigurationDataMultiLogger.IsTimeChanged(this.DeviceInfoData as ConfigurationMultiLogger);
+					bool timeChanged = this.ConfigurationDataMultiLogger.IsTimeChanged;
 					if ((this.DeviceInfoData as ConfigurationMultiLogger).ConfSavedInRecord)
 					{
 						if ((this.DeviceInfoData as ConfigurationMultiLogger).RecordWriteMethod == this.ConfigurationDataMultiLogger.RecordWriteMethod && !timeChanged)
@@ -858,7 +855,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 		internal override void DownloadRecordAfterWriteConfiguration(ProccesCompletedEventArg processData)
 		{
 			MultiloggerWriteConfResponseData data = processData.ResponseData as MultiloggerWriteConfResponseData;
-			this.DownloadRecordsCompleted(data.ReadDataMemoryData);
+			this.DownloadRecordsCompleted(data.ReadDataMemoryResponseData);
 		}
 
 		#endregion
@@ -1001,9 +998,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 		{
 			MSXEntriesMultilogger entry = new MSXEntriesMultilogger(path, serialNumber, dateTime);
 			entry.PCInfoBlock = new MSXBlockMultilogger(1, 0);
-			entry.DevConfBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).ReadConfData.Data);
+			entry.DevConfBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).ReadConf.ConfData);
 			entry.DevDataBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).Data);
-			entry.DevInfoBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).ReadConfData.DeviceInfoData);
+			entry.DevInfoBlock = new MSXBlockMultilogger(1, (responseData as MultiloggerReadDataMemoryResponseData).ReadConf.DeviceInfoData);
 
 			MSXStorageMultilogger.SaveToFile(entry);
 
