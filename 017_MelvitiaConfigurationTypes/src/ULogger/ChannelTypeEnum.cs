@@ -56,5 +56,8 @@ namespace Melvitia.Configuration.Types.ULogger
         co2,
         co2Percent,
         batteryVoltage,
+        Output_Average,
+        Behavioral,
+        ExternalSignalControl,
     }
 }

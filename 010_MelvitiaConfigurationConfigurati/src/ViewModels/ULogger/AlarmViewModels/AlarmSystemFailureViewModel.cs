@@ -13,6 +13,7 @@ using Melvitia.Configuration.ConfigurationGUI.Resources;
 using static Melvitia.Configuration.ConfigurationGUI.UserControls.RecipientsViewModel;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels;
 using Melvitia.Configuration.ConfigurationGUI.Views.ULogger;
+using Melvitia.Configuration.ConfigurationGUI.Views.ULogger.ModemViews;
 using Melvitia.Configuration.ConfigurationGUI.UserControls;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.AlarmViewModels
@@ -83,8 +84,8 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.AlarmViewMo
         {
             DataUL.Alarms.PropertyChanged += new PropertyChangedEventHandler(SystemAlarmPropertyChangedEventHandler);
 
-            RecipientsOnBeginningSettingVM = new RecipientsViewModel(DataUL.Modem.SMSRecipients, DataUL.Modem.SystemAlarmSMSRecipients.SendOnBeginning, rootMainViewModel, DataUL, MsgSendingType.ExtendedCustomMessage);
-            RecipientsOnExpirationSettingVM = new RecipientsViewModel(DataUL.Modem.SMSRecipients, DataUL.Modem.SystemAlarmSMSRecipients.SendOnExpiration, rootMainViewModel, DataUL, MsgSendingType.ExtendedCustomMessage);
+            RecipientsOnBeginningSettingVM = new RecipientsViewModel(DataUL.Modem.SMSRecipients, DataUL.Modem.SystemAlarmSMSRecipients.SendOnBeginning, rootMainViewModel, DataUL, MsgSendingType.sms);
+            RecipientsOnExpirationSettingVM = new RecipientsViewModel(DataUL.Modem.SMSRecipients, DataUL.Modem.SystemAlarmSMSRecipients.SendOnExpiration, rootMainViewModel, DataUL, MsgSendingType.sms);
             SMSRecipientsListHelpCommand = new RelayCommand(o =>
             {
                 var helpUserControl = new SMSRecipientsListHelpView();

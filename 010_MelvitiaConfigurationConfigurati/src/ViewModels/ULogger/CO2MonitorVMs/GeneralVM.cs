@@ -10,5 +10,12 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.CO2MonitorV
         public GeneralVM(ULoggerMenuMainVM rootMainViewModel) : base(rootMainViewModel)
         {
         }
+
+        /// <summary>
+        /// Called by the root view model on close; this page holds nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
+        }
     }
 }

@@ -2,6 +2,7 @@ using Melvitia.Configuration.ConfigurationGUI.Resources;
 using Melvitia.Configuration.ConfigurationGUI.Views.ULogger.ModemViews;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.ULogger;
+using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.GUICompoment.MVVMCommon;
 using System;
 using System.Collections.Generic;
