@@ -23,6 +23,7 @@ namespace Melvitia.Configuration.Types.SgxSensor
         counterAbs,
         counterRel,
         counterRelMax,
+        SeaLevelPressure,
     }
 
     /// <summary>

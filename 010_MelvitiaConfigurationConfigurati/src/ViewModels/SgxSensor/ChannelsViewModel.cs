@@ -16,7 +16,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor
             Channels = new ObservableCollection<ChannelViewModel>();
             foreach (ChannelSgxSensor channel in DataSgx.Channels)
             {
-                if (channel.Type == SgxSensorChannelTypeEnum.SwitchOutput)
+                if (channel.Type == SgxSensorChannelTypeEnum.binar)
                     Channels.Add(new BinarChannelViewModel(channel, DataSgx, RootMainViewModel, this));
                 else
                     Channels.Add(new ChannelViewModel(channel, DataSgx, RootMainViewModel, this));

@@ -53,7 +53,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor
 
         public bool PressSectionAvailable
         {
-            get { return DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.AbsolutePressure)); }
+            get { return DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.pressure)); }
         }
 
         /// <summary>

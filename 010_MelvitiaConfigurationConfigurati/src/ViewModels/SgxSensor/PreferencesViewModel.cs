@@ -19,7 +19,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor
             get
             {
                 if (DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.SeaLevelPressure)) ||
-                     DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.AbsolutePressure)))
+                     DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.pressure)))
                 {
                     return Visibility.Visible;
                 }
@@ -33,7 +33,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor
             {
                 if (DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.SeaLevelPressure)))
                 {
-                    if (!DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.AbsolutePressure)))
+                    if (!DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.pressure)))
                     {
                         return Visibility.Visible;
                     }
@@ -47,7 +47,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor
         {
             get
             {
-                if (!DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.AbsolutePressure)))
+                if (!DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.pressure)))
                 {
                     return Visibility.Collapsed;
                 }

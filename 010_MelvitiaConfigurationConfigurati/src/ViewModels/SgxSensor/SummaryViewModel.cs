@@ -104,7 +104,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor
             get
             {
                 if (DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.SeaLevelPressure)) ||
-                    DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.AbsolutePressure)))
+                    DataSgx.Channels.Exists(o => o.Type.Equals(SgxSensorChannelTypeEnum.pressure)))
                 {
                     return Visibility.Visible;
                 }
@@ -139,7 +139,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor
             {
                 UserControl summaryChannel = null;
                 //if SWITCH
-                if (item.ChanConf.Type == SgxSensorChannelTypeEnum.SwitchOutput)
+                if (item.ChanConf.Type == SgxSensorChannelTypeEnum.binar)
                 {
                     summaryChannel = new SumBinarPnl()
                     {

@@ -78,7 +78,8 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor.ChannelVi
                 {
                     return new Dictionary<byte, string>();
                 }
-                if (ChanConf.Type == SgxSensorChannelTypeEnum.CO2AbsConcentration
+                if (ChanConf.Type == SgxSensorChannelTypeEnum.co2Int
+                    || ChanConf.Type == SgxSensorChannelTypeEnum.co2Ext
                     || ChanConf.Type == SgxSensorChannelTypeEnum.SeaLevelPressure)
                 {
                     return rng.AlarmCO2DelayList;

@@ -116,7 +116,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor.ChannelVi
                             d = 0;
                             break;
                     }
-                    if (ChanConf.Type == SgxSensorChannelTypeEnum.InternalTemperature)
+                    if (ChanConf.Type == SgxSensorChannelTypeEnum.temperatureTInt)
                     {
                         v *= 10;
                         d = 3;

@@ -1,5 +1,6 @@
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.SgxSensor;
+using Melvitia.Configuration.Types.ULogger;
 using Melvitia.GUICompoment.MVVMCommon;
 using System;
 using System.ComponentModel;
