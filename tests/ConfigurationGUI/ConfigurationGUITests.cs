@@ -1,5 +1,7 @@
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.Common;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger;
+using Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor.ChannelViewModels;
+using Melvitia.Types.Cloud.Configuration;
 using Xunit;
 
 namespace Melvitia.Tests.ConfigurationGUI
@@ -33,6 +35,19 @@ namespace Melvitia.Tests.ConfigurationGUI
             dialog.Pass = dialog.ConfPass = "abc 12";
             Assert.NotEqual(string.Empty, dialog["Pass"]);
             Assert.False(dialog.OkCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void SgxUserRecalculationNeedsTwoDistinctPoints()
+        {
+            var dialog = new UserRecalculationViewModel(o => { }, null, null, new UserRecalculationVM { Raw1 = 4, Raw2 = 20, Final1 = 0, Final2 = 100 });
+            Assert.True(dialog.CanSave);
+            Assert.Null(dialog["Raw1"]);
+
+            dialog.Raw2 = 4;
+            Assert.False(dialog.CanSave);
+            Assert.NotNull(dialog["Raw2"]);
+            Assert.Null(dialog["Final1"]);
         }
     }
 }
