@@ -64,5 +64,8 @@ namespace Melvitia.Configuration.Types.ULogger
         Humidex,
         // A channel the online display hides on the hd35at_t1d kind.
         Grms,
+        Output_Average,
+        Behavioral,
+        ExternalSignalControl,
     }
 }
