@@ -11,5 +11,12 @@ namespace Melvitia.Configuration.ConfigurationGUI
         public ConfMenuMainVM MainViewModel { get; protected set; }
 
         public UserControl MainView { get; protected set; }
+
+        public void Dispose()
+        {
+            MainViewModel?.Dispose();
+            MainViewModel = null;
+            MainView = null;
+        }
     }
 }

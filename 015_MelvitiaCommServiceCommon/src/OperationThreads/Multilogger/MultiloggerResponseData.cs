@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 
 using Melvitia.CommService.Common.Common;
@@ -29,6 +30,15 @@ namespace Melvitia.CommService.Common.OperationThreads.Multilogger
 
 		[DataMember]
 		public byte[] DeviceInfoData { get; set; }
+
+		[DataMember]
+		public DateTime DtDevice { get; set; }
+
+		[DataMember]
+		public DateTime DtCommService { get; set; }
+
+		[DataMember]
+		public bool LowVoltageDetect { get; set; }
 
 		public void JoinDeviceInfoData(byte[] deviceInfoData)
 		{
@@ -78,6 +88,16 @@ namespace Melvitia.CommService.Common.OperationThreads.Multilogger
 		public MultiloggerPingResponseData PingResponseData { get; set; }
 
 		public ushort AState { get { return (ushort)(Data[0] | (Data[1] << 8)); } }
+		public byte[] Alarm1 { get { return new[] { Data[2], Data[3] }; } }
+		public byte[] Alarm2 { get { return new[] { Data[4], Data[5] }; } }
+		public byte SetupAct { get { return Data[6]; } }
+
+		// Not known in the states answer: taken from the info bytes of the ping (036 CodecMultilogger's offsets)
+		public byte NConf { get { return PingResponseData.NConf; } }
+		public byte BattProc { get { return PingResponseData.Data[10]; } }
+		public byte[] IntTemp { get { return PingResponseData.Data.Skip(11).Take(4).ToArray(); } }
+		public byte RamOccP { get { return PingResponseData.Data[17]; } }
+		public byte[] ATime { get { return PingResponseData.Data.Skip(18).Take(4).ToArray(); } }
 	}
 
 	[DataContract]

@@ -695,7 +695,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 				confTab.Content = this.Configuration.MainView;
 			}
 
-			MultiLoggerMainViewModel mainViewModel = this.Configuration.MainViewModel as MultiLoggerMainViewModel;
+			MultiLoggerMenuMainVM mainViewModel = this.Configuration.MainViewModel as MultiLoggerMenuMainVM;
 			mainViewModel.IsEditModeDelegate = (yesAction, noAction) =>
 			{
 				if ((this.DeviceInfoData as ConfigurationMultiLogger).DeviceConfPINProtection)
@@ -725,6 +725,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 				(yesAction, noAction) =>
 				{
 					confTab.Dialog = new DesktopDialogViewModel(DialogModeEnum.YesNo, "Dependence on computed measurands?", "These changes will remove dependents computed measurands.\nDo you want to continue?", yesAction, noAction);
+				};
+
+			mainViewModel.Input_RemoveChannelDelegate =
+				(yesAction, noAction) =>
+				{
+					confTab.Dialog = new DesktopDialogViewModel(DialogModeEnum.YesNo, "Remove measurand?", "Do you want to remove this measurand?", yesAction, noAction);
 				};
 
 			mainViewModel.Input_ClearChannelsDelegate =

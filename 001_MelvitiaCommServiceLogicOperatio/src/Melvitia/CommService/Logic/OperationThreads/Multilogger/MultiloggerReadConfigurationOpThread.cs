@@ -78,6 +78,10 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
                 if (ReadDeviceInfo(startTime, waitUntilCmdDoneWithSetErrorToOperation, createCmdNoData, setOpToDone, out deviceInfoData))
                     return true;
                 readConfRespData.JoinDeviceInfoData(deviceInfoData);
+                // the device clock and state word of the info block (036 CodecMultilogger's offsets), the PC time after its reading
+                readConfRespData.DtDevice = DateTimeUtils.BytesToDateTime(deviceInfoData, 18);
+                readConfRespData.DtCommService = DateTimeUtils.BytesToDateTime(deviceInfoData, Consts.DEVICE_INFO_READ_LENGTH + 4);
+                readConfRespData.LowVoltageDetect = Numerics.GetBit(BitConverter.ToUInt16(deviceInfoData, 15), 8);
             }
             return false;
         }
