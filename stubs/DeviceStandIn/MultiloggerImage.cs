@@ -24,8 +24,7 @@
  *  - device states: AState(2), Alarm1(2), Alarm2(2), SetupAct(1), then the rest of DevStates;
  *    measured data: the MeasuredData bytes as they are set;
  *  - the OK reply's two data bytes are the AState word; the PIN of "deactivate alarms" is its data
- *    bytes big-endian; DeviceTime packs year-2000:6 | month:4 | day:5 | hour:5 | minute:6 | second:6
- *    bits (big-endian);
+ *    bytes big-endian; DeviceTime is 009's device time (seconds since 2000, as 036 reads it);
  *  - set setup act (0x1C, data[0]): 0 start PC setup, 1 cancel it, 2 confirm it (NConf + 1 when pages
  *    were written), 9 start record read, 10 cancel it; a keyboard setup rejects them.
  */
@@ -145,8 +144,7 @@ namespace DeviceStandIn
             Array.Copy(StateWord(AState), 0, d, 15, 2);
             d[17] = (byte)(RecordPointer * 100L / DataFlash.Length);
             DateTime t = Now;
-            uint packed = (uint)((t.Year - 2000) << 26 | t.Month << 22 | t.Day << 17 | t.Hour << 12 | t.Minute << 6 | t.Second);
-            d[18] = (byte)(packed >> 24); d[19] = (byte)(packed >> 16); d[20] = (byte)(packed >> 8); d[21] = (byte)packed;
+            Array.Copy(EvdaVan.ConvertUtils.DateTimeUtils.DateTimeToBytes(t), 0, d, 18, 4);
             Array.Copy(StateWord(Alarm1), 0, d, 22, 2);
             Array.Copy(StateWord(Alarm2), 0, d, 24, 2);
             Array.Copy(SnToBcd(SerialNumber), 0, d, 32, 4);
