@@ -1,6 +1,9 @@
+using System.Linq;
+using DeviceStandIn;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 using Melvitia.Tests.CommService;
 using Melvitia.Turtle.Main.CommToService.Operations;
 using Xunit;
@@ -35,6 +38,59 @@ namespace Melvitia.Tests.Desktop
                 Assert.NotEqual(0u, op.Ticket);
                 var states = Assert.IsType<MultiloggerReadCurrentDevStatesResponseData>(op.ResultData);
                 Assert.Equal(fx.Device.Image.SerialNumber, states.PingResponseData.SerialNumber);
+            }
+        }
+
+        private Operation NewOperation(CommServiceClient client, OpType opType, OpRequestData request)
+        {
+            var device = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = fx.Device.Port } };
+            return new Operation(device, opType, request, () => client);
+        }
+
+        /// <summary>The request ReadConfigurationProcess makes for the sections it reads</summary>
+        [Fact]
+        public void ReadConfigurationProcessOperationReadsTheSectionsPagesByTicket()
+        {
+            var mask = EepromSectionPagesHelper.GetPageFlags(EepromSectionsEnum.SerialNumber | EepromSectionsEnum.TimeSettings);
+            using (var client = fx.NewClient())
+            {
+                var op = NewOperation(client, OpType.ReadConf, new MultiloggerReadConfRequestData { PagesMask = mask, ReadDeviceInfoData = true, ReadDevicePcTime = true });
+
+                op.Start();
+
+                Assert.True(op.IsDone, op.Error != null ? op.Error.Message : "not done");
+                var conf = Assert.IsType<MultiloggerReadConfResponseData>(op.ResultData);
+                byte[] eeprom;
+                lock (fx.Device.Image) eeprom = fx.Device.Image.Eeprom.ToArray();
+                for (int page = 0; page < mask.Length; page++)
+                    if (mask[page])
+                        Assert.Equal(eeprom.Skip(page * 256).Take(256), conf.ConfData.Skip(page * 256).Take(256));
+                Assert.Equal(Consts.DEVICE_INFO_LENGTH, conf.DeviceInfoData.Length);
+            }
+        }
+
+        /// <summary>The request DownloadRecordsProcces makes</summary>
+        [Fact]
+        public void DownloadRecordsProcessOperationReadsTheRecordByTicket()
+        {
+            var image = fx.Device.Image;
+            lock (image)
+            {
+                image.EraseDataFlash();
+                image.AppendRecord(Enumerable.Range(0, MultiloggerImage.DATAFLASH_PAGE_LENGTH + 50).Select(i => (byte)(i * 3)).ToArray(), Consts.DATAFLASH_EXTENDED_HEADER_MARK);
+            }
+            using (var client = fx.NewClient())
+            {
+                double progress = -1;
+                var op = NewOperation(client, OpType.ReadRecordInDataMemory, new MultiloggerRequestData());
+                op.ProgressPercentEvent += (s, e) => progress = e.ProgressPercent;
+
+                op.Start();
+
+                Assert.True(op.IsDone, op.Error != null ? op.Error.Message : "not done");
+                var record = Assert.IsType<MultiloggerReadDataMemoryResponseData>(op.ResultData);
+                Assert.Equal(image.DataFlash.Take(2 * MultiloggerImage.DATAFLASH_PAGE_LENGTH), record.Data);
+                Assert.NotEqual(-1, progress);
             }
         }
     }
