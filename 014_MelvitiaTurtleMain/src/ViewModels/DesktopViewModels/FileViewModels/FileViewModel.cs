@@ -5,6 +5,11 @@ using System.Windows;
 using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.MSXUtils;
+using Melvitia.ObtaZa;
+using Melvitia.ObtaZaStorers;
+using Melvitia.ObtaZaStorers.Common;
+using Melvitia.Record.RecordGUI;
+using Melvitia.RecordCodecs;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models;
 using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels;
@@ -41,6 +46,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels
 
         public MSXEntriesMultilogger Entries { get; private set; }
 
+        /// <summary>The decoded records; null until loaded or when undecodable</summary>
+        public RecordData RecordData { get; private set; }
+
         public event EventHandler LoadFileCompletedEvent;
 
         public RelayCommand CloseFileCommand { get; private set; }
@@ -58,11 +66,15 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels
                 ConfigurationBuilderMultiloggerError error;
                 if (new ConfigurationBuilderMultilogger().DecodeForRecord(entries.DevConfBlock.Data, conf, out error))
                     this.Configuration = conf;
+                Codec codec = new CodecMultilogger(entries.DevDataBlock.Data, entries.DevConfBlock.Data);
+                if (codec.Decode())
+                    this.RecordData = codec.RecordData;
             }
             else
                 NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(ActionLevelEnum.warning, "Cannot open file.") { Description = "Cannot open file " + this.FilePath });
 
-            this.AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.Records, null) { HeaderTitle = "Records", IsSelected = true });
+            object content = this.RecordData != null ? new RecordGUIController(this.RecordData).CreateView() : null;
+            this.AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.Records, content) { HeaderTitle = "Records", IsSelected = true });
 
             EventHandler handler = this.LoadFileCompletedEvent;
             if (handler != null)
@@ -86,17 +98,25 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.FileViewModels
         public void ExportToDB()
         {
             DatabaseConnectionParameters pars = ProgramSettingsContainer.ProgramSettings.DBConnPars;
-            if (!TurtleCwl.Instance.IsFull(Melvitia.Types.DevType.E) || pars.ServerType == DatabaseServerTypeEnum.none)
+            if (!TurtleCwl.Instance.IsFull(Melvitia.Types.DevType.E) || pars.ServerType == DatabaseServerTypeEnum.none || this.RecordData == null)
             {
                 TabItemViewModel tab = this.GetDesktopByType(DesktopItemTypeEnum.Records);
                 if (tab != null)
                     tab.Dialog = new DesktopDialogViewModel(DialogModeEnum.Ok, "Cannot export to database.", "Export to database needs the full version and a database set in the program settings.");
                 return;
             }
-            NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(ActionLevelEnum.warning, "Export to database is not available.")
+            ConnPars connPars = new ConnPars() { ServerType = ServerTypeEnum.MsSql, Server = pars.Server, Database = pars.Database, OSAuth = pars.OSAuth, User = pars.User, Password = pars.Password };
+            CdbDataStorer storer = CdbDataStorer.Create(new Cdb(connPars), this.RecordData, MSXDevType.Multilogger, Path.GetFileName(this.FilePath));
+            storer.Init();
+            do
             {
-                Description = "The records store of the database is not part of this build: " + this.FilePath
-            });
+                storer.ProcessPart();
+            } while (storer.State == CdbStorerStateEnum.InProgress);
+
+            if (storer.State != CdbStorerStateEnum.Done)
+                NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(ActionLevelEnum.warning, "Export to database failed.") { Description = storer.ErrorMsg });
+            else
+                NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(ActionLevelEnum.information, "Export to database done.") { Description = this.FilePath });
         }
     }
 }
