@@ -120,7 +120,18 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 				{
 					try
 					{
-						error = client.StartOpForMultiClientOps(deviceIdent, opType, requestData, 30, out ticket, out responseData);
+						// Another operation of this service holds the device: wait for its turn, as for a free interface.
+						while (true)
+							try
+							{
+								error = client.StartOpForMultiClientOps(deviceIdent, opType, requestData, 30, out ticket, out responseData);
+								break;
+							}
+							catch (System.ServiceModel.FaultException<Exceptions.CommServiceFaultDetail> ex) when (!CancelOpNeeded
+								&& (ex.Detail as Exceptions.OperationExcDetail)?.Error == Exceptions.OperationErrorEnum.OpInProgressWithNotAllowedConcurency)
+							{
+								Thread.Sleep(50);
+							}
 					}
 					catch (System.ServiceModel.EndpointNotFoundException ex)
 					{

@@ -1,12 +1,18 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.ServiceModel;
 using System.Threading;
+using DeviceStandIn;
 using Melvitia.AutodownloaderBusiness;
 using Melvitia.AutodownloaderConf;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Wcf;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
+using Melvitia.ObtaZa;
+using Melvitia.Tests.Database;
+using Melvitia.Tests.DataLink;
+using Melvitia.Tests.Records;
 using Melvitia.VisionCommon;
 using Xunit;
 
@@ -94,6 +100,60 @@ namespace Melvitia.Tests.Autodownloader
             finally
             {
                 if (service != null) service.Stop();
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
+                if (Directory.Exists(tmp)) Directory.Delete(tmp, true);
+            }
+        }
+
+        [Fact]
+        public void DevicePlannedAsSoonAsPossibleIsDownloadedSavedExportedAndStored()
+        {
+            string oldXdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            string tmp = Path.Combine(Path.GetTempPath(), "autodl-" + Guid.NewGuid().ToString("N"));
+            int sn = 40000000 + Math.Abs(Environment.TickCount % 1000000);
+            var device = new MultiloggerStandIn().Listen();
+            device.Image.SerialNumber = sn;
+            byte[] image = DataLinkServiceTests.DataLinkConfigImage(sn, false);
+            Array.Copy(image, device.Image.Eeprom, image.Length);
+            byte[] record = RecordMemory.MultiloggerRecord();
+            Array.Copy(record, device.Image.DataFlash, record.Length);
+            device.Image.RecordPointer = (uint)record.Length;
+            BusinessManagerWrapper service = null;
+            try
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", tmp);
+                Directory.CreateDirectory(TurtleConsts.Instance.AppDataFolder);
+
+                var ident = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = device.Port }, SerialNumber = sn };
+                var conf = new AutodownloaderConfiguration();
+                conf.SetAllNotAssignedToDefault();
+                conf.FileStorerConf.DestFolder = Path.Combine(tmp, "records");
+                conf.FileStorerConf.SubfolderBy = FileStorerSubfolderByEnum.SN;
+                conf.AdvacedConf.ExportToCSVConf.IsEnabled = true;
+                ConnPars db = CdbTests.LoadConnPars();
+                conf.ConnPars.CopyFrom(db);
+                // a download failed an hour ago: planned as soon as possible, at the next whole minute
+                conf.DeviceConfs.Add(new DeviceConf(ident, new ScheduleConf { OnceDayTimeOfDay = DateTime.Now.AddHours(-2), DwnlAsSoonAsPosAfterFailOrSvcOff = true }));
+                AutodownloaderConfiguration.SaveConf(conf, Path.Combine(TurtleConsts.Instance.AppDataFolder, AutodownloaderConfiguration.CONF_FILENAME));
+                string resultsFile = Path.Combine(TurtleConsts.Instance.AppDataFolder, ResultsController.RESULTS_FILENAME);
+                DateTime failedAt = DateTime.Now.AddHours(-1);
+                ResultsController.CreateEmpty(resultsFile).SetResult(ident, new Result(failedAt, false));
+
+                service = BusinessManagerWrapper.Create();
+
+                Result done = WaitForResult(resultsFile, ident, r => r.DT > failedAt, TimeSpan.FromSeconds(100));
+                Assert.NotNull(done);
+                Assert.True(done.Success);
+                string msx = Directory.GetFiles(conf.FileStorerConf.DestFolder, "*.msx", SearchOption.AllDirectories).Single();
+                Assert.Contains(sn.ToString(), Path.GetFileName(Path.GetDirectoryName(msx)));
+                Assert.True(File.Exists(Path.ChangeExtension(msx, "csv")));
+                Assert.Equal(4L, CdbTests.Query(db, string.Format("SELECT COUNT(*) FROM DataAnalog a JOIN VirtChannel c ON c.IdVirtCh = a.IdVirtCh " +
+                    "WHERE c.PhysicalNumber = 1 AND a.Dt < '2026-03-03' AND c.IdDevice = (SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn)));
+            }
+            finally
+            {
+                if (service != null) service.Stop();
+                device.Dispose();
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
                 if (Directory.Exists(tmp)) Directory.Delete(tmp, true);
             }

@@ -30,8 +30,8 @@ namespace Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.Multilo
         public const int DATAFLASH_PAGES_COUNT = 0x400000 / DATAFLASH_PAGE_LENGTH;
         public const uint DATAFLASH_LAST_PAGE_ADDRESS = (DATAFLASH_PAGES_COUNT - 1) * DATAFLASH_PAGE_LENGTH;
 
-        public static readonly Byte[] DATAFLASH_SIMPLE_HEADER_MARK = new Byte[] { 0xE3, 0xFF };
-        public static readonly Byte[] DATAFLASH_EXTENDED_HEADER_MARK = new Byte[] { 0xE2, 0xFF };
+        public static readonly Byte[] DATAFLASH_SIMPLE_HEADER_MARK = new Byte[] { 0xE1, 0xFF };
+        public static readonly Byte[] DATAFLASH_EXTENDED_HEADER_MARK = new Byte[] { 0xE0, 0xFF };
         #endregion
     }
 }
