@@ -60,7 +60,7 @@ namespace Melvitia.Tests.DataLink
         /// RecordMemory's Multilogger configuration under serial number sn, with DataLink online values every
         /// 3 seconds and a record download every minute when recordDownload.
         /// </summary>
-        private static byte[] DataLinkConfigImage(int sn, bool recordDownload)
+        internal static byte[] DataLinkConfigImage(int sn, bool recordDownload)
         {
             var conf = new ConfigurationMultiLogger();
             new ConfigurationBuilderMultilogger().Decode(RecordMemory.MultiloggerConfig(), 0, conf, EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT,
@@ -144,7 +144,7 @@ namespace Melvitia.Tests.DataLink
             }, true);
         }
 
-        [Fact(Skip = "needs the communication service's ReadConf and ReadRecordInDataMemory operations (issue 9)")]
+        [Fact]
         public void TunnelledMultiloggersConfigurationAndRecordAreReadAndTheRecordStored()
         {
             RunWithTunnelledMultilogger((sn, db, root) =>
