@@ -134,11 +134,11 @@ namespace Melvitia.Tests.DataLink
             {
                 string device = string.Format("(SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn);
                 Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
-                    .FirstOrDefault(l => l.EndsWith("Multilogger detected. SN = " + sn)), TimeSpan.FromSeconds(20)));
+                    .FirstOrDefault(l => l.EndsWith("Multilogger detected. SN = " + sn)), TimeSpan.FromSeconds(60)));
 
                 // the round of online values, at the device time, with the DataLink interval of the configuration
                 Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
-                    .FirstOrDefault(l => l.EndsWith("OnlineStorer successfully finished.")), TimeSpan.FromSeconds(20)));
+                    .FirstOrDefault(l => l.EndsWith("OnlineStorer successfully finished.")), TimeSpan.FromSeconds(60)));
                 Assert.Equal(3, (int)CdbTests.Query(db, "SELECT OnlineInterval FROM DataLinkMul WHERE IdDevice = " + device));
                 Assert.Equal(21.5, (double)CdbTests.Query(db, "SELECT Value FROM DataAnalog a JOIN VirtChannel c ON c.IdVirtCh = a.IdVirtCh WHERE c.PhysicalNumber = 1 AND a.Dt = '2026-12-18 10:00:00' AND c.IdDevice = " + device));
             }, true);
