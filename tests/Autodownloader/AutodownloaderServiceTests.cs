@@ -35,6 +35,8 @@ namespace Melvitia.Tests.Autodownloader
             {
                 host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:9411/CommService");
                 host.Open();
+                // Mono's ServiceHost.Open leaves an ambient transaction on this thread: the tests' queries would enlist in it and hold their locks
+                System.Transactions.Transaction.Current = null;
             }
 
             public void Dispose()
@@ -105,7 +107,7 @@ namespace Melvitia.Tests.Autodownloader
             }
         }
 
-        [Fact(Skip = "passes alone; run before the DataLink tests it leaves a MariaDB transaction holding DataAnalog row locks that stalls their inserts")]
+        [Fact]
         public void DevicePlannedAsSoonAsPossibleIsDownloadedSavedExportedAndStored()
         {
             string oldXdg = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");

@@ -93,6 +93,8 @@ namespace Melvitia.Tests.DataLink
             var host = new ServiceHost(typeof(CommServiceWcf));
             host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:9411/CommService");
             host.Open();
+            // Mono's ServiceHost.Open leaves an ambient transaction on this thread: the tests' queries would enlist in it and hold their locks
+            System.Transactions.Transaction.Current = null;
             var device = new MultiloggerStandIn();
             device.Image.SerialNumber = sn;
             byte[] conf = DataLinkConfigImage(sn, !configurationCached);
@@ -144,7 +146,7 @@ namespace Melvitia.Tests.DataLink
             }, true);
         }
 
-        [Fact(Skip = "passes alone; the record's storing (CdbDataStorer) leaves a MariaDB transaction holding DataAnalog row locks that stalls the tests after it")]
+        [Fact]
         public void TunnelledMultiloggersConfigurationAndRecordAreReadAndTheRecordStored()
         {
             RunWithTunnelledMultilogger((sn, db, root) =>
