@@ -120,66 +120,72 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
             {
                 switch (chanConf.Type)
                 {
-                    case ChannelTypeEnum.resistADC1KH:
-                    case ChannelTypeEnum.resistADC1KL:
+                    case ChannelTypeEnum.Temperature_External_Ni:
+                    case ChannelTypeEnum.Temperature_External_Pt:
                         channels.Add(new CommonChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
-                    case ChannelTypeEnum.resistADC2KInput1:
-                    case ChannelTypeEnum.resistADC2KInput2:
+                    case ChannelTypeEnum.Temperature_Sens_Ni_0:
+                    case ChannelTypeEnum.Temperature_Sens_Ni_1:
+                    case ChannelTypeEnum.Temperature_Sens_Ni_2:
+                    case ChannelTypeEnum.Temperature_Sens_Ni_3:
                         channels.Add(new CommonChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
-                    case ChannelTypeEnum.resistADC4KInput1:
-                    case ChannelTypeEnum.resistADC4KInput2:
-                    case ChannelTypeEnum.resistADC4KInput3:
-                    case ChannelTypeEnum.resistADC4KInput4:
+                    case ChannelTypeEnum.Temperature_Sens_Pt_0:
+                    case ChannelTypeEnum.Temperature_Sens_Pt_1:
+                    case ChannelTypeEnum.Temperature_Sens_Pt_2:
+                    case ChannelTypeEnum.Temperature_Sens_Pt_3:
                         channels.Add(new CommonChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
-                    // Binary inputs and the flood sensors use BinarChannelViewModel.
-                    case ChannelTypeEnum.binar1:
-                    case ChannelTypeEnum.binar2:
-                    case ChannelTypeEnum.binar3:
-                    case ChannelTypeEnum.binar4:
+                    // These types and the declared flowmeter types use BinarChannelViewModel.
+                    case ChannelTypeEnum.Temperature_Ext_Ni_Vzduch0:
+                    case ChannelTypeEnum.Temperature_Exp_Ni_Vzduch1:
+                    case ChannelTypeEnum.Temperature_Ext_Ni_Vzduch2:
+                    case ChannelTypeEnum.Temperature_Ext_Ni_Vzduch3:
                         {
                             channels.Add(new BinarChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                             break;
                         }
-                    case ChannelTypeEnum.floodSensorBottom:
-                    case ChannelTypeEnum.floodSensorUpper:
+                    case ChannelTypeEnum.Flowmeter_Pelton_BetaDeklarovany:
+                    case ChannelTypeEnum.Flowmeter_Flapper_BetaDeklarovany:
                         channels.Add(new BinarChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
                     // Counter and impulse types use CounterChannelViewModel.
-                    case ChannelTypeEnum.absCounterInput1:
-                    case ChannelTypeEnum.absCounterInput2:
-                    case ChannelTypeEnum.absCounterInput3:
-                    case ChannelTypeEnum.absCounterInput4:
+                    case ChannelTypeEnum.Counter_Pelton_NasobnostReset4bit:
+                    case ChannelTypeEnum.Counter_Pelton_NasobnostNemeritelna:
+                    case ChannelTypeEnum.Counter_Flapper_NasobnostReset4bit:
+                    case ChannelTypeEnum.Counter_Flapper_NasobnostNemeritelna:
                         channels.Add(new CounterChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
-                    case ChannelTypeEnum.relativeCounterInput1:
-                    case ChannelTypeEnum.relativeCounterInput2:
-                    case ChannelTypeEnum.relativeCounterInput3:
-                    case ChannelTypeEnum.relativeCounterInput4:
+                    case ChannelTypeEnum.Counter_Assessing:
+                    case ChannelTypeEnum.Binary_Impuls_Resetable:
+                    case ChannelTypeEnum.Counter_Event:
+                    case ChannelTypeEnum.Counter_Flapper_NasobnostReset14bit:
                         channels.Add(new CounterChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
-                    case ChannelTypeEnum.current420mAInput1:
-                    case ChannelTypeEnum.current420mAInput2:
-                    case ChannelTypeEnum.current420mAInput3:
-                    case ChannelTypeEnum.current420mAInput4:
+                    case ChannelTypeEnum.Current:
                         channels.Add(new CommonChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
-                    case ChannelTypeEnum.voltage:
-                    case ChannelTypeEnum.voltage10VInput1:
-                    case ChannelTypeEnum.voltage10VInput2:
-                    case ChannelTypeEnum.voltage10VInput3:
-                    case ChannelTypeEnum.voltage10VInput4:
+                    case ChannelTypeEnum.Binary_DigInput_MDR01:
+                    case ChannelTypeEnum.Binary_DigInput_MDR02:
                         channels.Add(new CommonChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
-                    case ChannelTypeEnum.digiInternalADT7310:
-                    case ChannelTypeEnum.digiInternalADT7320:
+                    case ChannelTypeEnum.Analog_Current_4_20:
+                    case ChannelTypeEnum.Analog_Voltage_0_20:
                         channels.Add(new CommonChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
-                    // External digital T/RH probe types use ExtTempProbeChannelViewModel.
-                    case ChannelTypeEnum.trhDigiTExternal:
-                    case ChannelTypeEnum.trhDigiRHExternal:
+                    case ChannelTypeEnum.Temperature_Ext_Ni:
+                    case ChannelTypeEnum.Temperature_Ext_Pt:
+                        channels.Add(new CommonChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
+                        break;
+                    // External probe types use ExtTempProbeChannelViewModel.
+                    case ChannelTypeEnum.External_Temperature_Probe_Temp_type_A:
+                    case ChannelTypeEnum.External_Temperature_Probe_Temp_type_B:
+                    case ChannelTypeEnum.External_Temperature_Probe_Temp_type_F:
+                    case ChannelTypeEnum.External_Temperature_Probe_Temp_type_G:
+                    case ChannelTypeEnum.External_Temperature_Probe_Humidity:
+                    case ChannelTypeEnum.External_Temperature_Probe_Temp_type_K:
+                    case ChannelTypeEnum.External_Temperature_Probe_Rosa_type_A:
+                    case ChannelTypeEnum.External_Temperature_Probe_Rosa_type_C:
                         channels.Add(new ExtTempProbeChannelViewModel(chanConf, DataUL, RootMainViewModel, this));
                         break;
                     case ChannelTypeEnum.Output_Average:
@@ -191,11 +197,11 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
                             channels.Add(new CalculatedChannelVM(chanConf, DataUL, RootMainViewModel, this));
                         }
                         break;
-                    // Thermocouple (70 mV) inputs use ThermocoupleChannelVM.
-                    case ChannelTypeEnum.voltage70mVInput1:
-                    case ChannelTypeEnum.voltage70mVInput2:
-                    case ChannelTypeEnum.voltage70mVInput3:
-                    case ChannelTypeEnum.voltage70mVInput4:
+                    // Thermocouple types use ThermocoupleChannelVM.
+                    case ChannelTypeEnum.Analog_Temperature_K_Termocouple:
+                    case ChannelTypeEnum.Analog_Temperature_N_Termocouple:
+                    case ChannelTypeEnum.Analog_Temperature_J_Termocouple:
+                    case ChannelTypeEnum.Analog_Temperature_T_Termocouple:
                         channels.Add(new ThermocoupleChannelVM(chanConf, DataUL, RootMainViewModel, this));
                         break;
                     // Any other type falls back to CommonChannelViewModel, so every configured
