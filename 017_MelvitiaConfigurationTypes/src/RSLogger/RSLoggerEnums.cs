@@ -17,6 +17,28 @@ namespace Melvitia.Configuration.Types.RSLogger
         temperatureDifferenceCalculated,
         counter16DifferenceCalculated,
         counter32DifferenceCalculated,
+        // The input types of the configuration editor's generations (010's RSLogger channel pages); no device code
+        // in the repository gives their values, so the decoded configurations hold none of them.
+        ANALOG,
+        ANALOG_OLD,
+        RND,
+        VOLTAGE,
+        BINAR,
+        COUNTER,
+        COUNTER2,
+        PT100,
+        PT100_1K,
+        Control,
+        Voltage,
+        TempPt,
+        TempNi,
+        Humidity,
+        Counter16,
+        Counter32,
+        TempDiff,
+        CounterDiff8,
+        CounterDiff16,
+        Dewpoint,
     }
 
     public enum RecordTypeRSLoggerEnum

@@ -32,13 +32,9 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
             {
                 switch (channel.InputType)
                 {
-                    case InputTypeEnum.pt1000:
-                    case InputTypeEnum.ni1000:
-                    case InputTypeEnum.humidity:
-                    case InputTypeEnum.dewPointCalculated:
-                    case InputTypeEnum.temperatureDifferenceCalculated:
-                    case InputTypeEnum.counter16DifferenceCalculated:
-                    case InputTypeEnum.counter32DifferenceCalculated:
+                    case InputTypeEnum.ANALOG_OLD:
+                    case InputTypeEnum.ANALOG:
+                    case InputTypeEnum.RND:
                         if (ConfData.Kind == (int)RSLoggerDeviceType.RSLOGGER_COUNTER)
                         {
                             channels.Add(new ChannelViewModels.CounterChannelViewModel(channel, ConfData, RootMainViewModel));
@@ -56,15 +52,19 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
                             }
                             break;
                         }
-                    case InputTypeEnum.voltageOrCurrent:
+                    case InputTypeEnum.VOLTAGE:
                         channels.Add(new ChannelViewModels.VoltageChannelViewModel(channel, ConfData, RootMainViewModel));
                         break;
-                    case InputTypeEnum.binar:
+                    case InputTypeEnum.BINAR:
                         channels.Add(new ChannelViewModels.BinarChannelViewModel(channel, ConfData, RootMainViewModel));
                         break;
-                    case InputTypeEnum.counter16bit:
-                    case InputTypeEnum.counter32bit:
+                    case InputTypeEnum.COUNTER:
+                    case InputTypeEnum.COUNTER2:
                         channels.Add(new ChannelViewModels.CounterChannelViewModel(channel, ConfData, RootMainViewModel));
+                        break;
+                    case InputTypeEnum.PT100_1K:
+                    case InputTypeEnum.PT100:
+                        channels.Add(new ChannelViewModels.CommonChannelViewModel(channel, ConfData, RootMainViewModel));
                         break;
                 }
 

@@ -57,7 +57,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
             }
         }
         public ConfMenuMainVM RootMainViewModel { get; private set; }
-        public bool IsChanBinar { get { return chanConf.InputType.Equals(InputTypeEnum.binar); } }
+        public bool IsChanBinar { get { return chanConf.InputType.Equals(InputTypeEnum.Control); } }
        
         public virtual Visibility DecimalsVisibility
         {
@@ -80,23 +80,23 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
                 var result = string.Empty;
                 switch (ChanConf.InputType)
                 {
-                    case InputTypeEnum.pt1000:
+                    case InputTypeEnum.TempPt:
                         result = StrLocal.RSLoggerInputTypeInfoTempPt;
                         break;
 
-                    case InputTypeEnum.ni1000:
+                    case InputTypeEnum.TempNi:
                         result = StrLocal.RSLoggerInputTypeInfoTempNi;
                         break;
 
-                    case InputTypeEnum.humidity:
+                    case InputTypeEnum.Humidity:
                         result = StrLocal.RSLoggerInputTypeInfoHum;
                         break;
 
-                    case InputTypeEnum.binar:
+                    case InputTypeEnum.Control:
                         result = StrLocal.RSLoggerInputTypeInfoBinar;
                         break;
 
-                    case InputTypeEnum.voltageOrCurrent:
+                    case InputTypeEnum.Voltage:
                         if (Conf.Kind == (int)RSLoggerType.XRC084 ||
                             Conf.Kind == (int)RSLoggerType.XRC084AR ||
                             Conf.Kind == (int)RSLoggerType.XRCG84 ||
@@ -110,24 +110,24 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
                         }
                         break;
 
-                    case InputTypeEnum.counter16bit:
+                    case InputTypeEnum.Counter16:
                         result = StrLocal.RSLoggerInputTypeInfoCounter16;
                         break;
 
-                    case InputTypeEnum.counter32bit:
+                    case InputTypeEnum.Counter32:
                         result = StrLocal.RSLoggerInputTypeInfoCounter32;
                         break;
 
-                    case InputTypeEnum.temperatureDifferenceCalculated:
+                    case InputTypeEnum.TempDiff:
                         result = StrLocal.RSLoggerInputTypeInfoTempDiff;
                         break;
 
-                    case InputTypeEnum.counter16DifferenceCalculated:
-                    case InputTypeEnum.counter32DifferenceCalculated:
+                    case InputTypeEnum.CounterDiff8:
+                    case InputTypeEnum.CounterDiff16:
                         result = StrLocal.RSLoggerInputTypeInfoCounterDiff;
                         break;
 
-                    case InputTypeEnum.dewPointCalculated:
+                    case InputTypeEnum.Dewpoint:
                         result = StrLocal.RSLoggerInputTypeInfoDewPoint;
                         break;
 
@@ -163,7 +163,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
                     {
                         if (Conf.Channels[i].Number != ChanConf.Number)
                         {
-                            if (!(Conf.Channels[i].InputType.Equals(InputTypeEnum.binar) || 
+                            if (!(Conf.Channels[i].InputType.Equals(InputTypeEnum.Control) || 
                                   Conf.Channels[i].Number == 5 || Conf.Channels[i].Number == 6))
                             {
                                 canBeSetOff &= !Conf.Channels[i].Recording;
@@ -194,13 +194,13 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
             {
                 switch (ChanConf.InputType)
                 {
-                    case InputTypeEnum.pt1000:
-                    case InputTypeEnum.ni1000:
-                    case InputTypeEnum.temperatureDifferenceCalculated:
-                    case InputTypeEnum.dewPointCalculated:
+                    case InputTypeEnum.TempPt:
+                    case InputTypeEnum.TempNi:
+                    case InputTypeEnum.TempDiff:
+                    case InputTypeEnum.Dewpoint:
                         return "°C";
 
-                    case InputTypeEnum.humidity:
+                    case InputTypeEnum.Humidity:
                         return "%";
 
                     default:
