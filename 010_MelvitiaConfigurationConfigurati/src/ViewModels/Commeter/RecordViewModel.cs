@@ -30,7 +30,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Commeter
         {
             get
             {
-                if (!ConfData.RecordMode.Equals(RecordTypeCommeterEnum.Interval))
+                if (!ConfData.RecordMode.Equals(RecordTypeCommeterEnum.common))
                 {
                     return Visibility.Collapsed;
                 }
