@@ -67,5 +67,7 @@ namespace Melvitia.Configuration.Types.ULogger
         Output_Average,
         Behavioral,
         ExternalSignalControl,
+        // NH3 sensor, which the energy page of another device generation counts with CO2 (number a placeholder).
+        nh3,
     }
 }

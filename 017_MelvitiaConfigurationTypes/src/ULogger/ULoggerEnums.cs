@@ -19,6 +19,8 @@ namespace Melvitia.Configuration.Types.ULogger
         sec1,
         sec10,
         min1,
+        // 15 s, which the energy page of another device generation offers (number a placeholder).
+        sec15,
     }
 
     public enum RS232ModemCommSpeedEnum

@@ -29,11 +29,11 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.GeneralView
                         DataUL.TimeOfLastPropertyChanged = DateTime.Now;
                         switch (DataUL.MeasurementRefreshInterval)
                         {
-                            case MeasurementRefreshIntervalEnum.E1s:
+                            case MeasurementRefreshIntervalEnum.sec1:
                                 if (DataUL.RecordInterval < 3)
                                     DataUL.RecordInterval = 3;
                                 break;
-                            case MeasurementRefreshIntervalEnum.E15s:
+                            case MeasurementRefreshIntervalEnum.sec15:
                                 if (DataUL.RecordInterval < 6)
                                     DataUL.RecordInterval = 6;
                                 break;
@@ -56,12 +56,12 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.GeneralView
         {
             get
             {
-                return DataUL.Channels.FirstOrDefault(o => o.Type.Equals(ChannelTypeEnum.CH_CO2) ||
-                    o.Type.Equals(ChannelTypeEnum.CH_NH3)) != null;
+                return DataUL.Channels.FirstOrDefault(o => o.Type.Equals(ChannelTypeEnum.co2) ||
+                    o.Type.Equals(ChannelTypeEnum.nh3)) != null;
             }
         }
         /* Create new public value for IsBattRechargeable */
-        public bool IsBattRechargeable { get { return DataUL.BatteryType.Equals(BatteryTypeEnum.BT_RECHARGABLE); } }
+        public bool IsBattRechargeable { get { return DataUL.BatteryType.Equals(Types.BatteryTypeEnum.liIon); } }
 
         #endregion
 
