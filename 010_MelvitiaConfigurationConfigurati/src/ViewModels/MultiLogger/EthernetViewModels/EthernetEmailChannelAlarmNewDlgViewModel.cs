@@ -1,4 +1,5 @@
 using Melvitia.Configuration.ConfigurationGUI.Resources;
+using Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewModels;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.GUICompoment.MVVMCommon;

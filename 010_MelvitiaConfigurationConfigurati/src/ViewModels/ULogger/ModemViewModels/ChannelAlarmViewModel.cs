@@ -39,10 +39,4 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewMo
             this.RemChanAlarmRecipientCommand = new RelayCommand(o => aRemChanAlarmRecipientAction(this));
         }
     }
-
-    public enum AlarmSendingEventEnum
-    {
-        onBegining = 0, //report from beginning of the event
-        onExpiration //report after event is over
-    }
 }
