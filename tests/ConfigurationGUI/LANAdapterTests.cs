@@ -41,9 +41,7 @@ namespace Melvitia.Tests.ConfigurationGUI
             Assert.Equal(StrLocal.FixLANAdapterValidationInvalidFormat, ValidationHelper.CheckIPAddress("192.168.10.256"));
             Assert.Equal(StrLocal.FixLANAdapterValidationInvalidFormat, ValidationHelper.CheckIPAddress("192.168.10"));
 
-            byte hostBits;
-            Assert.True(SetupDataHelper.CheckSubnetMask("255.255.255.0", out hostBits));
-            Assert.Equal(8, hostBits);
+            Assert.Equal(string.Empty, ValidationHelper.CheckSubnetMask("255.255.255.0"));
             Assert.Equal(StrLocal.FixLANAdapterValidationInvalidFormat, ValidationHelper.CheckSubnetMask("255.0.255.0"));
 
             Assert.Equal(string.Empty, ValidationHelper.CheckTwoByteValue("600", 1, 600));

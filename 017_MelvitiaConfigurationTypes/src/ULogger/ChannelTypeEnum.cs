@@ -68,6 +68,6 @@ namespace Melvitia.Configuration.Types.ULogger
         Behavioral,
         ExternalSignalControl,
         // NH3 sensor, which the energy page of another device generation counts with CO2 (number a placeholder).
-        nh3,
+        CH_NH3,
     }
 }

@@ -20,7 +20,7 @@ namespace Melvitia.Configuration.Types.ULogger
         sec10,
         min1,
         // 15 s, which the energy page of another device generation offers (number a placeholder).
-        sec15,
+        E15s,
     }
 
     public enum RS232ModemCommSpeedEnum

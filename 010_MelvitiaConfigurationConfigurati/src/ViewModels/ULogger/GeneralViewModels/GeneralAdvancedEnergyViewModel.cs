@@ -33,7 +33,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.GeneralView
                                 if (DataUL.RecordInterval < 3)
                                     DataUL.RecordInterval = 3;
                                 break;
-                            case MeasurementRefreshIntervalEnum.sec15:
+                            case MeasurementRefreshIntervalEnum.E15s:
                                 if (DataUL.RecordInterval < 6)
                                     DataUL.RecordInterval = 6;
                                 break;
@@ -57,7 +57,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.GeneralView
             get
             {
                 return DataUL.Channels.FirstOrDefault(o => o.Type.Equals(ChannelTypeEnum.co2) ||
-                    o.Type.Equals(ChannelTypeEnum.nh3)) != null;
+                    o.Type.Equals(ChannelTypeEnum.CH_NH3)) != null;
             }
         }
         /* Create new public value for IsBattRechargeable */
