@@ -112,5 +112,7 @@ namespace Melvitia.Configuration.Types.ULogger
         Analog_Temperature_N_Termocouple,
         Analog_Temperature_J_Termocouple,
         Analog_Temperature_T_Termocouple,
+        // NH3 sensor, which the energy page of another device generation counts with CO2 (number a placeholder).
+        CH_NH3,
     }
 }

@@ -29,7 +29,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.GeneralView
                         DataUL.TimeOfLastPropertyChanged = DateTime.Now;
                         switch (DataUL.MeasurementRefreshInterval)
                         {
-                            case MeasurementRefreshIntervalEnum.E1s:
+                            case MeasurementRefreshIntervalEnum.sec1:
                                 if (DataUL.RecordInterval < 3)
                                     DataUL.RecordInterval = 3;
                                 break;
@@ -56,12 +56,12 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.GeneralView
         {
             get
             {
-                return DataUL.Channels.FirstOrDefault(o => o.Type.Equals(ChannelTypeEnum.CH_CO2) ||
+                return DataUL.Channels.FirstOrDefault(o => o.Type.Equals(ChannelTypeEnum.co2) ||
                     o.Type.Equals(ChannelTypeEnum.CH_NH3)) != null;
             }
         }
         /* Create new public value for IsBattRechargeable */
-        public bool IsBattRechargeable { get { return DataUL.BatteryType.Equals(BatteryTypeEnum.BT_RECHARGABLE); } }
+        public bool IsBattRechargeable { get { return DataUL.BatteryType.Equals(Types.BatteryTypeEnum.liIon); } }
 
         #endregion
 
