@@ -4,10 +4,8 @@ using Melvitia.Configuration.Types.LoraSensor;
 using Melvitia.Configuration.Types.Ranges.LoraSensor;
 using Melvitia.GUICompoment.GUICompomentBasic.Menu;
 using Melvitia.GUICompoment.MVVMCommon;
-using Melvitia.GUICompoment.MVVMCommon.Validation;
 using Melvitia.VisionDataModel;
 using System.Windows;
-using Melvitia.ControlLibrary.MVVMValidation;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor
 {

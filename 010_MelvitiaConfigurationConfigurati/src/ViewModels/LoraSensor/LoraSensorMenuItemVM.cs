@@ -3,7 +3,6 @@ using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.LoraSensor;
 using Melvitia.GUICompoment.GUICompomentBasic.Menu;
 using Melvitia.GUICompoment.MVVMCommon;
-using Melvitia.GUICompoment.MVVMCommon.Validation;
 using System.Windows.Controls;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor

@@ -2,7 +2,6 @@ using Melvitia.Configuration.ConfigurationGUI.Views.LoraSensor;
 using Melvitia.Configuration.Types.LoraSensor;
 using Melvitia.Configuration.Types.Ranges.LoraSensor;
 using Melvitia.GUICompoment.MVVMCommon;
-using Melvitia.GUICompoment.MVVMCommon.Validation;
 using Melvitia.VisionDataModel;
 using System.Windows;
 using System.Windows.Controls;

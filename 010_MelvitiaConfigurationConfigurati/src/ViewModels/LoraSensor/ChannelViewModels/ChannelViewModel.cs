@@ -8,10 +8,12 @@
  */
 using Melvitia.Configuration.ConfigurationGUI.Resources;
 using Melvitia.Configuration.ConfigurationGUI.Views.LoraSensor.ChannelViews;
+using Melvitia.Configuration.ConfigurationGUI.Views;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.LoraSensor;
 using Melvitia.Configuration.Types.Ranges.LoraSensor;
 using Melvitia.GUICompoment.MVVMCommon;
+using ModelBase = Melvitia.GUICompoment.MVVMCommon.ModelBase;
 using Melvitia.Turtle.ControlLibrary.Helpers;
 using Melvitia.Types;
 using Melvitia.VisionCommon;

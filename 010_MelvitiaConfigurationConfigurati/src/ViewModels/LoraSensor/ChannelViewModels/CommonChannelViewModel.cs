@@ -8,6 +8,7 @@
 using Melvitia.Configuration.ConfigurationGUI.Resources;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.LoraSensor;
+using CableCorrectionModeEnum = Melvitia.Configuration.Types.ULogger.CableCorrectionModeEnum;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -43,7 +44,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor.ChannelV
 		{
 			get
 			{
-				if (!ChanConf.CableCorrectionMode.Equals(CableCorrectionModeEnum.Resistivity))
+				if (!ChanConf.CableCorrectionMode.Equals(CableCorrectionModeEnum.resistance))
 				{
 					return Visibility.Collapsed;
 				}
@@ -55,7 +56,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor.ChannelV
 		{
 			get
 			{
-				if (!ChanConf.CableCorrectionMode.Equals(CableCorrectionModeEnum.LengthCross))
+				if (!ChanConf.CableCorrectionMode.Equals(CableCorrectionModeEnum.lengthWithCrossSection))
 				{
 					return Visibility.Collapsed;
 				}
@@ -67,7 +68,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor.ChannelV
 		{
 			get
 			{
-				if (!ChanConf.CableCorrectionMode.Equals(CableCorrectionModeEnum.Probe))
+				if (!ChanConf.CableCorrectionMode.Equals(CableCorrectionModeEnum.probes))
 				{
 					return Visibility.Collapsed;
 				}
@@ -175,11 +176,11 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor.ChannelV
 			if (propertyName == "CableCorrectionMode")
 			{
 				CableCorrectionModeEnum cableCorrectionMode2 = ChanConf.CableCorrectionMode;
-				if (cableCorrectionMode2 == CableCorrectionModeEnum.Probe)
+				if (cableCorrectionMode2 == CableCorrectionModeEnum.probes)
 				{
 					SetResistanceFromProbesList();
 				}
-				else if (cableCorrectionMode2 == CableCorrectionModeEnum.LengthCross)
+				else if (cableCorrectionMode2 == CableCorrectionModeEnum.lengthWithCrossSection)
 				{
 					CalculateCableResistanceFromLengthAndCross();
 				}
@@ -195,7 +196,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor.ChannelV
 			else if (propertyName == "CableLength")
 			{
 				CableCorrectionModeEnum cableCorrectionMode = ChanConf.CableCorrectionMode;
-				if (cableCorrectionMode == CableCorrectionModeEnum.Probe)
+				if (cableCorrectionMode == CableCorrectionModeEnum.probes)
 				{
 					// In probe mode the entry's resistance is multiplied by the length, so 0.2 and
 					// 5 give 1.0. Every other mode recomputes from length and cross section.
