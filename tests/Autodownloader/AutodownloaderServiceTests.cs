@@ -20,7 +20,8 @@ namespace Melvitia.Tests.Autodownloader
 {
     /// <summary>
     /// Tests whose programs reach the communication service through the default CommServiceClient of
-    /// the tests' .config share one host at that address (two hosts cannot share the port).
+    /// the tests' .config share one host at that address (two hosts cannot share the port). The other
+    /// classes hosting the service run in it too: Mono's ServiceHost.Open fails when hosts open in parallel.
     /// </summary>
     [CollectionDefinition(NAME)]
     public class CommServiceAtConfigAddress : ICollectionFixture<CommServiceAtConfigAddress.Host>

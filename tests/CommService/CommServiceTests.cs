@@ -56,6 +56,7 @@ namespace Melvitia.Tests.CommService
         }
     }
 
+    [Collection(Autodownloader.CommServiceAtConfigAddress.NAME)]   // its classes open their hosts one after another
     public class CommServiceTests : IClassFixture<CommServiceFixture>
     {
         private readonly CommServiceFixture fx;

@@ -70,6 +70,7 @@ static class Probe
         }
     }
 
+    [Collection(Autodownloader.CommServiceAtConfigAddress.NAME)]   // its classes open their hosts one after another
     public class DetectorServiceTests : IClassFixture<DetectorSearchFixture>
     {
         private readonly DetectorSearchFixture fx;

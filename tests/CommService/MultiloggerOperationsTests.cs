@@ -17,6 +17,7 @@ namespace Melvitia.Tests.CommService
     /// 001's Multilogger operations run by ticket through a client of the hosted service against the
     /// device stand-in.
     /// </summary>
+    [Collection(Autodownloader.CommServiceAtConfigAddress.NAME)]   // its classes open their hosts one after another
     public class MultiloggerOperationsTests : IClassFixture<CommServiceFixture>
     {
         private readonly CommServiceFixture fx;

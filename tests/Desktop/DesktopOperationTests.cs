@@ -15,6 +15,7 @@ namespace Melvitia.Tests.Desktop
     /// (hosted in the tests) and the device stand-in. Its processes need the program's WPF view models, so the
     /// operation they run is tested (it is compiled into the tests from 014's source).
     /// </summary>
+    [Collection(Autodownloader.CommServiceAtConfigAddress.NAME)]   // its classes open their hosts one after another
     public class DesktopOperationTests : IClassFixture<CommServiceFixture>
     {
         private readonly CommServiceFixture fx;
