@@ -1,3 +1,5 @@
+using Melvitia.Configuration.Types.SgxSensor;
+
 namespace Melvitia.Configuration.Types.LoraSensor
 {
     /// <summary>
@@ -6,26 +8,11 @@ namespace Melvitia.Configuration.Types.LoraSensor
     public static class LoraSensorChannelHelper
     {
         /// <summary>
-        /// Number of decimal places of a channel value for its data format (the divisor between
-        /// the stored integer and the shown value): 1 gives 0, 10 gives 1, 100 gives 2 and 1000
-        /// gives 3; any other value gives 1.
+        /// Number of decimal places of a channel value for its data format, as for the SgxSensor.
         /// </summary>
         public static byte GetChannelDecimals(int aValuesFormat)
         {
-            switch (aValuesFormat)
-            {
-                case 1:
-                    return 0;
-                case 10:
-                    return 1;
-                case 100:
-                    return 2;
-                case 1000:
-                    return 3;
-
-                default:
-                    return 1;
-            }
+            return SgxSensorChannelHelper.GetChannelDecimals(aValuesFormat);
         }
     }
 }
