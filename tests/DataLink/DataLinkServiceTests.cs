@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using DeviceStandIn;
@@ -19,6 +18,7 @@ using Melvitia.ObtaZa;
 using Melvitia.ServiceUtils;
 using Melvitia.Tests.Database;
 using Melvitia.Tests.Records;
+using Melvitia.Tests.CommService;
 using Xunit;
 
 namespace Melvitia.Tests.DataLink
@@ -34,15 +34,6 @@ namespace Melvitia.Tests.DataLink
     [Collection("DataLink service")]
     public class DataLinkServiceTests
     {
-        private static int FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            int port = ((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         private static T WaitFor<T>(Func<T> what, TimeSpan timeout) where T : class
         {
             DateTime end = DateTime.Now + timeout;
@@ -83,8 +74,8 @@ namespace Melvitia.Tests.DataLink
             string root = Path.Combine(Path.GetTempPath(), "datalink-" + Guid.NewGuid().ToString("N"));
             int sn = 30000000 + Math.Abs(Environment.TickCount % 1000000);
             ConnPars db = CdbTests.LoadConnPars();
-            DataLinkConfig.Instance.DeviceServerPort = FreePort();
-            DataLinkConfig.Instance.ProgramServerPortRangeFrom = DataLinkConfig.Instance.ProgramServerPortRangeTo = FreePort();
+            DataLinkConfig.Instance.DeviceServerPort = CommServiceFixture.FreePort();
+            DataLinkConfig.Instance.ProgramServerPortRangeFrom = DataLinkConfig.Instance.ProgramServerPortRangeTo = CommServiceFixture.FreePort();
             DataLinkConfig.Instance.ConnPars = db;
             DataLinkConfig.Instance.DataFilesRootDir = root;
             BusinessLog.Instance.WhatTypesToAppend = new[] { LogTypeEnum.Info, LogTypeEnum.Debug, LogTypeEnum.Error };
@@ -173,10 +164,10 @@ namespace Melvitia.Tests.DataLink
                 Directory.CreateDirectory(dir);
                 File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
             }
-            int diagPort = FreePort();
+            int diagPort = CommServiceFixture.FreePort();
             File.WriteAllText(Path.Combine(dir, "DataLinkConfig.xml"), string.Format(
                 "<DataLinkConfig><DiagPort>{0}</DiagPort><DeviceServerPort>{1}</DeviceServerPort><DataFilesRootDir>{2}</DataFilesRootDir></DataLinkConfig>",
-                diagPort, FreePort(), dir));
+                diagPort, CommServiceFixture.FreePort(), dir));
             string lockFile = Path.Combine(dir, "svc.lock");
             Process.Start(new ProcessStartInfo("mono-service", string.Format("-l:{0} -m:DataLinkSvc Melvitia.DataLinkService.exe", lockFile))
             {

@@ -14,6 +14,7 @@ using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols;
 using Melvitia.DataLinkCommon;
 using Melvitia.DataLinkCommunication;
 using Melvitia.Threading;
+using Melvitia.Tests.CommService;
 using Xunit;
 
 namespace Melvitia.Tests.DataLink
@@ -32,15 +33,6 @@ namespace Melvitia.Tests.DataLink
             {
                 Got.Add(letter);
             }
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         private static bool CanConnect(int port)
@@ -62,8 +54,8 @@ namespace Melvitia.Tests.DataLink
         [Fact]
         public void TunnelPassesAPingAndClosesWhenTheDeviceLeaves()
         {
-            DataLinkConfig.Instance.DeviceServerPort = FreePort();
-            DataLinkConfig.Instance.ProgramServerPortRangeFrom = DataLinkConfig.Instance.ProgramServerPortRangeTo = FreePort();
+            DataLinkConfig.Instance.DeviceServerPort = CommServiceFixture.FreePort();
+            DataLinkConfig.Instance.ProgramServerPortRangeFrom = DataLinkConfig.Instance.ProgramServerPortRangeTo = CommServiceFixture.FreePort();
             var letters = new Letters();
             var server = new DeviceServer(letters);
             var device = new MultiloggerStandIn();
