@@ -4,6 +4,7 @@ using Melvitia.Configuration.ConfigurationGUI.Views.Multilogger.AlarmViews;
 using Melvitia.Configuration.ConfigurationGUI.Views.Multilogger.EthernetViews;
 using Melvitia.Configuration.ConfigurationGUI.Views.Multilogger.GeneralViews;
 using Melvitia.Configuration.ConfigurationGUI.Views.Multilogger.SecurityViews;
+using Melvitia.Configuration.ConfigurationGUI.ViewModels.Common;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.AlarmViewModels;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.EthernetViewModels;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.GeneralViewModels;

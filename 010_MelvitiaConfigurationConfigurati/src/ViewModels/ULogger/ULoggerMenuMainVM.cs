@@ -1,5 +1,6 @@
 using System.Windows.Controls;
 using System.Windows.Threading;
+using Melvitia.Configuration.ConfigurationGUI.ViewModels.Common;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.AlarmViewModels;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.CO2MonitorVMs;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.GeneralViewModels;

@@ -3,12 +3,12 @@ using Melvitia.GUICompoment.MVVMCommon;
 using DeviceDateTimeTimer = EvdaVan.ConvertUtils.DeviceDateTimeTimer;
 using DeviceDateTimeTimerArgs = EvdaVan.ConvertUtils.DeviceDateTimeTimer.DeviceDateTimeTimerArgs;
 
-namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.GeneralViewModels
+namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Common
 {
     /// <summary>
-    /// Date and time page: the device clock ticking on from its last reading, set from the PC clock.
+    /// Date and time page (Multilogger, ULogger): the device clock ticking on from its last reading, set from the PC clock.
     /// </summary>
-    public class GeneralDateTimeViewModel : MultiLoggerConfCommonVM, IDisposable
+    public class GeneralDateTimeViewModel : ConfCommonVM, IDisposable
     {
         private DeviceDateTimeTimer timer;
         private DateTime deviceDateTime;
@@ -21,20 +21,20 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.General
 
         public RelayCommand SetDateTimeFromSystemCommand { get; private set; }
 
-        public GeneralDateTimeViewModel(MultiLoggerMenuMainVM rootMainViewModel) : base(rootMainViewModel)
+        public GeneralDateTimeViewModel(ConfMenuMainVM rootMainViewModel) : base(rootMainViewModel)
         {
-            deviceDateTime = DataML.TimeClock;
-            timer = new DeviceDateTimeTimer(DataML.TimeClock, DataML.RelatedSystemTimeClock);
+            deviceDateTime = Data.TimeClock;
+            timer = new DeviceDateTimeTimer(Data.TimeClock, Data.RelatedSystemTimeClock);
             timer.NewTimeEvent += new DeviceDateTimeTimer.DeviceDateTimeTimerEventHandler(timer_NewTimeEvent);
             timer.Start();
 
             SetDateTimeFromSystemCommand = new RelayCommand(o =>
             {
-                DataML.FuncIsEditMode(delegate
+                Data.FuncIsEditMode(delegate
                 {
                     DateTime systemTime = DateTime.Now;
-                    DataML.SetTime(systemTime, systemTime, true);
-                    timer.ActualizeLastTimeReaded(DataML.TimeClock, DataML.RelatedSystemTimeClock);
+                    Data.SetTime(systemTime, systemTime, true);
+                    timer.ActualizeLastTimeReaded(Data.TimeClock, Data.RelatedSystemTimeClock);
                     DeviceDateTime = systemTime;
                 }, delegate { });
             });
