@@ -6,6 +6,7 @@ using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.ChannelsViewModel;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.InputViewModels;
 using Melvitia.Configuration.Types.Multilogger;
+using Melvitia.Configuration.Types.Ranges;
 using Melvitia.GUICompoment.MVVMCommon;
 
 namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Settings
@@ -16,31 +17,11 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Settings
     /// </summary>
     public class InitInputViewModel : MultiLoggerConfCommonVM
     {
-        /// <summary>
-        /// One quantity the chosen probe can measure.
-        /// </summary>
-        public class QuantityItem : ViewModelBase
-        {
-            bool isSelected;
-            public byte ValueType { get; private set; }
-            public string Description { get; private set; }
-            public bool IsSelected
-            {
-                get { return isSelected; }
-                set { if (isSelected != value) { isSelected = value; OnPropertyChanged(nameof(IsSelected)); } }
-            }
-            public QuantityItem(byte valueType, string description)
-            {
-                ValueType = valueType;
-                Description = description;
-            }
-        }
-
         readonly Input1to6ViewModel input;
         string description;
         byte selectedSond;
         InitModeEnum mode;
-        ObservableCollection<QuantityItem> quantities;
+        ObservableCollection<QuantityModel> quantities;
 
         public string Description
         {
@@ -76,12 +57,12 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Settings
         /// <summary>
         /// Simple mode: each quantity at most once, chosen by its IsSelected.
         /// </summary>
-        public ObservableCollection<QuantityItem> Quantities { get { return quantities; } }
+        public ObservableCollection<QuantityModel> Quantities { get { return quantities; } }
 
         /// <summary>
         /// Advanced mode: the quantities in channel order, a quantity may stand more than once.
         /// </summary>
-        public ObservableCollection<QuantityItem> SelectedQuanties { get; private set; }
+        public ObservableCollection<QuantityModel> SelectedQuanties { get; private set; }
 
         public RelayCommand FinishCommand { get; private set; }
         public RelayCommand CancelCommand { get; private set; }
@@ -90,7 +71,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Settings
         {
             this.input = input;
             mode = InitModeEnum.simple;
-            SelectedQuanties = new ObservableCollection<QuantityItem>();
+            SelectedQuanties = new ObservableCollection<QuantityModel>();
             description = input.InputData.Description;
             selectedSond = input.InputData.Probe.DataValue;
             InitQuantities();
@@ -111,10 +92,10 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Settings
 
         void InitQuantities()
         {
-            quantities = new ObservableCollection<QuantityItem>(
+            quantities = new ObservableCollection<QuantityModel>(
                 MultiloggerDataTables.GetBindingInputsWithChannesl()
                     .Where(w => w.ProbeType == selectedSond)
-                    .Select(w => new QuantityItem(w.ChannelType, w.Description)));
+                    .Select(w => new QuantityModel(w.Description, w.ChannelType)));
             SelectedQuanties.Clear();
             OnPropertyChanged(nameof(Quantities));
         }
