@@ -20,7 +20,7 @@ namespace Melvitia.Tests.Records
 
         public static DateTime At(int intervals) { return T0.AddSeconds(intervals * Interval); }
 
-        public static byte[] Time(DateTime t) { return BitConverter.GetBytes((uint)(t - new DateTime(2000, 1, 1)).TotalSeconds); }
+        public static byte[] Time(DateTime t) { return EvdaVan.ConvertUtils.DateTimeUtils.DateTimeToBytes(t); }
 
         public static byte[] U16(int v) { return BitConverter.GetBytes((ushort)v); }
 

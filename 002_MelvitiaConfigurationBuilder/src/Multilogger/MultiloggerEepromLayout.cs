@@ -54,8 +54,6 @@ namespace Melvitia.Configuration.Builder.Multilogger
 
     public static class MultiloggerEepromLayout
     {
-        private static readonly DateTime DEVICE_EPOCH = new DateTime(2000, 1, 1);
-
         public const int INPUTS_COUNT_ADDRESS = Pages.PAGE_GLOBAL * Pages.PAGE_LENGTH + 64;
         public const int INPUT_LENGTH = 19;
         public const int INPUTS_MAX = 6;
@@ -120,7 +118,7 @@ namespace Melvitia.Configuration.Builder.Multilogger
 
         private static EepromField<T> Time<T>(int off, Func<T, DateTime> get, Action<T, DateTime> set)
         {
-            return new EepromField<T>(off, (o, d, i) => Array.Copy(BitConverter.GetBytes((uint)(get(o) - DEVICE_EPOCH).TotalSeconds), 0, d, i, 4),
+            return new EepromField<T>(off, (o, d, i) => Array.Copy(DateTimeUtils.DateTimeToBytes(get(o)), 0, d, i, 4),
                 (o, d, i) => set(o, DateTimeUtils.BytesToDateTime(d, i)));
         }
 
