@@ -137,7 +137,7 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers
 			{
 				NConf = conf != null ? conf.ConfNumber : (byte)0,
 				ReadConfNoMatterNConfEquals = DeviceVM.ConfigurationData == null,
-				readConfRequestData = ReadConfigurationProcess.CreateRequest(AllSections())
+				readConfRequestData = ReadConfigurationProcess.CreateRequest(EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT)
 			};
 			var editOp = new StartEditingOperation(DeviceVM.CommunicationIdent, request);
 			var edit = (MultiloggerKeepEditConfFromPcModeResponseData)RunOperation(editOp);
@@ -154,14 +154,6 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers
 			OpResponseData written = RunOperation(OpType.WriteConf, writeConfData);
 			IsEditMode = false;
 			return new ProccesCompletedEventArg(written);
-		}
-
-		private static EepromSectionsEnum AllSections()
-		{
-			ulong all = 0;
-			foreach (object section in Enum.GetValues(typeof(EepromSectionsEnum)))
-				all |= Convert.ToUInt64(section);
-			return (EepromSectionsEnum)Enum.ToObject(typeof(EepromSectionsEnum), all);
 		}
 
 		public override void Stop()
