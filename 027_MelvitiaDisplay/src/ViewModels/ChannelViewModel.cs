@@ -134,7 +134,7 @@ namespace Melvitia.Display.ViewModels
         {
             FloatAndState actual = ChannelCurrentMeasuredData == null ? null : ChannelCurrentMeasuredData.Actual;
             ushort refresh = DeviceSettings.SharedSettings == null ? DeviceSettings.Refresh : DeviceSettings.SharedSettings.Refresh;
-            int staleSeconds = refresh < 2 ? 2 : refresh < 10 ? refresh * 2 : refresh + 10;
+            int staleSeconds = MultiLogger.ChannelViewModel.StaleSeconds(refresh);
             if (actual == null || (DateTime.Now - ChannelCurrentMeasuredData.ValueTime).TotalSeconds > staleSeconds)
             {
                 ActualValue = StrLocal.NAStr;

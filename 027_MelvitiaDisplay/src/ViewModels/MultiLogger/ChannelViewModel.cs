@@ -511,10 +511,11 @@ namespace Melvitia.Display.ViewModels.MultiLogger
         }
         #endregion public methods
 
-        internal void Refresh()
+        /// <summary>
+        /// Seconds after which a value read at the given refresh rate counts as no longer actual.
+        /// </summary>
+        internal static int StaleSeconds(UInt16 highRefreshRate)
         {
-            UInt16 highRefreshRate = DeviceSettings.SharedSettings.Refresh;
-
             int seconds;
             if (highRefreshRate < 2)
             {
@@ -528,6 +529,12 @@ namespace Melvitia.Display.ViewModels.MultiLogger
             {
                 seconds = (int)highRefreshRate + 10;
             }
+            return seconds;
+        }
+
+        internal void Refresh()
+        {
+            int seconds = StaleSeconds(DeviceSettings.SharedSettings.Refresh);
 
             NumberSeconds = (int)DateTime.Now.Subtract(lastPCTimeRefresh).TotalSeconds;
 
