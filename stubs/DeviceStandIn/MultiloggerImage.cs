@@ -30,6 +30,8 @@
  */
 using System;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
+using AStateHelper = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.AStateHelper;
+using EvdaVan.ConvertUtils;
 
 namespace DeviceStandIn
 {
@@ -112,27 +114,21 @@ namespace DeviceStandIn
             }
         }
 
-        public static byte ToBcd(int value) { return (byte)(((value / 10) % 10) << 4 | (value % 10)); }
+        public static byte ToBcd(int value) { return Numerics.IntToBcd(value % 100); }
 
         public static int FromBcd(byte value) { return (value >> 4) * 10 + (value & 0x0F); }
 
         public static byte[] SnToBcd(int sn)
         {
-            return new[] { ToBcd(sn / 1000000), ToBcd(sn / 10000), ToBcd(sn / 100), ToBcd(sn) };
+            var bcd = new byte[4];
+            Numerics.IntToBcd(sn % 100000000, bcd, 0, 4);
+            return bcd;
         }
 
-        public static int BcdToSn(byte[] bcd, int offset)
-        {
-            int sn = 0;
-            for (int i = 0; i < 4; i++)
-            {
-                sn = sn * 100 + FromBcd(bcd[offset + i]);
-            }
-            return sn;
-        }
+        public static int BcdToSn(byte[] bcd, int offset) { return Numerics.BcdSnToInt(bcd, offset); }
 
         /// <summary>State words go low byte first (021 AStateHelper, 036 BitConverter).</summary>
-        public byte[] StateWord(ushort value) { return new[] { (byte)value, (byte)(value >> 8) }; }
+        public byte[] StateWord(ushort value) { return AStateHelper.AStateToByteArray(value); }
 
         public byte[] PingData()
         {
