@@ -58,18 +58,12 @@ namespace Melvitia.Tests.Autodownloader
     {
         private static Result WaitForResult(string resultsFile, DeviceIdent ident, Func<Result, bool> what, TimeSpan timeout)
         {
-            DateTime end = DateTime.Now + timeout;
-            while (DateTime.Now < end)
+            // the service may be writing the file while it is read
+            return DataLinkServiceTests.WaitFor(() =>
             {
-                Thread.Sleep(200);
-                try
-                {
-                    Result r = ResultsController.Load(resultsFile).GetResult(ident);
-                    if (r != null && what(r)) return r;
-                }
-                catch (Exception) { }   // the service may be writing the file
-            }
-            return null;
+                Result r = ResultsController.Load(resultsFile).GetResult(ident);
+                return r != null && what(r) ? r : null;
+            }, timeout);
         }
 
         [Fact]

@@ -71,7 +71,7 @@ namespace Melvitia.Tests.CommService
             return new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = port }, SerialNumber = sn };
         }
 
-        private static OpResponseData WaitResult(CommServiceClient client, uint ticket)
+        internal static OpResponseData WaitResult(CommServiceClient client, uint ticket)
         {
             double progress;
             DateTime end = DateTime.Now.AddSeconds(30);

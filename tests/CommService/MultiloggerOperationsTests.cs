@@ -105,9 +105,7 @@ namespace Melvitia.Tests.CommService
         {
             var request = new MultiloggerKeepEditConfFromPcModeRequestData { NConf = Image.NConf, readConfRequestData = new MultiloggerReadConfRequestData { PagesMask = Pages(0) } };
             uint ticket = client.StartOp(Device(), OpType.KeepEditConfFromPcMode, request, 30);
-            double progress;
-            while (!client.IsOpDone(ticket, out progress)) Thread.Sleep(50);
-            keep = Assert.IsType<MultiloggerKeepEditConfFromPcModeResponseData>(client.GetOpResult(ticket));
+            keep = Assert.IsType<MultiloggerKeepEditConfFromPcModeResponseData>(CommServiceTests.WaitResult(client, ticket));
             return ticket;
         }
 

@@ -3,12 +3,10 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.ServiceModel;
 using System.Threading;
 using DeviceStandIn;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
-using Melvitia.CommService.Wcf;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.Configuration.Types.Multilogger;
@@ -34,7 +32,7 @@ namespace Melvitia.Tests.DataLink
     [Collection("DataLink service")]
     public class DataLinkServiceTests
     {
-        private static T WaitFor<T>(Func<T> what, TimeSpan timeout) where T : class
+        internal static T WaitFor<T>(Func<T> what, TimeSpan timeout) where T : class
         {
             DateTime end = DateTime.Now + timeout;
             T got = null;
@@ -81,11 +79,7 @@ namespace Melvitia.Tests.DataLink
             BusinessLog.Instance.WhatTypesToAppend = new[] { LogTypeEnum.Info, LogTypeEnum.Debug, LogTypeEnum.Error };
             BusinessLog.Instance.FilePath = Path.Combine(Path.GetTempPath(), "datalink-" + Guid.NewGuid().ToString("N") + ".log");
 
-            var host = new ServiceHost(typeof(CommServiceWcf));
-            host.AddServiceEndpoint(typeof(ICommServiceWcf), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:9411/CommService");
-            host.Open();
-            // Mono's ServiceHost.Open leaves an ambient transaction on this thread: the tests' queries would enlist in it and hold their locks
-            System.Transactions.Transaction.Current = null;
+            var host = new Autodownloader.CommServiceAtConfigAddress.Host();
             var device = new MultiloggerStandIn();
             device.Image.SerialNumber = sn;
             byte[] conf = DataLinkConfigImage(sn, !configurationCached);
@@ -112,7 +106,7 @@ namespace Melvitia.Tests.DataLink
             {
                 service.Stop();
                 device.Dispose();
-                host.Abort();
+                host.Dispose();
                 if (Directory.Exists(root)) Directory.Delete(root, true);
                 File.Delete(BusinessLog.Instance.FilePath);
                 BusinessLog.Instance.FilePath = null;
