@@ -21,8 +21,14 @@ namespace DeviceStandIn
         public byte[] SubAddress = new byte[4];
         public byte[] Data = new byte[0];
 
-        /// <summary>Raw packet with its CRC, then ':' and the encoded bytes.</summary>
+        /// <summary>':' and the encoded raw packet.</summary>
         public byte[] Encode()
+        {
+            return COBSCodec.EncodeAndPrependFrameDetect(ToRawPacket());
+        }
+
+        /// <summary>Raw packet with its CRC.</summary>
+        public byte[] ToRawPacket()
         {
             byte[] raw = new byte[9 + Data.Length + 2];
             raw[0] = Sender;
@@ -35,8 +41,7 @@ namespace DeviceStandIn
             ushort crc = Crc16.CalcCRC16(raw, 0, raw.Length - 2);
             raw[raw.Length - 2] = (byte)(crc >> 8);
             raw[raw.Length - 1] = (byte)crc;
-
-            return COBSCodec.EncodeAndPrependFrameDetect(raw);
+            return raw;
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols;
-using Melvitia.CommunicationLibraryCommon;
 
 namespace Melvitia.Tests.Communication
 {
@@ -61,18 +60,7 @@ namespace Melvitia.Tests.Communication
         /// </summary>
         public static byte[] Packet(byte sender, byte pn, byte cmd, byte[] subAddr, byte[] data)
         {
-            byte[] p = new byte[9 + data.Length + 2];
-            p[0] = sender;
-            p[1] = pn;
-            p[2] = cmd;
-            Array.Copy(subAddr, 0, p, 3, 4);
-            p[7] = (byte)(data.Length >> 8);
-            p[8] = (byte)data.Length;
-            Array.Copy(data, 0, p, 9, data.Length);
-            ushort crc = Crc16.CalcCRC16(p, 0, p.Length - 2);
-            p[p.Length - 2] = (byte)(crc >> 8);
-            p[p.Length - 1] = (byte)crc;
-            return p;
+            return new DeviceStandIn.BeltevoFrame { Sender = sender, PacketNumber = pn, CommandCode = cmd, SubAddress = subAddr, Data = data }.ToRawPacket();
         }
 
         private void Run()
