@@ -113,58 +113,28 @@ namespace Melvitia.ObtaZa
 
         public CheckConnectionToDatabaseResultEnum CheckConnectionToDatabase()
         {
-            DbConnection conn;
-            try
-            {
-                conn = OpenConnection(true);
-            }
-            catch (DbException)
-            {
-                return CheckConnectionToDatabaseResultEnum.CannotConnect;
-            }
-
-            using (conn)
-            {
-                try
-                {
-                    int[] info = Run(conn, "procGetObtaZaInfo", new Par[0], "@pVersion", "@pSourceCount");
-                    return info[1] > 0 ? CheckConnectionToDatabaseResultEnum.CorrectlyConnectedBackupDatabase : CheckConnectionToDatabaseResultEnum.CorrectlyConnectedClearDatabase;
-                }
-                catch (DbException)
-                {
-                    // no ObtaZa schema in it
-                    return CheckConnectionToDatabaseResultEnum.CorrectlyConnectedClearDatabase;
-                }
-            }
+            // a database error: no ObtaZa schema in it
+            return Check(CheckConnectionToDatabaseResultEnum.CannotConnect, CheckConnectionToDatabaseResultEnum.CorrectlyConnectedClearDatabase, conn =>
+                Run(conn, "procGetObtaZaInfo", new Par[0], "@pVersion", "@pSourceCount")[1] > 0 ? CheckConnectionToDatabaseResultEnum.CorrectlyConnectedBackupDatabase : CheckConnectionToDatabaseResultEnum.CorrectlyConnectedClearDatabase);
         }
 
         public CheckObtaZaResultEnum CheckObtaZa()
         {
-            DbConnection conn;
-            try
-            {
-                conn = OpenConnection(true);
-            }
-            catch (DbException)
-            {
-                return CheckObtaZaResultEnum.CannotConnect;
-            }
-
-            using (conn)
-            {
-                try
-                {
-                    int[] info = Run(conn, "procGetObtaZaInfo", new Par[0], "@pVersion", "@pSourceCount");
-                    return info[0] == OBTAZA_VERSION ? CheckObtaZaResultEnum.Available : CheckObtaZaResultEnum.OtherVersion;
-                }
-                catch (DbException)
-                {
-                    return CheckObtaZaResultEnum.NotInstalled;
-                }
-            }
+            return Check(CheckObtaZaResultEnum.CannotConnect, CheckObtaZaResultEnum.NotInstalled, conn =>
+                Run(conn, "procGetObtaZaInfo", new Par[0], "@pVersion", "@pSourceCount")[0] == OBTAZA_VERSION ? CheckObtaZaResultEnum.Available : CheckObtaZaResultEnum.OtherVersion);
         }
 
         public CheckServiceabilityResult CheckServiceability()
+        {
+            return Check(CheckServiceabilityResult.CannotConnect, CheckServiceabilityResult.CannotUse, conn =>
+                Run(conn, "procCheckServiceability", new Par[0], "@pCanUse")[0] != 0 ? CheckServiceabilityResult.CanUse : CheckServiceabilityResult.CannotUse);
+        }
+
+        /// <summary>
+        /// Runs a check on a new connection to the database: cannotConnect when it does not open,
+        /// onDbError when the check fails on the database.
+        /// </summary>
+        private T Check<T>(T cannotConnect, T onDbError, Func<DbConnection, T> run)
         {
             DbConnection conn;
             try
@@ -173,18 +143,18 @@ namespace Melvitia.ObtaZa
             }
             catch (DbException)
             {
-                return CheckServiceabilityResult.CannotConnect;
+                return cannotConnect;
             }
 
             using (conn)
             {
                 try
                 {
-                    return Run(conn, "procCheckServiceability", new Par[0], "@pCanUse")[0] != 0 ? CheckServiceabilityResult.CanUse : CheckServiceabilityResult.CannotUse;
+                    return run(conn);
                 }
                 catch (DbException)
                 {
-                    return CheckServiceabilityResult.CannotUse;
+                    return onDbError;
                 }
             }
         }
