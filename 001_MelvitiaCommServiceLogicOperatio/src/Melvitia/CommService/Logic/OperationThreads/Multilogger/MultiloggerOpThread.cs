@@ -20,7 +20,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
         /// </summary>
         protected const byte REQUEST_SENDER = 0x00;
         private const byte CMD_START_COMM = 0x01;
-        private const byte CMD_SET_SETUP_ACT = 0x1C;
+        protected const byte CMD_SET_SETUP_ACT = 0x1C;
         private const byte OK_RESPONSE_CMD_CODE = 0x10;
         private const int OK_RESPONSE_DATA_LENGTH = 2;
 

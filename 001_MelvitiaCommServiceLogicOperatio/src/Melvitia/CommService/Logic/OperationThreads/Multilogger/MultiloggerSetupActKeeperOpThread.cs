@@ -70,7 +70,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
                 return;
             SetupActEnum setupAct = keptSetupAct;
             keptSetupAct = SetupActEnum.NoneInProgress;
-            Command cmd = CreateCmdForOkResponse(0x1C, Consts.ADDRESS_ZERO, new byte[] { (byte)GetSetupActCode(setupAct, false) });
+            Command cmd = CreateCmdForOkResponse(CMD_SET_SETUP_ACT, Consts.ADDRESS_ZERO, new byte[] { (byte)GetSetupActCode(setupAct, false) });
             cmd.SendAfterOpEnded = true;
             cmdsTable.Add(cmd);
             cmd.DoneWaitHandle.WaitOne();
