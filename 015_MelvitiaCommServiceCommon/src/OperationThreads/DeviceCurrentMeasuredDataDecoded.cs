@@ -59,5 +59,25 @@ namespace Melvitia.CommService.Common.OperationThreads
         }
 
     }
+
+    /// <summary>
+    /// A channel with two alarm limits (SgxSensor, ULogger): it is in alarm while either is.
+    /// </summary>
+    public abstract class TwoAlarmsChannelCurrentMeasuredDataDecoded : ChannelCurrentMeasuredDataDecoded
+    {
+        public bool Alarm1 { get; set; }
+        public bool Alarm2 { get; set; }
+
+        /// <summary>Either alarm; it follows Alarm1 and Alarm2, so setting it changes nothing.</summary>
+        public override bool IsAlarm
+        {
+            get { return Alarm1 || Alarm2; }
+            set { }
+        }
+
+        protected TwoAlarmsChannelCurrentMeasuredDataDecoded(int aNumber) : base(aNumber)
+        {
+        }
+    }
     #endregion
 }

@@ -49,18 +49,8 @@ namespace Melvitia.CommService.Common.OperationThreads.SgxSensor
 		}
 	}
 
-	public class SgxSensorChannelCurrentMeassuredDataDecoded : ChannelCurrentMeasuredDataDecoded
+	public class SgxSensorChannelCurrentMeassuredDataDecoded : TwoAlarmsChannelCurrentMeasuredDataDecoded
 	{
-		public bool Alarm1 { get; set; }
-		public bool Alarm2 { get; set; }
-
-		/// <summary>Either alarm; it follows Alarm1 and Alarm2, so setting it changes nothing.</summary>
-		public override bool IsAlarm
-		{
-			get { return Alarm1 || Alarm2; }
-			set { }
-		}
-
 		public SgxSensorChannelCurrentMeassuredDataDecoded(int aNumber) : base(aNumber)
 		{
 		}
