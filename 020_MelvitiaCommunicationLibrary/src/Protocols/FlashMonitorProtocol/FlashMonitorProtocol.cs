@@ -13,7 +13,6 @@ using Melvitia.CommunicationLibrary.Configurations;
 using System.Diagnostics;
 using Melvitia.Exceptions;
 using Melvitia.CommunicationLibrary.PhysicalLayer;
-using Melvitia.Exceptions;
 using Melvitia.StringUtils;
 using System.Text;
 
