@@ -78,7 +78,8 @@ namespace Melvitia.Tests.Desktop
             lock (image)
             {
                 image.EraseDataFlash();
-                image.AppendRecord(Enumerable.Range(0, MultiloggerImage.DATAFLASH_PAGE_LENGTH + 50).Select(i => (byte)(i * 3)).ToArray(), Consts.DATAFLASH_EXTENDED_HEADER_MARK);
+                // 21 pages: the download still runs at the operation's first poll, which reports its progress
+                image.AppendRecord(Enumerable.Range(0, 20 * MultiloggerImage.DATAFLASH_PAGE_LENGTH + 50).Select(i => (byte)(i * 3)).ToArray(), Consts.DATAFLASH_EXTENDED_HEADER_MARK);
             }
             using (var client = fx.NewClient())
             {
@@ -90,7 +91,7 @@ namespace Melvitia.Tests.Desktop
 
                 Assert.True(op.IsDone, op.Error != null ? op.Error.Message : "not done");
                 var record = Assert.IsType<MultiloggerReadDataMemoryResponseData>(op.ResultData);
-                Assert.Equal(image.DataFlash.Take(2 * MultiloggerImage.DATAFLASH_PAGE_LENGTH), record.Data);
+                Assert.Equal(image.DataFlash.Take(21 * MultiloggerImage.DATAFLASH_PAGE_LENGTH), record.Data);
                 Assert.NotEqual(-1, progress);
             }
         }
