@@ -42,7 +42,7 @@ namespace Melvitia.Tests.Autodownloader
 
             public void Dispose()
             {
-                host.Abort();
+                host.Close();
             }
         }
     }

@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
+using System.Threading.Tasks;
 using DeviceStandIn;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.DummySearchDevice;
@@ -35,9 +36,21 @@ namespace Melvitia.Tests.CommService
 
         public CommServiceClient NewClient()
         {
-            var client = new CommServiceClient();
-            client.Endpoint.Address = new EndpointAddress(Address);
-            return client;
+            for (int attempt = 1; ; attempt++)
+            {
+                var client = new CommServiceClient();
+                client.Endpoint.Address = new EndpointAddress(Address);
+                // On a busy machine Mono's net.tcp listener now and then resets a connection it has just accepted, or
+                // misses it until the next one comes while the client waits for the session's answer without a timeout
+                var open = Task.Run(() => client.Open());
+                try
+                {
+                    if (open.Wait(TimeSpan.FromSeconds(10))) return client;
+                }
+                catch (AggregateException e) when (e.InnerException is CommunicationException && attempt < 3) { }
+                client.Abort();
+                Assert.True(attempt < 3, "the communication service took no connection");
+            }
         }
 
         public static int FreePort()
@@ -51,7 +64,7 @@ namespace Melvitia.Tests.CommService
 
         public void Dispose()
         {
-            Host.Abort();
+            Host.Close();   // Abort gives Mono's dispatcher loop no time to end: it then signals a closed handle and the process dies
             Device.Dispose();
         }
     }

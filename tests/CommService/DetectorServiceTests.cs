@@ -45,7 +45,7 @@ static class Probe
         if (detector.GetDeviceBySN(int.Parse(args[0]), out item))
             Console.WriteLine(""BYSN {0} {1} {2}"", item.IPAddress, item.SerialNumber, item.Port);
         detector.Dispose();
-        host.Abort();
+        host.Close();
     }
 }";
             }
