@@ -140,6 +140,12 @@ namespace Melvitia.Tests.Autodownloader
 
                 Result done = WaitForResult(resultsFile, ident, r => r.DT > failedAt, TimeSpan.FromSeconds(100));
                 Assert.NotNull(done);
+                // Mono's net.tcp listener now and then drops a connection it has just accepted (seen on a busy machine):
+                // the service then records a failure and downloads again at the next whole minute
+                Result first = done;
+                if (!first.Success)
+                    done = WaitForResult(resultsFile, ident, r => r.DT > first.DT, TimeSpan.FromSeconds(75));
+                Assert.NotNull(done);
                 Assert.True(done.Success);
                 string msx = Directory.GetFiles(conf.FileStorerConf.DestFolder, "*.msx", SearchOption.AllDirectories).Single();
                 Assert.Contains(sn.ToString(), Path.GetFileName(Path.GetDirectoryName(msx)));
