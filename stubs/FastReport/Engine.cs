@@ -11,7 +11,7 @@ using FastReport.Utils;
 
 namespace FastReport
 {
-    public class Engine
+    internal class Engine
     {
         /// <summary>A placed text, picture, shape or table cell; bounds in pixels on the page.</summary>
         public class PreparedObject

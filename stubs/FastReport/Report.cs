@@ -82,7 +82,7 @@ namespace FastReport
         public PrintSettings PrintSettings { get; private set; } = new PrintSettings();
         /// <summary>The pages laid out by the last Prepare.</summary>
         [Browsable(false)]
-        public List<Engine.PreparedPage> PreparedPages { get; private set; } = new List<Engine.PreparedPage>();
+        internal List<Engine.PreparedPage> PreparedPages { get; private set; } = new List<Engine.PreparedPage>();
 
         public Report() { Pages = new ObjectCollection<Base>(this); }
 

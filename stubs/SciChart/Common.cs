@@ -162,9 +162,6 @@ namespace Abt.Controls.SciChart
     /// </summary>
     public abstract class ViewportManagerBase
     {
-        public IRange CalculateNewXRange(IAxis xAxis) => OnCalculateNewXRange(xAxis);
-        public IRange CalculateNewYRange(IAxis yAxis, RenderPassInfo renderPassInfo) => OnCalculateNewYRange(yAxis, renderPassInfo);
-
         protected virtual IRange OnCalculateNewXRange(IAxis xAxis) => xAxis.VisibleRange;
         protected virtual IRange OnCalculateNewYRange(IAxis yAxis, RenderPassInfo renderPassInfo) => yAxis.VisibleRange;
     }
@@ -179,12 +176,6 @@ namespace Abt.Controls.SciChart
         public static void AddTheme(string themeName, ResourceDictionary dictionary)
         {
             themes[themeName] = dictionary;
-        }
-
-        public static ResourceDictionary GetTheme(string themeName)
-        {
-            ResourceDictionary theme;
-            return themes.TryGetValue(themeName, out theme) ? theme : null;
         }
     }
 }
