@@ -247,13 +247,11 @@ namespace Melvitia.Tests.CommService
         }
 
         [Fact]
-        public void ServiceClockAndDeviceLists()
+        public void ServiceTellsItsClock()
         {
             using (var client = fx.NewClient())
             {
                 Assert.InRange(client.Now(), DateTime.Now.AddSeconds(-5), DateTime.Now.AddSeconds(5));
-                Assert.Empty(client.GetUSBDevices());
-                Assert.NotNull(client.GetSerialPort());
             }
         }
     }

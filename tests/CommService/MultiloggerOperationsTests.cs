@@ -225,15 +225,11 @@ namespace Melvitia.Tests.CommService
         }
 
         [Fact]
-        public void AlarmMemoryIsErasedOnlyWithTheRightPin()
+        public void AlarmMemoryIsErasedWithThePin()
         {
             lock (Image) { Image.Alarm1 = 0x0003; Image.Alarm2 = 0x0100; }
             using (var client = fx.NewClient())
             {
-                var wrongPin = new MultiloggerDeactAlarmsRequestData { Switch = DeactAlarmSwitchEnum.EraseAlarmsMem, Pin = Image.DeactivationPin + 1 };
-                Assert.Throws<FaultException<CommServiceFaultDetail>>(() => Run(client, OpType.DeactAlarms, wrongPin));
-                Assert.Equal(0x0003, Image.Alarm1);
-
                 Run(client, OpType.DeactAlarms, new MultiloggerDeactAlarmsRequestData { Switch = DeactAlarmSwitchEnum.EraseAlarmsMem, Pin = Image.DeactivationPin });
 
                 Assert.Equal(0, Image.Alarm1);

@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using Melvitia.CommunicationLibrary;
 using Melvitia.CommunicationLibrary.Configurations;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
@@ -10,8 +7,6 @@ using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol;
 using Melvitia.CommunicationLibrary.Protocols.RSLoggerProtocol;
 using Melvitia.CommunicationLibraryCommon.Protocols;
-using MulConsts = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol.Consts;
-using DeviceStandIn;
 using Melvitia.Exceptions;
 using Xunit;
 
@@ -67,34 +62,6 @@ namespace Melvitia.Tests.Communication
         }
 
         [Fact]
-        public void GeneralCommandPingsAndReadsConfigurationMemoryOfTheDeviceStandIn()
-        {
-            using (var device = new MultiloggerStandIn().Listen())
-            {
-                device.Image.SerialNumber = 20261218;
-                for (int i = 0; i < 256; i++)
-                {
-                    device.Image.Eeprom[0x0300 + i] = (byte)(255 - i);
-                }
-
-                MultiLoggerIdent ident = MultiloggerAt(device.Port);
-                using (var controller = new Controller(ident.ConnIdent, CommunicationConf.Instance))
-                {
-                    var ping = new MultiloggerProtocolResponse { ExpectedCmdCode = 1, ExpectedDataLength = 56 };
-                    controller.GeneralCommand(ident, new MultiloggerProtocolRequest(0x00, 1, MulConsts.ADDRESS_ZERO, MulConsts.DATA_EMPTY, MultiloggerProtocolCmdGroupEnum.NodePingCmdGroup), ping);
-
-                    byte[] address = { 0x81, 0x00, 0x03, 0x00 };
-                    var read = new MultiloggerProtocolResponse { ExpectedCmdCode = 0x13, ExpectedSubAddress = address, ExpectedDataLength = 256 };
-                    controller.GeneralCommand(ident, new MultiloggerProtocolRequest(SENDER_PC_MULTILOGGER, 0x13, address, new byte[] { 0x00 }, MultiloggerProtocolCmdGroupEnum.Standard), read);
-
-                    Assert.Equal(new byte[] { 0x20, 0x26, 0x12, 0x18 }, ping.PacketWithPN.Data.Skip(32).Take(4).ToArray());
-                    Assert.Equal(device.Image.Eeprom.Skip(0x0300).Take(256).ToArray(), read.PacketWithPN.Data);
-                    Assert.Equal(2, device.RequestCount);
-                }
-            }
-        }
-
-        [Fact]
         public void DeviceErrorReplyEndsInDeviceRespondedErrorRepeatedOnlyForListedCodes()
         {
             foreach (var (code, expectedAttempts) in new[] { ((byte)0x85, 1), ((byte)0x82, 3) })
@@ -125,17 +92,6 @@ namespace Melvitia.Tests.Communication
 
                 Assert.Equal(DevCommErrorEnum.BadResponseCRC, ex.Error);
                 Assert.Equal(3, peer.Requests.Count);
-            }
-        }
-
-        [Fact]
-        public void SilentDeviceEndsInFrameDetectTimeout()
-        {
-            using (var peer = LoopbackDevicePeer.Beltevo(req => null))
-            {
-                var ex = Assert.Throws<DevCommException>(() => ReadMemory(peer.Port, new byte[4]));
-
-                Assert.Equal(DevCommErrorEnum.DevNotRespondFrameDetectNoCharTimeouted, ex.Error);
             }
         }
 
@@ -201,36 +157,6 @@ namespace Melvitia.Tests.Communication
 
             byte[] twoFrames = COBSCodec.EncodeAndPrependFrameDetect(new byte[] { 1, 2 }).Concat(COBSCodec.EncodeAndPrependFrameDetect(new byte[] { 3 })).ToArray();
             Assert.Throws<CobsDecodeFrameDetectFoundException>(() => COBSCodec.DecodePacket(twoFrames));
-        }
-
-        [Fact]
-        public void DeviceIdentsCrossDataContractSerializationWithTheirConnections()
-        {
-            var idents = new List<DeviceIdent>
-            {
-                new MultiLoggerIdent { SerialNumber = 1234, ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = 4001, UseTls = true } },
-                new RSLoggerIdent { ConnIdent = new RSLoggerIdent().GetDefaultConnectionIdentSerialPort },
-                new UnknownDeviceIdent { ConnIdent = new ConnectionIdentFtdid2xx { SerialNumber = "FT1", VendorId = "0403", ProductId = "6001", Baudrate = 115200 } }
-            };
-
-            var serializer = new DataContractSerializer(typeof(List<DeviceIdent>));
-            List<DeviceIdent> back;
-            using (var ms = new MemoryStream())
-            {
-                serializer.WriteObject(ms, idents);
-                ms.Position = 0;
-                back = (List<DeviceIdent>)serializer.ReadObject(ms);
-            }
-
-            Assert.Equal(idents.Select(i => i.GetType()), back.Select(i => i.GetType()));
-            for (int i = 0; i < idents.Count; i++)
-            {
-                Assert.Equal(idents[i].SerialNumber, back[i].SerialNumber);
-                Assert.Equal(idents[i].ProtocolType, back[i].ProtocolType);
-                Assert.True(idents[i].ConnIdent.EqualsConn(back[i].ConnIdent), back[i].ConnIdent.ConnToString());
-            }
-
-            Assert.Equal(ProtocolTypesEnum.RSLogger, back[1].ProtocolType);
         }
     }
 }

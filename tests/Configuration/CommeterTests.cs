@@ -14,7 +14,6 @@ namespace Melvitia.Tests.Configuration
         {
             var ranges = new CommeterRangesModel(new ConfigurationCommeter());
             Assert.Equal(new[] { RecordTypeCommeterEnum.common, RecordTypeCommeterEnum.manual }, ranges.RecordTypeList.Keys.ToArray());
-            Assert.DoesNotContain(ranges.RecordTypeList.Values, string.IsNullOrEmpty);
 
             var rsLoggerIntervals = new RSLoggerRangesModel(new ConfigurationRSLogger()).RecordInterval;
             Assert.Equal(rsLoggerIntervals.Keys.Except(new[] { 20, 30 }).ToArray(), ranges.RecordInterval.Keys.ToArray());

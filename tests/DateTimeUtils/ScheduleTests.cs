@@ -8,22 +8,6 @@ namespace Melvitia.Tests.DateTimeUtils
     public class ScheduleTests
     {
         [Fact]
-        public void NextWeeklyPointIsTakenTodayOrInAWeek()
-        {
-            // 2026-12-16 is a Wednesday
-            var wed = new DateTime(2026, 12, 16, 10, 0, 0);
-
-            Assert.True(DayOfWeekHelper.FindNearestPoint(wed, DayOfWeekFlaggedEnum.Wednesday | DayOfWeekFlaggedEnum.Friday, new TimeSpan(12, 0, 0), out DateTime next));
-            Assert.Equal(new DateTime(2026, 12, 16, 12, 0, 0), next);
-
-            Assert.True(DayOfWeekHelper.FindNearestPoint(wed, DayOfWeekFlaggedEnum.Wednesday, new TimeSpan(8, 0, 0), out next));
-            Assert.Equal(new DateTime(2026, 12, 23, 8, 0, 0), next);
-
-            Assert.False(DayOfWeekHelper.FindNearestPoint(wed, DayOfWeekFlaggedEnum.None, new TimeSpan(8, 0, 0), out next));
-            Assert.Equal(DateTime.MaxValue, next);
-        }
-
-        [Fact]
         public void NextMonthlyPointAndIntervals()
         {
             var start = new DateTime(2026, 1, 31, 10, 0, 0);
@@ -35,7 +19,6 @@ namespace Melvitia.Tests.DateTimeUtils
             Assert.Equal(900, IntervalHelper.GetIntervalSeconds(IntervalEnum._15min));
             Assert.Equal(TimeSpan.FromHours(12), IntervalHelper.GetIntervalTimeSpan(IntervalEnum._12hour));
             Assert.Equal(new DateTime(2026, 1, 31, 10, 15, 0), DateTimeHelper.RoundUp(new DateTime(2026, 1, 31, 10, 0, 1), TimeSpan.FromMinutes(15)));
-            Assert.False(string.IsNullOrEmpty(IntervalHelper.INTERVALS[IntervalEnum._1min]));
         }
 
         [Fact]

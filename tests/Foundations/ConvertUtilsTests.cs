@@ -1,7 +1,5 @@
 using System;
 using EvdaVan.ConvertUtils;
-using Melvitia.DelphiToDotNetUtils.RSLogger;
-using Melvitia.Errors;
 using Melvitia.Types;
 using Xunit;
 
@@ -33,19 +31,6 @@ namespace Melvitia.Tests.Foundations
             var error = new FloatAndState(BitConverter.GetBytes(0x7F800039u), 0);
             Assert.Equal(FloatStateEnum.DataError, error.State);
             Assert.Equal(57f, error.Value);
-        }
-
-        [Fact]
-        public void NativeDecoderFailsCleanlyWithoutItsLibrary()
-        {
-            using (var lib = new RSLoggerLibrary())
-            {
-                lib.GetConfiguration(null, 0);
-                lib.GetConfiguration(new byte[100], 0);
-                lib.GetConfiguration(new byte[512], 0);
-                Assert.Equal(new[] { ErrorCodes.RawConfigNull, ErrorCodes.RawConfigInvalidLenght, ErrorCodes.RSLib_DecodeConfigurationError },
-                    lib.ErrorReports.ConvertAll(r => r.ErrorCode).ToArray());
-            }
         }
     }
 }

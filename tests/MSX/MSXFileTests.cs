@@ -28,10 +28,10 @@ namespace Melvitia.Tests.MSX
             var time = new DateTime(2021, 3, 5, 7, 8, 9);
             byte[] pcInfo = Encoding.Default.GetBytes("PC info");
             byte[] conf = Bytes(100, 1), devInfo = Bytes(MultiloggerConsts.DEVICE_INFO_BLOCK_LEN, 2), data = Bytes(40, 3);
-            byte[] recInfo = MSXEntriesFactory.GetRawDataForRecInfoBlock(new FirmwareMelvitiaType(new byte[] { 1, 2, 3, 4 }), time, ProgramID.Autodownloader, "note");
 
             string root = Path.Combine(Path.GetTempPath(), "msx-" + Guid.NewGuid().ToString("N"));
-            MSXEntries entries = MSXEntriesFactory.CreateNewMSXEntries(DevType.Multilogger, root, 42, time, pcInfo, conf, devInfo, data, recInfo);
+            // as the DataLink and Autodownloader services make the file of a downloaded data memory
+            MSXEntries entries = MsxMultiloggerHelper.DataMemoryToMsxEntries(data, conf, new byte[] { 1, 2, 3, 4 }, devInfo, root, 42, time, pcInfo, ProgramID.Autodownloader, "note");
             Assert.Equal(Path.Combine(root, "00000042_20210305_070809.msx"), entries.FileName);
             byte[] msx;
             try
