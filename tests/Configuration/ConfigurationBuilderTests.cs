@@ -91,6 +91,21 @@ namespace Melvitia.Tests.Configuration
         }
 
         [Fact]
+        public void NewConfigurationValidatesAndEncodesItsDefaultTextsWhole()
+        {
+            // only a menu PIN (0 does not validate) and a configuration number (decode needs one) are set
+            var conf = new ConfigurationMultiLogger { ConfNumber = 1, MenuPIN = 1234 };
+            Assert.True(conf.Validate());
+            byte[] image = new byte[EepromSectionPagesHelper.EEPROM_LENGTH];
+            new ConfigurationBuilderMultilogger().Encode(conf, image, 0, EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT);
+
+            var back = new ConfigurationMultiLogger();
+            Assert.True(new ConfigurationBuilderMultilogger().Decode(image, 0, back, EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT, DateTime.Now, DateTime.Now, false));
+            Assert.Equal(conf.BinaryStateTrueDescriptionB, back.BinaryStateTrueDescriptionB);
+            Assert.Equal(conf.BinaryStateFalseDescriptionB, back.BinaryStateFalseDescriptionB);
+        }
+
+        [Fact]
         public void SectionLimitedDecodeReadsOnlyItsPages()
         {
             ConfigurationMultiLogger conf = NewConfiguration();

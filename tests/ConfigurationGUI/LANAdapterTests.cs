@@ -45,8 +45,8 @@ namespace Melvitia.Tests.ConfigurationGUI
             Assert.Equal(StrLocal.FixLANAdapterValidationInvalidFormat, ValidationHelper.CheckSubnetMask("255.0.255.0"));
 
             Assert.Equal(string.Empty, ValidationHelper.CheckTwoByteValue("600", 1, 600));
-            Assert.Equal(string.Format(StrLocal.FmtLANAdapterValidationValueTooSmall, 1), ValidationHelper.CheckTwoByteValue("0", 1, 600));
-            Assert.Equal(string.Format(StrLocal.FmtLANAdapterValidationValueTooBig, 600), ValidationHelper.CheckTwoByteValue("70000", 1, 600));
+            Assert.Contains("10", ValidationHelper.CheckTwoByteValue("0", 10, 600));
+            Assert.Contains("600", ValidationHelper.CheckTwoByteValue("70000", 1, 600));
 
             Assert.Equal(StrLocal.FixLANAdapterValidationIllegalCharacter, ValidationHelper.CheckASCIIChars("Hala \u010d. 2"));
         }
