@@ -407,6 +407,19 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 					}
 				});
 
+			ResetMinMaxValuesCommand = new RelayCommand(o =>
+				{
+					if ((this.DeviceInfoData as ConfigurationMultiLogger).DeactPINProtection)
+					{
+						TabItemViewModel desktop = this.GetDesktopByType(DesktopItemTypeEnum.Home);
+						desktop.Dialog = new PINDialogViewModel("PIN2 authentication", "Device has set PIN2 authentication.", (this.DeviceInfoData as ConfigurationMultiLogger).DeactPIN, o1 => { return; }, o1 => { this.ResetMinMaxValues(); });
+					}
+					else
+					{
+						this.ResetMinMaxValues();
+					}
+				});
+
 			EraseRecordsCommand = new RelayCommand(o =>
 				{
 					if ((this.DeviceInfoData as ConfigurationMultiLogger).DeviceConfPINProtection)
@@ -439,6 +452,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 		/// Gets clear counter command
 		/// </summary>
 		public ICommand ClearCounterCommand { get; private set; }
+
+		/// <summary>
+		/// Gets reset min and max values command
+		/// </summary>
+		public ICommand ResetMinMaxValuesCommand { get; private set; }
 
 
 		#endregion
