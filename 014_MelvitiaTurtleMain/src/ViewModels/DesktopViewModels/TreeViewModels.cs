@@ -67,6 +67,23 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                 HeaderTitle = "Devices home",
                 IsSelected = true
             });
+            AddDeviceCommand = new RelayCommand(AddDevice);
+        }
+
+        public System.Windows.Input.ICommand AddDeviceCommand { get; private set; }
+
+        /// <summary>The add-device wizard in a tab of the root or the group (DeviceDetailViewModel New / NewInGroup)</summary>
+        private void AddDevice(object o)
+        {
+            AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.AddDevice,
+                                                  new Melvitia.GUICompoment.Wizard.WizardView() { DataContext = new DeviceDetailViewModel(this) })
+            {
+                HeaderTitle = "Add Device",
+                IsSelected = true,
+                CanClose = true
+            });
+
+            IsSelected = true;
         }
 
         /// <summary>Every device of the tree, groups included</summary>

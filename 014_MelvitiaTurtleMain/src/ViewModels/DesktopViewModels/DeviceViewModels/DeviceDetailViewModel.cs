@@ -484,7 +484,6 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                                 MultiloggerPingResponseData responseData = pingOp.ResultData as MultiloggerPingResponseData;
                                 deviceModel.Description = responseData.DeviceDescription;
                                 deviceModel.DeviceSN = responseData.SerialNumber;
-                                deviceModel.GetType();
                             }
                         }
 
@@ -497,11 +496,15 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                                 ManageDeviceViewModelContainer.Instance.AddDevice(this.deviceViewModel, this.SelectedGroup);
                                 break;
                             case DeviceToGroupEnum.New:
-                                ManageDeviceViewModelContainer.Instance.AddDevice(this.deviceViewModel, new DevicesGroupViewModel() { Title = this.groupName });
+                                var newGroup = new DevicesGroupViewModel() { Title = this.groupName };
+                                ManageDeviceViewModelContainer.Instance.Devices.AddItemVM(newGroup);
+                                ManageDeviceViewModelContainer.Instance.AddDevice(this.deviceViewModel, newGroup);
                                 break;
                             default:
                                 break;
                         }
+                        // the serial number the ping found (a device already listed under it takes this connection instead)
+                        this.deviceViewModel.SerialNumber = deviceModel.DeviceSN;
                         ManageDeviceViewModelContainer.Instance.Devices.RemoveTabItem(ManageDeviceViewModelContainer.Instance.Devices.GetDesktopByType(DesktopItemTypeEnum.AddDevice));
                         break;
                     case DeviceDetailStateEnum.NewInGroup:
