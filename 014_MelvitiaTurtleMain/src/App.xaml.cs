@@ -1,6 +1,6 @@
 /*
  * The program's start: the licence state, the start licence window (while ShowLicOnStart and nothing is
- * activated), the communication with the service, the saved displays and files; on exit the settings are
+ * activated), the communication with the service, the saved devices, displays and files; on exit the settings are
  * saved and the communication stopped.
  */
 namespace Melvitia.Turtle.Main
@@ -51,10 +51,12 @@ namespace Melvitia.Turtle.Main
             LoadOptions();
         }
 
-        /// <summary>The displays and record files of the last run (their groups)</summary>
+        /// <summary>The devices, displays and record files of the last run (the displays' and files' groups)</summary>
         private static void LoadOptions()
         {
             ManageDeviceViewModelContainer devices = ManageDeviceViewModelContainer.Instance;
+            if (Melvitia.Turtle.Main.Properties.Settings.Default.ConnectionOptions != null)
+                devices.Devices.LoadSettings(Melvitia.Turtle.Main.Properties.Settings.Default.ConnectionOptions.Connections);
             if (Melvitia.Turtle.Main.Properties.Settings.Default.DisplayOptions != null)
                 foreach (GroupDisplayPoint point in Melvitia.Turtle.Main.Properties.Settings.Default.DisplayOptions.Displays.OfType<GroupDisplayPoint>())
                 {
@@ -75,10 +77,13 @@ namespace Melvitia.Turtle.Main
         {
             try
             {
+                if (Melvitia.Turtle.Main.Properties.Settings.Default.ConnectionOptions == null)
+                    Melvitia.Turtle.Main.Properties.Settings.Default.ConnectionOptions = new ConnectionOptions();
                 if (Melvitia.Turtle.Main.Properties.Settings.Default.DisplayOptions == null)
                     Melvitia.Turtle.Main.Properties.Settings.Default.DisplayOptions = new DisplayOptions();
                 if (Melvitia.Turtle.Main.Properties.Settings.Default.FileOptions == null)
                     Melvitia.Turtle.Main.Properties.Settings.Default.FileOptions = new FileOptions();
+                ManageDeviceViewModelContainer.Instance.Devices.SaveOptions();
                 ManageDeviceViewModelContainer.Instance.Displays.SaveOptions();
                 ManageDeviceViewModelContainer.Instance.Files.SaveOptions();
                 Melvitia.Turtle.Main.Properties.Settings.Default.Save();

@@ -4,6 +4,7 @@ namespace Melvitia.Turtle.Main.Models
     using System.Collections.Generic;
     using System.IO.Ports;
     using System.Xml.Serialization;
+    using Melvitia.CommunicationLibrary.DeviceIdentification;
 
     [Serializable]
     public class ConnectionOptions
@@ -27,6 +28,34 @@ namespace Melvitia.Turtle.Main.Models
         public Nullable<int> DeviceSerialNumber { get; set; }
 
         public ConnectionPoint() { ConnectionID = ""; }
+
+        /// <summary>The saved point of a device of the list; null for a connection the list does not keep</summary>
+        public static ConnectionPoint FromIdent(DeviceIdent ident, string desc)
+        {
+            ConnectionPoint point;
+            var tcpIp = ident.ConnIdent as ConnectionIdentTCPIP;
+            var serial = ident.ConnIdent as ConnectionIdentSerialPort;
+            var usb = ident.ConnIdent as ConnectionIdentFtdid2xx;
+            if (tcpIp != null)
+                point = new EthernetConnectionPoint { Address = tcpIp.Address, Port = tcpIp.Port };
+            else if (serial != null)
+                point = new SerialConnectionPoint { ComPort = serial.NameSerialPort, Baudrate = serial.Baudrate, Address = serial.Address, DataBits = serial.Databits, StopBits = serial.StopBits, Parity = serial.Parity };
+            else if (usb != null)
+                point = new USBConnectionPoint { VendorID = usb.VendorId, ProductID = usb.ProductId, SerialNumber = usb.SerialNumber, Baudrate = (uint)usb.Baudrate };
+            else
+                return null;
+            point.DeviceDesc = desc;
+            point.DeviceSerialNumber = ident.SerialNumber;
+            return point;
+        }
+
+        /// <summary>The identification of the saved device (the list holds Multiloggers); null for a group</summary>
+        public virtual DeviceIdent ToIdent() { return null; }
+
+        protected DeviceIdent ToIdent(ConnectionIdent connIdent)
+        {
+            return new MultiLoggerIdent { ConnIdent = connIdent, SerialNumber = this.DeviceSerialNumber };
+        }
     }
 
     [Serializable]
@@ -49,6 +78,11 @@ namespace Melvitia.Turtle.Main.Models
             WriteTimeout = ReadTimeout = 100;
 
             PointType = ConnectionPointType.usb;
+        }
+
+        public override DeviceIdent ToIdent()
+        {
+            return ToIdent(new ConnectionIdentFtdid2xx { VendorId = this.VendorID, ProductId = this.ProductID, SerialNumber = this.SerialNumber, Baudrate = (int)this.Baudrate });
         }
     }
 
@@ -80,6 +114,11 @@ namespace Melvitia.Turtle.Main.Models
 
             PointType = ConnectionPointType.serial;
         }
+
+        public override DeviceIdent ToIdent()
+        {
+            return ToIdent(new ConnectionIdentSerialPort { NameSerialPort = this.ComPort, Baudrate = this.Baudrate, Address = this.Address, Databits = this.DataBits, StopBits = this.StopBits, Parity = this.Parity });
+        }
     }
 
     [Serializable]
@@ -99,6 +138,11 @@ namespace Melvitia.Turtle.Main.Models
             WriteTimeout = ReadTimeout = 500;
 
             PointType = ConnectionPointType.ethernet;
+        }
+
+        public override DeviceIdent ToIdent()
+        {
+            return ToIdent(new ConnectionIdentTCPIP { Address = this.Address, Port = this.Port });
         }
     }
 

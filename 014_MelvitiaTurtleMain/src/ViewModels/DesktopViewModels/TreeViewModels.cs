@@ -11,6 +11,7 @@ using Melvitia.Turtle.Main.ViewModels.DesktopViewModels.TabItemViewModels;
 using Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews;
 using Melvitia.Display;
 using Melvitia.Turtle.Main.CommToService.Processes;
+using Melvitia.CommunicationLibrary.DeviceIdentification;
 
 namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels
 {
@@ -116,6 +117,61 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                 }
             }
             return groups;
+        }
+
+        /// <summary>The devices and groups of this root into the saved list</summary>
+        protected void SaveOptions(List<ConnectionPoint> points)
+        {
+            lock (lockerItemViewModel)
+            {
+                foreach (ItemViewModel itemVM in itemsVM)
+                {
+                    var device = itemVM as DeviceViewModel;
+                    if (device != null)
+                    {
+                        ConnectionPoint point = ConnectionPoint.FromIdent(device.CommunicationIdent, device.Desc);
+                        if (point != null)
+                            points.Add(point);
+                    }
+                    var group = itemVM as DevicesGroupViewModel;
+                    if (group != null)
+                    {
+                        var groupPoint = new GroupConnectionPoint() { Name = group.Title };
+                        group.SaveOptions(groupPoint.Connections);
+                        points.Add(groupPoint);
+                    }
+                }
+            }
+        }
+
+        /// <summary>The device list into the user settings (ConnectionOptions)</summary>
+        public void SaveOptions()
+        {
+            Properties.Settings.Default.ConnectionOptions.Connections.Clear();
+            SaveOptions(Properties.Settings.Default.ConnectionOptions.Connections);
+        }
+
+        /// <summary>The saved devices and groups into this root</summary>
+        public void LoadSettings(List<ConnectionPoint> points)
+        {
+            foreach (ConnectionPoint point in points)
+            {
+                var groupPoint = point as GroupConnectionPoint;
+                if (groupPoint != null)
+                {
+                    var group = new DevicesGroupViewModel() { Title = groupPoint.Name };
+                    AddItemVM(group);
+                    group.LoadSettings(groupPoint.Connections);
+                    continue;
+                }
+                DeviceIdent ident = point.ToIdent();
+                if (ident == null)
+                    continue;
+                var device = new DeviceViewModels.MultiLoggers.MultiLoggerViewModel(ident);
+                if (!string.IsNullOrEmpty(point.DeviceDesc))
+                    device.Desc = point.DeviceDesc;
+                ManageDeviceViewModelContainer.Instance.AddDevice(device, this);
+            }
         }
 
         protected override void ConfirmAddGroup(object o)
