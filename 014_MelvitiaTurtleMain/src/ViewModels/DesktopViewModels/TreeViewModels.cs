@@ -69,9 +69,30 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.RootViewModels
                 IsSelected = true
             });
             AddDeviceCommand = new RelayCommand(AddDevice);
+            ProgramSettingsCommand = new RelayCommand(o => ShowProgramSettings());
         }
 
         public System.Windows.Input.ICommand AddDeviceCommand { get; private set; }
+
+        public System.Windows.Input.ICommand ProgramSettingsCommand { get; private set; }
+
+        /// <summary>The program settings screen in a tab of the root (its settings are saved by its Apply)</summary>
+        private void ShowProgramSettings()
+        {
+            IsSelected = true;
+            if (GetDesktopByType(DesktopItemTypeEnum.DesktopPage) != null)
+            {
+                ShowTab(DesktopItemTypeEnum.DesktopPage);
+                return;
+            }
+            AddTabItem(new SimpleTabItemViewModel(DesktopItemTypeEnum.DesktopPage,
+                                                  new Views.DesktopViews.HomeViews.ProgramSettingsViews.MainView() { DataContext = new ProgramSettingsViewModels.MainViewModel() })
+            {
+                HeaderTitle = "Program settings",
+                IsSelected = true,
+                CanClose = true
+            });
+        }
 
         /// <summary>The add-device wizard in a tab of the root or the group (DeviceDetailViewModel New / NewInGroup)</summary>
         private void AddDevice(object o)
