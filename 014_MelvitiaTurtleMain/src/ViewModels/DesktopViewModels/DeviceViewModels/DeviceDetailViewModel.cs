@@ -496,7 +496,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                                 ManageDeviceViewModelContainer.Instance.AddDevice(this.deviceViewModel, this.SelectedGroup);
                                 break;
                             case DeviceToGroupEnum.New:
-                                var newGroup = new DevicesGroupViewModel() { Title = this.groupName };
+                                DevicesGroupViewModel newGroup = null;
+                                Application.Current.Dispatcher.Invoke(new Action(() => { newGroup = new DevicesGroupViewModel() { Title = this.groupName }; }));
                                 ManageDeviceViewModelContainer.Instance.Devices.AddItemVM(newGroup);
                                 ManageDeviceViewModelContainer.Instance.AddDevice(this.deviceViewModel, newGroup);
                                 break;
@@ -508,7 +509,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
                         ManageDeviceViewModelContainer.Instance.Devices.RemoveTabItem(ManageDeviceViewModelContainer.Instance.Devices.GetDesktopByType(DesktopItemTypeEnum.AddDevice));
                         break;
                     case DeviceDetailStateEnum.NewInGroup:
-                        this.deviceViewModel = this.GetNewDeviceVM(deviceModel);
+                        Application.Current.Dispatcher.Invoke(new Action(() => { this.deviceViewModel = this.GetNewDeviceVM(deviceModel); }));
                         ManageDeviceViewModelContainer.Instance.AddDevice(this.deviceViewModel, this.SelectedGroup);
                         this.SelectedGroup.RemoveTabItem(this.SelectedGroup.GetDesktopByType(DesktopItemTypeEnum.AddDevice));
                         break;
