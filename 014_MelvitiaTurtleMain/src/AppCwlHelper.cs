@@ -146,6 +146,7 @@ namespace Melvitia.Turtle.Main
             cwlData.Signature = Guid.NewGuid().ToString().Replace("-", string.Empty);
 
             XmlSerializer serializer = new XmlSerializer(typeof(CwlData));
+            Directory.CreateDirectory(TurtleConsts.Instance.AppDataFolder);
             using (FileStream fileStream = new FileStream(Path.Combine(TurtleConsts.Instance.AppDataFolder, CWL_FILENAME), FileMode.Create, FileAccess.Write))
             {
                 serializer.Serialize(fileStream, cwlData);

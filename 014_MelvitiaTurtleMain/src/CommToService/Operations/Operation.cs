@@ -72,7 +72,16 @@ namespace Melvitia.Turtle.Main.CommToService.Operations
 						handler(this, new ProgressPercentEventArgs(progress));
 					Thread.Sleep(POLL_INTERVAL);
 				}
-				ResultData = client().GetOpResult(Ticket);
+				try
+				{
+					ResultData = client().GetOpResult(Ticket);
+				}
+				finally
+				{
+					// frees the device for the next operation; the edit mode's keeper stays for the write that takes its ticket
+					if (ResultData == null || !(this is IStartEditingOperation))
+						client().CancelOp(Ticket);
+				}
 				IsDone = true;
 			}
 			catch (Exception e)

@@ -4,6 +4,7 @@ using System.Threading;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
+using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Turtle.Main.CommToService.Operations;
@@ -194,15 +195,25 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers
 
 		public bool ExistCustom { get { return subscribers > 1; } }
 
+		/// <summary>The sections the configuration editor reads (MultiLoggerViewModel): what the display shows the values by</summary>
+		private const EepromSectionsEnum CONFIGURATION_SECTIONS = EepromSectionsEnum.SerialNumber | EepromSectionsEnum.DeviceConfNumber |
+			EepromSectionsEnum.NVParameters | EepromSectionsEnum.TimeSettings | EepromSectionsEnum.ExternalUnitProtection | EepromSectionsEnum.Sensor |
+			EepromSectionsEnum.NumericalChannels | EepromSectionsEnum.BooleanChannels | EepromSectionsEnum.InputSetting |
+			EepromSectionsEnum.DigitalBinaryInputSetting | EepromSectionsEnum.ChannelCompute | EepromSectionsEnum.FanProtection |
+			EepromSectionsEnum.SensorVariant | EepromSectionsEnum.XPort | EepromSectionsEnum.EMail;
+
 		protected override ProccesCompletedEventArg Run()
 		{
+			var read = (MultiloggerReadConfResponseData)RunOperation(OpType.ReadConf, ReadConfigurationProcess.CreateRequest(CONFIGURATION_SECTIONS));
+			var configuration = new ConfigurationMultiLogger();
+			new ConfigurationBuilderMultilogger().Decode(read.ConfData, 0, configuration, CONFIGURATION_SECTIONS, read.DtDevice, read.DtCommService, read.LowVoltageDetect);
 			while (!IsStopping)
 			{
 				DateTime next = DateTime.Now.AddSeconds(Math.Max((int)Containers.ProgramSettingsContainer.ProgramSettings.Display.DefaultRefreshInterval, 1));
 				var data = (MultiloggerReadCurrentMeasuredDataResponseData)RunOperation(OpType.ReadCurrentMeasuredData, new MultiloggerRequestData());
 				EventHandler handler = newDisplayData;
 				if (handler != null)
-					handler(this, new DisplayProccesEventArgs(DeviceVM.ConfigurationData as ConfigurationMultiLogger ?? DeviceVM.DeviceInfoData as ConfigurationMultiLogger, data));
+					handler(this, new DisplayProccesEventArgs(configuration, data));
 				while (!IsStopping && DateTime.Now < next)
 					Thread.Sleep(100);
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.ServiceModel;
 using System.Threading;
 using Melvitia.CommService.Common;
 using Melvitia.Configuration.Types;
@@ -175,6 +176,8 @@ namespace Melvitia.Turtle.Main.CommToService.Processes
 			{
 				error = e;
 				StopByError = true;
+				if (e is CommunicationException && !(e is FaultException))
+					CommSerClientSingleton.IsConnected = false;   // the service dropped: CommWithSerManager connects again
 			}
 			isAlive = false;
 			LoggingProcessState(error != null ? "error: " + error.Message : completed != null ? "completed" : "stopped");

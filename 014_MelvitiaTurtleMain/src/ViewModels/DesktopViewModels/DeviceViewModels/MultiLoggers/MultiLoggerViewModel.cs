@@ -570,6 +570,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 			{
 				var sections = EepromSectionsEnum.SerialNumber | // + serial number
 					EepromSectionsEnum.ProductionModelCode | // + model
+					EepromSectionsEnum.NVParameters | // + DeactPIN, MenuPIN and their protections
 					EepromSectionsEnum.DeviceDescription; // + description
 
 				var readDeviceInfoProcess = new ReadConfigurationProcess(this, sections);
@@ -807,10 +808,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 
 			var builder = new ConfigurationBuilderMultilogger();
 			byte[] data = new byte[65536];
-			builder.Encode(
-				this.ConfigurationData,
-				data,
-				0,
+			var sections =
 				EepromSectionsEnum.SerialNumber |
 				EepromSectionsEnum.DeviceConfNumber |
 				EepromSectionsEnum.NVParameters |
@@ -825,13 +823,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 				EepromSectionsEnum.FanProtection |
 				EepromSectionsEnum.SensorVariant |
 				EepromSectionsEnum.XPort |
-				EepromSectionsEnum.EMail);
+				EepromSectionsEnum.EMail;
+			builder.Encode(this.ConfigurationData, data, 0, sections);
 			// Create write configuration data
 			MultiloggerWriteConfRequestData writeConfRequestData = new MultiloggerWriteConfRequestData()
 			{
 				AncestorTicket = this.writeConfigurationProcess.ActualOperation.Ticket,
 				ConfData = data,
-				PagesMask = EepromSectionPagesHelper.GetPageFlags(EepromSectionsEnum.ProductionModelCode | EepromSectionsEnum.SerialNumber | EepromSectionsEnum.NVParameters | EepromSectionsEnum.TimeSettings | EepromSectionsEnum.ExternalUnitProtection | EepromSectionsEnum.CtsID),
+				PagesMask = EepromSectionPagesHelper.GetPageFlags(sections),
 				ReadMeasuredDataRequested = readMeasuredDataRequested,
 				DeleteMeasuredDataRequested = deleteMeasuredDataRequested,
 				WriteToRTCRequested = false,
