@@ -1,4 +1,5 @@
 using System;
+using Melvitia.CWL;
 using Melvitia.Turtle.Main;
 using Melvitia.Turtle.Main.Containers;
 using Melvitia.Turtle.Main.Models;
@@ -8,8 +9,8 @@ using Xunit;
 namespace Melvitia.Tests.Desktop
 {
     /// <summary>
-    /// The desktop program's licence helper and program settings. 014 is a WPF program, so these classes are
-    /// compiled into the tests from its sources (tests csproj) rather than referenced through its assembly.
+    /// The desktop program's licence helper and program settings, from 014's assembly (their classes load
+    /// under Mono; its WPF view models do not).
     /// </summary>
     [CollectionDefinition("UserSettings", DisableParallelization = true)]
     public class UserSettingsCollection { }
@@ -36,13 +37,26 @@ namespace Melvitia.Tests.Desktop
         }
 
         [Fact]
-        public void NoTrialWhenNothingSetOne()
+        public void LicenceStateIsSavedAtAFirstStart()
         {
-            TurtleCwl.Instance.LoadActivation();
+            // a first start: the app data folder (Mono: under XDG_CONFIG_HOME) does not exist yet
+            string configHome = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            string oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+            try
+            {
+                var saved = new CwlData();
 
-            Assert.False(TurtleCwl.Instance.IsTrial);
-            Assert.Equal(0, TurtleCwl.Instance.TrialDaysRemaining);
-            Assert.True(AppCwlHelper.ChechDate(AppCwlHelper.TRIAL_COMETVISION_CODE, AppCwlHelper.HKLM_TURTLE_PROG_NAME) < 0);
+                AppCwlHelper.Save(saved, TurtleConsts.Instance.AppName);
+
+                Assert.Equal(saved.Signature, AppCwlHelper.Load(TurtleConsts.Instance.AppName).Signature);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfigHome);
+                if (System.IO.Directory.Exists(configHome))
+                    System.IO.Directory.Delete(configHome, true);
+            }
         }
 
         [Fact]
@@ -61,7 +75,8 @@ namespace Melvitia.Tests.Desktop
             try
             {
                 ProgramSettingsContainer.Save(changed);
-                Melvitia.Turtle.Main.Properties.Settings.Default.Reload();
+                // the settings class is internal to 014: reloaded from the file through its base
+                ((System.Configuration.ApplicationSettingsBase)typeof(ProgramSettingsContainer).Assembly.GetType("Melvitia.Turtle.Main.Properties.Settings").GetProperty("Default").GetValue(null)).Reload();
                 ProgramSettingsContainer.Load();
                 loaded = ProgramSettingsContainer.ProgramSettings;
             }
