@@ -537,7 +537,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
                     string filePath = SaveToFile(responseData as IRecordsResponseData, path, SerialNumber ?? 0, datetime);
 
                     FileViewModel fileViewModel = GetFileViewModel(filePath);
-                    fileViewModel.LoadData();
+                    System.Windows.Application.Current.Dispatcher.Invoke(new Action(fileViewModel.LoadData));   // its records view is made on the UI thread
 
                     List<FilesGroupViewModel> fileGroups = ManageDeviceViewModelContainer.Instance.Files.GetGroups();
                     FilesGroupViewModel groupParent = fileGroups.FirstOrDefault(w => w.AssociateDeviceSerialNumber == (SerialNumber ?? 0));
