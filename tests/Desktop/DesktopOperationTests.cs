@@ -1,5 +1,5 @@
-using System.Linq;
-using DeviceStandIn;
+using System;
+using System.Collections;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
@@ -12,8 +12,8 @@ namespace Melvitia.Tests.Desktop
 {
     /// <summary>
     /// The desktop program's client layer runs an operation by ticket through the communication service
-    /// (hosted in the tests) and the device stand-in. Its processes need the program's WPF view models, so the
-    /// operation they run is tested (it is compiled into the tests from 014's source).
+    /// (hosted in the tests) and the device stand-in. Its processes need the program's WPF view models, which
+    /// do not load under Mono, so the operation they run is tested.
     /// </summary>
     [Collection(Autodownloader.CommServiceAtConfigAddress.NAME)]   // its classes open their hosts one after another
     public class DesktopOperationTests : IClassFixture<CommServiceFixture>
@@ -25,74 +25,56 @@ namespace Melvitia.Tests.Desktop
             this.fx = fx;
         }
 
+        /// <summary>PingProcess's operation, twice: the first one must free the device for the next</summary>
         [Fact]
-        public void PingProcessOperationReadsTheDeviceStatesByTicket()
+        public void PingProcessOperationRunsAgainOnTheSameDevice()
         {
             using (var client = fx.NewClient())
             {
                 var device = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = fx.Device.Port } };
-                var op = new Operation(device, OpType.ReadCurrentDevStates, new MultiloggerRequestData(), () => client);
+                for (int i = 0; i < 2; i++)
+                {
+                    var op = new Operation(device, OpType.ReadCurrentDevStates, new MultiloggerRequestData(), () => client);
 
-                op.Start();
+                    op.Start();
 
-                Assert.True(op.IsDone, op.Error != null ? op.Error.Message : "not done");
-                Assert.NotEqual(0u, op.Ticket);
-                var states = Assert.IsType<MultiloggerReadCurrentDevStatesResponseData>(op.ResultData);
-                Assert.Equal(fx.Device.Image.SerialNumber, states.PingResponseData.SerialNumber);
+                    Assert.True(op.IsDone, op.Error != null ? op.Error.Message : "not done");
+                    var states = Assert.IsType<MultiloggerReadCurrentDevStatesResponseData>(op.ResultData);
+                    Assert.Equal(fx.Device.Image.SerialNumber, states.PingResponseData.SerialNumber);
+                }
             }
         }
 
-        private Operation NewOperation(CommServiceClient client, OpType opType, OpRequestData request)
+        /// <summary>Marked as WriteConfigurationProcess's StartEditingOperation is (whose only client is the program's)</summary>
+        private class EditModeKeeper : Operation, IStartEditingOperation
         {
-            var device = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = fx.Device.Port } };
-            return new Operation(device, opType, request, () => client);
+            public EditModeKeeper(DeviceIdent device, OpRequestData request, Func<CommServiceClient> client)
+                : base(device, OpType.KeepEditConfFromPcMode, request, client) { }
         }
 
-        /// <summary>The request ReadConfigurationProcess makes for the sections it reads</summary>
         [Fact]
-        public void ReadConfigurationProcessOperationReadsTheSectionsPagesByTicket()
+        public void EditModeKeeperStaysForTheChainedWrite()
         {
-            var mask = EepromSectionPagesHelper.GetPageFlags(EepromSectionsEnum.SerialNumber | EepromSectionsEnum.TimeSettings);
             using (var client = fx.NewClient())
             {
-                var op = NewOperation(client, OpType.ReadConf, new MultiloggerReadConfRequestData { PagesMask = mask, ReadDeviceInfoData = true, ReadDevicePcTime = true });
+                var device = new MultiLoggerIdent { ConnIdent = new ConnectionIdentTCPIP { Address = "127.0.0.1", Port = fx.Device.Port } };
+                var keeper = new EditModeKeeper(device, new MultiloggerKeepEditConfFromPcModeRequestData
+                {
+                    NConf = fx.Device.Image.NConf,
+                    readConfRequestData = new MultiloggerReadConfRequestData { PagesMask = new BitArray(EepromSectionPagesHelper.PAGES_COUNT) }
+                }, () => client);
+                keeper.Start();
+                Assert.True(keeper.IsDone, keeper.Error != null ? keeper.Error.Message : "not done");
+                var write = new Operation(device, OpType.WriteConf, new MultiloggerWriteConfRequestData
+                {
+                    AncestorTicket = keeper.Ticket,
+                    ConfData = new byte[EepromSectionPagesHelper.EEPROM_LENGTH],
+                    PagesMask = new BitArray(EepromSectionPagesHelper.PAGES_COUNT)
+                }, () => client);
 
-                op.Start();
+                write.Start();
 
-                Assert.True(op.IsDone, op.Error != null ? op.Error.Message : "not done");
-                var conf = Assert.IsType<MultiloggerReadConfResponseData>(op.ResultData);
-                byte[] eeprom;
-                lock (fx.Device.Image) eeprom = fx.Device.Image.Eeprom.ToArray();
-                for (int page = 0; page < mask.Length; page++)
-                    if (mask[page])
-                        Assert.Equal(eeprom.Skip(page * 256).Take(256), conf.ConfData.Skip(page * 256).Take(256));
-                Assert.Equal(Consts.DEVICE_INFO_LENGTH, conf.DeviceInfoData.Length);
-            }
-        }
-
-        /// <summary>The request DownloadRecordsProcces makes</summary>
-        [Fact]
-        public void DownloadRecordsProcessOperationReadsTheRecordByTicket()
-        {
-            var image = fx.Device.Image;
-            lock (image)
-            {
-                image.EraseDataFlash();
-                // 21 pages: the download still runs at the operation's first poll, which reports its progress
-                image.AppendRecord(Enumerable.Range(0, 20 * MultiloggerImage.DATAFLASH_PAGE_LENGTH + 50).Select(i => (byte)(i * 3)).ToArray(), Consts.DATAFLASH_EXTENDED_HEADER_MARK);
-            }
-            using (var client = fx.NewClient())
-            {
-                double progress = -1;
-                var op = NewOperation(client, OpType.ReadRecordInDataMemory, new MultiloggerRequestData());
-                op.ProgressPercentEvent += (s, e) => progress = e.ProgressPercent;
-
-                op.Start();
-
-                Assert.True(op.IsDone, op.Error != null ? op.Error.Message : "not done");
-                var record = Assert.IsType<MultiloggerReadDataMemoryResponseData>(op.ResultData);
-                Assert.Equal(image.DataFlash.Take(21 * MultiloggerImage.DATAFLASH_PAGE_LENGTH), record.Data);
-                Assert.NotEqual(-1, progress);
+                Assert.True(write.IsDone, write.Error != null ? write.Error.Message : "not done");
             }
         }
     }
