@@ -27,10 +27,13 @@ namespace Melvitia.Tests.Desktop
             ConnectionOptions loaded;
             try
             {
-                Melvitia.Turtle.Main.Properties.Settings.Default.ConnectionOptions = options;
-                Melvitia.Turtle.Main.Properties.Settings.Default.Save();
-                Melvitia.Turtle.Main.Properties.Settings.Default.Reload();
-                loaded = Melvitia.Turtle.Main.Properties.Settings.Default.ConnectionOptions;
+                // 014's Settings class is internal: reached through its base class
+                var settings = (System.Configuration.ApplicationSettingsBase)typeof(ConnectionOptions).Assembly
+                    .GetType("Melvitia.Turtle.Main.Properties.Settings").GetProperty("Default").GetValue(null);
+                settings["ConnectionOptions"] = options;
+                settings.Save();
+                settings.Reload();
+                loaded = (ConnectionOptions)settings["ConnectionOptions"];
             }
             finally
             {
