@@ -116,7 +116,10 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 				Thread.CurrentThread.Name = LogId;
 
 				bool error = false;
-				using (CommServiceClient client = new CommServiceClient())
+				CommServiceClient newClient;
+				lock (clientCreationLock)   // under Mono the first reading of the client configuration fails on several threads at once
+					newClient = new CommServiceClient();
+				using (CommServiceClient client = newClient)
 				{
 					try
 					{
@@ -248,6 +251,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 		private OpResponseData responseData;
 		private bool cancelOpNeeded;
 		private object cancelOpNeededLocker = new object();
+		private static readonly object clientCreationLock = new object();
 
 		#endregion
 
