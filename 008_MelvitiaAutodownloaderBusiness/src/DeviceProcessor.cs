@@ -337,7 +337,7 @@ namespace Melvitia.AutodownloaderBusiness
                             // handler, which logs them as a CSV export failure.
                             try
                             {
-                                using (CsvFileWriter writer = new CsvFileWriter(csvPath))
+                                using (CsvFileWriter writer = new CsvFileWriter(csvPath, businessManager.Cfg.AdvacedConf.ExportToCSVConf.ValueSeparator))
                                 {
                                     foreach (var row in rows)
                                     {

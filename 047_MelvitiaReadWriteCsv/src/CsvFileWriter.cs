@@ -5,27 +5,28 @@ using System.Text;
 namespace Melvitia.ReadWriteCsv
 {
     /// <summary>
-    /// Writes CSV rows to a file: fields separated by commas, a field holding a comma, a quote or a line
-    /// break in quotes with its quotes doubled
+    /// Writes CSV rows to a file: fields separated by the separator (a comma unless given), a field holding
+    /// the separator, a quote or a line break in quotes with its quotes doubled
     /// </summary>
     public class CsvFileWriter : StreamWriter
     {
-        public const char Separator = ',';
+        private readonly string separator;
 
-        public CsvFileWriter(string path)
+        public CsvFileWriter(string path, string separator = ",")
             : base(path, false, Encoding.UTF8)
         {
+            this.separator = separator;
         }
 
         public void WriteRow(CsvRow row)
         {
-            WriteLine(string.Join(Separator.ToString(), row.Select(Quote)));
+            WriteLine(string.Join(separator, row.Select(Quote)));
         }
 
-        private static string Quote(string field)
+        private string Quote(string field)
         {
             field = field ?? string.Empty;
-            if (field.IndexOfAny(new[] { Separator, '"', '\r', '\n' }) < 0)
+            if (!field.Contains(separator) && field.IndexOfAny(new[] { '"', '\r', '\n' }) < 0)
             {
                 return field;
             }
