@@ -51,7 +51,8 @@ namespace Melvitia.Tests.Autodownloader
     /// The business layer the Autodownloader service starts (BusinessManagerWrapper.Create), with
     /// its configuration in the app data folder (XDG_CONFIG_HOME points Mono's ApplicationData at a
     /// temporary folder) and the communication service hosted in this process at the address of the
-    /// tests' .config, which OperationProcessor's CommServiceClient takes.
+    /// tests' .config, which OperationProcessor's CommServiceClient takes; the record download by the service
+    /// under mono-service from its build output, with its own .exe.config.
     /// </summary>
     [Collection(CommServiceAtConfigAddress.NAME)]
     public class AutodownloaderServiceTests
@@ -115,7 +116,7 @@ namespace Melvitia.Tests.Autodownloader
             byte[] record = RecordMemory.MultiloggerRecord();
             Array.Copy(record, device.Image.DataFlash, record.Length);
             device.Image.RecordPointer = (uint)record.Length;
-            BusinessManagerWrapper service = null;
+            string dir = DataLinkServiceTests.CopyBuildOutput("049_MelvitiaAutodownloaderService");
             try
             {
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", tmp);
@@ -136,7 +137,8 @@ namespace Melvitia.Tests.Autodownloader
                 DateTime failedAt = DateTime.Now.AddHours(-1);
                 ResultsController.CreateEmpty(resultsFile).SetResult(ident, new Result(failedAt, false));
 
-                service = BusinessManagerWrapper.Create();
+                // the service as it is started, with its own .exe.config (the communication service's address is this host's)
+                DataLinkServiceTests.StartService(dir, "Melvitia.AutodownloaderService.exe", "MeasDataAutodownloaderSvc");
 
                 Result done = WaitForResult(resultsFile, ident, r => r.DT > failedAt, TimeSpan.FromSeconds(100));
                 Assert.NotNull(done);
@@ -149,13 +151,13 @@ namespace Melvitia.Tests.Autodownloader
                 Assert.True(done.Success);
                 string msx = Directory.GetFiles(conf.FileStorerConf.DestFolder, "*.msx", SearchOption.AllDirectories).Single();
                 Assert.Contains(sn.ToString(), Path.GetFileName(Path.GetDirectoryName(msx)));
-                Assert.True(File.Exists(Path.ChangeExtension(msx, "csv")));
+                Assert.Contains(";Door Contact;", File.ReadLines(Path.ChangeExtension(msx, "csv")).First());   // ExportToCSVConf.ValueSeparator
                 Assert.Equal(4L, CdbTests.Query(db, string.Format("SELECT COUNT(*) FROM DataAnalog a JOIN VirtChannel c ON c.IdVirtCh = a.IdVirtCh " +
                     "WHERE c.PhysicalNumber = 1 AND a.Dt < '2026-03-03' AND c.IdDevice = (SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn)));
             }
             finally
             {
-                if (service != null) service.Stop();
+                DataLinkServiceTests.StopService(dir);
                 device.Dispose();
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldXdg);
                 if (Directory.Exists(tmp)) Directory.Delete(tmp, true);

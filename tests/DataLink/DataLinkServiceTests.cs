@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
+using System.Xml.Linq;
 using DeviceStandIn;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
@@ -63,11 +64,52 @@ namespace Melvitia.Tests.DataLink
         }
 
         /// <summary>
+        /// A copy of a part's build output, with the program's own .exe.config
+        /// </summary>
+        internal static string CopyBuildOutput(string part)
+        {
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "Melvitia.sln")))
+                repo = Path.GetDirectoryName(repo.TrimEnd(Path.DirectorySeparatorChar));
+            string dir = Path.Combine(Path.GetTempPath(), part + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            foreach (string f in Directory.GetFiles(Path.Combine(repo, part, "bin", "Debug", "net48")))
+                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
+            return dir;
+        }
+
+        /// <summary>
+        /// Starts the service in dir (a copy of CopyBuildOutput) under mono-service, in this process's environment
+        /// </summary>
+        internal static void StartService(string dir, string exe, string name)
+        {
+            Process.Start(new ProcessStartInfo("mono-service", string.Format("-l:{0} -m:{1} {2}", Path.Combine(dir, "svc.lock"), name, exe))
+            {
+                WorkingDirectory = dir,
+                UseShellExecute = false
+            }).WaitForExit();
+        }
+
+        internal static void StopService(string dir)
+        {
+            string lockFile = Path.Combine(dir, "svc.lock");
+            if (File.Exists(lockFile))
+            {
+                Process svc = Process.GetProcessById(int.Parse(File.ReadAllText(lockFile).Trim()));
+                Process.Start("kill", svc.Id.ToString()).WaitForExit();
+                svc.WaitForExit(10000);
+            }
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>
         /// The business layer the service starts (BusinessManagerWrapper.Create) with the communication service
         /// hosted here, and the device stand-in, holding a configuration and a record, connected in to the tunnel.
         /// </summary>
         /// <param name="configurationCached">the service holds the device's configuration from an earlier connection</param>
-        private static void RunWithTunnelledMultilogger(Action<int, ConnPars, string> check, bool configurationCached)
+        /// <param name="monoService">the service is started under mono-service from its build output, with its own .exe.config
+        /// and settings file (the ports and folders of the test in it), instead of in this process</param>
+        private static void RunWithTunnelledMultilogger(Action<int, ConnPars, string> check, bool configurationCached, bool monoService = false)
         {
             string root = Path.Combine(Path.GetTempPath(), "datalink-" + Guid.NewGuid().ToString("N"));
             int sn = 30000000 + Math.Abs(Environment.TickCount % 1000000);
@@ -76,8 +118,19 @@ namespace Melvitia.Tests.DataLink
             DataLinkConfig.Instance.ProgramServerPortRangeFrom = DataLinkConfig.Instance.ProgramServerPortRangeTo = CommServiceFixture.FreePort();
             DataLinkConfig.Instance.ConnPars = db;
             DataLinkConfig.Instance.DataFilesRootDir = root;
+            DataLinkConfig.Instance.DiagPort = CommServiceFixture.FreePort();
             BusinessLog.Instance.WhatTypesToAppend = new[] { LogTypeEnum.Info, LogTypeEnum.Debug, LogTypeEnum.Error };
             BusinessLog.Instance.FilePath = Path.Combine(Path.GetTempPath(), "datalink-" + Guid.NewGuid().ToString("N") + ".log");
+            string dir = monoService ? CopyBuildOutput("026_MelvitiaDataLinkService") : null;
+            if (monoService)
+            {
+                string file = Path.Combine(dir, "DataLinkConfig.xml");
+                XElement settings = XDocument.Load(file).Root;
+                foreach (string name in new[] { "DiagPort", "DeviceServerPort", "ProgramServerPortRangeFrom", "ProgramServerPortRangeTo", "DataFilesRootDir" })
+                    settings.Element(name).Value = typeof(DataLinkConfig).GetProperty(name).GetValue(DataLinkConfig.Instance).ToString();
+                settings.Document.Save(file);
+                BusinessLog.Instance.FilePath = Path.Combine(dir, "business.log");   // the LogCfg setting of the service's .config
+            }
 
             var host = new Autodownloader.CommServiceAtConfigAddress.Host();
             var device = new MultiloggerStandIn();
@@ -96,7 +149,11 @@ namespace Melvitia.Tests.DataLink
                 cache.SetConfig(new MultiloggerReadConfResponseData { ConfData = conf, FwVerArr = device.Image.Firmware });
                 CacheTables.Instance.UnlockForProcessing(sn);
             }
-            BusinessManagerWrapper service = BusinessManagerWrapper.Create();
+            BusinessManagerWrapper service = null;
+            if (monoService)
+                StartService(dir, "Melvitia.DataLinkService.exe", "DataLinkSvc");
+            else
+                service = BusinessManagerWrapper.Create();
             try
             {
                 WaitFor(() => device.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort), TimeSpan.FromSeconds(10));
@@ -104,11 +161,14 @@ namespace Melvitia.Tests.DataLink
             }
             finally
             {
-                service.Stop();
+                if (monoService)
+                    StopService(dir);
+                else
+                    service.Stop();
                 device.Dispose();
                 host.Dispose();
                 if (Directory.Exists(root)) Directory.Delete(root, true);
-                File.Delete(BusinessLog.Instance.FilePath);
+                if (!monoService) File.Delete(BusinessLog.Instance.FilePath);
                 BusinessLog.Instance.FilePath = null;
                 BusinessLog.Instance.WhatTypesToAppend = Log.LOG_STANDARD;
             }
@@ -132,10 +192,12 @@ namespace Melvitia.Tests.DataLink
         }
 
         [Fact]
-        public void TunnelledMultiloggersConfigurationAndRecordAreReadAndTheRecordStored()
+        public void ServiceUnderMonoServiceAnswersItsDiagPageReadsATunnelledMultiloggersConfigurationAndRecordAndStoresTheRecord()
         {
             RunWithTunnelledMultilogger((sn, db, root) =>
             {
+                string page = WaitFor(() => new WebClient().DownloadString(string.Format("http://127.0.0.1:{0}/diag/", DataLinkConfig.Instance.DiagPort)), TimeSpan.FromSeconds(20));
+                Assert.Contains("Started (UTC)", page);
                 string device = string.Format("(SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn);
                 string msx = WaitFor(() => Directory.GetFiles(root, "*.msx", SearchOption.AllDirectories).SingleOrDefault(), TimeSpan.FromSeconds(30));
                 Assert.NotNull(msx);
@@ -143,49 +205,7 @@ namespace Melvitia.Tests.DataLink
                 Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
                     .FirstOrDefault(l => l.EndsWith("Data memory successfully exported to database.")), TimeSpan.FromSeconds(30)));
                 Assert.Equal(4L, CdbTests.Query(db, "SELECT COUNT(*) FROM DataAnalog a JOIN VirtChannel c ON c.IdVirtCh = a.IdVirtCh WHERE c.PhysicalNumber = 1 AND a.Dt < '2026-03-03' AND c.IdDevice = " + device));
-            }, false);
-        }
-
-        [Fact]
-        public void ServiceStartedByMonoServiceAnswersItsDiagPage()
-        {
-            string repo = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(repo, "Melvitia.sln")))
-                repo = Path.GetDirectoryName(repo.TrimEnd(Path.DirectorySeparatorChar));
-            string dir = Path.Combine(Path.GetTempPath(), "datalinksvc-" + Guid.NewGuid().ToString("N"));
-            foreach (string f in Directory.GetFiles(Path.Combine(repo, "026_MelvitiaDataLinkService", "bin", "Debug", "net48")))
-            {
-                Directory.CreateDirectory(dir);
-                File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
-            }
-            int diagPort = CommServiceFixture.FreePort();
-            File.WriteAllText(Path.Combine(dir, "DataLinkConfig.xml"), string.Format(
-                "<DataLinkConfig><DiagPort>{0}</DiagPort><DeviceServerPort>{1}</DeviceServerPort><DataFilesRootDir>{2}</DataFilesRootDir></DataLinkConfig>",
-                diagPort, CommServiceFixture.FreePort(), dir));
-            string lockFile = Path.Combine(dir, "svc.lock");
-            Process.Start(new ProcessStartInfo("mono-service", string.Format("-l:{0} -m:DataLinkSvc Melvitia.DataLinkService.exe", lockFile))
-            {
-                WorkingDirectory = dir,
-                UseShellExecute = false
-            }).WaitForExit();
-            try
-            {
-                string page = WaitFor(() => new WebClient().DownloadString(string.Format("http://127.0.0.1:{0}/diag/", diagPort)), TimeSpan.FromSeconds(20));
-                Assert.NotNull(page);
-                Assert.Contains("Started (UTC)", page);
-                // the business log as the app.config's LogCfg setting configures it
-                Assert.Contains("BusinessManager thread starting", File.ReadAllText(Path.Combine(dir, "business.log")));
-            }
-            finally
-            {
-                if (File.Exists(lockFile))
-                {
-                    Process svc = Process.GetProcessById(int.Parse(File.ReadAllText(lockFile).Trim()));
-                    Process.Start("kill", svc.Id.ToString()).WaitForExit();
-                    svc.WaitForExit(10000);
-                }
-                Directory.Delete(dir, true);
-            }
+            }, false, true);
         }
     }
 }
