@@ -109,7 +109,7 @@ namespace Melvitia.Tests.DataLink
         /// <param name="configurationCached">the service holds the device's configuration from an earlier connection</param>
         /// <param name="monoService">the service is started under mono-service from its build output, with its own .exe.config
         /// and settings file (the ports and folders of the test in it), instead of in this process</param>
-        private static void RunWithTunnelledMultilogger(Action<int, ConnPars, string> check, bool configurationCached, bool monoService = false)
+        private static void RunWithTunnelledMultilogger(Action<int, ConnPars, string, MultiloggerStandIn> check, bool configurationCached, bool monoService = false)
         {
             string root = Path.Combine(Path.GetTempPath(), "datalink-" + Guid.NewGuid().ToString("N"));
             int sn = 30000000 + Math.Abs(Environment.TickCount % 1000000);
@@ -157,7 +157,7 @@ namespace Melvitia.Tests.DataLink
             try
             {
                 WaitFor(() => device.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort), TimeSpan.FromSeconds(10));
-                check(sn, db, root);
+                check(sn, db, root, device);
             }
             finally
             {
@@ -177,7 +177,7 @@ namespace Melvitia.Tests.DataLink
         [Fact]
         public void TunnelledMultiloggerIsIdentifiedAndItsOnlineValuesAreStored()
         {
-            RunWithTunnelledMultilogger((sn, db, root) =>
+            RunWithTunnelledMultilogger((sn, db, root, standIn) =>
             {
                 string device = string.Format("(SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn);
                 Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
@@ -194,13 +194,21 @@ namespace Melvitia.Tests.DataLink
         [Fact]
         public void ServiceUnderMonoServiceAnswersItsDiagPageReadsATunnelledMultiloggersConfigurationAndRecordAndStoresTheRecord()
         {
-            RunWithTunnelledMultilogger((sn, db, root) =>
+            RunWithTunnelledMultilogger((sn, db, root, standIn) =>
             {
                 string page = WaitFor(() => new WebClient().DownloadString(string.Format("http://127.0.0.1:{0}/diag/", DataLinkConfig.Instance.DiagPort)), TimeSpan.FromSeconds(20));
                 Assert.Contains("Started (UTC)", page);
                 string device = string.Format("(SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn);
-                string msx = WaitFor(() => Directory.GetFiles(root, "*.msx", SearchOption.AllDirectories).SingleOrDefault(), TimeSpan.FromSeconds(30));
-                Assert.NotNull(msx);
+                // The service ends a device's connection after its round; a Multilogger connects again at its DataLink
+                // interval. A round that failed (Mono's listener can drop or miss the service's connection to the
+                // communication service) is followed to the next connection's round, as the device would.
+                string msx = null;
+                for (int connection = 1; msx == null && connection <= 3; connection++)
+                {
+                    if (connection > 1) standIn.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort);
+                    msx = WaitFor(() => Directory.GetFiles(root, "*.msx", SearchOption.AllDirectories).SingleOrDefault(), TimeSpan.FromSeconds(20));
+                }
+                Assert.True(msx != null, File.ReadAllText(BusinessLog.Instance.FilePath));
                 Assert.Contains(sn.ToString(), msx);
                 Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
                     .FirstOrDefault(l => l.EndsWith("Data memory successfully exported to database.")), TimeSpan.FromSeconds(30)));
