@@ -18,6 +18,12 @@ namespace Melvitia.Tests.Desktop
     [Collection("UserSettings")]
     public class DesktopTests
     {
+        /// <summary>014's user settings (its Settings class is internal), reached through their base class</summary>
+        internal static System.Configuration.ApplicationSettingsBase UserSettings
+        {
+            get { return (System.Configuration.ApplicationSettingsBase)typeof(ProgramSettingsContainer).Assembly.GetType("Melvitia.Turtle.Main.Properties.Settings").GetProperty("Default").GetValue(null); }
+        }
+
         [Fact]
         public void ActivationIsRefusedWhenTheLicenceServerRefuses()
         {
@@ -75,8 +81,7 @@ namespace Melvitia.Tests.Desktop
             try
             {
                 ProgramSettingsContainer.Save(changed);
-                // the settings class is internal to 014: reloaded from the file through its base
-                ((System.Configuration.ApplicationSettingsBase)typeof(ProgramSettingsContainer).Assembly.GetType("Melvitia.Turtle.Main.Properties.Settings").GetProperty("Default").GetValue(null)).Reload();
+                UserSettings.Reload();
                 ProgramSettingsContainer.Load();
                 loaded = ProgramSettingsContainer.ProgramSettings;
             }

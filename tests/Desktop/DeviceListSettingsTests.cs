@@ -27,9 +27,7 @@ namespace Melvitia.Tests.Desktop
             ConnectionOptions loaded;
             try
             {
-                // 014's Settings class is internal: reached through its base class
-                var settings = (System.Configuration.ApplicationSettingsBase)typeof(ConnectionOptions).Assembly
-                    .GetType("Melvitia.Turtle.Main.Properties.Settings").GetProperty("Default").GetValue(null);
+                var settings = DesktopTests.UserSettings;
                 settings["ConnectionOptions"] = options;
                 settings.Save();
                 settings.Reload();
