@@ -119,6 +119,15 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 				CommServiceClient newClient;
 				lock (clientCreationLock)   // under Mono the first reading of the client configuration fails on several threads at once
 					newClient = new CommServiceClient();
+				// Mono's net.tcp listener now and then misses a new connection until the next one comes, while the session
+				// waits without a timeout: a session not open in time (or failed) is given up for a new connection
+				System.Threading.Tasks.Task open = System.Threading.Tasks.Task.Run(new Action(newClient.Open));
+				if (!((IAsyncResult)open).AsyncWaitHandle.WaitOne(OPEN_TIMEOUT_MS) || open.IsFaulted)
+				{
+					newClient.Abort();
+					lock (clientCreationLock)
+						newClient = new CommServiceClient();
+				}
 				using (CommServiceClient client = newClient)
 				{
 					try
@@ -252,6 +261,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 		private bool cancelOpNeeded;
 		private object cancelOpNeededLocker = new object();
 		private static readonly object clientCreationLock = new object();
+		private const int OPEN_TIMEOUT_MS = 10000;
 
 		#endregion
 
