@@ -119,19 +119,19 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 				CommServiceClient newClient;
 				lock (clientCreationLock)   // under Mono the first reading of the client configuration fails on several threads at once
 					newClient = new CommServiceClient();
-				// Mono's net.tcp listener now and then misses a new connection until the next one comes, while the session
-				// waits without a timeout: a session not open in time (or failed) is given up for a new connection
-				System.Threading.Tasks.Task open = System.Threading.Tasks.Task.Run(new Action(newClient.Open));
-				if (!((IAsyncResult)open).AsyncWaitHandle.WaitOne(OPEN_TIMEOUT_MS) || open.IsFaulted)
-				{
-					newClient.Abort();
-					lock (clientCreationLock)
-						newClient = new CommServiceClient();
-				}
 				using (CommServiceClient client = newClient)
 				{
 					try
 					{
+						// Mono's net.tcp listener now and then misses a new connection until the next one comes, while the
+						// session waits without a timeout: a session not open in time fails the operation (its caller retries)
+						System.Threading.Tasks.Task open = System.Threading.Tasks.Task.Run(new Action(client.Open));
+						if (!((IAsyncResult)open).AsyncWaitHandle.WaitOne(OPEN_TIMEOUT_MS))
+						{
+							client.Abort();
+							throw new TimeoutException("The communication service did not open the session in time.");
+						}
+						open.GetAwaiter().GetResult();	// a failed open, as the first call would have met it
 						// Another operation of this service holds the device: wait for its turn, as for a free interface.
 						while (true)
 							try
