@@ -4,6 +4,7 @@ using System.Threading;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
+using Melvitia.Configuration.Builder;
 using Melvitia.Configuration.Builder.Multilogger;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Multilogger;
@@ -81,6 +82,13 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers
 
 			public EepromSectionsEnum Sections { get; private set; }
 		}
+
+		/// <summary>The sections the configuration editor (MultiLoggerViewModel) reads and writes, and the display shows the values by</summary>
+		internal const EepromSectionsEnum CONFIGURATION_SECTIONS = EepromSectionsEnum.SerialNumber | EepromSectionsEnum.DeviceConfNumber |
+			EepromSectionsEnum.NVParameters | EepromSectionsEnum.TimeSettings | EepromSectionsEnum.ExternalUnitProtection | EepromSectionsEnum.Sensor |
+			EepromSectionsEnum.NumericalChannels | EepromSectionsEnum.BooleanChannels | EepromSectionsEnum.InputSetting |
+			EepromSectionsEnum.DigitalBinaryInputSetting | EepromSectionsEnum.ChannelCompute | EepromSectionsEnum.FanProtection |
+			EepromSectionsEnum.SensorVariant | EepromSectionsEnum.XPort | EepromSectionsEnum.EMail;
 
 		private readonly EepromSectionsEnum sections;
 
@@ -195,18 +203,13 @@ namespace Melvitia.Turtle.Main.CommToService.Processes.MultiLoggers
 
 		public bool ExistCustom { get { return subscribers > 1; } }
 
-		/// <summary>The sections the configuration editor reads (MultiLoggerViewModel): what the display shows the values by</summary>
-		private const EepromSectionsEnum CONFIGURATION_SECTIONS = EepromSectionsEnum.SerialNumber | EepromSectionsEnum.DeviceConfNumber |
-			EepromSectionsEnum.NVParameters | EepromSectionsEnum.TimeSettings | EepromSectionsEnum.ExternalUnitProtection | EepromSectionsEnum.Sensor |
-			EepromSectionsEnum.NumericalChannels | EepromSectionsEnum.BooleanChannels | EepromSectionsEnum.InputSetting |
-			EepromSectionsEnum.DigitalBinaryInputSetting | EepromSectionsEnum.ChannelCompute | EepromSectionsEnum.FanProtection |
-			EepromSectionsEnum.SensorVariant | EepromSectionsEnum.XPort | EepromSectionsEnum.EMail;
-
 		protected override ProccesCompletedEventArg Run()
 		{
-			var read = (MultiloggerReadConfResponseData)RunOperation(OpType.ReadConf, ReadConfigurationProcess.CreateRequest(CONFIGURATION_SECTIONS));
+			var read = (MultiloggerReadConfResponseData)RunOperation(OpType.ReadConf, ReadConfigurationProcess.CreateRequest(ReadConfigurationProcess.CONFIGURATION_SECTIONS));
 			var configuration = new ConfigurationMultiLogger();
-			new ConfigurationBuilderMultilogger().Decode(read.ConfData, 0, configuration, CONFIGURATION_SECTIONS, read.DtDevice, read.DtCommService, read.LowVoltageDetect);
+			ConfigurationBuilderError error;
+			if (!new ConfigurationBuilderMultilogger().Decode(read.ConfData, 0, configuration, ReadConfigurationProcess.CONFIGURATION_SECTIONS, null, out error))
+				throw new Exception(string.Format("Decoding of configuration failed: {0}", error));
 			while (!IsStopping)
 			{
 				DateTime next = DateTime.Now.AddSeconds(Math.Max((int)Containers.ProgramSettingsContainer.ProgramSettings.Display.DefaultRefreshInterval, 1));

@@ -587,7 +587,9 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 			if (this.DeviceInfoData == null || (this.DeviceInfoData as ConfigurationWithConfNumber).ConfNumber != currentStates.NConf)
 			{
 				var sections = EepromSectionsEnum.SerialNumber | // + serial number
+					EepromSectionsEnum.DeviceConfNumber | // + conf num, compared with the polled NConf
 					EepromSectionsEnum.ProductionModelCode | // + model
+					EepromSectionsEnum.InputSetting | // + inputs (HasCounter)
 					EepromSectionsEnum.NVParameters | // + DeactPIN, MenuPIN and their protections
 					EepromSectionsEnum.DeviceDescription; // + description
 
@@ -648,45 +650,12 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 
 		internal override void InitDownloadConfiguraionProcess()
 		{
-			this.downloadConfigurationProcess = new ReadConfigurationProcess(
-				this,
-				EepromSectionsEnum.SerialNumber | // + serial number
-				EepromSectionsEnum.DeviceConfNumber | // + conf num
-				EepromSectionsEnum.NVParameters | // + DevicePINProtection + ConfSavedInRecord + RecordWriteMethod + ReadOutProtection + DeactPINProtection + CounterTime + DeactPIN + MenuPIN
-				EepromSectionsEnum.TimeSettings | // + timeSettings
-				EepromSectionsEnum.ExternalUnitProtection | // + ExternalUnitPINProtection + ExternalUnitPIN + ExternalUnitBaudrateCode + ExternalUnitModbusAddress + ExternalUnitOptions
-				EepromSectionsEnum.Sensor | // * correction mode
-				EepromSectionsEnum.NumericalChannels | // * records each channels
-				EepromSectionsEnum.BooleanChannels | // * records each chan nels
-				EepromSectionsEnum.InputSetting | // * n AdamModule === AnalogSettings
-				EepromSectionsEnum.DigitalBinaryInputSetting | // * n AdamModule === BinarySettings
-				EepromSectionsEnum.ChannelCompute | // * record each compute channels (one section => 4 compute channels)
-				EepromSectionsEnum.FanProtection | // * protection from power -- ThermometerPowerProtection := ((ConfigurationMultiLogger)this.DeviceInfoData).InputAnalog.Length;
-				EepromSectionsEnum.SensorVariant | // specific device settings -- Thermometer == 3
-				EepromSectionsEnum.XPort | // xport settings
-				EepromSectionsEnum.EMail); // email settings
+			this.downloadConfigurationProcess = new ReadConfigurationProcess(this, ReadConfigurationProcess.CONFIGURATION_SECTIONS);
 		}
 
 		internal override ProccesCompletedEventArg GetEventArgsFromStartEdit(ProcessStartEditModeCompletedEventArgs eventArgs)
 		{
-			return new ReadConfigurationProcess.ReadConfogurationProccesCompletedEventArg(
-				eventArgs.ResponseData,
-				EepromSectionsEnum.SerialNumber | // + serial number
-				EepromSectionsEnum.DeviceConfNumber | // + conf num
-				EepromSectionsEnum.NVParameters | // + DevicePINProtection + ConfSavedInRecord + RecordWriteMethod + ReadOutProtection + DeactPINProtection + CounterTime + DeactPIN + MenuPIN
-				EepromSectionsEnum.TimeSettings | // + timeSettings
-				EepromSectionsEnum.ExternalUnitProtection | // + ExternalUnitPINProtection + ExternalUnitPIN + ExternalUnitBaudrateCode + ExternalUnitModbusAddress + ExternalUnitOptions
-				EepromSectionsEnum.Sensor | // * correction mode
-				EepromSectionsEnum.NumericalChannels | // * records each channels
-				EepromSectionsEnum.BooleanChannels | // * records each chan nels
-				EepromSectionsEnum.InputSetting | // * n AdamModule === AnalogSettings
-				EepromSectionsEnum.DigitalBinaryInputSetting | // * n AdamModule === BinarySettings
-				EepromSectionsEnum.ChannelCompute | // * record each compute channels (one section => 4 compute channels)
-				EepromSectionsEnum.FanProtection | // * protection from power -- ThermometerPowerProtection := ((ConfigurationMultiLogger)this.DeviceInfoData).InputAnalog.Length;
-				EepromSectionsEnum.SensorVariant | // specific device settings -- Thermometer == 3
-				EepromSectionsEnum.XPort | // xport settings
-				EepromSectionsEnum.EMail // email settings
-				);
+			return new ReadConfigurationProcess.ReadConfogurationProccesCompletedEventArg(eventArgs.ResponseData, ReadConfigurationProcess.CONFIGURATION_SECTIONS);
 		}
 
 		internal override void DownloadConfigurationCompleted(ProccesCompletedEventArg processData, TabItemViewModel confTab)
@@ -826,22 +795,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 
 			var builder = new ConfigurationBuilderMultilogger();
 			byte[] data = new byte[65536];
-			var sections =
-				EepromSectionsEnum.SerialNumber |
-				EepromSectionsEnum.DeviceConfNumber |
-				EepromSectionsEnum.NVParameters |
-				EepromSectionsEnum.TimeSettings |
-				EepromSectionsEnum.ExternalUnitProtection |
-				EepromSectionsEnum.Sensor |
-				EepromSectionsEnum.NumericalChannels |
-				EepromSectionsEnum.BooleanChannels |
-				EepromSectionsEnum.InputSetting |
-				EepromSectionsEnum.DigitalBinaryInputSetting |
-				EepromSectionsEnum.ChannelCompute |
-				EepromSectionsEnum.FanProtection |
-				EepromSectionsEnum.SensorVariant |
-				EepromSectionsEnum.XPort |
-				EepromSectionsEnum.EMail;
+			var sections = ReadConfigurationProcess.CONFIGURATION_SECTIONS;
 			builder.Encode(this.ConfigurationData, data, 0, sections);
 			// Create write configuration data
 			MultiloggerWriteConfRequestData writeConfRequestData = new MultiloggerWriteConfRequestData()
