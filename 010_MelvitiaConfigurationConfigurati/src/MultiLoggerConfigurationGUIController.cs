@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Threading;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger;
 using Melvitia.Configuration.ConfigurationGUI.Views;
@@ -13,9 +14,13 @@ namespace Melvitia.Configuration.ConfigurationGUI
     {
         public MultiLoggerConfigurationGUIController(ConfigurationMultiLogger configuration, Dispatcher mainDispatcher, byte changeTimeout)
         {
-            MainViewModel = new MultiLoggerMenuMainVM(ConfigurationViewEnum.lockEdit, configuration, mainDispatcher, changeTimeout,
-                new Melvitia.VisionDataModel.VisionDataModel(), null);
-            MainView = new ConfigurationMainView() { DataContext = MainViewModel };
+            // the view model makes its page views: both on the UI thread, whichever thread the host calls from
+            mainDispatcher.Invoke(new Action(() =>
+            {
+                MainViewModel = new MultiLoggerMenuMainVM(ConfigurationViewEnum.lockEdit, configuration, mainDispatcher, changeTimeout,
+                    new Melvitia.VisionDataModel.VisionDataModel(), null);
+                MainView = new ConfigurationMainView() { DataContext = MainViewModel };
+            }));
         }
     }
 }

@@ -544,8 +544,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
                     if (groupParent == null)
                     {
                         {
-                            groupParent = new FilesGroupViewModel(
-                                            SerialNumber ?? 0, Desc);
+                            System.Windows.Application.Current.Dispatcher.Invoke(new Action(() => { groupParent = new FilesGroupViewModel(SerialNumber ?? 0, Desc); }));   // its panels are made on the UI thread
                             ManageDeviceViewModelContainer.Instance.Files.AddItemVM(groupParent);
                         }
                     }
