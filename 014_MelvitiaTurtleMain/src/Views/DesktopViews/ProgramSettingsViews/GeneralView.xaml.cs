@@ -1,6 +1,7 @@
 /*
- * Backs the program-settings general page, which only shows the bound Version text; the
- * constructor just builds the tree declared in the XAML.
+ * Backs the program-settings general page: the version, the data folder and how its subfolders
+ * are named, the notification time, the display's refresh and graph range and the configuration
+ * edit mode's timeouts and question; the constructor just builds the tree declared in the XAML.
  */
 namespace Melvitia.Turtle.Main.Views.DesktopViews.ProgramSettingsViews
 {

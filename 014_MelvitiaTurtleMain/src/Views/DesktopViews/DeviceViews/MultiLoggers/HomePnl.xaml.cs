@@ -1,6 +1,8 @@
 /*
- * Backs a logger home panel that holds a single ToggleButton named alarmsPack; the constructor
- * only builds that tree and wires no events in code.
+ * Backs a Multilogger's home panel: its description, connection and serial number, a ToggleButton
+ * named alarmsPack and its command buttons (records, configuration, display, alarms, erase, counter,
+ * min/max, edit, remove; mute, alarm memory and counter shown as the device has them); the
+ * constructor only builds that tree and wires no events in code.
  */
 namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.MultiLoggers
 {

@@ -1,6 +1,6 @@
 /*
- * Backs the program-settings menu, a TreeView bound to Menu whose items nest through their
- * Folders; construction only loads the XAML.
+ * Backs the program settings: the menu, a TreeView bound to Menu whose items nest through their
+ * Children, the selected page beside it and the Apply button; construction only loads the XAML.
  */
 namespace Melvitia.Turtle.Main.Views.DesktopViews.HomeViews.ProgramSettingsViews
 {
