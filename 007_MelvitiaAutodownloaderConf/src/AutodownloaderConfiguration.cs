@@ -62,6 +62,8 @@ namespace Melvitia.AutodownloaderConf
       if (ConnPars == null) ConnPars = new ObtaZa.ConnPars();
       if (DeviceConfs == null) DeviceConfs = new List<DeviceConf>();
       if (AdvacedConf == null) AdvacedConf = new AdvacedConf();
+      if (AdvacedConf.ExportToCSVConf == null) AdvacedConf.ExportToCSVConf = new ExportToCSVConf();
+      if (string.IsNullOrEmpty(AdvacedConf.ExportToCSVConf.ValueSeparator)) AdvacedConf.ExportToCSVConf.ValueSeparator = ";";
     }
 
     public void SetFileStorerAndDeviceConfsNotAssignedToDefault()

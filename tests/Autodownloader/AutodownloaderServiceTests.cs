@@ -128,6 +128,7 @@ namespace Melvitia.Tests.Autodownloader
                 conf.FileStorerConf.DestFolder = Path.Combine(tmp, "records");
                 conf.FileStorerConf.SubfolderBy = FileStorerSubfolderByEnum.SN;
                 conf.AdvacedConf.ExportToCSVConf.IsEnabled = true;
+                conf.AdvacedConf.ExportToCSVConf.ValueSeparator = null;   // a file without it: the default comes on load
                 ConnPars db = CdbTests.LoadConnPars();
                 conf.ConnPars.CopyFrom(db);
                 // a download failed an hour ago: planned as soon as possible, at the next whole minute
