@@ -46,6 +46,10 @@ namespace Melvitia.Tests.Records
             Assert.Equal(new[] { "  21.0", "  22.0", null }, rows.Select(r => (r[3] as AnalogSample)?.ToString()));
             Assert.True(((AnalogSample)rows[1][3]).Alarm2State);
             Assert.Equal("RecOffFromDevice", ((AlarmSample)rows[2][1]).ActionText);
+
+            filter.Channels.Single(c => c.RecordCodecsChannel is BinaryChannel).IsSelected = true;
+            // the door was open before From: the range starts with that state
+            Assert.Equal(new[] { "open", "closed", "closed" }, CalculateNewSeriesDeviceData.CreateDataGridSource(header, filter, rec, null).Select(r => r[2]?.ToString()));
         }
 
         [Fact]

@@ -69,12 +69,21 @@ namespace Melvitia.Record.RecordDataTypes.Calculate
             HashSet<int> deviceChannelIds = new HashSet<int>(aRecordData.Channels.Where(c => header.Device.MergeDevices.Contains(c.DeviceId)).Select(c => c.Id));
 
             IEnumerable<Sample> samples = aRecordData.Samples.Where(s => channelIds.Contains(s.ChannelId) && deviceChannelIds.Contains(s.ChannelId));
+            Dictionary<Channel, BinarySample> lastBinarValue = new Dictionary<Channel, BinarySample>();
             if (filterData != null && filterData.DateTimeFilter.IsActive)
             {
+                foreach (BinaryChannel bChannel in header.Device.Columns.OfType<BinaryChannel>())
+                {
+                    // from From on a binary input shows the state of its last sample before From
+                    var before = samples.OfType<Melvitia.RecordCodecs.BinarySample>().Where(s => s.DateTime < filterData.DateTimeFilter.From && bChannel.IsInMergeChannels(s.ChannelId)).OrderBy(s => s.DateTime).LastOrDefault();
+                    if (before != null)
+                    {
+                        lastBinarValue[bChannel] = new BinarySample(before, bChannel) { Interrupt = false };
+                    }
+                }
                 samples = samples.Where(s => filterData.DateTimeFilter.From <= s.DateTime && s.DateTime <= filterData.DateTimeFilter.To);
             }
 
-            Dictionary<Channel, BinarySample> lastBinarValue = new Dictionary<Channel, BinarySample>();
             Dictionary<Channel, SampleWithAlarms> lastAlarmValue = new Dictionary<Channel, SampleWithAlarms>();
             bool onlyAlarmChanges = filterData != null && filterData.Alarms.IsAlarmChanged;
 
