@@ -24,6 +24,8 @@ namespace DeviceStandIn
         public readonly MultiloggerImage Image = new MultiloggerImage();
         /// <summary>Requests answered so far.</summary>
         public int RequestCount;
+        /// <summary>Connections ended so far (closed by the peer, or by this stand-in).</summary>
+        public int ConnectionsEnded;
 
         private TcpListener listener;
         private readonly List<TcpClient> clients = new List<TcpClient>();
@@ -91,6 +93,7 @@ namespace DeviceStandIn
             {
                 client.Close();
                 lock (clients) clients.Remove(client);
+                Interlocked.Increment(ref ConnectionsEnded);
             }
         }
 

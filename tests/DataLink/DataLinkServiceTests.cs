@@ -156,7 +156,7 @@ namespace Melvitia.Tests.DataLink
                 service = BusinessManagerWrapper.Create();
             try
             {
-                WaitFor(() => device.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort), TimeSpan.FromSeconds(10));
+                Assert.NotNull(WaitFor(() => device.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort), TimeSpan.FromSeconds(10)));
                 check(sn, db, root, device);
             }
             finally
@@ -174,18 +174,36 @@ namespace Melvitia.Tests.DataLink
             }
         }
 
+        /// <summary>
+        /// What found gives once the device's round has ended (or a minute passed). The service ends a device's connection
+        /// after its round; a Multilogger connects again at its DataLink interval. A round that failed (Mono's listener
+        /// can drop or miss the service's connection to the communication service) is followed to the next connection's
+        /// round, as the device would, up to three connections.
+        /// </summary>
+        private static string FollowConnections(MultiloggerStandIn standIn, Func<string> found)
+        {
+            string got = null;
+            for (int connection = 1; got == null && connection <= 3; connection++)
+            {
+                if (connection > 1) standIn.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort);
+                WaitFor(() => standIn.ConnectionsEnded >= connection ? standIn : null, TimeSpan.FromSeconds(60));
+                got = WaitFor(found, TimeSpan.FromSeconds(1));
+            }
+            return got;
+        }
+
         [Fact]
         public void TunnelledMultiloggerIsIdentifiedAndItsOnlineValuesAreStored()
         {
             RunWithTunnelledMultilogger((sn, db, root, standIn) =>
             {
                 string device = string.Format("(SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn);
-                Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
-                    .FirstOrDefault(l => l.EndsWith("Multilogger detected. SN = " + sn)), TimeSpan.FromSeconds(60)));
-
                 // the round of online values, at the device time, with the DataLink interval of the configuration
-                Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
-                    .FirstOrDefault(l => l.EndsWith("OnlineStorer successfully finished.")), TimeSpan.FromSeconds(60)));
+                string stored = FollowConnections(standIn, () => File.ReadAllLines(BusinessLog.Instance.FilePath)
+                    .FirstOrDefault(l => l.EndsWith("OnlineStorer successfully finished.")));
+                Assert.True(stored != null, File.ReadAllText(BusinessLog.Instance.FilePath));
+                Assert.True(File.ReadAllLines(BusinessLog.Instance.FilePath).Any(l => l.EndsWith("Multilogger detected. SN = " + sn)),
+                    File.ReadAllText(BusinessLog.Instance.FilePath));
                 Assert.Equal(3, (int)CdbTests.Query(db, "SELECT OnlineInterval FROM DataLinkMul WHERE IdDevice = " + device));
                 Assert.Equal(21.5, (double)CdbTests.Query(db, "SELECT Value FROM DataAnalog a JOIN VirtChannel c ON c.IdVirtCh = a.IdVirtCh WHERE c.PhysicalNumber = 1 AND a.Dt = '2026-12-18 10:00:00' AND c.IdDevice = " + device));
             }, true);
@@ -199,15 +217,7 @@ namespace Melvitia.Tests.DataLink
                 string page = WaitFor(() => new WebClient().DownloadString(string.Format("http://127.0.0.1:{0}/diag/", DataLinkConfig.Instance.DiagPort)), TimeSpan.FromSeconds(20));
                 Assert.Contains("Started (UTC)", page);
                 string device = string.Format("(SELECT IdDevice FROM Device WHERE DevFamily = 1 AND SerialNumber = {0})", sn);
-                // The service ends a device's connection after its round; a Multilogger connects again at its DataLink
-                // interval. A round that failed (Mono's listener can drop or miss the service's connection to the
-                // communication service) is followed to the next connection's round, as the device would.
-                string msx = null;
-                for (int connection = 1; msx == null && connection <= 3; connection++)
-                {
-                    if (connection > 1) standIn.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort);
-                    msx = WaitFor(() => Directory.GetFiles(root, "*.msx", SearchOption.AllDirectories).SingleOrDefault(), TimeSpan.FromSeconds(20));
-                }
+                string msx = FollowConnections(standIn, () => Directory.GetFiles(root, "*.msx", SearchOption.AllDirectories).SingleOrDefault());
                 Assert.True(msx != null, File.ReadAllText(BusinessLog.Instance.FilePath));
                 Assert.Contains(sn.ToString(), msx);
                 Assert.NotNull(WaitFor(() => File.ReadAllLines(BusinessLog.Instance.FilePath)
