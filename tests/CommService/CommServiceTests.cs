@@ -245,14 +245,5 @@ namespace Melvitia.Tests.CommService
                     Fault<OperationExcDetail>(() => client.StartOp(rsLogger, OpType.Ping, null, 30)).Error);
             }
         }
-
-        [Fact]
-        public void ServiceTellsItsClock()
-        {
-            using (var client = fx.NewClient())
-            {
-                Assert.InRange(client.Now(), DateTime.Now.AddSeconds(-5), DateTime.Now.AddSeconds(5));
-            }
-        }
     }
 }

@@ -20,6 +20,7 @@ namespace Melvitia.Tests.Configuration
         public void EncodedConfigurationDecodesBackEqual()
         {
             ConfigurationMultiLogger conf = NewConfiguration();
+            Assert.True(conf.Validate());
             byte[] image = new byte[EepromSectionPagesHelper.EEPROM_LENGTH];
             new ConfigurationBuilderMultilogger().Encode(conf, image, 0, EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT);
 
@@ -38,6 +39,8 @@ namespace Melvitia.Tests.Configuration
             Assert.Equal(2, back.TimeZone.DataValue);
             Assert.Equal(new DateTime(2026, 6, 1, 8, 0, 0), back.DelayedStartTime);
             Assert.Equal("open", back.BinaryStateTrueDescriptionA);
+            Assert.Equal(conf.BinaryStateTrueDescriptionB, back.BinaryStateTrueDescriptionB);     // the default texts, whole
+            Assert.Equal(conf.BinaryStateFalseDescriptionB, back.BinaryStateFalseDescriptionB);
             Assert.Equal(1012.5f, back.AtmosphericPressure);
             Assert.True(back.GeneralAlarmForcedConfirmation);
             Assert.False(back.SystemAlarmAlarmOut);
@@ -88,21 +91,6 @@ namespace Melvitia.Tests.Configuration
             Assert.Equal("operator@example.org", alarm.AlarmEmailSending.SendOnBeginning.Single().Address);
             Assert.Empty(back.Channels[0].Alarms[0].AlarmEmailSending.SendOnBeginning);
             Assert.True(x.Validate());
-        }
-
-        [Fact]
-        public void NewConfigurationValidatesAndEncodesItsDefaultTextsWhole()
-        {
-            // only a menu PIN (0 does not validate) and a configuration number (decode needs one) are set
-            var conf = new ConfigurationMultiLogger { ConfNumber = 1, MenuPIN = 1234 };
-            Assert.True(conf.Validate());
-            byte[] image = new byte[EepromSectionPagesHelper.EEPROM_LENGTH];
-            new ConfigurationBuilderMultilogger().Encode(conf, image, 0, EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT);
-
-            var back = new ConfigurationMultiLogger();
-            Assert.True(new ConfigurationBuilderMultilogger().Decode(image, 0, back, EepromSectionsEnum.MULTILOGGER_EEPROM_ALL_XPORT, DateTime.Now, DateTime.Now, false));
-            Assert.Equal(conf.BinaryStateTrueDescriptionB, back.BinaryStateTrueDescriptionB);
-            Assert.Equal(conf.BinaryStateFalseDescriptionB, back.BinaryStateFalseDescriptionB);
         }
 
         [Fact]
@@ -173,6 +161,7 @@ namespace Melvitia.Tests.Configuration
             conf.GeneralAlarmForcedConfirmation = true;
             conf.SystemAlarmAlarmOut = false;
             conf.AlarmTimeRestrictedTimeFrom = TimeSpan.FromHours(7.5);
+            conf.AlarmTimeRestrictedTimeTo = TimeSpan.FromHours(17);
             conf.MenuPIN = 1234;
             conf.DeactPIN = 4321;
             conf.DeactPINProtection = true;

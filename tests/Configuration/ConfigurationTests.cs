@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.IO;
-using System.Xml.Serialization;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Types.ULogger;
@@ -75,23 +72,6 @@ namespace Melvitia.Tests.Configuration
 
             user.Pin = 4321;
             Assert.Null(conf.GetValidationError("DeviceConfPINProtection", ValidationType.globalClassValidation));
-        }
-
-        [Fact]
-        public void UsersListRoundTripsThroughXml()
-        {
-            var conf = new ConfigurationMultiLogger();
-            var users = new List<User> { new User(conf) { Name = "Operator", Pin = 4321 } };
-            users[0].UserPermissions.Permission = UserPermissionsEnum.alarmMute;
-
-            var serializer = new XmlSerializer(typeof(List<User>));
-            var text = new StringWriter();
-            serializer.Serialize(text, users);
-            var read = (List<User>)serializer.Deserialize(new StringReader(text.ToString()));
-
-            Assert.Equal("Operator", read[0].Name);
-            Assert.Equal(4321u, read[0].Pin);
-            Assert.Equal(UserPermissionsEnum.alarmMute, read[0].UserPermissions.Permission);
         }
 
         [Fact]

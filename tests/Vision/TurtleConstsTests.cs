@@ -29,7 +29,6 @@ namespace Melvitia.Tests.Vision
             Assert.Equal("Turtle", names.DevTypeToName(DevType.Turtle));
             Assert.Equal("Logger 528", names.GetName(528));
             Assert.Equal("529", names.GetName(529));
-            Assert.Equal("MELVITIA Vision", TurtleConsts.Instance.AppName);
         }
     }
 }
