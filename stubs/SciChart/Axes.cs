@@ -73,7 +73,6 @@ namespace Abt.Controls.SciChart.Visuals.Axes
         public static readonly DependencyProperty AxisIdProperty = DependencyProperty.Register("AxisId", typeof(string), typeof(AxisBase), new PropertyMetadata(DefaultAxisId, OnAnyPropertyChanged));
         public static readonly DependencyProperty TextFormattingProperty = DependencyProperty.Register("TextFormatting", typeof(string), typeof(AxisBase), new PropertyMetadata(null, OnAnyPropertyChanged));
         public static readonly DependencyProperty LabelProviderProperty = DependencyProperty.Register("LabelProvider", typeof(ILabelProvider), typeof(AxisBase), new PropertyMetadata(null, OnLabelProviderChanged));
-        public static readonly DependencyProperty AxisTitleProperty = DependencyProperty.Register("AxisTitle", typeof(string), typeof(AxisBase), new PropertyMetadata(null, OnAnyPropertyChanged));
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -90,7 +89,6 @@ namespace Abt.Controls.SciChart.Visuals.Axes
         public string Id { get => AxisId; set => AxisId = value; }
         public string TextFormatting { get => (string)GetValue(TextFormattingProperty); set => SetValue(TextFormattingProperty, value); }
         public ILabelProvider LabelProvider { get => (ILabelProvider)GetValue(LabelProviderProperty); set => SetValue(LabelProviderProperty, value); }
-        public string AxisTitle { get => (string)GetValue(AxisTitleProperty); set => SetValue(AxisTitleProperty, value); }
 
         private static void OnAnyPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {

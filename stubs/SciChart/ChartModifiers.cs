@@ -18,13 +18,12 @@ namespace Abt.Controls.SciChart.ChartModifiers
     public class ModifierMouseArgs : EventArgs
     {
         public ModifierMouseArgs() { }
-        public ModifierMouseArgs(Point mousePoint, bool isMaster) { MousePoint = mousePoint; IsMaster = isMaster; }
+        public ModifierMouseArgs(Point mousePoint) { MousePoint = mousePoint; }
 
         /// <summary>
         /// Mouse position relative to the surface.
         /// </summary>
         public Point MousePoint { get; set; }
-        public bool IsMaster { get; set; }
         public bool Handled { get; set; }
     }
 

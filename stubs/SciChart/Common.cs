@@ -129,8 +129,6 @@ namespace Abt.Controls.SciChart
         public Point HitTestPoint { get; set; }
         public IComparable XValue { get; set; }
         public IComparable YValue { get; set; }
-        public int DataSeriesIndex { get; set; }
-        public bool IsHit { get; set; }
     }
 
     public interface IRenderSurface

@@ -23,8 +23,6 @@ namespace Abt.Controls.SciChart.Model.DataSeries
 
     public interface IXyDataSeries<TX, TY> : IDataSeries where TX : IComparable where TY : IComparable
     {
-        IList<TX> XValues { get; }
-        IList<TY> YValues { get; }
         void Append(TX x, TY y);
     }
 
@@ -38,8 +36,6 @@ namespace Abt.Controls.SciChart.Model.DataSeries
 
         public string SeriesName { get; set; }
         public int? FifoCapacity { get; set; }
-        public IList<TX> XValues => xValues;
-        public IList<TY> YValues => yValues;
         public int Count { get { lock (syncRoot) return xValues.Count; } }
 
         public IComparable XMin { get { lock (syncRoot) return xValues.Count == 0 ? null : (IComparable)xValues[0]; } }

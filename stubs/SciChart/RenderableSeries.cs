@@ -100,8 +100,6 @@ namespace Abt.Controls.SciChart.Visuals.RenderableSeries
             {
                 XValue = xValue,
                 YValue = yValue,
-                DataSeriesIndex = nearest,
-                IsHit = true,
                 HitTestPoint = new Point(XAxis.GetCoordinate(xValue), YAxis != null ? YAxis.GetCoordinate(yValue) : double.NaN)
             };
         }

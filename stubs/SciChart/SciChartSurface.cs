@@ -30,7 +30,6 @@ namespace Abt.Controls.SciChart.Visuals
         public static readonly DependencyProperty XAxisProperty = DependencyProperty.Register("XAxis", typeof(AxisBase), typeof(SciChartSurface), new PropertyMetadata(null, (d, e) => ((SciChartSurface)d).OnAxesChanged()));
         public static readonly DependencyProperty ChartModifierProperty = DependencyProperty.Register("ChartModifier", typeof(ChartModifierBase), typeof(SciChartSurface), new PropertyMetadata(null, OnChartModifierChanged));
         public static readonly DependencyProperty SeriesSourceProperty = DependencyProperty.Register("SeriesSource", typeof(ObservableCollection<IChartSeriesViewModel>), typeof(SciChartSurface), new PropertyMetadata(null, OnSeriesSourceChanged));
-        public static readonly DependencyProperty ViewportManagerProperty = DependencyProperty.Register("ViewportManager", typeof(ViewportManagerBase), typeof(SciChartSurface), new PropertyMetadata(null));
 
         private readonly Grid root = new Grid();
 
@@ -44,10 +43,10 @@ namespace Abt.Controls.SciChart.Visuals
             root.Children.Add(ModifierSurface);
             Content = root;
 
-            MouseMove += (s, e) => ChartModifier?.OnModifierMouseMove(new ModifierMouseArgs(e.GetPosition(this), true));
-            MouseLeave += (s, e) => ChartModifier?.OnMasterMouseLeave(new ModifierMouseArgs(e.GetPosition(this), true));
+            MouseMove += (s, e) => ChartModifier?.OnModifierMouseMove(new ModifierMouseArgs(e.GetPosition(this)));
+            MouseLeave += (s, e) => ChartModifier?.OnMasterMouseLeave(new ModifierMouseArgs(e.GetPosition(this)));
             MouseLeftButtonDown += OnMouseButtonDown;
-            MouseLeftButtonUp += (s, e) => ChartModifier?.OnModifierMouseUp(new ModifierMouseArgs(e.GetPosition(this), true));
+            MouseLeftButtonUp += (s, e) => ChartModifier?.OnModifierMouseUp(new ModifierMouseArgs(e.GetPosition(this)));
             SizeChanged += (s, e) => ChartModifier?.OnParentSurfaceRendered(new SciChartRenderedMessage(this));
         }
 
@@ -56,7 +55,6 @@ namespace Abt.Controls.SciChart.Visuals
         public ObservableCollection<IRenderableSeries> RenderableSeries { get; } = new ObservableCollection<IRenderableSeries>();
         public ChartModifierBase ChartModifier { get => (ChartModifierBase)GetValue(ChartModifierProperty); set => SetValue(ChartModifierProperty, value); }
         public ObservableCollection<IChartSeriesViewModel> SeriesSource { get => (ObservableCollection<IChartSeriesViewModel>)GetValue(SeriesSourceProperty); set => SetValue(SeriesSourceProperty, value); }
-        public ViewportManagerBase ViewportManager { get => (ViewportManagerBase)GetValue(ViewportManagerProperty); set => SetValue(ViewportManagerProperty, value); }
 
         public RenderSurface RenderSurface { get; private set; }
         public ChartModifierSurface ModifierSurface { get; private set; }
@@ -65,7 +63,7 @@ namespace Abt.Controls.SciChart.Visuals
 
         private void OnMouseButtonDown(object sender, MouseButtonEventArgs e)
         {
-            var args = new ModifierMouseArgs(e.GetPosition(this), true);
+            var args = new ModifierMouseArgs(e.GetPosition(this));
             if (e.ClickCount == 2) ChartModifier?.OnModifierDoubleClick(args);
             else ChartModifier?.OnModifierMouseDown(args);
         }
