@@ -364,34 +364,25 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 
 		#region Commands
 
+		/// <summary>Runs the action, after the PIN2 dialog when the device sets PIN2 authentication</summary>
+		private void withPIN2(Action action)
+		{
+			if ((this.DeviceInfoData as ConfigurationMultiLogger).DeactPINProtection)
+			{
+				TabItemViewModel desktop = this.GetDesktopByType(DesktopItemTypeEnum.Home);
+				desktop.Dialog = new PINDialogViewModel("PIN2 authentication", "Device has set PIN2 authentication.", (this.DeviceInfoData as ConfigurationMultiLogger).DeactPIN, o1 => { return; }, o1 => { action(); });
+			}
+			else
+			{
+				action();
+			}
+		}
+
 		private void initCommands()
 		{
-			MuteCommand = new RelayCommand(o =>
-				{
-					if ((this.DeviceInfoData as ConfigurationMultiLogger).DeactPINProtection)
-					{
-						TabItemViewModel desktop = this.GetDesktopByType(DesktopItemTypeEnum.Home);
-						desktop.Dialog = new PINDialogViewModel("PIN2 authentication", "Device has set PIN2 authentication.", (this.DeviceInfoData as ConfigurationMultiLogger).DeactPIN, o1 => { return; }, o1 => { this.Mute(); });
-					}
-					else
-					{
-						this.Mute();
-					}
-				});
+			MuteCommand = new RelayCommand(o => this.withPIN2(this.Mute));
 
-			DeactivateMemoryAlarmCommand = new RelayCommand(o =>
-				{
-					if ((this.DeviceInfoData as ConfigurationMultiLogger).DeactPINProtection)
-					{
-						TabItemViewModel desktop = this.GetDesktopByType(DesktopItemTypeEnum.Home);
-						desktop.Dialog = new PINDialogViewModel("PIN2 authentication", "Device has set PIN2 authentication.", (this.DeviceInfoData as ConfigurationMultiLogger).DeactPIN, o1 => { return; }, o1 => { this.DeactivateMemoryAlarm(); });
-					}
-					else
-					{
-						this.DeactivateMemoryAlarm();
-					}
-
-				});
+			DeactivateMemoryAlarmCommand = new RelayCommand(o => this.withPIN2(this.DeactivateMemoryAlarm));
 
 			ClearCounterCommand = new RelayCommand(o =>
 				{
@@ -407,18 +398,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 					}
 				});
 
-			ResetMinMaxValuesCommand = new RelayCommand(o =>
-				{
-					if ((this.DeviceInfoData as ConfigurationMultiLogger).DeactPINProtection)
-					{
-						TabItemViewModel desktop = this.GetDesktopByType(DesktopItemTypeEnum.Home);
-						desktop.Dialog = new PINDialogViewModel("PIN2 authentication", "Device has set PIN2 authentication.", (this.DeviceInfoData as ConfigurationMultiLogger).DeactPIN, o1 => { return; }, o1 => { this.ResetMinMaxValues(); });
-					}
-					else
-					{
-						this.ResetMinMaxValues();
-					}
-				});
+			ResetMinMaxValuesCommand = new RelayCommand(o => this.withPIN2(this.ResetMinMaxValues));
 
 			EraseRecordsCommand = new RelayCommand(o =>
 				{
