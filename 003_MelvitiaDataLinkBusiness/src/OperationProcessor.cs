@@ -169,6 +169,11 @@ namespace Melvitia.DataLinkBusiness
             #region catch
             catch (Exception e)
             {
+                if (Finished)
+                {
+                    BusinessLog.Append(LogTypeEnum.Debug, string.Format("{0}: Closing client failed:" + Environment.NewLine + "{1}", logPrefix, new ExcExplorer(e).FullDebug));
+                    return;
+                }
                 string message = "{0}: WCF error. Most probably communication with CommService is not confiugured:" + Environment.NewLine + "{1}";
                 BusinessLog.Append(LogTypeEnum.Error, string.Format(message, logPrefix, e.Message));
                 BusinessLog.Append(LogTypeEnum.Debug, string.Format(message, logPrefix, new ExcExplorer(e).FullDebug));

@@ -233,6 +233,12 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 			}
 			catch (Exception ex)
 			{
+				if (Finished)
+				{
+					logAppendDelegate(LogTypeEnum.Debug, string.Format(
+						"{0}: Closing client failed:" + Environment.NewLine + "{1}", logInfo, new Exceptions.ExcExplorer(ex).FullDebug));
+					return;
+				}
 				string ErrorStr = "{0}: WCF error. Most probably communication with CommService is not confiugured:"
 					+ Environment.NewLine + "{1}";
 				logAppendDelegate(LogTypeEnum.ErrorToUser, string.Format(ErrorStr, logInfo, ex.Message));
