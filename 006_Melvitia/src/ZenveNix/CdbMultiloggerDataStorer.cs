@@ -242,6 +242,7 @@ namespace ZenveNix
                             }
                             else
                             {
+                                Progress = (byte)Math.Round(DEVICES_PROGRESS_RANGE + CHANNELS_PROGRESS_RANGE + SAMPLES_PROGRESS_RANGE);
                                 State = CdbMultiloggerStorerStateEnum.Done;
                             }
                         }

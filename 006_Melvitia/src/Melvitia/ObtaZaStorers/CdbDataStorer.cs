@@ -315,6 +315,7 @@ namespace Melvitia.ObtaZaStorers
                                 }
                                 else
                                 {
+                                    Progress = (byte)Math.Round(DEVICES_PROGRESS_RANGE + CHANNELS_PROGRESS_RANGE + SAMPLES_PROGRESS_RANGE);
                                     State = CdbStorerStateEnum.Done;
                                 }
                             }
