@@ -95,7 +95,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Commeter
             {
                 return new RelayCommand(o =>
                 {
-                    ConfData.FuncIsEditMode.Invoke(() => { }, () =>
+                    ConfData.FuncIsEditMode.Invoke(() => { DateTimeSettingAvailable = true; OnPropertyChanged(PROP_NAME_DATE_TIME_SETTING_AVAILABLE); }, () =>
                      {
                          DateTimeSettingAvailable = false;
                         OnPropertyChanged(PROP_NAME_DATE_TIME_SETTING_AVAILABLE);
