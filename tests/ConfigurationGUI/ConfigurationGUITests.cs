@@ -1,6 +1,7 @@
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.Common;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger;
 using Melvitia.Configuration.ConfigurationGUI.ViewModels.SgxSensor.ChannelViewModels;
+using Melvitia.Configuration.Types.RSLogger;
 using Melvitia.Types.Cloud.Configuration;
 using Xunit;
 
@@ -48,6 +49,17 @@ namespace Melvitia.Tests.ConfigurationGUI
             Assert.False(dialog.CanSave);
             Assert.NotNull(dialog["Raw2"]);
             Assert.Null(dialog["Final1"]);
+        }
+
+        [Fact]
+        public void CounterCalibrationKeepsPointsWhenCountedValueIsZero()
+        {
+            var conf = new ConfigurationRSLogger();
+            var channel = new ChannelRSLogger(conf);
+            var calibration = new UserCalibrationVM(conf, channel, channel.UserCalibration, true);
+
+            calibration.CountedValue = 0;
+            Assert.Equal(1f, channel.UserCalibration.PointBTarget);
         }
     }
 }

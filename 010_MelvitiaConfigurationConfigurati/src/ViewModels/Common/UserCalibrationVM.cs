@@ -227,6 +227,11 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.Common
 
 
                 float multiplyCoef = CountedValueShow / CountedValue;
+                if (float.IsNaN(multiplyCoef) || float.IsInfinity(multiplyCoef))
+                {
+                    isChangingAdvancetValues = false;
+                    return;
+                }
 
                 UserCalibrationData.PointASource = 0;
                 UserCalibrationData.PointATarget = 0;
