@@ -158,6 +158,10 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels
 
             this.changeTimeout = changeTimeout;
             this.data.TimeOfLastPropertyChanged = DateTime.Now;
+            if (this.changeTimeoutWorker != null)
+            {
+                this.changeTimeoutWorker.CancelAsync();
+            }
             this.changeTimeoutWorker = new BackgroundWorker() { WorkerSupportsCancellation = true };
             this.changeTimeoutWorker.DoWork += new DoWorkEventHandler(changeTimeoutWorker_DoWork);
             this.changeTimeoutWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(changeTimeoutWorker_RunWorkerCompleted);
@@ -166,12 +170,13 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels
         void changeTimeoutWorker_DoWork(object sender, DoWorkEventArgs e)
         {
 
-            while ((DateTime.Now - this.Data.TimeOfLastPropertyChanged).TotalMinutes < this.changeTimeout && !this.changeTimeoutWorker.CancellationPending)
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            while ((DateTime.Now - this.Data.TimeOfLastPropertyChanged).TotalMinutes < this.changeTimeout && !worker.CancellationPending)
             {
                 Thread.Sleep(1000);
 
             }
-            e.Cancel = this.changeTimeoutWorker.CancellationPending;
+            e.Cancel = worker.CancellationPending;
 
         }
         void changeTimeoutWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
