@@ -74,7 +74,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels
             get { return this.isExpanded; }
             set
             {
-                if (this.parent != null)
+                if (value && this.parent != null)
                 {
                     this.parent.IsExpanded = value;
                 }

@@ -73,7 +73,7 @@ namespace Melvitia.GUICompoment.GUICompomentBasic.Menu
             get { return this.isExpanded; }
             set
             {
-                if (this.parent != null)
+                if (value && this.parent != null)
                 {
                     this.parent.IsExpanded = value;
                 }
