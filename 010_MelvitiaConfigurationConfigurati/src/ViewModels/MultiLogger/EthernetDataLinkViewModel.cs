@@ -22,9 +22,10 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
 			}
 			set
 			{
-				// Captured before the write so a cancel can restore it. An interval of 30 reads as
-				// true here and would come back as 60, not 30.
+				// Captured before the write so a cancel can restore it. The exact interval is kept
+				// as well, so an interval of 30 comes back as 30.
 				bool __oldValue = !(DataML.XPort.DataLink.RecordDownloadInterval == 0);
+				var __oldInterval = DataML.XPort.DataLink.RecordDownloadInterval;
 				Types.Configuration.YesNoDelegate __userCancelled = DataML.FuncIsEditMode;
 				// While the value is written, FuncIsEditMode runs its first action at once and
 				// ignores the second.
@@ -47,6 +48,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
 							DataML.FuncIsEditMode = (Action a, Action b) => { return; };
 
 							SetDownloadRecordEnabledValue(__oldValue);
+							DataML.XPort.DataLink.RecordDownloadInterval = __oldInterval;
 
 							DataML.FuncIsEditMode = __userCancelled;
 							OnPropertyChanged("DownloadRecordEnabled");

@@ -20,6 +20,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
                     yesAction();
                 });
 
+                int oldInterval = DataML.XPort.DataLink.RecordDownloadInterval;
                 SetDownloadRecordEnabledValue(value);
                 DataML.FuncIsEditMode = del;
 
@@ -34,6 +35,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
                     {
                     });
                     SetDownloadRecordEnabledValue(oldValue);
+                    DataML.XPort.DataLink.RecordDownloadInterval = oldInterval;
                     DataML.FuncIsEditMode = del;
                     OnPropertyChanged("DownloadRecordEnabled");
                 });
