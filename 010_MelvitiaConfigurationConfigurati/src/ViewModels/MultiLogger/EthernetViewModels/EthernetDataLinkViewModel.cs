@@ -13,7 +13,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
 
             set
             {
-                bool oldValue = DataML.XPort.DataLink.RecordDownloadInterval == 0;
+                bool oldValue = DataML.XPort.DataLink.RecordDownloadInterval != 0;
                 Types.Configuration.YesNoDelegate del = DataML.FuncIsEditMode;
                 DataML.FuncIsEditMode = new Types.Configuration.YesNoDelegate((yesAction, noAction) =>
                 {
