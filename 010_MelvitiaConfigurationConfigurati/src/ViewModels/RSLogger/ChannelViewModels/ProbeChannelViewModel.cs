@@ -298,7 +298,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
                 OnPropertyChanged(nameof(CrossSectionSummaryInfo));
                 // The length is kept and the resistance recalculated, so 10 m gives about 1.047
                 // ohm at 0.34 and about 1.618 ohm after switching to 0.22.
-                CalculateCableResistanceFromLength();
+                if (correctionSettingMode.Equals(RSLoggerCableCrossSettingModeEnum.length)) CalculateCableResistanceFromLength();
             }
         }
         /// <summary>
@@ -321,7 +321,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.ChannelVie
                 OnPropertyChanged(nameof(CrossSectionSummaryInfo));
                 // This recalculates even when the selection is not other, and the resistance then
                 // comes out unchanged because the custom value is ignored.
-                CalculateCableResistanceFromLength();
+                if (correctionSettingMode.Equals(RSLoggerCableCrossSettingModeEnum.length)) CalculateCableResistanceFromLength();
             }
         }
         /// <summary>
