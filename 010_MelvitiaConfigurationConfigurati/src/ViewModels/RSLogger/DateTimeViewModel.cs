@@ -107,7 +107,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
             {
                 return new RelayCommand(o => {
 
-                    ConfData.FuncIsEditMode.Invoke(() => { }, 
+                    ConfData.FuncIsEditMode.Invoke(() => { DateTimeSettingAvailable = true; OnPropertyChanged(PROP_NAME_DATE_TIME_SETTING_AVAILABLE); }, 
                         () =>
                         {
                             DateTimeSettingAvailable = false;
