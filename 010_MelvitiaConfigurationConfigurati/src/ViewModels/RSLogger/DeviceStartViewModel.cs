@@ -152,6 +152,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
             {
                 if (value && ConfData.MinMaxResetByMagnet)
                 {
+                    conflictForSwitchOn = true;
                     ShowConflictDialog(Resources.StrLocal.MagnetConflictDialogTurnOnTitle,
                                        Resources.StrLocal.MagnetConflictDialogTurnOffMessage,
                                        Resources.StrLocal.MagnetConflictDialogTurnOffQuestion);
@@ -174,6 +175,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
             {
                 if (value && ConfData.MinMaxResetByMagnet)
                 {
+                    conflictForSwitchOn = false;
                     ShowConflictDialog(Resources.StrLocal.MagnetConflictDialogTurnOffTitle,
                                        Resources.StrLocal.MagnetConflictDialogTurnOffMessage,
                                        Resources.StrLocal.MagnetConflictDialogTurnOffQuestion);
@@ -187,9 +189,17 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger
             }
         }
 
+        bool conflictForSwitchOn;
+
         void ConflictDialogYesAction()
         {
             ConfData.MinMaxResetByMagnet = false;
+            if (conflictForSwitchOn)
+            {
+                ConfData.SwitchOnByMagnet = true;
+                OnPropertyChanged("SwitchOnByMagnet");
+                return;
+            }
             ConfData.SwitchOffByMagnet = true;
 
             OnPropertyChanged("SwitchOffByMagnet");
