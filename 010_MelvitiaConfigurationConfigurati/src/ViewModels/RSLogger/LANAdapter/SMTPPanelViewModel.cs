@@ -42,6 +42,10 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.LANAdapter
             set
             {
                 this.valueEnabledEMail = value;
+                foreach (string name in new[] { "ValueServerIP", "ValueSenderAddress", "ValueRecipient1", "ValueRecipient2", "ValueRecipient3", "ValueRecipient4" })
+                {
+                    string unused = this[name];
+                }
                 this.OnPropertyChanged("IsVisibleServerIP");
                 this.OnPropertyChanged("IsVisibleSenderAddress");
                 this.OnPropertyChanged("IsVisibleRecipient1");
