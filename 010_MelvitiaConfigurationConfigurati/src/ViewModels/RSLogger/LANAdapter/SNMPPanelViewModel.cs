@@ -35,6 +35,10 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.RSLogger.LANAdapter
                 OnPropertyChanged("IsVisibleRecipient1IP");
                 OnPropertyChanged("IsVisibleRecipient2IP");
                 OnPropertyChanged("IsVisibleRecipient3IP");
+                OnPropertyChanged("ValueReadPassword");
+                OnPropertyChanged("ValueRecipient1IP");
+                OnPropertyChanged("ValueRecipient2IP");
+                OnPropertyChanged("ValueRecipient3IP");
                 OnPropertyChanged("ValueEnabledTrap");
             }
         }
