@@ -266,6 +266,8 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.AlarmViewMo
                         DaySaturday = true;
                         DaySunday = true;
                     }
+
+                    CheckIsValidInterval();
                 }
                 else if (propEventArgs.PropertyName == "DailyTimeFrom" || propEventArgs.PropertyName == "DailyTimeTo" || propEventArgs.PropertyName == "DailyTime")
                 {
