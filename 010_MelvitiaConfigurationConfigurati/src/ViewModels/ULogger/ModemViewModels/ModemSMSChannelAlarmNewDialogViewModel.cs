@@ -44,6 +44,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewMo
           List<ChannelAlarmViewModel> tmpChanAlarmVMsList = parent.UnusedChannelAlarms.Where(o => o.ChannelID == SelectedChannelID).ToList();
           if (tmpChanAlarmVMsList.Count > 0)
           {
+            selectedAlarmNo = 0;
             SelectedAlarmNo = tmpChanAlarmVMsList[0].AlarmNo;
           }
           else
