@@ -309,7 +309,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger.ModemViewMo
                             chanAlarmVM.EventID = AlarmSendingEventEnum.onBegining;
                             coll.Add(chanAlarmVM);
                         }
-                        if (channel.Alarms[alarmIdx].AlarmSMSSending.SendOnExpiration.Where(obj => obj.ID == recipient.ID).ToList().Count == 0)
+                        if (channel.Alarms[alarmIdx].AlarmSMSSending.SendOnExpirationIsUsed && channel.Alarms[alarmIdx].AlarmSMSSending.SendOnExpiration.Where(obj => obj.ID == recipient.ID).ToList().Count == 0)
                         {
                             chanAlarmVM = new ChannelAlarmViewModel(null);
                             chanAlarmVM.ID = FindFreeChannelAlarmID(new ObservableCollection<ChannelAlarmViewModel>(ChannelAlarms.Concat(coll)));
