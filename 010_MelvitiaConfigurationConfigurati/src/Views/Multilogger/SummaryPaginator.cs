@@ -45,9 +45,9 @@ namespace Melvitia.Configuration.ConfigurationGUI.Views.Multilogger
 
         public override DocumentPage GetPage(int pageNumber)
         {
-            // Shifts the element up by one page height per page, then down 40 so the slice clears
-            // the header text.
-            element.RenderTransform = new TranslateTransform(0, -PageSize.Height * pageNumber + 40);
+            // Shifts the element up by one page height per page; the slice is drawn 40 down on the
+            // page so it clears the header text.
+            element.RenderTransform = new TranslateTransform(0, -PageSize.Height * pageNumber);
 
             try
             {
@@ -61,7 +61,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.Views.Multilogger
 
                 var drawingVisual = new DrawingVisual();
                 var dc = drawingVisual.RenderOpen();
-                dc.DrawImage(bmp, new Rect(0, 0, rect.Width, rect.Height));
+                dc.DrawImage(bmp, new Rect(0, 40, rect.Width, rect.Height));
                 dc.Close();
 
                 var headerVisual = GetHeader(pageNumber);
