@@ -100,10 +100,15 @@ namespace Melvitia.CommService.Wcf
                 lock (deviceItemListLocker)
                     detectorService.CallBackToClientEthernetSearchResult(deviceItemList, true);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Melvitia.CommunicationLibrary.CommunicationLog.Append(Melvitia.ServiceUtils.LogTypeEnum.Error, "Ethernet search failed: " + new Melvitia.Exceptions.ExcExplorer(ex).FullDebug);
+                lock (deviceItemListLocker)
+                    detectorService.CallBackToClientEthernetSearchResult(deviceItemList, true);
+            }
             finally
             {
-                // Errors are swallowed, but the flag is always cleared so the next Start can run.
+                // Errors are logged, and the flag is always cleared so the next Start can run.
                 searcher.InProgress = false;
             }
         }
