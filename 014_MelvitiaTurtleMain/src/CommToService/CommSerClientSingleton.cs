@@ -157,6 +157,7 @@ namespace Melvitia.Turtle.Main.CommToService
 		{
 			if (instance != null)
 				instance.Dispose();
+			isConnected = null;
 		}
 
 		#region IDisposable Members
@@ -175,7 +176,11 @@ namespace Melvitia.Turtle.Main.CommToService
 				LoggingCommProgram.SaveTextToFile(string.Format("Close communication with communication service."));
 			}
 			catch
-			{ }
+			{
+				if (client != null)
+					client.Abort();
+				client = null;
+			}
 		}
 
 		#endregion
