@@ -53,6 +53,10 @@ namespace Melvitia.Turtle.Main.CommToService
 				work = new Thread(Work)
 				       	{Name = "CommWithCommSerManager", IsBackground = true};
 				isRunning = true;
+				lock (lockerProcesses)
+				{
+					stopping = false;
+				}
 				work.Start();
 			}
 		}
@@ -81,9 +85,12 @@ namespace Melvitia.Turtle.Main.CommToService
 
 				CommSerClientSingleton.Close();
 
-				LoggingCommProgram.SaveTextToFile(string.Format("Stop manager, count processes: {0}", processes.Count));
-				foreach (Process item in processes)
-					item.LoggingProcessState("");
+				lock (lockerProcesses)
+				{
+					LoggingCommProgram.SaveTextToFile(string.Format("Stop manager, count processes: {0}", processes.Count));
+					foreach (Process item in processes)
+						item.LoggingProcessState("");
+				}
 			}
 		}
 
@@ -134,11 +141,11 @@ namespace Melvitia.Turtle.Main.CommToService
 				if (stopping)
 					return 0;
 				processes.Add(process);
-			}
-			counter++;
-			if (counter == 0)
 				counter++;
-			return counter;
+				if (counter == 0)
+					counter++;
+				return counter;
+			}
 		}
 
 		internal void StopOperationsByDevice(DeviceViewModel deviceViewModel)
