@@ -512,6 +512,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
                             folderDialog.ShowDialog();
                             path = folderDialog.SelectedPath;
                         }
+                        folderDialog.Dispose();
                         if (dialegResult == DialegResultEnum.No || path == "")
                         {
                             isWritedAllData = false;
