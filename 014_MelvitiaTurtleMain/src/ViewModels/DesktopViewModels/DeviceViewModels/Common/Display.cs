@@ -156,7 +156,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
             }
             else
             {
-                if (displayDesktop.BaseOnDeviceViewModel.Parent != null)
+                if (displayDesktop != null && displayDesktop.BaseOnDeviceViewModel.Parent != null)
                 {
                     (displayDesktop.BaseOnDeviceViewModel.Parent as RootViewModel).RemoveViewModel((displayDesktop.BaseOnDeviceViewModel as DisplayViewModel));
                 }
@@ -218,6 +218,11 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Com
         {
             if (DisplayProcess == null || (DisplayProcess as Process).IsStopping)
             {
+                if (DisplayProcess != null)
+                {
+                    (DisplayProcess as Process).StoppedEvent -=
+                        new Process.ProccesStoppedEventHandler(displayProcess_Stopped);
+                }
                 DisplayProcess = deviceViewModel.GetSpecificDisplayProcess();
                 (DisplayProcess as Process).StoppedEvent +=
                     new Process.ProccesStoppedEventHandler(displayProcess_Stopped);
