@@ -469,7 +469,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels.Mul
 						Port = (int)(commandItem.Port == null ? 0 : commandItem.Port)
 					};
 
-					if (commandItem.State == 2)
+					if (commandItem.State == 2 && !currentCommunicationIdent.EqualsIntf(this.CommunicationIdent.ConnIdent))
 					{
 						this.Logging("Automaticly Change connection settings from: " + this.CommunicationIdent.ConnIdent.IntfToString() + " to: " + currentCommunicationIdent.IntfToString());
 
