@@ -68,16 +68,18 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.DeviceViewModels
 
         public SerialPortConnectionModel()
         {
+            CommService.Common.CommServiceClient serviceClient = null;
             try
             {
                 //Get first available Serial Port
-                var serviceClient = new CommService.Common.CommServiceClient();
+                serviceClient = new CommService.Common.CommServiceClient();
                 serviceClient.Open();
                 com = serviceClient.GetSerialPort()[0];
                 serviceClient.Close();
             }
             catch (System.Exception)
             {
+                if (serviceClient != null) serviceClient.Abort();
             }
 
             baudrate = 115200;
