@@ -77,8 +77,13 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels
             if (deviceViewModel != null)
             {
                 this.AssociateDeviceViewModel = deviceViewModel;
-                this.AssociateDeviceViewModel.NewDeviceNameEvent += (sender, e) => { this.DeviceDescription = e.Desc; };
+                this.AssociateDeviceViewModel.NewDeviceNameEvent += OnNewDeviceName;
             }
+        }
+
+        private void OnNewDeviceName(object sender, DeviceViewModel.NewDeviceNameEventArgs e)
+        {
+            this.DeviceDescription = e.Desc;
         }
 
         public override void AddItemVM(ItemViewModel itemVM)
@@ -164,6 +169,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.GroupViewModels
         }
         public override void Dispose()
         {
+            if (this.associateDeviceViewModel != null)
+                this.associateDeviceViewModel.NewDeviceNameEvent -= OnNewDeviceName;
             this.associateDeviceViewModel = null;
             base.Dispose();
         }
