@@ -12,6 +12,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewM
     class DatabaseViewModel : ItemViewModel
     {
         private Thread connectionTestThread;
+        private readonly object connectionTestLock = new object();
 
         private string resultMessage;
         public Dictionary<bool, string> Authentication
@@ -130,9 +131,15 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels.ProgramSettingsViewM
         #endregion
         public void ConnectionTest(object obj)
         {
-            if (!this.ConnectionTestDuring)
+            bool canStart;
+            lock (this.connectionTestLock)
             {
-                this.ConnectionTestDuring = true;
+                canStart = !this.ConnectionTestDuring;
+                if (canStart)
+                    this.ConnectionTestDuring = true;
+            }
+            if (canStart)
+            {
                 this.IsVisbleTestConnectionResult = true;
                 this.ResultMessage = "";
                 ConnPars connPars = new ConnPars()
