@@ -110,6 +110,7 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels
         internal bool RemoveViewModel(ItemViewModel itemViewModel)
         {
             bool isRemove = false;
+            RootViewModel[] groupsVM = null;
 
             System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
             {
@@ -119,14 +120,14 @@ namespace Melvitia.Turtle.Main.ViewModels.DesktopViewModels
 
                     if (isRemove)
                         itemViewModel.Dispose();
+                    else
+                        groupsVM = itemsVM.Where(groupVM => groupVM is IGroupViewModel)
+                                                                            .Select(groupVM => groupVM as RootViewModel).ToArray();
                 }
             }));
 
             if (!isRemove)// not  remove =>  recursive in the group
             {
-                RootViewModel[] groupsVM = itemsVM.Where(groupVM => groupVM is IGroupViewModel)
-                                                                            .Select(groupVM => groupVM as RootViewModel).ToArray();
-
                 for (int i = 0; !isRemove && i < groupsVM.Count(); i++)
                     isRemove = groupsVM[i].RemoveViewModel(itemViewModel);
             }
