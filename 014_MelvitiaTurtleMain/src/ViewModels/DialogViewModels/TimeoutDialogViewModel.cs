@@ -33,6 +33,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels
         private Thread timer;
         private DateTime initDateTime;
         private bool automaticlyLeft;
+        private bool autoLeaveStarted;
+        private readonly object leaveSync = new object();
 
         Action<object> leaveButtonAction;
 
@@ -48,8 +50,8 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels
             this.timeout = timeout;
             this.leaveButtonAction = leaveButtonAction;
 
-            this.Buttons.Add(new DialogButtonViewModel("Continue configure", o => { this.automaticlyLeft = false; continueButtonAction(o); }));
-            this.Buttons.Add(new DialogButtonViewModel("Leave configuration", o => { this.automaticlyLeft = false; this.leaveButtonAction(o); }));
+            this.Buttons.Add(new DialogButtonViewModel("Continue configure", o => { lock (this.leaveSync) { if (this.autoLeaveStarted) return; this.automaticlyLeft = false; } continueButtonAction(o); }));
+            this.Buttons.Add(new DialogButtonViewModel("Leave configuration", o => { lock (this.leaveSync) { if (this.autoLeaveStarted) return; this.automaticlyLeft = false; } this.leaveButtonAction(o); }));
 
             this.initDateTime = DateTime.Now;
             this.timer = new Thread(new ParameterizedThreadStart(this.Work))
@@ -70,7 +72,13 @@ namespace Melvitia.Turtle.Main.ViewModels.DialogViewModels
             }
             this.IsVisible = false;
 
-            if (this.automaticlyLeft)
+            bool leave;
+            lock (this.leaveSync)
+            {
+                leave = this.automaticlyLeft;
+                this.autoLeaveStarted = leave;
+            }
+            if (leave)
             {
                 this.leaveButtonAction(null);
                 NotifyCentrumContainer.NotifyCentrum.AddAction(new NotifyCentrumItemModel(ActionLevelEnum.information, "Automaticly left configuration.") { Description = "Dont changed any values for " + ProgramSettingsContainer.ProgramSettings.Config.EditModeTimeout + "min therefore left configuration." });
