@@ -31,9 +31,10 @@ namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails.Conn
         {
             // A failure before the ItemsSource assignment is discarded, and the combo box keeps
             // the list it already had.
+            CommServiceClient client = null;
             try
             {
-                var client = new CommServiceClient();
+                client = new CommServiceClient();
 
                 client.Open();
 
@@ -43,6 +44,7 @@ namespace Melvitia.Turtle.Main.Views.DesktopViews.DeviceViews.DeviceDetails.Conn
             }
             catch (Exception)
             {
+                client?.Abort();
             }
         }
 
