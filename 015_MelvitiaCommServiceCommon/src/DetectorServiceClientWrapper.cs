@@ -153,6 +153,8 @@ namespace Melvitia.CommService.Common
 
 		void RecreateProxy()
 		{
+			if (detectorClientProxy != null)
+				try { detectorClientProxy.Abort(); } catch { }
 			detectorClientProxy = null;
 			IDetectorCallback callback = new DetectorCallback(this);			
 			detectorClientProxy = new DetectorClient(callback);  // this is known to throw an exception when the Melvitia.Engineering.Services.AnnounceSvc Windows service is either still starting or stopped or not even present/registered
