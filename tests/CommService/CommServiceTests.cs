@@ -3,12 +3,14 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using DeviceStandIn;
 using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.DummySearchDevice;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
+using Melvitia.CommService.Common.OperationThreads.WebSensor2;
 using Melvitia.CommService.Wcf;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
 using Melvitia.Exceptions;
@@ -124,6 +126,18 @@ namespace Melvitia.Tests.CommService
                 Assert.Equal(fx.Device.Image.Description, ping.DeviceDescription);
                 Fault<OperationExcDetail>(() => client.IsOpDone(ticket, out _));
             }
+        }
+
+        [Fact]
+        public void PingDescriptionEndsBeforeTheErasedBytesThatPadIt()
+        {
+            var multilogger = Enumerable.Repeat((byte)0xFF, MultiloggerPingResponseData.DATA_LENGTH).ToArray();
+            var webSensor2 = Enumerable.Repeat((byte)0xFF, 87).ToArray();
+            Encoding.ASCII.GetBytes("Hall 3").CopyTo(multilogger, 36);
+            Encoding.ASCII.GetBytes("Hall 3").CopyTo(webSensor2, 6);
+
+            Assert.Equal("Hall 3", new MultiloggerPingResponseData(multilogger).DeviceDescription);
+            Assert.Equal("Hall 3", new WebSensor2PingResponseData(webSensor2).DeviceDescription);
         }
 
         [Fact]

@@ -46,7 +46,10 @@ namespace Melvitia.CommService.Common.OperationThreads.Multilogger
 		{
 			get
 			{
-				return Encoding.ASCII.GetString(Data, 36, DATA_LENGTH - 36).
+				int end = DATA_LENGTH;
+				while (end > 36 && (Data[end - 1] == 0 || Data[end - 1] == 0xFF))   // ASCII decodes an erased 0xFF byte to '?'
+					end--;
+				return Encoding.ASCII.GetString(Data, 36, end - 36).
 					TrimEnd('\0', 'ÿ').
 					TrimEnd();
 			}

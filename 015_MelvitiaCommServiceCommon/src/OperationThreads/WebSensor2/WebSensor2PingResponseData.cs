@@ -45,7 +45,7 @@ namespace Melvitia.CommService.Common.OperationThreads.WebSensor2
             get
             {
                 return Encoding.UTF8.GetString(Data, 6, 64).
-                    TrimEnd('\0', 'ÿ').
+                    TrimEnd('\0', 'ÿ', '\uFFFD').
                     TrimEnd();
             }
         }
