@@ -82,6 +82,7 @@ namespace Melvitia.CommService.Common
                 {
                     ((ICommunicationObject)channel).Close();
                 }
+                channel = null;
             }
         }
 
@@ -92,7 +93,8 @@ namespace Melvitia.CommService.Common
                 if (channel != null)
                     return;
 
-                channelFactory = new ChannelFactory<T>(binding);
+                if (channelFactory == null)
+                    channelFactory = new ChannelFactory<T>(binding);
                 channel = channelFactory.CreateChannel(new EndpointAddress(serviceEndpointUri));
             }
         }
