@@ -291,18 +291,18 @@ namespace Melvitia.Configuration.Types
 			for (Int32 i = 0; i < 4; i++)
 			{
 				// All() is true for an empty part, so the empty check below must stay inside this
-				// branch. Otherwise "1..2.3" would reach Int32.Parse and throw.
+				// branch. Otherwise "1..2.3" would reach Int32.TryParse without an explicit check.
 				if (sNums[i].All(c => Char.IsDigit(c)))
 				{
 					if (String.IsNullOrEmpty(sNums[i]))
 					{
 						return aErrorMessage;
 					}
-					// Char.IsDigit also accepts non-ASCII decimal digits, which Int32.Parse may
-					// not take. A very long digit string overflows Int32 and throws instead of
-					// returning the message.
-					Int32 value = Int32.Parse(sNums[i]);
-					if ((value < 0) || (value > 255))
+					// Char.IsDigit also accepts non-ASCII decimal digits, which Int32.TryParse may
+					// not take. Such a part, or a very long digit string that overflows Int32,
+					// returns the message.
+					Int32 value;
+					if (!Int32.TryParse(sNums[i], out value) || (value < 0) || (value > 255))
 					{
 						return aErrorMessage;
 					}

@@ -101,6 +101,15 @@ namespace Melvitia.Tests.Configuration
             Assert.False(estimate.IsValid);
         }
 
+        [Fact]
+        public void IpAddressWithAnOverlongPartIsReportedNotThrown()
+        {
+            XPortMultilogger xport = new ConfigurationMultiLogger().XPort;
+            xport.DNS = "10.0.0.12345678901";
+            Assert.False(xport.Validate());
+            Assert.Contains("DNS", xport.ValidationError.ErrorList.Keys);
+        }
+
         private static ConfigurationMultiLogger NewMultilogger(byte probe)
         {
             var conf = new ConfigurationMultiLogger();
