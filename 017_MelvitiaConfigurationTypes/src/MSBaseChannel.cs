@@ -131,11 +131,12 @@ namespace Melvitia.Configuration.Types
         };
 
         /// <summary>
-        /// Unlike the other classes, this does not clear ErrorList first, so errors from an earlier
-        /// run stay and make the result false.
+        /// Like the other classes, this clears ErrorList first, so errors from an earlier
+        /// run do not stay.
         /// </summary>
         public virtual bool Validate()
         {
+            this.ValidationError.ErrorList.Clear();
             return ConfigurationValidation.IsValid(this.validatedProperties, GetValidationError, ValidationError);
         }
 

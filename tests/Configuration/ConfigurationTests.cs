@@ -110,6 +110,17 @@ namespace Melvitia.Tests.Configuration
             Assert.Contains("DNS", xport.ValidationError.ErrorList.Keys);
         }
 
+        [Fact]
+        public void ChannelIsValidAgainOnceItsErrorIsFixed()
+        {
+            ChannelMultilogger channel = NewMultilogger(80).Channels[0];
+            channel.PhysicalUnit = "degrees";
+            Assert.False(channel.Validate());
+
+            channel.PhysicalUnit = "ppm";
+            Assert.True(channel.Validate());
+        }
+
         private static ConfigurationMultiLogger NewMultilogger(byte probe)
         {
             var conf = new ConfigurationMultiLogger();
