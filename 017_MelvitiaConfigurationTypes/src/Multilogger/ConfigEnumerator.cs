@@ -160,8 +160,8 @@ namespace Melvitia.Configuration.Types.Multilogger
         {
             if (!internalTable.ContainsKey(aIndex))
             {
-                // The message is built from the current dataValue, not the requested index.
-                throw new IndexOutOfRangeException(String.Format(StrLocal.ExcMessage11, dataValue, dataValue, internalTable[dataValue], this.GetType()));
+                // The message reports the requested index alongside the current dataValue.
+                throw new IndexOutOfRangeException(String.Format(StrLocal.ExcMessage11, aIndex, dataValue, internalTable[dataValue], this.GetType()));
             }
             return internalTable[aIndex];
         }
