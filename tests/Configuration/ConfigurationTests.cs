@@ -1,3 +1,4 @@
+using System;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Multilogger;
 using Melvitia.Configuration.Types.ULogger;
@@ -119,6 +120,16 @@ namespace Melvitia.Tests.Configuration
 
             channel.PhysicalUnit = "ppm";
             Assert.True(channel.Validate());
+        }
+
+        [Fact]
+        public void ConfigurationWithoutMenuPinValidatesUnlessProtected()
+        {
+            var conf = new ConfigurationMultiLogger { AlarmTimeRestrictedTimeTo = TimeSpan.FromHours(17) };
+            Assert.True(conf.Validate());
+
+            conf.DeviceConfPINProtection = true;
+            Assert.False(conf.Validate());
         }
 
         private static ConfigurationMultiLogger NewMultilogger(byte probe)

@@ -467,7 +467,7 @@ namespace Melvitia.Configuration.Types.Multilogger
                 // at most 100.
                 if (value > 100)
                 {
-                    Setter(RAM_LIMIT, 100);
+                    Setter(RAM_LIMIT, (byte)100);
                     throw new ArgumentOutOfRangeException(StrLocal.ExcMessage21);
                 }
                 Setter(RAM_LIMIT, value);
@@ -882,7 +882,8 @@ namespace Melvitia.Configuration.Types.Multilogger
                     break;
 
                 case MENU_PIN:
-                    lErrorValidation = ValidatePIN(MenuPIN);
+                    if (MenuPINEnabled())
+                        lErrorValidation = ValidatePIN(MenuPIN);
                     break;
 
                 case RAM_LIMIT:
