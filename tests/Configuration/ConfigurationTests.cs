@@ -1,6 +1,7 @@
 using System;
 using Melvitia.Configuration.Types;
 using Melvitia.Configuration.Types.Multilogger;
+using Melvitia.Configuration.Types.RSLogger;
 using Melvitia.Configuration.Types.ULogger;
 using Xunit;
 
@@ -130,6 +131,21 @@ namespace Melvitia.Tests.Configuration
 
             conf.DeviceConfPINProtection = true;
             Assert.False(conf.Validate());
+        }
+
+        [Fact]
+        public void RsLoggerRemainingTimeAtDailyIntervalOnExtendedMemory()
+        {
+            var conf = new ConfigurationRSLogger();
+            conf.ApproximateRemainingRecordTimeHelper.MemorySize = ApproximateRemainingRecordTimeHelperRSLogger.MEMORY_SIZE_EXTENDED;
+            conf.Channels.Add(new ChannelRSLogger(conf) { InputType = InputTypeEnum.pt1000 });
+            conf.Channels[0].Recording = true;
+            // (65024 - 16) / 2 = 32504 records, one a day: 88 years, 11 months and 27 days
+            conf.RecordInterval = 86400;
+
+            var estimate = conf.ApproximateRemainingRecordTimeHelper;
+            Assert.True(estimate.IsValid);
+            Assert.Equal(new[] { 88, 11, 27 }, new[] { estimate.YearsCount, estimate.MonthsCount, estimate.DaysCount });
         }
 
         private static ConfigurationMultiLogger NewMultilogger(byte probe)

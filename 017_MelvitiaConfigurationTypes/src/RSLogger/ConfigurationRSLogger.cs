@@ -683,8 +683,8 @@ namespace Melvitia.Configuration.Types.RSLogger
 
             // records × interval in seconds / 86400 gives days as an OLE Automation date;
             // subtracting FromOADate(0) turns it back into a TimeSpan. The multiplication is done
-            // in int, so a very large record count × interval can overflow.
-            DateTime dt = DateTime.FromOADate(((recordsCountOfWholeBasePartsCount / itemSize) + recordsCountOfRemainingPartNoheader) * this.RecordInterval / 86400.0);
+            // in double, so a large record count × interval does not overflow.
+            DateTime dt = DateTime.FromOADate((double)((recordsCountOfWholeBasePartsCount / itemSize) + recordsCountOfRemainingPartNoheader) * this.RecordInterval / 86400.0);
             DateTime dt0 = DateTime.FromOADate(0);
             tts = dt - dt0;
 
@@ -699,6 +699,10 @@ namespace Melvitia.Configuration.Types.RSLogger
         {
             TimeSpan tts = new TimeSpan(0);
             int deviceFreeMemory = ApproximateRemainingRecordTimeHelper.MemorySize - (ApproximateRemainingRecordTimeHelper.DataPointer + RECORD_HEADER_SIZE);
+            if (deviceFreeMemory < 0)
+            {
+                return tts;
+            }
             int itemSize = GetRecordItemSize();
             if (itemSize == 0)
             {
@@ -707,7 +711,7 @@ namespace Melvitia.Configuration.Types.RSLogger
 
             // Integer division drops any partial record. For 10000 free bytes, itemSize 4 and an
             // interval of 60 s, this gives 2500 records × 60 = 150000 s, about 1.74 days.
-            DateTime dt = DateTime.FromOADate((deviceFreeMemory / itemSize) * this.RecordInterval / 86400.0);
+            DateTime dt = DateTime.FromOADate((double)(deviceFreeMemory / itemSize) * this.RecordInterval / 86400.0);
             DateTime dt0 = DateTime.FromOADate(0);
             tts = dt - dt0;
 
