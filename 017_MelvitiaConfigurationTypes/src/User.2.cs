@@ -84,6 +84,7 @@ namespace Melvitia.Configuration.Types
                     this.Connectivity = false;
                     this.Recording = false;
                     this.Alarm = false;
+                    this.Security = false;
                     if (this is MultiloggerUser)
                     {
                         (this as MultiloggerUser).Clear = false;
