@@ -33,6 +33,7 @@ namespace Melvitia.CommunicationLibrary.Certs
 
         public static System.Security.Cryptography.X509Certificates.X509Certificate2 GetCert(Cert cert)
         {
+            lock (CertCache)
             {
                 System.Security.Cryptography.X509Certificates.X509Certificate2 value;
                 if (CertCache.TryGetValue(cert, out value))
@@ -57,7 +58,10 @@ namespace Melvitia.CommunicationLibrary.Certs
 
             var cert2 = new System.Security.Cryptography.X509Certificates.X509Certificate2(System.Convert.FromBase64String(certBase64));
 
-            CertCache[cert] = cert2;
+            lock (CertCache)
+            {
+                CertCache[cert] = cert2;
+            }
 
             return cert2;
         }
