@@ -63,8 +63,18 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
                 throw new Exception("FTDID2xx failed to open, internal status: " + status.ToString());
             }
 
-            ft.SetBaudRate(connIdent.Baudrate);
-            ft.SetTimeouts(1, 3000);
+            status = ft.SetBaudRate(connIdent.Baudrate);
+
+            if (status == FTDI.FT_STATUS.FT_OK)
+            {
+                status = ft.SetTimeouts(1, 3000);
+            }
+
+            if (status != FTDI.FT_STATUS.FT_OK)
+            {
+                ft.Close();
+                throw new Exception("FTDID2xx failed to configure, internal status: " + status.ToString());
+            }
         }
 
         /// <summary>
@@ -212,7 +222,12 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
 
             var connIdent = (currentConnIdent as ConnectionIdentFtdid2xx);
 
-            ft.SetBaudRate(connIdent.Baudrate);
+            FTDI.FT_STATUS status = ft.SetBaudRate(connIdent.Baudrate);
+
+            if (status != FTDI.FT_STATUS.FT_OK && IsOpen())
+            {
+                throw new Exception("FTDID2xx failed to configure, internal status: " + status.ToString());
+            }
         }
     }
 }
