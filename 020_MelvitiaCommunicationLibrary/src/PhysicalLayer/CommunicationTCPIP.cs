@@ -41,14 +41,14 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
         /// </summary>
         protected override void InternalOpen()
         {
+            var ifaceConn = (ConnectionIdentTCPIP)currentConnIdent;
+            var address = System.Net.Dns.GetHostAddresses(ifaceConn.Address)[0];
             tcp = new TcpClient(AddressFamily.InterNetworkV6);
             tcp.Client.DualMode = true;
 
-            var ifaceConn = (ConnectionIdentTCPIP)currentConnIdent;
             // A blocking connect on its own thread, waited for with the timeout. Under Mono the
             // completion of BeginConnect runs on the thread pool, which a process serving WCF keeps
             // busy for seconds, so the wait timed out although the device had accepted.
-            var address = System.Net.Dns.GetHostAddresses(ifaceConn.Address)[0];
             Exception connectException = null;
             var connect = new System.Threading.Thread(() =>
             {
@@ -63,6 +63,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
             }
             if (connectException != null)
             {
+                tcp.Close();
                 throw connectException;
             }
 

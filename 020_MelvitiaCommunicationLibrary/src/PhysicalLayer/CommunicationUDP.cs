@@ -25,10 +25,19 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
         protected override void InternalOpen()
         {
             udp = new UdpClient();             
-            udp.Client.ReceiveTimeout = 1;
-            udp.Client.SendTimeout = 3000;            
-            var connIdentUdp = (ConnectionIdentUDP)currentConnIdent;
-            udp.Connect(connIdentUdp.Address, connIdentUdp.Port);
+            try
+            {
+                udp.Client.ReceiveTimeout = 1;
+                udp.Client.SendTimeout = 3000;
+                var connIdentUdp = (ConnectionIdentUDP)currentConnIdent;
+                udp.Connect(connIdentUdp.Address, connIdentUdp.Port);
+            }
+            catch
+            {
+                udp.Close();
+                udp = null;
+                throw;
+            }
             isOpen = true;
         }
 
