@@ -212,7 +212,8 @@ namespace Melvitia.MSXUtils
 					break;
 
 				default:
-                    throw new NotImplementedException($"Unknown block type in method GetDevTypeByBlockType {blockType}");
+                    devType = MSXDevType.Unknown;
+                    break;
             }
 
 			return( devType );
@@ -299,7 +300,7 @@ namespace Melvitia.MSXUtils
 		private static MSXErrorCodes EncodeBlock( ushort blockType, MSXBlock block, byte[] msx, ref int msxIndex )
 		{
 			MSXErrorCodes retVal = MSXErrorCodes.NoError;
-			int blockSize = HEADER_SIZE + block.Data.Length;
+			int blockSize = HEADER_SIZE + GetBlockSize(block.Data.Length);
 
 			if( block.Data.Length > MAX_DATA_SIZE )
 			{
