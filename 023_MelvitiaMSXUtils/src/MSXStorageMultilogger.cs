@@ -52,6 +52,12 @@ namespace Melvitia.MSXUtils
 				out pcInfoVersion, out devConfVersion, out devDataVersion,
 				out devInfoVersion);
 
+			if (error != MSXErrorCodes.NoError)
+			{
+				entries = null;
+				return error;
+			}
+
 			// Decode the input buffers.
 
 			byte[] pcInfo = new byte[pcInfoLength];
@@ -129,6 +135,11 @@ namespace Melvitia.MSXUtils
 				pcInfoVersion, devConfVersion, devDataVersion,
 				devInfoVersion,
 				null, 0, out msxLength);
+
+			if (error != MSXErrorCodes.NoError)
+			{
+				return error;
+			}
 
 			byte[] msx = new byte[msxLength];
 
