@@ -302,13 +302,15 @@ namespace Melvitia.Display.ViewModels.MultiLogger
             Nconf = Configuration.ConfNumber;
             Description = Configuration.DeviceDescription;
 
-            lock (lockerInputs)
+            // Invoke runs synchronously on the UI thread, and the delegate holds lockerInputs
+            // throughout. That keeps the ObservableCollection changes on the thread that owns
+            // the bindings and blocks the other locked loops until the rebuild is done.
+            mainDispatcher.Invoke((Action)delegate
             {
-                // Invoke runs synchronously on the UI thread, and the caller holds lockerInputs
-                // throughout. That keeps the ObservableCollection changes on the thread that owns
-                // the bindings and blocks the other locked loops until the rebuild is done.
-                mainDispatcher.Invoke((Action)delegate
+                lock (lockerInputs)
                 {
+                    foreach (InputViewModel oldInput in inputs)
+                        oldInput.Dispose();
                     inputs.Clear();
                     int i = 0;
                     bool channelFind = false;
@@ -372,8 +374,8 @@ namespace Melvitia.Display.ViewModels.MultiLogger
                         else
                             input.IsDashBoardTile = DeviceSettings.InputsAsDashBoard.Contains(255); //255 INput para device
                     }
-                });
-            }
+                }
+            });
             // Sent after the lock is released, so the handlers never run while the inputs are
             // locked.
             OnPropertyChanged("HasCounter");
