@@ -321,19 +321,27 @@ namespace Melvitia.Display.ViewModels.MultiLogger.Graph
 
         private void ReleaseGraph()
         {
+            GraphAllInOneAnalogWrap oldAnalogChart = analogChart;
+            GraphAllInOneBinarWrap oldBinarChart = binarChart;
             mainDispatcher.BeginInvoke(
                 new Action(() =>
                 {
-                    if (analogChart != null)
+                    if (oldAnalogChart != null)
                     {
-                        analogChart.Dispose();
-                        analogChart = null;
+                        oldAnalogChart.Dispose();
+                        if (analogChart == oldAnalogChart)
+                        {
+                            analogChart = null;
+                        }
                     }
 
-                    if (binarChart != null)
+                    if (oldBinarChart != null)
                     {
-                        binarChart.Dispose();
-                        binarChart = null;
+                        oldBinarChart.Dispose();
+                        if (binarChart == oldBinarChart)
+                        {
+                            binarChart = null;
+                        }
                     }
                 })
             );
