@@ -99,7 +99,9 @@ namespace Melvitia.ServiceControllerWindowed
                             // PathName is the service's command line; trimming the quotes turns
                             // "C:\svc\app.exe" into C:\svc\app.exe, which becomes
                             // C:\svc\app.exe.config below.
-                            appConfigFilename = obj.GetPropertyValue("PathName").ToString().Trim('"');
+                            var pathName = obj.GetPropertyValue("PathName").ToString();
+                            var closingQuote = pathName.StartsWith("\"") ? pathName.IndexOf('"', 1) : -1;
+                            appConfigFilename = closingQuote > 0 ? pathName.Substring(1, closingQuote - 1) : pathName.Trim('"');
                         }
 
                         // Empty means no service matched; the return also skips the break.
@@ -347,7 +349,7 @@ namespace Melvitia.ServiceControllerWindowed
                 UseShellExecute = true,
                 WorkingDirectory = Environment.CurrentDirectory,
                 FileName = GetAssemlyName(),
-                Arguments = $"{ActionToArgStr(action)} {svcName}"
+                Arguments = $"{ActionToArgStr(action)} \"{svcName}\""
             };
 
             // The helper is not awaited and nothing is returned; any error appears only in the
@@ -363,7 +365,7 @@ namespace Melvitia.ServiceControllerWindowed
                 UseShellExecute = true,
                 WorkingDirectory = Environment.CurrentDirectory,
                 FileName = GetAssemlyName(),
-                Arguments = $"{ActionToArgStr(ActionEnum.StopUpdatefileStart)} {svcName} \"{srcFilename}\" \"{destFilename}\" \"{errOutFilename}\"",
+                Arguments = $"{ActionToArgStr(ActionEnum.StopUpdatefileStart)} \"{svcName}\" \"{srcFilename}\" \"{destFilename}\" \"{errOutFilename}\"",
                 RedirectStandardOutput = false
             };
 
