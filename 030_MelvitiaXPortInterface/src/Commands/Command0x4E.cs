@@ -134,13 +134,15 @@ namespace Melvitia.XPortInterface.Commands
                 }
                 catch (Exception)
                 {
-                    // A timeout leaves response false unless a match was already found; a skipped
-                    // answer can leave deviceItem set even then.
+                    // A timeout leaves response false unless a match was already found; an item
+                    // left by a skipped answer is cleared after the loop.
                     recv = 0;
                 }
             } while (recv > 0);
             //Close the socket.
             udpServer.Close();
+            if (!response)
+                deviceItem = null;
             return response;
         }
     }
