@@ -142,7 +142,7 @@ namespace Melvitia.XPortInterface
         protected void ParseFirmwareAndType(XPortInterfaceItem aItem, ref byte[] aData, int offsetFirmware, int offsetType)
         {
             // Validate packet size
-            if (aData.Length > offsetFirmware + 4 && aData.Length > offsetType)
+            if (aData.Length >= offsetFirmware + 4 && aData.Length > offsetType)
             {
                 // Get firmware full version
                 Array.Copy(aData, offsetFirmware, aItem.Firmware.Data, 0, 4);
@@ -180,7 +180,7 @@ namespace Melvitia.XPortInterface
         {
             // Four BCD bytes at offset are needed; if the buffer is too short the serial number
             // keeps its previous value.
-            if (aData.Length <= offset + 4)
+            if (aData.Length < offset + 4)
                 return;
             aItem.SerialNumber = EvdaVan.ConvertUtils.Numerics.BcdSnToInt(aData, offset); 
         }
