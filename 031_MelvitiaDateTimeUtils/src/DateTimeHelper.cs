@@ -16,7 +16,7 @@ namespace Melvitia.DateTimeUtils
 
         public static DateTime RoundUpMidpoint(DateTime date, TimeSpan span)
         {
-            return new DateTime(((date.Ticks + span.Ticks / 2 + 1) / span.Ticks) * span.Ticks);
+            return new DateTime(((date.Ticks + span.Ticks / 2) / span.Ticks) * span.Ticks);
         }
 
         public static DateTime DTPlusTicks(DateTime date, long ticks)
