@@ -45,7 +45,7 @@ namespace Melvitia.Turtle.ControlLibrary
             // 2.5 becomes 2 and 3.5 becomes 4.
             int val = System.Convert.ToInt32(dataValue);
             int id = val / 2;
-            if ((id < 0) || (id >= binarStates.Count))//incorecta configurare: daca lungimea <= index
+            if ((val < 0) || (id >= binarStates.Count))//incorecta configurare: daca lungimea <= index
                 return (val % 2).ToString();
             if (binarStates[id].TrueValue == "" || binarStates[id].FalseValue == "")
                 return (val % 2).ToString();
