@@ -36,8 +36,14 @@ namespace Melvitia.Turtle.ControlLibrary.Convertors
             string enumString = parameter as string;
             var isChecked = (bool)value;
 
+            // When unchecked, the source is left as it is.
+            if (!isChecked)
+            {
+                return Binding.DoNothing;
+            }
+
             object retValue;
-            // When unchecked or without a parameter, returns the enum's zero value, because
+            // Without a parameter, returns the enum's zero value, because
             // Enum.Parse accepts the numeric string "0" even when no member has that value. A
             // targetType that is not an enum ends up as UnsetValue.
             if (enumString == null || !isChecked)
