@@ -49,7 +49,7 @@ namespace Melvitia.Turtle.ControlLibrary.Graphs
             // Convert.ToInt32 rounds to the nearest integer; a value of 5 gives state 2 with an
             // odd remainder, so it shows the third entry's TrueValue.
             int value = Convert.ToInt32(dataValue);
-            int state = value / 2;
+            int state = (int)Math.Floor(value / 2.0);
             // When no entry matches or one of its labels is empty, the remainder of the value
             // divided by 2 is shown instead.
             if (state < 0 || state >= binarStates.Count)
