@@ -33,6 +33,7 @@ namespace Melvitia.Turtle.ControlLibrary
 
 
         LegendPositionEnum legendPosition;
+        bool legendPositionApplied;
         public LegendPositionEnum LegendPosition
         {
             get
@@ -41,7 +42,7 @@ namespace Melvitia.Turtle.ControlLibrary
             }
             set
             {
-                if (legendPosition == value)
+                if (legendPosition == value && legendPositionApplied)
                 {
                     return;
                 }
@@ -134,6 +135,7 @@ namespace Melvitia.Turtle.ControlLibrary
 
         void ChangeLegendPosition()
         {
+            legendPositionApplied = true;
             switch (LegendPosition)
             {
                 case LegendPositionEnum.insideLeft:
