@@ -35,6 +35,7 @@ namespace Melvitia.Turtle.ControlLibrary.UserControls.ActionControl
                 // and a new height of 40 give r = 10, while growing to 80 gives 0.
                 double r = (firstHeight - e.NewSize.Height) / 2;
                 if (r < 0) r = 0;
+                grd1.BeginAnimation(HeightProperty, null);
                 grd1.Height = r;
                 grd2.Height = 0;
                 //Nastav tuto animaci
