@@ -122,9 +122,9 @@ namespace Melvitia.DataLinkCommunication
 	                            Thread.Sleep(100);
 	                        }
 	                    }
-	                    else // Device is not connected now, try later...
+	                    else // Device is not connected anymore, end the loop
 	                    {
-	                        Thread.Sleep(100);
+	                        break;
 	                    }
 	                }
 	            }
@@ -298,13 +298,14 @@ namespace Melvitia.DataLinkCommunication
 		private TcpListener CreateProgramListenerAndStartIt()
 		{
 			int tryNumber = 1;
+			int searchFrom = DataLinkConfig.Instance.ProgramServerPortRangeFrom;
 			while (true)
 			{
+				int port = 0;
 				try
 				{
-					TcpListener newListener = new TcpListener(System.Net.IPAddress.Loopback,
-						SearchFirstAvailPort(DataLinkConfig.Instance.ProgramServerPortRangeFrom,
-						DataLinkConfig.Instance.ProgramServerPortRangeTo));
+					port = SearchFirstAvailPort(searchFrom, DataLinkConfig.Instance.ProgramServerPortRangeTo);
+					TcpListener newListener = new TcpListener(System.Net.IPAddress.Loopback, port);
 
 					newListener.Start();
 					return newListener;
@@ -314,6 +315,8 @@ namespace Melvitia.DataLinkCommunication
 					if (tryNumber >= DataLinkConfig.Instance.ProgramServerMaxStartAttempts)
 						throw excptn;
 					++tryNumber;
+					searchFrom = (port > 0 && port < DataLinkConfig.Instance.ProgramServerPortRangeTo)
+						? port + 1 : DataLinkConfig.Instance.ProgramServerPortRangeFrom;
 				}
 			}
 		}

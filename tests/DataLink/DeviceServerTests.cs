@@ -108,5 +108,45 @@ namespace Melvitia.Tests.DataLink
                 server.Join();
             }
         }
+
+        [Fact]
+        public void ProgramPortSkipsAPortThatAnotherProcessHolds()
+        {
+            var busy = new TcpListener(IPAddress.Loopback, 0);
+            busy.Start();
+            int busyPort = ((IPEndPoint)busy.LocalEndpoint).Port;
+            DataLinkConfig.Instance.DeviceServerPort = CommServiceFixture.FreePort();
+            DataLinkConfig.Instance.ProgramServerPortRangeFrom = busyPort;
+            DataLinkConfig.Instance.ProgramServerPortRangeTo = busyPort + 2;
+            var letters = new Letters();
+            var server = new DeviceServer(letters);
+            var device = new MultiloggerStandIn();
+            server.Start();
+            try
+            {
+                for (int i = 0; ; i++)
+                {
+                    try
+                    {
+                        device.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort);
+                        break;
+                    }
+                    catch (SocketException) when (i < 50)
+                    {
+                        Thread.Sleep(100);
+                    }
+                }
+                Letter letter;
+                Assert.True(letters.Got.TryTake(out letter, 5000));
+                Assert.NotEqual(busyPort, ((DeviceConnectedLetter)letter).ProgramServerEndpoint.Port);
+            }
+            finally
+            {
+                device.Dispose();
+                server.Terminate();
+                server.Join();
+                busy.Stop();
+            }
+        }
     }
 }
