@@ -200,7 +200,8 @@ namespace Melvitia.RecordCodecs.Multilogger
                         MemoryLimitReached == alarmSample.MemoryLimitReached &&
                         AlarmOutputActive == alarmSample.AlarmOutputActive &&
                         AudioAlarmActive == alarmSample.AudioAlarmActive &&
-                        EnableSignalActive == alarmSample.EnableSignalActive);
+                        EnableSignalActive == alarmSample.EnableSignalActive &&
+                        RtcError == alarmSample.RtcError);
             }
             else
             {
