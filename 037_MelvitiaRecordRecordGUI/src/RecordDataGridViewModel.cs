@@ -170,10 +170,10 @@ namespace Melvitia.Record.RecordGUI.RecordDataGrid.ViewModels
 
         public void SetMaxDateTime()
         {
-            // Same split for the latest timestamp; its fraction of a second is dropped too, so the
-            // end can fall up to one second before the true maximum.
+            // Same split for the latest timestamp, but its fraction of a second is kept so the
+            // end matches the true maximum.
             EndDate = new DateTime(mainController.RecordData.MaxDateTime.Year, mainController.RecordData.MaxDateTime.Month, mainController.RecordData.MaxDateTime.Day);
-            EndTime = new TimeSpan(mainController.RecordData.MaxDateTime.Hour, mainController.RecordData.MaxDateTime.Minute, mainController.RecordData.MaxDateTime.Second);
+            EndTime = mainController.RecordData.MaxDateTime.TimeOfDay;
         }
 
         public RelayCommand ApplyFilterCommand { get; private set; }
