@@ -36,18 +36,19 @@ namespace Melvitia.Record.RecordGUI.Views.DataGridViews
                 Rectangle lDigitalInputErrorRec = new Rectangle(new Point(lPointX, lPointY), lSize);
                 lPointX = lPointX + lSizeRect + 25;
 
-                graphics.DrawRectangle(new Pen(Color.Black), lPauseRec);
-                graphics.DrawRectangle(new Pen(Color.Black), lOutputRec);
-                graphics.DrawRectangle(new Pen(Color.Black), lSysErrorRec);
-                graphics.DrawRectangle(new Pen(Color.Black), lSelfTestRec);
-                graphics.DrawRectangle(new Pen(Color.Black), lExternalPower);
-                graphics.DrawRectangle(new Pen(Color.Black), lConfigurationRec);
-                graphics.DrawRectangle(new Pen(Color.Black), lMemoryLimitReachRec);
-                graphics.DrawRectangle(new Pen(Color.Black), lChecksumErrorRec);
-                graphics.DrawRectangle(new Pen(Color.Black), lDigitalInputErrorRec);
+                graphics.DrawRectangle(Pens.Black, lPauseRec);
+                graphics.DrawRectangle(Pens.Black, lOutputRec);
+                graphics.DrawRectangle(Pens.Black, lSysErrorRec);
+                graphics.DrawRectangle(Pens.Black, lSelfTestRec);
+                graphics.DrawRectangle(Pens.Black, lExternalPower);
+                graphics.DrawRectangle(Pens.Black, lConfigurationRec);
+                graphics.DrawRectangle(Pens.Black, lMemoryLimitReachRec);
+                graphics.DrawRectangle(Pens.Black, lChecksumErrorRec);
+                graphics.DrawRectangle(Pens.Black, lDigitalInputErrorRec);
 
                 AlarmSample alarmSample = value as AlarmSample;
-                graphics.DrawString(alarmSample.ActionText, cellStyle.Font, new SolidBrush(cellStyle.ForeColor), new RectangleF(lPointX, lPointY, 250, 15));
+                using (SolidBrush lTextBrush = new SolidBrush(cellStyle.ForeColor))
+                    graphics.DrawString(alarmSample.ActionText, cellStyle.Font, lTextBrush, new RectangleF(lPointX, lPointY, 250, 15));
 
                 if (alarmSample.AudioAlarmActive)
                     graphics.FillRectangle(Brushes.Red, lPauseRec);
