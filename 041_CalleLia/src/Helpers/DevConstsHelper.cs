@@ -60,6 +60,9 @@ namespace CalleLia.Helpers
                 case DeviceSerieEnum.MS:
                     return msKind != null;
 
+                case DeviceSerieEnum.LoraSensor:
+                    return false;
+
                 default:
                     throw new InvalidOperationException($"{nameof(DevConstsHelper)}.{nameof(HasKind)}: Unknown serie ({serie})");
             }
