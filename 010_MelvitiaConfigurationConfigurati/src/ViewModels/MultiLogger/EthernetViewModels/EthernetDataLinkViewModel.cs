@@ -13,13 +13,14 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
 
             set
             {
-                bool oldValue = DataML.XPort.DataLink.RecordDownloadInterval == 0;
+                bool oldValue = DataML.XPort.DataLink.RecordDownloadInterval != 0;
                 Types.Configuration.YesNoDelegate del = DataML.FuncIsEditMode;
                 DataML.FuncIsEditMode = new Types.Configuration.YesNoDelegate((yesAction, noAction) =>
                 {
                     yesAction();
                 });
 
+                int oldInterval = DataML.XPort.DataLink.RecordDownloadInterval;
                 SetDownloadRecordEnabledValue(value);
                 DataML.FuncIsEditMode = del;
 
@@ -34,6 +35,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
                     {
                     });
                     SetDownloadRecordEnabledValue(oldValue);
+                    DataML.XPort.DataLink.RecordDownloadInterval = oldInterval;
                     DataML.FuncIsEditMode = del;
                     OnPropertyChanged("DownloadRecordEnabled");
                 });
