@@ -333,9 +333,9 @@ namespace Melvitia.XPortInterface
                 return;
             // The description offset is 4 for current firmware and 36 for the older devices chosen
             // by IsHistoryDevice.
-            byte offset = 0x04;
+            byte offset = DATA_IDX_DEV_DESCR;
             if (IsHistoryDevice(aItem.Firmware))
-                offset = 0x24; // 36
+                offset = DATA_IDX_DEV_DESCR_OLD;
             int dLen = 0;
             while (aData[dLen + offset] != 0 && dLen < 0x41) dLen++;
             byte[] res = new byte[dLen];
