@@ -192,8 +192,8 @@ namespace Melvitia.RecordCodecs
 			// Seřadím stránky podle čísel stránek
 			pageIndexes.Sort(delegate(int x, int y)
 			{
-				int x1 = ((int)rawData[x]) + (int)(((int)rawData[x + 1]) * 256);
-				int y1 = ((int)rawData[y]) + (int)(((int)rawData[y + 1]) * 256);
+				int x1 = rawData[x] + rawData[x + 1] * 256;
+				int y1 = rawData[y] + rawData[y + 1] * 256;
 				return x1.CompareTo(y1);
 			});
 		}

@@ -123,7 +123,7 @@ namespace Melvitia.CommunicationLibrary.PhysicalLayer
             }
 
             UInt32 bytesWritten = 0;
-            status = ft.Write(bufferForFTDI, (int)count, ref bytesWritten);
+            status = ft.Write(bufferForFTDI, count, ref bytesWritten);
 
             if (status != FTDI.FT_STATUS.FT_OK)
             {

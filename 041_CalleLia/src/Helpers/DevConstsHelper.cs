@@ -116,16 +116,16 @@ namespace CalleLia.Helpers
                     return SigfoxConsts.GetDevSpec((byte)kind).Model;
 
                 case DeviceSerieEnum.ULogger:
-                    return ULoggerConsts.GetDevSpec((int)kind).Model;
+                    return ULoggerConsts.GetDevSpec(kind).Model;
 
                 case DeviceSerieEnum.WifiSensor:
-                    return WifiSensorConsts.GetDevSpec((int)kind).Model;
+                    return WifiSensorConsts.GetDevSpec(kind).Model;
 
                 case DeviceSerieEnum.WebSensor:
-                    return WebSensorConsts.GetDevSpec((int)kind).Model;
+                    return WebSensorConsts.GetDevSpec(kind).Model;
 
                 case DeviceSerieEnum.MS:
-                    return MSConsts.GetDevSpec((int)kind).Model;
+                    return MSConsts.GetDevSpec(kind).Model;
 
                 case DeviceSerieEnum.LoraSensor:
                     return LoraSensorConsts.GetDevSpec((byte)kind).Model;
