@@ -47,13 +47,13 @@ namespace Melvitia.Record.RecordDataTypes.Calculate
                 {
                     if (column is AnalogChannel && ((AnalogChannel)column).IsAverageValue)
                     {
-                        ((List<string>)csvRow1).Add(((AnalogChannel)column).ToStringIgnoreIsAverage() + " (avg)");
-                        ((List<string>)csvRow1).Add(((AnalogChannel)column).ToStringIgnoreIsAverage() + " (min)");
-                        ((List<string>)csvRow1).Add(((AnalogChannel)column).ToStringIgnoreIsAverage() + " (max)");
+                        csvRow1.Add(((AnalogChannel)column).ToStringIgnoreIsAverage() + " (avg)");
+                        csvRow1.Add(((AnalogChannel)column).ToStringIgnoreIsAverage() + " (min)");
+                        csvRow1.Add(((AnalogChannel)column).ToStringIgnoreIsAverage() + " (max)");
                     }
                     else
                     {
-                        ((List<string>)csvRow1).Add(column.ToString());
+                        csvRow1.Add(column.ToString());
                     }
                 }
             }
@@ -61,14 +61,14 @@ namespace Melvitia.Record.RecordDataTypes.Calculate
             foreach (object[] datum in recordData.Data)
             {
                 CsvRow csvRow2 = new CsvRow();
-                object obj = ((IEnumerable<object>)datum).FirstOrDefault(ch => ch is DateTimeCell);
+                object obj = datum.FirstOrDefault(ch => ch is DateTimeCell);
                 if (obj != null)
                 {
-                    ((List<string>)csvRow2).Add(((DateTimeCell)obj).DateTime.ToString());
+                    csvRow2.Add(((DateTimeCell)obj).DateTime.ToString());
                 }
                 else
                 {
-                    ((List<string>)csvRow2).Add(string.Empty);
+                    csvRow2.Add(string.Empty);
                 }
                 for (int index = 1; index < datum.Length; ++index)
                 {
@@ -81,31 +81,31 @@ namespace Melvitia.Record.RecordDataTypes.Calculate
                             if (obj != null && obj is AnalogAverageSample)
                             {
                                 AnalogAverageSample analogAverageSample = obj as AnalogAverageSample;
-                                ((List<string>)csvRow2).Add(analogAverageSample.ValueToString(3));
-                                ((List<string>)csvRow2).Add(analogAverageSample.MinValueToString(3));
-                                ((List<string>)csvRow2).Add(analogAverageSample.MaxValueToString(3));
+                                csvRow2.Add(analogAverageSample.ValueToString(3));
+                                csvRow2.Add(analogAverageSample.MinValueToString(3));
+                                csvRow2.Add(analogAverageSample.MaxValueToString(3));
                             }
                             else
                             {
-                                ((List<string>)csvRow2).Add(string.Empty);
-                                ((List<string>)csvRow2).Add(string.Empty);
-                                ((List<string>)csvRow2).Add(string.Empty);
+                                csvRow2.Add(string.Empty);
+                                csvRow2.Add(string.Empty);
+                                csvRow2.Add(string.Empty);
                             }
                         }
                         else if (obj != null)
                         {
                             if (obj is AnalogSample)
                             {
-                                ((List<string>)csvRow2).Add((obj as AnalogSample).ValueToString(3));
+                                csvRow2.Add((obj as AnalogSample).ValueToString(3));
                             }
                             else
                             {
-                                ((List<string>)csvRow2).Add(obj.ToString());
+                                csvRow2.Add(obj.ToString());
                             }
                         }
                         else
                         {
-                            ((List<string>)csvRow2).Add(string.Empty);
+                            csvRow2.Add(string.Empty);
                         }
                     }
                 }
