@@ -39,7 +39,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             // wait until cmd done
             if (waitUntilCmdDoneWithSetErrorToOperation(cmd, setOpToDone)) return true;
 
-            responseData = new MultiloggerReadCurrentDevStatesResponseData(((BeltevoProtocolResponse)(MultiloggerProtocolResponse)cmd.Response).Packet.Data);
+            responseData = new MultiloggerReadCurrentDevStatesResponseData(((MultiloggerProtocolResponse)cmd.Response).Packet.Data);
 
             return false;
         }

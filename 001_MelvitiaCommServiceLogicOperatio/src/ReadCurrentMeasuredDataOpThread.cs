@@ -38,7 +38,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             // wait until cmd done
             if (waitUntilCmdDoneWithSetErrorToOperation(cmd, setOpToDone)) return true;
 
-            responseData = new MultiloggerReadCurrentMeasuredDataResponseData(((BeltevoProtocolResponse)(MultiloggerProtocolResponse)cmd.Response).Packet.Data);
+            responseData = new MultiloggerReadCurrentMeasuredDataResponseData(((MultiloggerProtocolResponse)cmd.Response).Packet.Data);
 
             return false;
         }

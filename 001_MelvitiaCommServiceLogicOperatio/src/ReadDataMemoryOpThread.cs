@@ -180,7 +180,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             // wait until cmd done
             if (waitUntilCmdDoneWithSetErrorToOperation(cmd, setOpToDone)) { pageData = null; return true; }
 
-            pageData = ((BeltevoProtocolPacket)((MultiloggerProtocolResponse)cmd.Response).MultiloggerPacket).Data;
+            pageData = ((MultiloggerProtocolResponse)cmd.Response).MultiloggerPacket.Data;
 
             return false;
         }

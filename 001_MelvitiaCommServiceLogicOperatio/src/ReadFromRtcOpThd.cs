@@ -34,7 +34,7 @@ namespace Melvitia.CommService.Logic.OperationThreads.Multilogger
             // wait until cmd done
             if (waitUntilCmdDone(cmd, setOpToDone)) return true;
 
-            responseData = new MultiloggerReadFromRtcResponseData(((BeltevoProtocolResponse)(MultiloggerProtocolResponse)cmd.Response).Packet.Data);
+            responseData = new MultiloggerReadFromRtcResponseData(((MultiloggerProtocolResponse)cmd.Response).Packet.Data);
 
             return false;
         }

@@ -190,7 +190,7 @@ namespace Melvitia.Configuration.Types.RSLogger
         {
             // The cast to FourBytesType throws if Firmware holds another type, and Data needs at
             // least two bytes.
-            get { return string.Format("{0:D2}.{1:D2}", ((FourBytesType)this.Firmware).Data[1], ((FourBytesType)this.Firmware).Data[0]); }
+            get { return string.Format("{0:D2}.{1:D2}", this.Firmware.Data[1], this.Firmware.Data[0]); }
         }
 
 
@@ -199,7 +199,7 @@ namespace Melvitia.Configuration.Types.RSLogger
         /// </summary>
         public override String FirmwareHexBinding
         {
-            get { return string.Format("{0:X2}.{1:X2}", ((FourBytesType)this.Firmware).Data[1], ((FourBytesType)this.Firmware).Data[0]); }
+            get { return string.Format("{0:X2}.{1:X2}", this.Firmware.Data[1], this.Firmware.Data[0]); }
         }
 
         /// <summary>
@@ -913,10 +913,10 @@ namespace Melvitia.Configuration.Types.RSLogger
             // length returns false.
             if (firmware.Length == 2)
             {
-                if (firmware[1] < ((FourBytesType)this.Firmware).Data[1]){return true;}
-                if (firmware[1] == ((FourBytesType)this.Firmware).Data[1])
+                if (firmware[1] < this.Firmware.Data[1]){return true;}
+                if (firmware[1] == this.Firmware.Data[1])
                 {
-                    if (firmware[0] <= ((FourBytesType)this.Firmware).Data[0]){return true;}
+                    if (firmware[0] <= this.Firmware.Data[0]){return true;}
                 }
             }
             return false;

@@ -31,7 +31,7 @@ namespace Melvitia.Configuration.Types.SgxSensor
                 // Data[0] is read as the major version and Data[1] as the minor one, so this is
                 // true only for 0.x firmware below 0.52; Firmware must be a FourBytesType or the
                 // cast throws.
-                return ((FourBytesType)Firmware).Data[0] == 0 && ((FourBytesType)Firmware).Data[1] < FIRMWARE_VER_SGX_0_52;
+                return Firmware.Data[0] == 0 && Firmware.Data[1] < FIRMWARE_VER_SGX_0_52;
             }
         }
 
@@ -40,7 +40,7 @@ namespace Melvitia.Configuration.Types.SgxSensor
             get
             {
                 // True for any firmware whose major byte is 0, whatever the minor byte.
-                return ((FourBytesType)Firmware).Data[0] < FIRMWARE_VER_SGX_1_00;
+                return Firmware.Data[0] < FIRMWARE_VER_SGX_1_00;
             }
         }
 

@@ -219,7 +219,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
 
                     string title = StrLocal.ModemGsmInternetGeneralTitle;
                     string desc = StrLocal.ModemGsmInternetGeneralDesc;
-                    if (((AppConsts)TurtleConsts.Instance).IsMelvitia && !configurationData.IsFwLess120)
+                    if (TurtleConsts.Instance.IsMelvitia && !configurationData.IsFwLess120)
                         desc += ", " + StrLocal.ComtCloudsettings;
 
                     var modemGeneralMM = new ULoggerMenuItemVM(pnl, ConfigPageULoggerIDs.modemGeneral) { Title = title, Desc = desc };
@@ -249,7 +249,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
                     {
                         pnl = new ModemGprsGeneralPnl() { DataContext = new ModemGprsGeneralViewModel(this) };
                         var modemGprsGeneralMM = new ULoggerMenuItemVM(pnl, ConfigPageULoggerIDs.modemGprsGeneral) { Title = StrLocal.GPRSTitle, Desc = StrLocal.GPRSDesc };
-                        if (((AppConsts)TurtleConsts.Instance).IsMelvitia && !configurationData.IsFwLess120)
+                        if (TurtleConsts.Instance.IsMelvitia && !configurationData.IsFwLess120)
                             modemGprsGeneralMM.Desc += ", " + StrLocal.ComtCloudsettings;
                         modemGeneralMM.AddChildItem(modemGprsGeneralMM);
                         var modemGprsGeneralGeneralMM = new ULoggerMenuItemVM(pnl, ConfigPageULoggerIDs.modemGprsGeneral) { Title = StrLocal.GeneralTitle, Desc = StrLocal.GPRSGeneralDesc };
@@ -258,7 +258,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.ULogger
                         modemGprsSendingVM = new ModemGprsSendingViewModel(this);
                         pnl = new ModemGprsSendingPnl() { DataContext = modemGprsSendingVM };
                         desc = StrLocal.GPRSDataSendingDesc;
-                        if (((AppConsts)TurtleConsts.Instance).IsMelvitia && !configurationData.IsFwLess120)
+                        if (TurtleConsts.Instance.IsMelvitia && !configurationData.IsFwLess120)
                             desc = StrLocal.ComtCloudsettings + ", " + StrLocal.GPRSDataSendingDesc;
                         var modemGprsSendingMM = new ULoggerMenuItemVM(pnl, ConfigPageULoggerIDs.modemGprsSending) { Title = StrLocal.GPRSDataSendingTitle, Desc =  desc };
                         modemGprsGeneralMM.AddChildItem(modemGprsSendingMM);

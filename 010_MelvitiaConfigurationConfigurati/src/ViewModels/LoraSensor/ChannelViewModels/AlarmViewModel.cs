@@ -84,7 +84,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor.ChannelV
 			{
 				// The Czech picture is used only when the Melvitia flag is set and the program
 				// culture's two-letter code is cs; any other language gets the English picture.
-				if (((AppConsts)TurtleConsts.Instance).IsMelvitia && RootMainViewModel.VisionDM.ProgramCulture.TwoLetterISOLanguageName == "cs")
+				if (TurtleConsts.Instance.IsMelvitia && RootMainViewModel.VisionDM.ProgramCulture.TwoLetterISOLanguageName == "cs")
 				{
 					return ResourceHelper.FindPathFromResources("AlarmExampleImagePathCZ");
 				}
@@ -96,7 +96,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor.ChannelV
 		{
 			get
 			{
-				if (((AppConsts)TurtleConsts.Instance).IsMelvitia && RootMainViewModel.VisionDM.ProgramCulture.TwoLetterISOLanguageName == "cs")
+				if (TurtleConsts.Instance.IsMelvitia && RootMainViewModel.VisionDM.ProgramCulture.TwoLetterISOLanguageName == "cs")
 				{
 					return ResourceHelper.FindPathFromResources("BinarSuppressExampleImagePathCZ");
 				}

@@ -237,7 +237,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.LoraSensor.ChannelV
 		{
 			get
 			{
-				if (((AppConsts)TurtleConsts.Instance).IsMelvitia && RootMainViewModel.VisionDM.ProgramCulture.TwoLetterISOLanguageName == "cs")
+				if (TurtleConsts.Instance.IsMelvitia && RootMainViewModel.VisionDM.ProgramCulture.TwoLetterISOLanguageName == "cs")
 				{
 					return ResourceHelper.FindPathFromResources("BinarSuppressExampleImagePathCZ");
 				}

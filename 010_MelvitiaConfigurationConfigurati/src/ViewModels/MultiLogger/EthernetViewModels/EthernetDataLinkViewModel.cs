@@ -55,7 +55,7 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
         {
             get
             {
-                string deviceName = ((Melvitia.Types.AppConsts)Melvitia.VisionCommon.TurtleConsts.Instance).IsMelvitia ? "Melvitia " : "";
+                string deviceName = Melvitia.VisionCommon.TurtleConsts.Instance.IsMelvitia ? "Melvitia " : "";
                 return string.Format(Resources.StrLocal.DataLinkHelpInfoPart1 + " " + Resources.StrLocal.DataLinkHelpInfoPart2, deviceName);
             }
         }
