@@ -115,7 +115,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 					opType.ToString(), deviceIdent.ToString());
 				Thread.CurrentThread.Name = LogId;
 
-				bool error = false;
+				bool done = false;
 				CommServiceClient newClient;
 				lock (clientCreationLock)   // under Mono the first reading of the client configuration fails on several threads at once
 					newClient = new CommServiceClient();
@@ -136,7 +136,7 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 						while (true)
 							try
 							{
-								error = client.StartOpForMultiClientOps(deviceIdent, opType, requestData, 30, out ticket, out responseData);
+								done = client.StartOpForMultiClientOps(deviceIdent, opType, requestData, 30, out ticket, out responseData);
 								break;
 							}
 							catch (System.ServiceModel.FaultException<Exceptions.CommServiceFaultDetail> ex) when (!CancelOpNeeded
@@ -170,11 +170,11 @@ namespace Melvitia.CommServiceOperationProcessorForServices
 						return;
 					}	// try
 
-					if (error)
+					if (done)
 					{
 						SignalEnd(OperationProcessorResultEnum.Success);
 						return;
-					}	// error
+					}	// done
 
 					try
 					{
