@@ -4,7 +4,6 @@ using Melvitia.CommService.Common;
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommService.Logic.OperationThreads.Common;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
-using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol;
 using AStateHelper = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.AStateHelper;
 using SetupActEnum = Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.SetupActEnum;

@@ -1,6 +1,5 @@
 using Melvitia.CommService.Common.OperationThreads.Multilogger;
 using Melvitia.CommunicationLibrary.DeviceIdentification;
-using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols;
 using Melvitia.CommunicationLibrary.Protocols.BeltevoProtocols.MultiloggerProtocol;
 using Melvitia.CommunicationLibraryCommon.Protocols.BeltevoProtocols.MultiloggerProtocol;
 

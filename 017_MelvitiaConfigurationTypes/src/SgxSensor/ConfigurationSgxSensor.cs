@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel;
-using Melvitia.Types;
 using System;
 using System.Linq;
 using Melvitia.Types.Cloud.Configuration;

@@ -13,7 +13,6 @@ using Melvitia.Configuration.Types.LoraSensor;
 using Melvitia.Configuration.Types.Ranges.LoraSensor;
 using Melvitia.GUICompoment.MVVMCommon;
 using Melvitia.Turtle.ControlLibrary.Helpers;
-using Melvitia.Types;
 using Melvitia.VisionCommon;
 using System.Collections.Generic;
 using System.Windows.Input;

@@ -15,7 +15,6 @@ using Melvitia.Configuration.Types.Ranges.LoraSensor;
 using Melvitia.GUICompoment.MVVMCommon;
 using ModelBase = Melvitia.GUICompoment.MVVMCommon.ModelBase;
 using Melvitia.Turtle.ControlLibrary.Helpers;
-using Melvitia.Types;
 using Melvitia.VisionCommon;
 using System;
 using System.ComponentModel;
