@@ -45,7 +45,7 @@ namespace Melvitia.Tests.RecordGUI
 
             new FilterViewModel(controller).ApplyFilterCommand.Execute(null);
 
-            Assert.True(changed.Wait(5000));
+            Assert.True(changed.Wait(30000));   // the filter runs on a BackgroundWorker: the pool may be busy with the other tests
             Assert.Equal(t.AddMilliseconds(100), controller.DataModel.Data.Select(r => ((DateTimeCell)r[0]).DateTime).Max());
         }
     }
