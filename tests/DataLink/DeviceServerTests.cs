@@ -124,18 +124,7 @@ namespace Melvitia.Tests.DataLink
             server.Start();
             try
             {
-                for (int i = 0; ; i++)
-                {
-                    try
-                    {
-                        device.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort);
-                        break;
-                    }
-                    catch (SocketException) when (i < 50)
-                    {
-                        Thread.Sleep(100);
-                    }
-                }
+                Assert.NotNull(DataLinkServiceTests.WaitFor(() => device.ConnectTo("127.0.0.1", DataLinkConfig.Instance.DeviceServerPort), TimeSpan.FromSeconds(5)));
                 Letter letter;
                 Assert.True(letters.Got.TryTake(out letter, 5000));
                 Assert.NotEqual(busyPort, ((DeviceConnectedLetter)letter).ProgramServerEndpoint.Port);
