@@ -22,9 +22,8 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
 			}
 			set
 			{
-				// Captured before the write so a cancel can restore it. The exact interval is kept
-				// as well, so an interval of 30 comes back as 30.
-				bool __oldValue = !(DataML.XPort.DataLink.RecordDownloadInterval == 0);
+				// Captured before the write so a cancel can restore it: an interval of 30 comes back
+				// as 30, not 60.
 				var __oldInterval = DataML.XPort.DataLink.RecordDownloadInterval;
 				Types.Configuration.YesNoDelegate __userCancelled = DataML.FuncIsEditMode;
 				// While the value is written, FuncIsEditMode runs its first action at once and
@@ -47,7 +46,6 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger
 						this.RootMainViewModel.MainDispatcher.BeginInvoke (new Action (() => { 
 							DataML.FuncIsEditMode = (Action a, Action b) => { return; };
 
-							SetDownloadRecordEnabledValue(__oldValue);
 							DataML.XPort.DataLink.RecordDownloadInterval = __oldInterval;
 
 							DataML.FuncIsEditMode = __userCancelled;

@@ -13,7 +13,6 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
 
             set
             {
-                bool oldValue = DataML.XPort.DataLink.RecordDownloadInterval != 0;
                 Types.Configuration.YesNoDelegate del = DataML.FuncIsEditMode;
                 DataML.FuncIsEditMode = new Types.Configuration.YesNoDelegate((yesAction, noAction) =>
                 {
@@ -34,7 +33,6 @@ namespace Melvitia.Configuration.ConfigurationGUI.ViewModels.MultiLogger.Etherne
                     DataML.FuncIsEditMode = new Types.Configuration.YesNoDelegate((yesAction, noAction) =>
                     {
                     });
-                    SetDownloadRecordEnabledValue(oldValue);
                     DataML.XPort.DataLink.RecordDownloadInterval = oldInterval;
                     DataML.FuncIsEditMode = del;
                     OnPropertyChanged("DownloadRecordEnabled");
