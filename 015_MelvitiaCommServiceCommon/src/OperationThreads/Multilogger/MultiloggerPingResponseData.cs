@@ -50,7 +50,6 @@ namespace Melvitia.CommService.Common.OperationThreads.Multilogger
 				while (end > 36 && (Data[end - 1] == 0 || Data[end - 1] == 0xFF))   // ASCII decodes an erased 0xFF byte to '?'
 					end--;
 				return Encoding.ASCII.GetString(Data, 36, end - 36).
-					TrimEnd('\0', 'ÿ').
 					TrimEnd();
 			}
 		}
