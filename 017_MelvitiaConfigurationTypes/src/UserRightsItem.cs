@@ -18,13 +18,29 @@ namespace Melvitia.Configuration.Types
         #endregion
 
         #region Public properties
-        public int Id { get; set; }
+        public int Id
+        {
+            get { return intMembers[ID]; }
+            set { Setter(ID, value); }
+        }
 
-        public String Name { get; set; }
+        public String Name
+        {
+            get { return stringMembers[NAME]; }
+            set { Setter(NAME, value); }
+        }
 
-        public bool RightValue { get; set; }
+        public bool RightValue
+        {
+            get { return boolMembers[RIGHT_VALUE]; }
+            set { Setter(RIGHT_VALUE, value); }
+        }
 
-        public String Description { get; set; }
+        public String Description
+        {
+            get { return stringMembers[DESCRIPTION]; }
+            set { Setter(DESCRIPTION, value); }
+        }
 
         #endregion
 

@@ -77,6 +77,17 @@ namespace Melvitia.Tests.Configuration
         }
 
         [Fact]
+        public void UserRightsItemStartsFromItsDefaultsAndTracksChanges()
+        {
+            var conf = new ConfigurationMultiLogger();
+            var item = new UserRightsItem(conf);
+            Assert.Equal(Melvitia.Configuration.Types.Resources.StrLocal.NoneStr, item.Name);
+
+            item.RightValue = true;
+            Assert.NotEqual(default(DateTime), conf.TimeOfLastPropertyChanged);
+        }
+
+        [Fact]
         public void ULoggerBinaryLabelsKeepOnForTrue()
         {
             var conf = new ConfigurationULogger();
