@@ -271,6 +271,7 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
         public bool OpenRecord(byte[] rawData, byte[] rawConfig, Int32 fw, DateTime downloadTime)
         {
             InitializeRecordDataObjects();
+            int reportsBefore = ErrorReports.Count;
             try
             {
                 //1. GET DATA FROM CONFIGURATION FILE
@@ -278,9 +279,8 @@ namespace Melvitia.DelphiToDotNetUtils.RSLogger
                 //In case error on Configuration get...             
                 GetConfiguration(rawConfig, fw);
 
-                // This tests the whole list, not just this call's reports, so a report left from
-                // any earlier call also makes this return false.
-                if (ErrorReports.Count > 0)
+                // Only this call's reports count; those left from earlier calls stay in the list.
+                if (ErrorReports.Count > reportsBefore)
                     return false;
 
                 // 2. GET DATA FROM RECORD FILE
