@@ -124,7 +124,15 @@ namespace Melvitia.XPortInterface
             byte[] dataFindDevice = { 0, 0, 0, 0xF6 };
 
             //Send the data packet to the network adapter's broadcast address.
-            udpServer.Send(dataFindDevice, dataFindDevice.Length, IPAddress.Broadcast.ToString(), FindPort);
+            try
+            {
+                udpServer.Send(dataFindDevice, dataFindDevice.Length, IPAddress.Broadcast.ToString(), FindPort);
+            }
+            catch
+            {
+                udpServer.Close();
+                return;
+            }
 
 
             // Time until transmission of the received

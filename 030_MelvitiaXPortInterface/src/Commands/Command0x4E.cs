@@ -92,7 +92,15 @@ namespace Melvitia.XPortInterface.Commands
             byte[] dataFindDevice = { 0, 0, 0, 0x4E, bcdNumber[3], bcdNumber[2], bcdNumber[1], bcdNumber[0] };
 
             //Send the data packet to the network adapter's broadcast address.
-            udpServer.Send(dataFindDevice, dataFindDevice.Length, IPAddress.Broadcast.ToString(), 30718);
+            try
+            {
+                udpServer.Send(dataFindDevice, dataFindDevice.Length, IPAddress.Broadcast.ToString(), 30718);
+            }
+            catch
+            {
+                udpServer.Close();
+                return false;
+            }
 
             //Time until transmission of the received
             byte[] receiveData = new byte[1024];
